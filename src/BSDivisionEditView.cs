@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Reuses the add view's form as is.
+/// </summary>
+public class BSDivisionEditView : BSDivisionAddView
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Form view with no behaviour of its own.
+/// </summary>
+public class BSMembershipAddView : BSAppScreenPageFormView
+{
+}

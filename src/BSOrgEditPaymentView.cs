@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Payment page view; it adds nothing to the organization edit view.
+/// </summary>
+public class BSOrgEditPaymentView : BSOrgEditView {}
