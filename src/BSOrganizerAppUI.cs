@@ -205,8 +205,8 @@ public class BSOrganizerAppUI : BSAdminAppUI {
             string labelOrg = bLight ? "org_menu_btn_org_light" : "org_menu_btn_org";
 
             // _bIsKey marks the label as a localization key rather than display text.
-            __menuCtrl.setMenuLabel( SCREEN_NAME_PAGE_ADMIN_EVENT_LIST, labelEvents, _bIsKey:true);
-            __menuCtrl.setMenuLabel( SCREEN_NAME_PAGE_ORG_EDIT, labelOrg, _bIsKey:true);
+            __menuCtrl.setMenuLabel( SCREEN_NAME_PAGE_ADMIN_EVENT_LIST, labelEvents, _localize:true);
+            __menuCtrl.setMenuLabel( SCREEN_NAME_PAGE_ORG_EDIT, labelOrg, _localize:true);
 
             return menuHeight;
         }

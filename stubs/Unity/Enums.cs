@@ -1,0 +1,55 @@
+// Stand-in for the Unity engine: the small UnityEngine enums and the log callback delegate.
+namespace UnityEngine
+{
+	/// <summary>Platform the player runs on.</summary>
+	public enum RuntimePlatform
+	{
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		IPhonePlayer = 8,
+		LinuxPlayer = 13
+	}
+
+	/// <summary>Screen orientation.</summary>
+	public enum ScreenOrientation
+	{
+		Portrait = 1,
+		PortraitUpsideDown = 2,
+		LandscapeLeft = 3,
+		LandscapeRight = 4
+	}
+
+	/// <summary>Physical orientation of the device.</summary>
+	public enum DeviceOrientation
+	{
+		Unknown = 0,
+		Portrait = 1,
+		PortraitUpsideDown = 2,
+		LandscapeLeft = 3,
+		LandscapeRight = 4,
+		FaceUp = 5,
+		FaceDown = 6
+	}
+
+	/// <summary>Full-screen mode of the window.</summary>
+	public enum FullScreenMode
+	{
+		ExclusiveFullScreen = 0,
+		FullScreenWindow = 1,
+		MaximizedWindow = 2,
+		Windowed = 3
+	}
+
+	/// <summary>Kind of a log message.</summary>
+	public enum LogType
+	{
+		Error = 0,
+		Assert = 1,
+		Warning = 2,
+		Log = 3,
+		Exception = 4
+	}
+
+	/// <summary>Handler of Application.logMessageReceived.</summary>
+	public delegate void LogCallback(string condition, string stackTrace, LogType type);
+}

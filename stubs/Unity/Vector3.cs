@@ -1,0 +1,30 @@
+// Stand-in for the Unity engine: UnityEngine.Vector3 (mutable struct).
+using System.Globalization;
+
+namespace UnityEngine
+{
+	/// <summary>A 3D vector with public fields.</summary>
+	public struct Vector3
+	{
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+		}
+
+		public static Vector3 one
+		{
+			get { return new Vector3(1, 1, 1); }
+		}
+
+		public override string ToString()
+		{
+			return "(" + x.ToString("F2", CultureInfo.InvariantCulture) + ", " + y.ToString("F2", CultureInfo.InvariantCulture) + ", " + z.ToString("F2", CultureInfo.InvariantCulture) + ")";
+		}
+	}
+}
