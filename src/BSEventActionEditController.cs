@@ -143,7 +143,7 @@ public class BSEventActionEditController : BSAdminAppScreenPageFormCtrl
 			{
 				BSEventMgtAction action = __item as BSEventMgtAction;
 				getApp().heatMgr_deleteAction(action.getEventId(), action.getId());
-				getApp().heatMgr_refreshLinks(action.getId());
+				getApp().heatMgr_refreshLinks(action.getEventId());
 				gotoPreviousScreen();
 				__item = null;
 			}

@@ -204,7 +204,7 @@ public class BSOrganizerAppUI : BSAdminAppUI {
             string labelEvents = bLight ? "org_menu_btn_events_light" : "org_menu_btn_events";
             string labelOrg = bLight ? "org_menu_btn_org_light" : "org_menu_btn_org";
 
-            // _bIsKey marks the label as a localization key rather than display text.
+            // _localize marks the label as a localization key rather than display text.
             __menuCtrl.setMenuLabel( SCREEN_NAME_PAGE_ADMIN_EVENT_LIST, labelEvents, _localize:true);
             __menuCtrl.setMenuLabel( SCREEN_NAME_PAGE_ORG_EDIT, labelOrg, _localize:true);
 

@@ -1,0 +1,49 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Scoring of one heat driven by an operator widget on screen: it starts the heat for its duration
+/// with the number of judges taking part. Subclasses tell the judges' number (getNbJudgesOverride)
+/// and may ask before starting (startHeat).
+/// </summary>
+public class BSAdminAppScoringCtrlOperator : BSAdminAppScoringCtrl
+{
+	protected MonoBehaviour	__widget;
+	protected bool	__running = false;
+	protected int	__duration = 0;
+	protected int	__nbJudges = 0;
+
+	//----------------------------------------------------------------------------------------------------
+	public BSAdminAppScoringCtrlOperator(MonoBehaviour _widget, BSAdminApp _app, BSAdminAppUI _uiCtrl)
+	: base(_app, _uiCtrl)
+	{
+		__widget = _widget;
+	}
+
+	//----------------------------------------------------------------------------------------------------
+	/// <summary>
+	/// Number of judges scoring the heat; the plain operator has none.
+	/// </summary>
+	protected virtual int getNbJudgesOverride()
+	{
+		return 0;
+	}
+
+	//----------------------------------------------------------------------------------------------------
+	public virtual void startHeat(int _param = 0)
+	{
+		if (__heat == null) return;
+		startHeatRaw(__heat.getDuration(), getNbJudgesOverride());
+	}
+
+	/// <summary>
+	/// Marks the heat as running for _duration with _nbJudges judges; the scoring of the running heat
+	/// comes with the judging job.
+	/// </summary>
+	protected void startHeatRaw(int _duration, int _nbJudges)
+	{
+		__running = true;
+		__duration = _duration;
+		__nbJudges = _nbJudges;
+	}
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// Page controller of the admin app: app and UI typed as their admin classes.
+/// </summary>
+public abstract class BSAdminAppScreenPageCtrl : BSAppScreenPageCtrl
+{
+	public BSAdminAppScreenPageCtrl(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl)
+	{
+	}
+
+	protected new BSAdminApp getApp()
+	{
+		return __app as BSAdminApp;
+	}
+
+	protected new BSAdminAppUI getUICtrl()
+	{
+		return __uiCtrl as BSAdminAppUI;
+	}
+}

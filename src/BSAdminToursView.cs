@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// List view of the organization's tours.
+/// </summary>
+public class BSAdminToursView : BSAppScreenPageListView {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of one heat's scores.
+/// </summary>
+public class BSEventHeatScoresView : BSAppScreenPageContentView {
+}

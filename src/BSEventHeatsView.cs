@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// List view of a round's heats.
+/// </summary>
+public class BSEventHeatsView : BSAppScreenPageListView {
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Rules of a judged round: adds optional names of run categories (e.g. "Left", "Right"), one per
+/// run index, stored as "run_categories".
+/// </summary>
+public class BSEventMgtScoringRules_judging : BSEventMgtScoringRules
+{
+	public new const string OBJECT_TYPE = "EventMgtScoringRulesJudging";
+
+	protected List<string> __runCategories = new List<string>();
+
+	// ======================================================
+	// CONSTRUCT
+	// ======================================================
+
+	public BSEventMgtScoringRules_judging(ScoringType _scoringType, int _nbJudges, int _nbRunsCounted) : base(_scoringType, _nbJudges, _nbRunsCounted)
+	{
+	}
+
+	public BSEventMgtScoringRules_judging(JSONObject _json) : base(_json)
+	{
+	}
+
+	override public string getObjectType()
+	{
+		return OBJECT_TYPE;
+	}
+
+	override public void initFromJSON(JSONObject _json)
+	{
+		base.initFromJSON(_json);
+		__runCategories = ReadStringList(_json, "run_categories");
+	}
+
+	override public JSONObject exportToJSON()
+	{
+		JSONObject json = base.exportToJSON();
+		json.AddField("run_categories", ExportStringList(__runCategories));
+		return json;
+	}
+
+	override public Dictionary<string, string> getValues()
+	{
+		Dictionary<string, string> _values = base.getValues();
+		_values.Add("run_categories", ISString.Serialize(__runCategories));
+		return _values;
+	}
+
+	override public void setValues(Dictionary<string, string> _values)
+	{
+		base.setValues(_values);
+		if (_values.ContainsKey("run_categories")) __runCategories = ISString.DeserializeList(_values["run_categories"]);
+	}
+
+	/// <summary>
+	/// The category name of the run at that index, "" when none.
+	/// </summary>
+	public string getRunCategoryName(int _runIndex)
+	{
+		if (_runIndex < 0 || _runIndex >= __runCategories.Count) {
+			return "";
+		}
+		return __runCategories[_runIndex];
+	}
+}

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Registration discounts of an event; edit and delete act on the one selected item, Add opens the
+/// discount form for this event. Listing and deleting come with the registration job.
+/// </summary>
+public class BSEventRegDiscountListController : BSAdminAppScreenPageListCtrl {
+	public const string PARAM_ID					= "id";
+	public const string PARAM_TYPE					= "type";
+
+	protected int __type = 0;
+	protected BSEventRegDiscount __selectedItem;
+
+	public BSEventRegDiscountListController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
+	}
+
+	public override string getScreenCode() {
+		return("page_event_reg_discount_list");
+	}
+
+	protected BSEventRegDiscountListView getView() {
+		return(__view as BSEventRegDiscountListView);
+	}
+
+	protected void initFromParams(Dictionary<string, object> _params) {
+		string	_id		= _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : getUICtrl().getSelectedEvent();
+		int		_type	= _params.ContainsKey(PARAM_TYPE) ? (int)_params[PARAM_TYPE] : 0;
+		updateParams(_id, _type);
+	}
+
+	protected void updateHistoryParams() {
+		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID, __id);
+		getUICtrl().updateCurrentScreenParamsValue(PARAM_TYPE, __type);
+	}
+
+	protected void updateParams(string _id, int _type) {
+		__id = _id;
+		__type = _type;
+		updateHistoryParams();
+	}
+
+	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
+		initFromParams(_params);
+		initHeaders("");
+
+		// The add form takes the event and the item type, as showPage_eventReg_editDiscount passes them.
+		Dictionary<string, object> _addParams = new Dictionary<string, object>();
+		_addParams.Add("id_event", __id);
+		_addParams.Add("type", __type);
+		getUICtrl().initTopBarActionBtn(BSTopBarController.BtnAction.Add, "page_event_reg_discount_add", "right", _addParams);
+
+		__selectedItem = null;
+		getView().open();
+		getView().activateMenu(false);
+
+		__app.onScreenOpened(getScreenCode(), __id);
+	}
+
+	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {
+		__selectedItem = _item as BSEventRegDiscount;
+		getView().setSelected(__selectedItem, true);
+		getView().activateMenu(__selectedItem != null);
+	}
+
+	public void onBtnEdit() {
+		if(__selectedItem == null) return;
+		getUICtrl().showPage_eventReg_editDiscount(__selectedItem);
+	}
+
+	/// <summary>
+	/// Deleting a discount needs its app call, which comes with the registration job.
+	/// </summary>
+	public void onBtnDelete() {
+		if(__selectedItem == null) return;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of the event schedule screen.
+/// </summary>
+public class BSEventScheduleView : BSAppScreenPageContentView {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of the head-judge scoring screen.
+/// </summary>
+public class BSHeadJudgeScoringView : BSAppScreenPageContentView {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of the beach commentator screen.
+/// </summary>
+public class BSJudgeBeachView : BSAppScreenPageContentView {
+}

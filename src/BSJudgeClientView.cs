@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of the judge client screen.
+/// </summary>
+public class BSJudgeClientView : BSAppScreenPageContentView {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of the play-by-play judge screen.
+/// </summary>
+public class BSJudgePbpView : BSAppScreenPageContentView {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of the priority judge screen.
+/// </summary>
+public class BSJudgePriorityView : BSAppScreenPageContentView {
+}

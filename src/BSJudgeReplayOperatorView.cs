@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of the replay operator screen.
+/// </summary>
+public class BSJudgeReplayOperatorView : BSAppScreenPageContentView {
+}

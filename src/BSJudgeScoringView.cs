@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Page content of the judge scoring screen.
+/// </summary>
+public class BSJudgeScoringView : BSAppScreenPageContentView {
+}

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Race numbers of the organization's members: a membership is picked in the view's dropdown and
+/// members are searched by name after a typing pause. Setting the numbers comes with the members
+/// job.
+/// </summary>
+public class BSMemberRaceNumberController : BSAdminAppScreenPageListCtrl {
+	public const string PARAM_ID					= "id";
+	public const string PARAM_ID_MEMBERSHIP			= "id_membership";
+	public const float	SEARCH_DELAY				= 0.5f;
+
+	protected string __idMembership = "";
+
+	public BSMemberRaceNumberController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
+	}
+
+	public override string getScreenCode() {
+		return("page_member_racenumber");
+	}
+
+	protected BSMemberRaceNumberView getView() {
+		return(__view as BSMemberRaceNumberView);
+	}
+
+	protected void initFromParams(Dictionary<string, object> _params) {
+		__id			= _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : getUICtrl().getSelectedOrganization();
+		__idMembership	= _params.ContainsKey(PARAM_ID_MEMBERSHIP) ? _params[PARAM_ID_MEMBERSHIP] as string : __idMembership;
+		updateHistoryParams();
+	}
+
+	protected void updateHistoryParams() {
+		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID, __id);
+		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID_MEMBERSHIP, __idMembership);
+	}
+
+	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
+		initFromParams(_params);
+		initHeaders("");
+
+		getView().open();
+
+		__app.onScreenOpened(getScreenCode(), __id);
+
+		// The dropdown offers the organization's active memberships.
+		getApp().registration_membershipGetList(__id, delegate(List<BSMembership> _memberships) {
+			if(!isViewInit()) return;
+			Dictionary<string, string> _options = new Dictionary<string, string>();
+			for(int i = 0; i < _memberships.Count; i++) {
+				_options.Add(_memberships[i].getId(), _memberships[i].getName());
+			}
+			getView().setMembership(_options, __idMembership);
+		}, BSMembershipListController.FILTER_LIVE);
+	}
+
+	protected override void reloadContentRaw(bool _manualReload = false) {
+		string _search = getView().getSearchValue();
+		// An empty search shows an empty list.
+		if(ISString.IsEmpty(_search)) {
+			reloadContent_back<BSMember>(new List<BSMember>());
+			return;
+		}
+		getApp().registration_searchMember(__id, "name", _search, reloadContent_back<BSMember>);
+	}
+
+	/// <summary>
+	/// Seconds of typing pause before the view starts a search.
+	/// </summary>
+	public float getSearchDelay() {
+		return(SEARCH_DELAY);
+	}
+
+	public void changeMembership(string _idMembership) {
+		__idMembership = _idMembership;
+		updateHistoryParams();
+	}
+
+	public void startSearching() {
+		reloadContent(true);
+	}
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Form screen that edits one division template.
+/// </summary>
+public class BSOrgTplDivisionEditController : BSAdminAppScreenPageFormCtrl {
+	public const string PARAM_TEMPLATE = "template";
+
+	public BSOrgTplDivisionEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {}
+
+	public override string getScreenCode() { return "page_org_tpl_division_edit"; }
+
+	protected void initFromParams(Dictionary<string, object> _params) {
+		__item = _params.ContainsKey(PARAM_TEMPLATE) ? _params[PARAM_TEMPLATE] as BSOrganizationTplDivision : null;
+		// Kept in history so that a return shows the same item.
+		getUICtrl().updateCurrentScreenParamsValue(PARAM_TEMPLATE, __item);
+	}
+
+	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
+		initFromParams(_params);
+		initHeaders();
+
+		getView().showScreen();
+		if(__item != null) getView().initForObject(__item, false);
+
+		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
+	}
+
+	/// <summary>
+	/// Saving an edited template needs its app call, which comes with the templates job.
+	/// </summary>
+	protected override void applyChanges(Dictionary<string, string> _values) {
+	}
+}

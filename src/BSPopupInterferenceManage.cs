@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Popup managing the interferences and deductions of one heat. Adding opens the add popup with
+/// the add callback; reopening, deleting and deductions go to the head-judge screen through
+/// BSAdminAppUI. BSAdminAppUI refreshes it only while it shows the same heat (getHeatId).
+/// </summary>
+public class BSPopupInterferenceManage : ISPopupModule
+{
+    public const string PARAM_HEAT         = "heat";
+    public const string PARAM_JUDGE_INDEX  = "judge_index";
+    public const string PARAM_CALLBACK_ADD = "callback_add";
+    public const string PARAM_CALLBACK_SET = "callback_set";
+
+    public Text m_title;
+
+    protected BSEventMgtHeat __heat;
+    protected int __judgeIndex = -1;
+    protected Action<bool, Dictionary<string, object>> __callbackAdd;
+    protected Action<bool, Dictionary<string, object>> __callbackSet;
+
+    public override string getName()
+    {
+        return "";
+    }
+
+    protected override void init(Dictionary<string, object> _params)
+    {
+        __heat = _params.ContainsKey(PARAM_HEAT) ? _params[PARAM_HEAT] as BSEventMgtHeat : null;
+        __judgeIndex = _params.ContainsKey(PARAM_JUDGE_INDEX) ? (int)_params[PARAM_JUDGE_INDEX] : -1;
+        __callbackAdd = _params.ContainsKey(PARAM_CALLBACK_ADD) ? _params[PARAM_CALLBACK_ADD] as Action<bool, Dictionary<string, object>> : null;
+        __callbackSet = _params.ContainsKey(PARAM_CALLBACK_SET) ? _params[PARAM_CALLBACK_SET] as Action<bool, Dictionary<string, object>> : null;
+
+        if (m_title != null) m_title.text = (__heat != null) ? __heat.getName() : "";
+    }
+
+    /// <summary>
+    /// Id of the heat shown, "" when none.
+    /// </summary>
+    public string getHeatId()
+    {
+        return (__heat != null) ? __heat.getId() : "";
+    }
+
+    public void onBtnAdd()
+    {
+        BSAdminAppUI.GetInstance().popupInterferenceAdd(__heat, __callbackAdd);
+    }
+
+    public void onBtnReopen(int _riderIndex, int _runIndex, int _slot)
+    {
+        BSAdminAppUI.GetInstance().headJudge_reopenInterference(getHeatId(), _riderIndex, _runIndex, _slot);
+    }
+
+    public void onBtnDelete(int _riderIndex, int _runIndex, int _slot)
+    {
+        BSAdminAppUI.GetInstance().headJudge_deleteInterference(getHeatId(), _riderIndex, _runIndex, _slot);
+    }
+
+    public void onBtnAddDeduction(int _riderIndex, string _name, int _value)
+    {
+        BSAdminAppUI.GetInstance().headJudge_addDeduction(getHeatId(), _riderIndex, _name, _value);
+    }
+
+    public void onBtnDelDeduction(int _riderIndex, int _index)
+    {
+        BSAdminAppUI.GetInstance().headJudge_delDeduction(getHeatId(), _riderIndex, _index);
+    }
+
+    public override void onBtnClose()
+    {
+        closePopup();
+    }
+
+    protected override void closePopup()
+    {
+        hide();
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Form screen that edits one stop of a tour division (the event division it links).
+/// </summary>
+public class BSTourDivisionStopEditController : BSAdminAppScreenPageFormCtrl {
+	public const string PARAM_ITEM = "item";
+
+	public BSTourDivisionStopEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {}
+
+	public override string getScreenCode() { return "page_tour_division_stop_edit"; }
+
+	protected void initFromParams(Dictionary<string, object> _params) {
+		__item = _params.ContainsKey(PARAM_ITEM) ? _params[PARAM_ITEM] as BSTourDivisionStop : null;
+		// Kept in history so that a return shows the same item.
+		getUICtrl().updateCurrentScreenParamsValue(PARAM_ITEM, __item);
+	}
+
+	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
+		initFromParams(_params);
+		initHeaders();
+
+		getView().showScreen();
+		if(__item != null) getView().initForObject(__item, false);
+
+		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
+	}
+
+	/// <summary>
+	/// Saving the stop needs its app call, which comes with the tours job.
+	/// </summary>
+	protected override void applyChanges(Dictionary<string, string> _values) {
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// List view of the selected tour's divisions.
+/// </summary>
+public class BSTourDivisionsView : BSAppScreenPageListView {
+}

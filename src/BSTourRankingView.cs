@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// List view of a tour division's ranking.
+/// </summary>
+public class BSTourRankingView : BSAppScreenPageListView {
+}
