@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -42,6 +44,32 @@ public class AppSession : IDisposable {
 		string result = Program.Run(words[0], words.GetRange(1, words.Count - 1));
 		EngineLoop.RunUntilIdle();
 		return result;
+	}
+
+	/// <summary>
+	/// A new user's first steps: the presentation page, sign-up with an organization, the e-mail code the
+	/// server printed; ends on the organization's page.
+	/// </summary>
+	public void SignUp(string _email = "ann@club.org", string _org = "Surf Club", string _sportGroup = "soccer") {
+		Do("onNext");
+		Do("onSignUp");
+		Do("setFormValue name \"Ann Lee\"");
+		Do("setFormValue email " + _email);
+		Do("setFormValue password secret1");
+		Do("setFormValue password_confirm secret1");
+		Do("setFormValue org_name \"" + _org + "\"");
+		Do("setFormValue org_sport " + _sportGroup);
+		Do("onFormSubmit");
+		Do("setFormValue code " + PrintedCode("e-mail", _email));
+		Do("onFormSubmit");
+	}
+
+	/// <summary>A call of the backend protocol, as test data set up beside the program; answers the reply.</summary>
+	public JSONObject Call(string _action, string _json) {
+		using (HttpClient http = new HttpClient()) {
+			HttpResponseMessage reply = http.PostAsync(Server.Url + "api/" + _action, new StringContent(_json, Encoding.UTF8, "application/json")).Result;
+			return new JSONObject(reply.Content.ReadAsStringAsync().Result);
+		}
 	}
 
 	public string Screen { get { return ISUIController.Instance.getCurrentScreenName(); } }
