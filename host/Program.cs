@@ -81,9 +81,19 @@ public static class Program {
 		return open;
 	}
 
-	/// <summary>Calls the first public method of that name and arity, arguments converted to its parameter types.</summary>
+	/// <summary>
+	/// Calls the first public method of that name and arity, arguments converted to its parameter types.
+	/// `part.method arg…` calls it on a part of a target: a public field (a control of the view, e.g.
+	/// `m_type.setValue custom`), or `itemN`, the Nth row shown (0-based; e.g. `item1.onSeedClicked 0`).
+	/// </summary>
 	public static string Run(string _method, List<string> _args) {
-		foreach (object target in Targets()) {
+		List<object> targets = Targets();
+		int dot = _method.IndexOf('.');
+		if (dot > 0) {
+			targets = Parts(targets, _method.Substring(0, dot));
+			_method = _method.Substring(dot + 1);
+		}
+		foreach (object target in targets) {
 			if (target == null) continue;
 			foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)) {
 				ParameterInfo[] ps = m.GetParameters();
@@ -106,6 +116,20 @@ public static class Program {
 			}
 		}
 		return "  no such action: " + _method;
+	}
+
+	static List<object> Parts(List<object> _targets, string _name) {
+		List<object> parts = new List<object>();
+		int row = -1;
+		bool isRow = _name.StartsWith("item") && int.TryParse(_name.Substring(4), out row);
+		foreach (object target in _targets) {
+			if (target == null) continue;
+			FieldInfo field = target.GetType().GetField(_name, BindingFlags.Public | BindingFlags.Instance);
+			if (field != null) parts.Add(field.GetValue(target));
+			BSListItem[] rows = isRow && target is Component ? ((Component)target).GetComponentsInChildren<BSListItem>() : new BSListItem[0];
+			if (row >= 0 && row < rows.Length) parts.Add(rows[row]);
+		}
+		return parts;
 	}
 
 	static object Convert(string _value, Type _type) {

@@ -58,6 +58,11 @@ public class BSAdminApp : BSApp
 		__judgingMgr = _mgr;
 	}
 
+	public BSJudgingNetworkMgr getJudgingMgr()
+	{
+		return __judgingMgr;
+	}
+
 	// Hooks of the organizer cache (selected organization, first start)
 	protected virtual bool cache_isFirstExperience() { return false; }
 	protected virtual void cache_setFirstExperienceDone() {}
@@ -173,11 +178,12 @@ public class BSAdminApp : BSApp
 	}
 
 	/// <summary>
-	/// Ends the session: forgets the password, the selected organization and the last event.
+	/// Ends the session: forgets the password (the e-mail and the remember choice stay for the next
+	/// sign-in), the selected organization and the last event.
 	/// </summary>
 	public virtual void signOut()
 	{
-		__cacheMgr.setAuth(__email, "", false);
+		__cacheMgr.setAuth(__email, "", __cacheMgr.getAuthRemember());
 		cache_setActiveOrgId("");
 		__signedIn = false;
 		__emailConfirmed = false;
@@ -361,6 +367,28 @@ public class BSAdminApp : BSApp
 		storeCreate("org_ageclasses", _v, ErrorOnly(_callback));
 	}
 
+	public void org_getListAgeClass(string _orgId, Action<List<BSOrganizationDivision>> _callback)
+	{
+		storeList(ListParams("org_ageclasses", "id_organization", _orgId), delegate(int _error, List<JSONObject> _items)
+		{
+			List<BSOrganizationDivision> _list = new List<BSOrganizationDivision>();
+			for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSOrganizationDivision(_items[_i]));
+			reply<List<BSOrganizationDivision>>(_callback, _list);
+		});
+	}
+
+	public void org_editAgeClass(string _id, string _name, Action<int> _callback)
+	{
+		JSONObject _v = new JSONObject();
+		_v.AddField("name", _name);
+		storeUpdate("org_ageclasses", _id, _v, ErrorOnly(_callback));
+	}
+
+	public void org_deleteAgeClass(string _id, Action<int> _callback)
+	{
+		storeDelete("org_ageclasses", _id, ErrorOnly(_callback));
+	}
+
 	/// <summary>
 	/// Teams of an organization (ghost teams when asked).
 	/// </summary>
@@ -392,6 +420,15 @@ public class BSAdminApp : BSApp
 			reply<List<BSOrganizationTplDivision>>(_callback, _list);
 		});
 	}
+
+	/// <summary>
+	/// Collections of the templates and rewards that the forms add and edit.
+	/// </summary>
+	public void org_addTplDivision(Dictionary<string, string> _values, Action<int> _callback) { storeCreate("tpl_divisions", ToJSON(_values), ErrorOnly(_callback)); }
+	public void org_editTplDivision(string _id, Dictionary<string, string> _values, Action<int> _callback) { storeUpdate("tpl_divisions", _id, ToJSON(_values), ErrorOnly(_callback)); }
+	public void org_addTplHeatDraw(Dictionary<string, string> _values, Action<int> _callback) { storeCreate("tpl_heatdraws", ToJSON(_values), ErrorOnly(_callback)); }
+	public void org_editTplHeatDraw(string _id, Dictionary<string, string> _values, Action<int> _callback) { storeUpdate("tpl_heatdraws", _id, ToJSON(_values), ErrorOnly(_callback)); }
+	public void org_editReward(string _id, Dictionary<string, string> _values, Action<int> _callback) { storeUpdate("rewards", _id, ToJSON(_values), ErrorOnly(_callback)); }
 
 	public void org_deleteTplDivision(string _id, Action<int> _callback)
 	{
@@ -455,9 +492,14 @@ public class BSAdminApp : BSApp
 		});
 	}
 
+	/// <summary>
+	/// The store gives the new reward its id (a copy's values carry the id of the reward copied).
+	/// </summary>
 	public void org_addReward(Dictionary<string, string> _values, Action<int> _callback)
 	{
-		storeCreate("rewards", ToJSON(_values), ErrorOnly(_callback));
+		JSONObject _v = ToJSON(_values);
+		_v.RemoveField("id");
+		storeCreate("rewards", _v, ErrorOnly(_callback));
 	}
 
 	/// <summary>
@@ -543,6 +585,11 @@ public class BSAdminApp : BSApp
 		});
 	}
 
+	public void tour_edit(string _tourId, Dictionary<string, string> _values, Action<int> _callback)
+	{
+		storeUpdate("tours", _tourId, ToJSON(_values), ErrorOnly(_callback));
+	}
+
 	/// <summary>
 	/// -3 while the event has divisions.
 	/// </summary>
@@ -624,6 +671,16 @@ public class BSAdminApp : BSApp
 		storeCreate("divisions", _json, ErrorOnly(_callback));
 	}
 
+	public void admin_editEventDivision(string _divisionId, Dictionary<string, string> _values, Action<int> _callback)
+	{
+		storeUpdate("divisions", _divisionId, ToJSON(_values), ErrorOnly(_callback));
+	}
+
+	public void admin_deleteEventDivision(string _divisionId, Action<int> _callback)
+	{
+		storeDelete("divisions", _divisionId, ErrorOnly(_callback));
+	}
+
 	/// <summary>
 	/// Creates divisions of an event (or tour divisions of a tour) in one batch.
 	/// </summary>
@@ -684,6 +741,51 @@ public class BSAdminApp : BSApp
 	}
 
 	/// <summary>
+	/// Tours of the active organization.
+	/// </summary>
+	public void admin_getListOfTours(Action<List<BSTour>> _callback)
+	{
+		storeListOf(ListParams("tours", "id_organization", __ui.getSelectedOrganization()), delegate(JSONObject _j) { return new BSTour(_j); }, _callback);
+	}
+
+	public void tour_getStops(string _tourDivId, Action<List<BSTourDivisionStop>> _callback)
+	{
+		storeListOf(ListParams("tour_stops", "id_tour_division", _tourDivId), delegate(JSONObject _j) { return new BSTourDivisionStop(_j); }, _callback);
+	}
+
+	/// <summary>
+	/// Divisions of the organization's events that can be stops of a tour division: same age
+	/// class and sport. Their events' names are in the name cache.
+	/// </summary>
+	public void tour_getStopDivisions(string _tourDivId, Action<List<BSEventDivision>> _callback)
+	{
+		storeGet("tour_divisions", _tourDivId, delegate(int _error, JSONObject _tourDivision)
+		{
+			admin_getListOfEvents(delegate(List<BSEvent> _events)
+			{
+				List<string> _ids = new List<string>();
+				for (int _i = 0; _i < _events.Count; _i++) _ids.Add(_events[_i].getId());
+				storeListOf(ListParams("divisions", "id_event", _ids, "id_division", GetText(_tourDivision, "id_division"), "sport", GetText(_tourDivision, "sport")), delegate(JSONObject _j) { return new BSEventDivision(_j); }, _callback);
+			});
+		});
+	}
+
+	public void tour_addStop(Dictionary<string, string> _values, Action<int> _callback)
+	{
+		storeCreate("tour_stops", ToJSON(_values), ErrorOnly(_callback));
+	}
+
+	public void tour_editStop(string _id, Dictionary<string, string> _values, Action<int> _callback)
+	{
+		storeUpdate("tour_stops", _id, ToJSON(_values), ErrorOnly(_callback));
+	}
+
+	public void tour_deleteStop(string _id, Action<int> _callback)
+	{
+		storeDelete("tour_stops", _id, ErrorOnly(_callback));
+	}
+
+	/// <summary>
 	/// Tour divisions of the organization's tours that match a division: id → "tour – division".
 	/// </summary>
 	public void tour_getDivisionList(string _orgId, string _ageClassCode, string _sport, bool _isTeam, Action<Dictionary<string, string>> _callback)
@@ -725,27 +827,32 @@ public class BSAdminApp : BSApp
 			for (int _i = 0; _i < _stops.Count; _i++) _divisionIds.Add(GetText(_stops[_i], "id_division"));
 			storeList(ListParams("participants", "id_division", _divisionIds), delegate(int _errorPart, List<JSONObject> _participants)
 			{
-				Dictionary<string, int> _points = new Dictionary<string, int>();
-				List<string> _order = new List<string>();
-				for (int _i = 0; _i < _participants.Count && _divisionIds.Count > 0; _i++)
+				withUsers(_participants, delegate()
 				{
-					BSOrganizationEventParticipant _participant = new BSOrganizationEventParticipant(_participants[_i]);
-					string _user = _participant.getIdUser();
-					int _p = _participant.getTourPoints(_tourDivId);
-					if (!_points.ContainsKey(_user))
+					Dictionary<string, string> _names = new Dictionary<string, string>();
+					Dictionary<string, int> _points = new Dictionary<string, int>();
+					List<string> _order = new List<string>();
+					for (int _i = 0; _i < _participants.Count && _divisionIds.Count > 0; _i++)
 					{
-						_points.Add(_user, 0);
-						_order.Add(_user);
+						BSOrganizationEventParticipant _participant = new BSOrganizationEventParticipant(_participants[_i]);
+						string _user = _participant.getIdUser();
+						int _p = _participant.getTourPoints(_tourDivId);
+						_names[_user] = _participant.getName();
+						if (!_points.ContainsKey(_user))
+						{
+							_points.Add(_user, 0);
+							_order.Add(_user);
+						}
+						_points[_user] += _p;
 					}
-					_points[_user] += _p;
-				}
-				_order.Sort(delegate(string _a, string _b) { return _points[_b].CompareTo(_points[_a]); });
-				List<BSTourRankingItem> _ranking = new List<BSTourRankingItem>();
-				for (int _i = 0; _i < _order.Count && (_limit <= 0 || _i < _limit); _i++)
-				{
-					_ranking.Add(new BSTourRankingItem(_order[_i], getObjectNameFromCache("user:" + _order[_i]), _i + 1, _points[_order[_i]]));
-				}
-				reply<List<BSTourRankingItem>>(_callback, _ranking);
+					_order.Sort(delegate(string _a, string _b) { return _points[_b].CompareTo(_points[_a]); });
+					List<BSTourRankingItem> _ranking = new List<BSTourRankingItem>();
+					for (int _i = 0; _i < _order.Count && (_limit <= 0 || _i < _limit); _i++)
+					{
+						_ranking.Add(new BSTourRankingItem(_order[_i], _names[_order[_i]], _i + 1, _points[_order[_i]]));
+					}
+					reply<List<BSTourRankingItem>>(_callback, _ranking);
+				});
 			});
 		});
 	}
@@ -765,8 +872,76 @@ public class BSAdminApp : BSApp
 			{
 				List<BSOrganizationEventParticipant> _list = new List<BSOrganizationEventParticipant>();
 				for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSOrganizationEventParticipant(_items[_i]));
+				if (_withResults) __reviewed[_divisionId] = _list;
 				reply<List<BSOrganizationEventParticipant>>(_callback, _list);
 			});
+		});
+	}
+
+	/// <summary>
+	/// The last participant lists loaded with their results (the review's), by division: their
+	/// prize money and tour points are edited in place and stored by event_validateResults.
+	/// </summary>
+	protected Dictionary<string, List<BSOrganizationEventParticipant>> __reviewed = new Dictionary<string, List<BSOrganizationEventParticipant>>();
+
+	/// <summary>
+	/// Each division of the event with its final ranking: the results of the last round of its heat
+	/// draw that has any.
+	/// </summary>
+	public void event_getSummary(string _eventId, Action<List<BSEventMgrModel>> _callback)
+	{
+		event_getInfo(_eventId, true, false, delegate(BSEvent _event)
+		{
+			storeList(ListParams("heatdraws", "id_event", _eventId), delegate(int _error, List<JSONObject> _draws)
+			{
+				List<BSEventMgrModel> _models = new List<BSEventMgrModel>();
+				List<BSEventDivision> _divisions = _event != null ? _event.getDivisions() : new List<BSEventDivision>();
+				for (int _d = 0; _d < _divisions.Count; _d++)
+				{
+					List<BSEventMgtSessionParticipantResult> _results = new List<BSEventMgtSessionParticipantResult>();
+					for (int _i = 0; _i < _draws.Count; _i++)
+					{
+						if (GetText(_draws[_i], "id") != _divisions[_d].getId()) continue;
+						List<BSEventMgtAction_round> _rounds = new BSHeatDrawData(_draws[_i]).getRounds();
+						for (int _r = _rounds.Count - 1; _r >= 0 && _results.Count == 0; _r--) _results = _rounds[_r].buildResults();
+					}
+					_models.Add(new BSEventMgrModel(_divisions[_d].getId(), _divisions[_d].getDivisionName(), _results));
+				}
+				reply<List<BSEventMgrModel>>(_callback, _models);
+			});
+		});
+	}
+
+	/// <summary>
+	/// Stores the reviewed prize money and tour points of the event's divisions, then marks the
+	/// event's results validated.
+	/// </summary>
+	public void event_validateResults(string _eventId, Action<int> _callback)
+	{
+		JSONObject _ops = new JSONObject(JSONObject.Type.ARRAY);
+		foreach (KeyValuePair<string, List<BSOrganizationEventParticipant>> _pair in __reviewed)
+		{
+			if (getDivision(_pair.Key) == null) continue;
+			for (int _i = 0; _i < _pair.Value.Count; _i++)
+			{
+				JSONObject _json = _pair.Value[_i].exportToJSON();
+				JSONObject _v = new JSONObject();
+				_v.AddField("prize_money", _json.GetField("prize_money"));
+				_v.AddField("tour_points", _json.GetField("tour_points"));
+				_ops.Add(BatchOp("update", "participants", _pair.Value[_i].getId(), _v));
+			}
+		}
+		Dictionary<string, string> _validated = new Dictionary<string, string>();
+		_validated.Add("is_validated", "1");
+		_ops.Add(BatchOp("update", "events", _eventId, ToJSON(_validated)));
+		storeBatch(_ops, delegate(int _error, JSONObject _data)
+		{
+			if (_error == ERROR_NONE)
+			{
+				__reviewed.Clear();
+				if (__currentEvent != null && __currentEvent.getId() == _eventId) __currentEvent.setValues(_validated);
+			}
+			reply<int>(_callback, _error);
 		});
 	}
 
@@ -808,7 +983,7 @@ public class BSAdminApp : BSApp
 	}
 
 	/// <summary>
-	/// Adds users to the selected division with seeds after _maxSeed; with _createUsers the users
+	/// Adds users to the selected division with seeds from _maxSeed (the next free seed); with _createUsers the users
 	/// are stored first (upsert). The callback gets the number of participants created.
 	/// </summary>
 	public void admin_addEventParticipants(List<BSUser> _users, Action<int> _callback, int _maxSeed, bool _createUsers, Dictionary<string, Dictionary<string, object>> _userParams)
@@ -825,7 +1000,7 @@ public class BSAdminApp : BSApp
 			return;
 		}
 		BSUser _user = _users[_index];
-		BSOrganizationEventParticipant _participant = new BSOrganizationEventParticipant(_user.getId(), _divisionId, _user, _user.isTeam(), _maxSeed + _nbCreated + 1);
+		BSOrganizationEventParticipant _participant = new BSOrganizationEventParticipant(_user.getId(), _divisionId, _user, _user.isTeam(), _maxSeed + _nbCreated);
 		JSONObject _values = ToJSON(_participant.getValues());
 		if (_userParams != null && _userParams.ContainsKey(_user.getId()))
 		{
@@ -846,6 +1021,11 @@ public class BSAdminApp : BSApp
 		{
 			addParticipantsFrom(_users, _index + 1, _nbCreated + (_error == ERROR_NONE ? 1 : 0), _divisionId, _maxSeed, _createUsers, _userParams, _callback);
 		});
+	}
+
+	public void admin_editEventParticipant(string _participantId, Dictionary<string, string> _values, Action<int> _callback)
+	{
+		storeUpdate("participants", _participantId, ToJSON(_values), ErrorOnly(_callback));
 	}
 
 	public void admin_deleteEventParticipant(string _participantId, string _divisionId, Action<int> _callback, bool _refundAll = false)
@@ -984,6 +1164,9 @@ public class BSAdminApp : BSApp
 		});
 	}
 
+	/// <summary>
+	/// Entries of a team, each named after its player.
+	/// </summary>
 	public void roster_get(string _teamId, Action<List<BSUserRoster>> _callback)
 	{
 		storeList(ListParams("rosters", "id_team", _teamId), delegate(int _error, List<JSONObject> _items)
@@ -991,7 +1174,12 @@ public class BSAdminApp : BSApp
 			withUsers(_items, delegate()
 			{
 				List<BSUserRoster> _list = new List<BSUserRoster>();
-				for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSUserRoster(_items[_i]));
+				for (int _i = 0; _i < _items.Count; _i++)
+				{
+					BSUserRoster _roster = new BSUserRoster(_items[_i]);
+					if (_items[_i].HasField("user")) _roster.setName(GetText(_items[_i].GetField("user"), "name"));
+					_list.Add(_roster);
+				}
 				reply<List<BSUserRoster>>(_callback, _list);
 			});
 		});
@@ -1000,6 +1188,16 @@ public class BSAdminApp : BSApp
 	public void roster_add(Dictionary<string, string> _values, Action<int> _callback)
 	{
 		storeCreate("rosters", ToJSON(_values), ErrorOnly(_callback));
+	}
+
+	public void roster_edit(string _rosterId, Dictionary<string, string> _values, Action<int> _callback)
+	{
+		storeUpdate("rosters", _rosterId, ToJSON(_values), ErrorOnly(_callback));
+	}
+
+	public void roster_delete(string _rosterId, Action<int> _callback)
+	{
+		storeDelete("rosters", _rosterId, ErrorOnly(_callback));
 	}
 
 	//========================================================================
@@ -1041,6 +1239,7 @@ public class BSAdminApp : BSApp
 
 	public void registration_addMembershipType(Dictionary<string, string> _values, Action<int> _callback)
 	{
+		if (!_values.ContainsKey("id_organization") || _values["id_organization"] == "") _values["id_organization"] = __ui.getSelectedOrganization();
 		storeCreate("membership_types", ToJSON(_values), ErrorOnly(_callback));
 	}
 
@@ -1126,6 +1325,84 @@ public class BSAdminApp : BSApp
 		});
 	}
 
+	/// <summary>
+	/// A membership and its types; null on error.
+	/// </summary>
+	public void registration_getMembership(string _id, Action<BSMembership, List<BSMembershipType>> _callback)
+	{
+		storeGet("memberships", _id, delegate(int _error, JSONObject _membership)
+		{
+			storeListOf(ListParams("membership_types", "id_membership", _id), delegate(JSONObject _j) { return new BSMembershipType(_j); }, delegate(List<BSMembershipType> _types)
+			{
+				reply<BSMembership, List<BSMembershipType>>(_callback, _error == ERROR_NONE ? new BSMembership(_membership) : null, _types);
+			});
+		});
+	}
+
+	/// <summary>
+	/// The memberships a member's user holds in the organization, with the names of the
+	/// memberships and types in the name cache.
+	/// </summary>
+	public void registration_getUserMemberships(BSMember _member, Action<List<BSUserMembership>> _callback)
+	{
+		storeListOf(ListParams("members", "id_organization", _member.getIdOrganization(), "id_user", _member.getIdUser()), delegate(JSONObject _j) { return new BSUserMembership(_j); }, delegate(List<BSUserMembership> _list)
+		{
+			List<string> _keys = new List<string>();
+			for (int _i = 0; _i < _list.Count; _i++)
+			{
+				_keys.Add("membership:" + _list[_i].getIdMembership());
+				_keys.Add("membership_type:" + _list[_i].getIdMembershipType());
+			}
+			getObjectNames(_keys, delegate() { _callback(_list); });
+		});
+	}
+
+	public void registration_editUserMembership(string _id, Dictionary<string, string> _values, Action<int> _callback)
+	{
+		storeUpdate("members", _id, ToJSON(_values), ErrorOnly(_callback));
+	}
+
+	public void registration_setRaceNumber(string _memberId, string _number, Action<int> _callback)
+	{
+		JSONObject _v = new JSONObject();
+		_v.AddField("race_number", _number);
+		storeUpdate("members", _memberId, _v, ErrorOnly(_callback));
+	}
+
+	/// <summary>
+	/// Discounts of an event for one item type.
+	/// </summary>
+	public void eventReg_getDiscounts(string _eventId, int _type, Action<List<BSEventRegDiscount>> _callback)
+	{
+		storeListOf(ListParams("discounts", "id_event", _eventId, "item_type", _type.ToString()), delegate(JSONObject _j) { return new BSEventRegDiscount(_j); }, _callback);
+	}
+
+	public void eventReg_deleteDiscount(string _id, Action<int> _callback)
+	{
+		storeDelete("discounts", _id, ErrorOnly(_callback));
+	}
+
+	/// <summary>
+	/// Registration orders of an event for one item type (made by the registration site).
+	/// </summary>
+	public void eventReg_getOrders(string _eventId, int _type, Action<List<BSUserOrder>> _callback)
+	{
+		storeListOf(ListParams("orders", "id_event", _eventId, "item_type", _type.ToString()), delegate(JSONObject _j) { return new BSUserOrder(_j); }, _callback);
+	}
+
+	/// <summary>
+	/// Lists stored objects as entities made by _make.
+	/// </summary>
+	protected void storeListOf<T>(JSONObject _params, Func<JSONObject, T> _make, Action<List<T>> _callback)
+	{
+		storeList(_params, delegate(int _error, List<JSONObject> _items)
+		{
+			List<T> _list = new List<T>();
+			for (int _i = 0; _i < _items.Count; _i++) _list.Add(_make(_items[_i]));
+			reply<List<T>>(_callback, _list);
+		});
+	}
+
 	public void eventReg_addDiscount(Dictionary<string, string> _values, Action<int> _callback)
 	{
 		storeCreate("discounts", ToJSON(_values), ErrorOnly(_callback));
@@ -1141,12 +1418,13 @@ public class BSAdminApp : BSApp
 	//========================================================================
 
 	/// <summary>
-	/// Writes the members of an organization ("member", filter = type or "all") or the
-	/// participants of a division ("division_participant") to a CSV file chosen by the user.
+	/// Writes the members of an organization ("member", filter = type or "all"), the orders of an
+	/// event ("event_order") or the participants of a division ("division_participant") to a CSV
+	/// file chosen by the user.
 	/// </summary>
 	public void exportData(string _titleKey, string _type, string _id, string _filter = "")
 	{
-		JSONObject _p = _type == "member" ? ListParams("members", "id_organization", _id) : ListParams("participants", "id_division", _id);
+		JSONObject _p = _type == "member" ? ListParams("members", "id_organization", _id) : _type == "event_order" ? ListParams("orders", "id_event", _id) : ListParams("participants", "id_division", _id);
 		if (_type == "member" && _filter != "" && _filter != "all") _p.GetField("where").AddField("id_membership_type", _filter);
 		startLoading();
 		storeList(_p, delegate(int _error, List<JSONObject> _items)
@@ -1253,12 +1531,17 @@ public class BSAdminApp : BSApp
 		return __heatDraws[_key];
 	}
 
+	/// <summary>
+	/// The actions of the local plan of _key (with its changes not saved yet), loaded when not held.
+	/// </summary>
 	public void heatMgr_getActionsForEvent(string _key, Action<List<BSEventMgtAction>> _callback)
 	{
-		loadHeatDraw(_key, delegate(BSHeatDrawData _draw)
+		Action<BSHeatDrawData> _back = delegate(BSHeatDrawData _draw)
 		{
 			reply<List<BSEventMgtAction>>(_callback, new List<BSEventMgtAction>(_draw.getActions()));
-		});
+		};
+		if (__heatDraws.ContainsKey(_key)) _back(__heatDraws[_key]);
+		else loadHeatDraw(_key, _back);
 	}
 
 	/// <summary>
@@ -1279,11 +1562,49 @@ public class BSAdminApp : BSApp
 	}
 
 	/// <summary>
-	/// Stores the local plan of _key.
+	/// Stores the local plan of _key. The first round of a division's plan (not a single game's)
+	/// is drawn first while none of its heats has started: the division's main-list participants,
+	/// by seed, go where the round's seeding places their seeds.
 	/// </summary>
 	public void heatMgr_save(string _key, Action<int> _callback)
 	{
-		storeUpdate("heatdraws", _key, getHeatDraw(_key).exportToJSON(), ErrorOnly(_callback), true);
+		Action _store = delegate() { storeUpdate("heatdraws", _key, getHeatDraw(_key).exportToJSON(), ErrorOnly(_callback), true); };
+		BSEventDivision _division = getDivision(_key);
+		List<BSEventMgtAction_round> _rounds = getHeatDraw(_key).getRounds();
+		if (_division == null || event_isSingleGame() || _rounds.Count == 0 || HasStarted(_rounds[0]))
+		{
+			_store();
+			return;
+		}
+		participant_getListForEvent(_division.getIdEvent(), _key, false, false, delegate(List<BSOrganizationEventParticipant> _list)
+		{
+			_list.Sort(delegate(BSOrganizationEventParticipant _a, BSOrganizationEventParticipant _b) { return _a.SeedCompareTo(_b, false); });
+			List<BSEventMgtHeatParticipant> _entrants = new List<BSEventMgtHeatParticipant>();
+			for (int _i = 0; _i < _list.Count; _i++)
+			{
+				if (_list[_i].getLabel() == BSOrganizationEventParticipant.Label.main) _entrants.Add(new BSEventMgtHeatParticipant(_list[_i].getIdUser(), _list[_i].getName(), _list[_i].getSeed()));
+			}
+			_rounds[0].buildHeats(_entrants, _division.getJerseyColors(_rounds[0].getNbParticipantsPerHeat()));
+			_store();
+		});
+	}
+
+	/// <summary>
+	/// A heat of the round is running, on hold or over, or has a scored run.
+	/// </summary>
+	protected static bool HasStarted(BSEventMgtAction_round _round)
+	{
+		List<BSEventMgtHeat> _heats = _round.getRoundHeats();
+		for (int _h = 0; _h < _heats.Count; _h++)
+		{
+			if (_heats[_h].getStatus() != BSEventMgtHeat.HeatStatus.pending) return true;
+			List<BSEventMgtHeatParticipant> _participants = _heats[_h].getParticipants();
+			for (int _p = 0; _p < _participants.Count; _p++)
+			{
+				if (_participants[_p].getRuns().Count > 0) return true;
+			}
+		}
+		return false;
 	}
 
 	/// <summary>
@@ -1442,7 +1763,90 @@ public class BSAdminApp : BSApp
 					return;
 				}
 			}
-			reply<BSEventMgtHeat>(_callback, null);
+			if (_heats.Count == 0 && event_isSingleGame() && __currentEvent.getDivisions().Count > 0) createSingleGameHeat(_callback);
+			else reply<BSEventMgtHeat>(_callback, null);
+		});
+	}
+
+	/// <summary>
+	/// The game of a single-game event: one round of one heat with the teams of its division (by
+	/// seed, with their rosters), stored as the division's heat draw.
+	/// </summary>
+	protected void createSingleGameHeat(Action<BSEventMgtHeat> _callback)
+	{
+		string _divId = __currentEvent.getDivisions()[0].getId();
+		participant_getListForEvent(__currentEvent.getId(), _divId, false, false, delegate(List<BSOrganizationEventParticipant> _teams)
+		{
+			_teams.Sort(delegate(BSOrganizationEventParticipant _a, BSOrganizationEventParticipant _b) { return _a.getSeed().CompareTo(_b.getSeed()); });
+			loadEntrants(_teams, new List<BSEventMgtHeatParticipant>(), delegate(List<BSEventMgtHeatParticipant> _entrants)
+			{
+				BSHeatDrawData _draw = new BSHeatDrawData(_divId, __currentEvent.getId());
+				__heatDraws[_divId] = _draw;
+				BSEventMgtAction_round _round = new BSEventMgtAction_round(_divId, BSEventMgtScoringRules.ScoringType.classic, 1);
+				_draw.addAction(_round);
+				_round.buildHeats(_entrants, null);
+				heatMgr_save(_divId, delegate(int _error) { _callback(_error == ERROR_NONE ? _round.getRoundHeatAt(0) : null); });
+			});
+		});
+	}
+
+	protected void loadEntrants(List<BSOrganizationEventParticipant> _teams, List<BSEventMgtHeatParticipant> _entrants, Action<List<BSEventMgtHeatParticipant>> _then)
+	{
+		if (_entrants.Count == _teams.Count)
+		{
+			_then(_entrants);
+			return;
+		}
+		BSOrganizationEventParticipant _team = _teams[_entrants.Count];
+		roster_get(_team.getIdUser(), delegate(List<BSUserRoster> _roster)
+		{
+			BSEventMgtHeatParticipant _entrant = new BSEventMgtHeatParticipant(_team.getUser(), _team.getSeed());
+			_entrant.getRoster(false).AddRange(_roster);
+			_entrants.Add(_entrant);
+			loadEntrants(_teams, _entrants, _then);
+		});
+	}
+
+	/// <summary>
+	/// A heat of a division's stored heat draw, named by getHeatLabel, with its round; nulls when
+	/// not found.
+	/// </summary>
+	public void heat_get(string _divisionId, string _heatId, Action<BSEventMgtHeat, BSEventMgtAction_round> _callback)
+	{
+		loadHeatDraw(_divisionId, delegate(BSHeatDrawData _draw)
+		{
+			List<BSEventMgtAction> _actions = _draw.getActions();
+			for (int _a = 0; _a < _actions.Count; _a++)
+			{
+				BSEventMgtAction_round _round = _actions[_a] as BSEventMgtAction_round;
+				List<BSEventMgtHeat> _heats = _round != null ? _round.getRoundHeats() : new List<BSEventMgtHeat>();
+				for (int _h = 0; _h < _heats.Count; _h++)
+				{
+					if (_heats[_h].getId() != _heatId) continue;
+					_heats[_h].setName(getHeatLabel(_heats[_h]));
+					reply<BSEventMgtHeat, BSEventMgtAction_round>(_callback, _heats[_h], _round);
+					return;
+				}
+			}
+			reply<BSEventMgtHeat, BSEventMgtAction_round>(_callback, null, null);
+		});
+	}
+
+	/// <summary>
+	/// Stores a heat in its division's stored heat draw, in place of the heat of that id.
+	/// </summary>
+	public void heat_save(BSEventMgtHeat _heat, Action<int> _callback)
+	{
+		heat_get(_heat.getDivisionId(), _heat.getId(), delegate(BSEventMgtHeat _stored, BSEventMgtAction_round _round)
+		{
+			if (_stored == null)
+			{
+				reply<int>(_callback, ERROR_UNKNOWN);
+				return;
+			}
+			List<BSEventMgtHeat> _heats = _round.getRoundHeats();
+			_heats[_heats.IndexOf(_stored)] = _heat;
+			heatMgr_save(_heat.getDivisionId(), _callback);
 		});
 	}
 

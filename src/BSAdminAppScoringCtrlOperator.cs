@@ -1,10 +1,12 @@
+using System;
 using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
 /// Scoring of one heat driven by an operator widget on screen: it starts the heat for its duration
-/// with the number of judges taking part. Subclasses tell the judges' number (getNbJudgesOverride)
-/// and may ask before starting (startHeat).
+/// (minutes) with the number of judges taking part. Subclasses tell the judges' number
+/// (getNbJudgesOverride) and may ask before starting (startHeat). The heat runs until its operator
+/// stops it.
 /// </summary>
 public class BSAdminAppScoringCtrlOperator : BSAdminAppScoringCtrl
 {
@@ -19,6 +21,10 @@ public class BSAdminAppScoringCtrlOperator : BSAdminAppScoringCtrl
 	{
 		__widget = _widget;
 	}
+
+	public MonoBehaviour getWidgetObject() { return __widget; }
+
+	public bool isRunning() { return __running; }
 
 	//----------------------------------------------------------------------------------------------------
 	/// <summary>
@@ -37,13 +43,24 @@ public class BSAdminAppScoringCtrlOperator : BSAdminAppScoringCtrl
 	}
 
 	/// <summary>
-	/// Marks the heat as running for _duration with _nbJudges judges; the scoring of the running heat
-	/// comes with the judging job.
+	/// Runs the heat for _duration with _nbJudges judges: it is stored as running.
 	/// </summary>
 	protected void startHeatRaw(int _duration, int _nbJudges)
 	{
 		__running = true;
 		__duration = _duration;
 		__nbJudges = _nbJudges;
+		__heat.setStatus(BSEventMgtHeat.HeatStatus.running);
+		save();
+	}
+
+	/// <summary>
+	/// Ends the heat: stored as finished.
+	/// </summary>
+	public void stopHeat(Action<int> _callback = null)
+	{
+		__running = false;
+		__heat.setStatus(BSEventMgtHeat.HeatStatus.finished);
+		save(_callback);
 	}
 }

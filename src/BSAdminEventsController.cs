@@ -41,7 +41,15 @@ public class BSAdminEventsController : BSAdminAppScreenPageListCtrl {
 		getUICtrl().showPage_event_admin(true, _item.getId(), true);
 	}
 
+	/// <summary>
+	/// Asks whether the new one is a real or a test one (test ones take ghost participants).
+	/// </summary>
 	public void onBtnAdd() {
-		getUICtrl().showPage_event_add(isTour(), false);
+		Dictionary<string, string> _options = new Dictionary<string, string>();
+		_options.Add("0", ISLocalization.Localize("admin_event_list_add_normal", ""));
+		_options.Add("1", ISLocalization.Localize("admin_event_list_add_test", ""));
+		getUICtrl().popupInputDropDown("admin_event_list_popup_add_title", "admin_event_list_popup_add_lbl", _options, "", delegate(bool _ok, string _type) {
+			if(_ok) getUICtrl().showPage_event_add(isTour(), _type == "1");
+		}, false, true);
 	}
 }

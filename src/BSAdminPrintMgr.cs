@@ -25,7 +25,8 @@ public class BSAdminPrintMgr
 	}
 
 	/// <summary>
-	/// Print menu of the selected event: heat draw of the selected division, or the schedule.
+	/// Print menu of the selected event: heat draw of the selected division, a heat not validated
+	/// yet, or the schedule.
 	/// </summary>
 	public void open()
 	{
@@ -34,6 +35,7 @@ public class BSAdminPrintMgr
 		{
 			_options.Add("heatdraw", ISLocalization.Localize("print_menu_heatdraw", ""));
 		}
+		_options.Add("heat", ISLocalization.Localize("print_menu_heat", ""));
 		_options.Add("schedule", ISLocalization.Localize("print_menu_schedule", ""));
 		__ui.popupInputDropDown("print_menu_title", "print_menu_label", _options, "", delegate(bool _ok, string _choice)
 		{
@@ -45,6 +47,13 @@ public class BSAdminPrintMgr
 			if (_choice == "heatdraw")
 			{
 				print_heatDraw(__ui.getSelectedEvent(), __ui.getSelectedEventDivision(), _done);
+			}
+			else if (_choice == "heat")
+			{
+				__ui.popupInputEventActiveHeats("print_menu_title", "print_menu_heat", delegate(bool _chosen, string _idDivision, string _idHeat)
+				{
+					if (_chosen) __app.heat_get(_idDivision, _idHeat, delegate(BSEventMgtHeat _heat, BSEventMgtAction_round _round) { print_heat(_heat, _done); });
+				}, true);
 			}
 			else
 			{
@@ -109,10 +118,10 @@ public class BSAdminPrintMgr
 	protected void appendHeat(StringBuilder _sb, BSEventMgtHeat _heat)
 	{
 		_sb.Append(_heat.getName()).Append('\n');
-		List<BSEventMgtHeatParticipant> _participants = _heat.getParticipants();
+		List<BSEventMgtHeatParticipant> _participants = _heat.computeRanking();
 		for (int _i = 0; _i < _participants.Count; _i++)
 		{
-			_sb.Append("  ").Append(BSAppUI.FormatHeatParticipantName(_participants[_i], true)).Append('\n');
+			_sb.Append("  ").Append(BSAdminAppScoringWidget_judgeOperator.BuildRiderLine(_heat, _participants[_i])).Append('\n');
 		}
 		_sb.Append('\n');
 	}

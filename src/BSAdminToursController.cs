@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// The tour list: the event list in tour mode; a click opens the tour's menu and Add creates a
 /// tour.
@@ -17,11 +15,8 @@ public class BSAdminToursController : BSAdminEventsController {
 		return(true);
 	}
 
-	/// <summary>
-	/// No app call lists the organization's tours yet (tours job), so the list stays empty.
-	/// </summary>
 	protected override void reloadContentRaw(bool _manualReload = false) {
-		reloadContent_back<BSTour>(new List<BSTour>());
+		getApp().admin_getListOfTours(reloadContent_back<BSTour>);
 	}
 
 	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {

@@ -837,15 +837,17 @@ public class BSApp : ISApplication
 		{
 			if (_isNew) AddField(_f, "", BSDataFieldDescriptor.CreateText("id", "form_field_id", "", BSFormField.Type.StandardText, InputField.ContentType.Alphanumeric, true, ""));
 			AddField(_f, "", BSDataFieldDescriptor.CreateText("name", "form_field_name", "", BSFormField.Type.Name, InputField.ContentType.Standard, true, ""));
+			AddField(_f, "", BSDataFieldDescriptor.CreateDate("date_start", "form_field_date_start", BSFormField.Type.Date, DateTime.Today));
+			AddField(_f, "", BSDataFieldDescriptor.CreateDate("date_end", "form_field_date_end", BSFormField.Type.Date, DateTime.Today));
 			if (_object is BSEvent)
 			{
-				AddField(_f, "", BSDataFieldDescriptor.CreateDate("date_start", "form_field_date_start", BSFormField.Type.Date, DateTime.Today));
-				AddField(_f, "", BSDataFieldDescriptor.CreateDate("date_end", "form_field_date_end", BSFormField.Type.Date, DateTime.Today));
 				AddField(_f, "", BSDataFieldDescriptor.CreateText("location_name", "form_field_location", "", BSFormField.Type.StandardText, InputField.ContentType.Standard, true, ""));
-				if (_isNew && !_moreData.ContainsKey("event_dont_ask_type"))
+				// A type not asked (light organization, import) is kept; a single game still gets its division fields.
+				bool _askType = !_moreData.ContainsKey("event_dont_ask_type");
+				if (_isNew && (_askType || (_object as BSEvent).isSingleGame()))
 				{
 					Dictionary<string, string> _types = new Dictionary<string, string>();
-					_types.Add("0", ISLocalization.Localize("event_add_form_type_normal", ""));
+					if (_askType) _types.Add("0", ISLocalization.Localize("event_add_form_type_normal", ""));
 					_types.Add("1", ISLocalization.Localize("event_add_form_type_singlegame", ""));
 					AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("event_type", "form_field_event_type", _types, true, "0"));
 					AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("division_id_sport", "form_field_sport", _sports, true, Sport.soccer.ToString()));
@@ -874,8 +876,8 @@ public class BSApp : ISApplication
 		{
 			AddField(_f, "form_page_org_info", BSDataFieldDescriptor.CreateText("name", "form_field_name", "", BSFormField.Type.Name, InputField.ContentType.Standard, true, ""));
 			AddField(_f, "form_page_org_info", BSDataFieldDescriptor.CreateText("email", "form_field_email", "", BSFormField.Type.StandardText, InputField.ContentType.EmailAddress, true, ""));
-			AddField(_f, "form_page_org_info", BSDataFieldDescriptor.CreateText("phone_number", "form_field_phone", "", BSFormField.Type.StandardText, InputField.ContentType.Standard, true, ""));
-			AddField(_f, "form_page_org_info", BSDataFieldDescriptor.CreateText("website", "form_field_website", "", BSFormField.Type.StandardText, InputField.ContentType.Standard, true, ""));
+			AddField(_f, "form_page_org_info", BSDataFieldDescriptor.CreateText("phone_number", "form_field_phone", "", BSFormField.Type.StandardText, InputField.ContentType.Standard, false, ""));
+			AddField(_f, "form_page_org_info", BSDataFieldDescriptor.CreateText("website", "form_field_website", "", BSFormField.Type.StandardText, InputField.ContentType.Standard, false, ""));
 			AddField(_f, "form_page_org_payment", BSDataFieldDescriptor.CreateText("payment_currency", "form_field_currency", "", BSFormField.Type.StandardText, InputField.ContentType.Standard, true, ""));
 		}
 		else if (_object is BSOrganizationDivision)
@@ -883,9 +885,15 @@ public class BSApp : ISApplication
 			AddField(_f, "", BSDataFieldDescriptor.CreateText("id_ageclass", "form_field_ageclass", "", BSFormField.Type.StandardText, InputField.ContentType.Alphanumeric, true, ""));
 			AddField(_f, "", BSDataFieldDescriptor.CreateText("name", "form_field_name", "", BSFormField.Type.Name, InputField.ContentType.Standard, true, ""));
 		}
-		else if (_object is BSOrganizationReward || _object is BSMembership || _object is BSMembershipType)
+		else if (_object is BSOrganizationReward || _object is BSMembership || _object is BSMembershipType || _object is BSOrganizationTplHeatDraw)
 		{
 			AddField(_f, "", BSDataFieldDescriptor.CreateText("name", "form_field_name", "", BSFormField.Type.Name, InputField.ContentType.Standard, true, ""));
+			if (_object is BSOrganizationTplHeatDraw)
+			{
+				Dictionary<string, string> _types = new Dictionary<string, string>();
+				foreach (BSEventMgtScoringRules.ScoringType _type in Enum.GetValues(typeof(BSEventMgtScoringRules.ScoringType))) _types.Add(_type.ToString(), "common_scoring_type_" + _type);
+				AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("scoring_type", "form_field_scoring_type", _types, true, "classic"));
+			}
 			if (_object is BSOrganizationReward) AddField(_f, "", BSDataFieldDescriptor.CreateInt("amount", "form_field_amount", "", true, 0, true, 0, -1));
 			if (_object is BSMembership)
 			{
@@ -893,6 +901,11 @@ public class BSApp : ISApplication
 				AddField(_f, "", BSDataFieldDescriptor.CreateDate("date_end", "form_field_date_end", BSFormField.Type.Date, DateTime.Today.AddYears(1)));
 			}
 			if (_object is BSMembershipType) AddField(_f, "", BSDataFieldDescriptor.CreateInt("price", "form_field_price", "", true, 0, true, 0, -1));
+		}
+		else if (_object is BSTourDivisionStop || _object is BSUserMembership)
+		{
+			string _id = _object is BSTourDivisionStop ? "id_division" : "id_membership_type";
+			AddField(_f, "", BSDataFieldDescriptor.CreateDropdown(_id, "form_field_" + _id, _moreData["options"] as Dictionary<string, string>, true, "", false));
 		}
 		else if (_object is BSEventRegDiscount)
 		{

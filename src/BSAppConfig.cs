@@ -31,20 +31,22 @@ public static class BSAppConfig
 	}
 
 	/// <summary>
-	/// URL of an entity image: "{server}images/{entity}/{profile|banner}_{id}.jpg". The cache and size
-	/// flags change nothing on the stand-in server.
+	/// URL of an entity image: "{server}images/{entity}/{profile|banner}_{id}.jpg"; a competition's
+	/// images are its event's (uploaded under "events"). The cache and size flags change nothing on
+	/// the stand-in server.
 	/// </summary>
 	public static string CreateS3ImageURL(string _id, BSImg.S3Image _image, BSImg.S3Entity _entity, bool _useCache, int _size = -1, bool _noCache = false)
 	{
-		return GetServerURL() + "images/" + _entity.ToString() + "/" + _image.ToString() + "_" + _id + ".jpg";
+		string _folder = (_entity == BSImg.S3Entity.competition) ? BSImg.S3Entity.events.ToString() : _entity.ToString();
+		return GetServerURL() + "images/" + _folder + "/" + _image.ToString() + "_" + _id + ".jpg";
 	}
 
 	/// <summary>
-	/// Upload bucket for images.
+	/// Upload bucket for images: the server root (the uploaded keys start with "images/").
 	/// </summary>
 	public static string GetAWSS3BucketVideoURL()
 	{
-		return GetServerURL() + "images/";
+		return GetServerURL();
 	}
 
 	public static DateTime Now()

@@ -280,7 +280,7 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 	/// <summary>
 	/// Types a value into a field.
 	/// </summary>
-	public void setFormValue(string _id, string _value)
+	public override void setFormValue(string _id, string _value)
 	{
 		BSFormField field = getField(_id);
 		if (field == null)

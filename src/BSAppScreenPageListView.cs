@@ -43,7 +43,7 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 
 	/// <summary>
 	/// Adds a row showing _item (prefab default: getPrefabName(); layout default: the page's);
-	/// a click on it calls onItemClicked(_item). Null when isItemValid refuses the item.
+	/// a click on it calls onItemClicked with the row's item. Null when isItemValid refuses the item.
 	/// </summary>
 	public BSListItem addItem<T>(T _item, string _prefab = null, ISUIVerticalLayout _layout = null, bool _visible = true, bool _b5 = true, ISUIListItem.Type _type = ISUIListItem.Type.item, string _id = "", string _objectType = "", string _parentId = "")
 	{
@@ -62,8 +62,8 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 		layout.addItem(go, true, _type);
 		__rowLayouts[script] = layout;
 		script.setItem(_item);
-		T item = _item;
-		script.onClick.AddListener(delegate () { onItemClicked(item); });
+		// The click hands over the row's item of the moment (setItem may have replaced it).
+		script.onClick.AddListener(delegate () { onItemClicked(script.getItem()); });
 		__items.Add(script);
 		processAddedItem(_item, script);
 		return script;

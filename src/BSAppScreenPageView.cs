@@ -20,4 +20,15 @@ public class BSAppScreenPageView : ISUIScreenView
 		__marginBottom = _bottom;
 		__marginTop = _top;
 	}
+
+	/// <summary>
+	/// Types a value into the field of that id under the page (a search field…).
+	/// </summary>
+	public virtual void setFormValue(string _id, string _value)
+	{
+		foreach (BSFormField _field in GetComponentsInChildren<BSFormField>(true))
+		{
+			if (_field.getId() == _id) _field.setValue(_value);
+		}
+	}
 }

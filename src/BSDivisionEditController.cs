@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Form screen that edits the selected division of the selected event (same form as the add
-/// screen).
+/// screen), with a button that deletes it.
 /// </summary>
 public class BSDivisionEditController : BSAdminAppScreenPageFormCtrl {
 
@@ -16,14 +16,28 @@ public class BSDivisionEditController : BSAdminAppScreenPageFormCtrl {
 		initHeaders();
 
 		getView().showScreen();
-		if(__item != null) getView().initForObject(__item, false);
+		if(__item != null) {
+			getView().initForObject(__item, false);
+			getView().addButton("division_edit_btn_delete", onBtnDelete);
+		}
 
 		__app.onScreenOpened(getScreenCode(), getUICtrl().getSelectedEventDivision());
 	}
 
-	/// <summary>
-	/// Saving and deleting a division need their app calls, which come with the division job.
-	/// </summary>
 	protected override void applyChanges(Dictionary<string, string> _values) {
+		getApp().admin_editEventDivision(__item.getId(), _values, delegate(int _error) {
+			if(_error == 0) gotoPreviousScreen();
+			else getUICtrl().popupInformation("division_edit_popup_error_title", "division_edit_popup_error_content");
+		});
+	}
+
+	public void onBtnDelete() {
+		getUICtrl().popupQuestion("division_edit_popup_delete_title", "division_edit_popup_delete_content", delegate(bool _ok) {
+			if(!_ok) return;
+			getApp().admin_deleteEventDivision(__item.getId(), delegate(int _error) {
+				if(_error == 0) gotoPreviousScreen();
+				else getUICtrl().popupInformation("division_edit_popup_error_title", "division_edit_popup_error_content");
+			});
+		});
 	}
 }

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Lists the divisions of the selected event. A click asks what to open for that division: its
-/// participants, its heat draw, its rounds, or its edit form. Add opens the templates page.
+/// participants, its heat draw, its rounds, or its edit form. Add opens the templates page or the
+/// form of one division.
 /// </summary>
 public class BSEventDivisionsController : BSAdminAppScreenPageListCtrl {
 	public const string ACTION_PARTICIPANTS			= "participants";
@@ -29,7 +30,10 @@ public class BSEventDivisionsController : BSAdminAppScreenPageListCtrl {
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {
-		getApp().event_getDivisions(__id, _manualReload, false, reloadContent_back<BSEventDivision>);
+		// The event is reloaded with its divisions, so the division screens opened from here see them.
+		getApp().event_getInfo(__id, true, _manualReload, delegate(BSEvent _event) {
+			reloadContent_back<BSEventDivision>(_event != null ? _event.getDivisions() : null);
+		});
 	}
 
 	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {
@@ -57,7 +61,17 @@ public class BSEventDivisionsController : BSAdminAppScreenPageListCtrl {
 		}, false, true);
 	}
 
+	/// <summary>
+	/// Divisions are added from the organization's templates, or one by one.
+	/// </summary>
 	public void onBtnAdd() {
-		getUICtrl().showPage_division_addMulti(true);
+		Dictionary<string, string> _options = new Dictionary<string, string>();
+		_options.Add("templates", ISLocalization.Localize("event_divisions_add_templates", ""));
+		_options.Add("one", ISLocalization.Localize("event_divisions_add_one", ""));
+		getUICtrl().popupInputDropDown("event_divisions_popup_add_title", "event_divisions_popup_add_lbl", _options, "", delegate(bool _ok, string _how) {
+			if(!_ok) return;
+			if(_how == "one") getUICtrl().showPage_division_add(__id);
+			else getUICtrl().showPage_division_addMulti(true);
+		}, false, true);
 	}
 }

@@ -36,19 +36,17 @@ public class BSEventEditController : BSAdminAppScreenPageFormCtrl {
 		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
 	}
 
-	/// <summary>
-	/// An event is saved with admin_editEvent; saving a tour needs its app call, which comes with
-	/// the tours job.
-	/// </summary>
 	protected override void applyChanges(Dictionary<string, string> _values) {
-		if(__isTour || __item == null) return;
+		if(__item == null) return;
 
-		getApp().admin_editEvent(__item.getId(), _values, delegate(int _error) {
+		System.Action<int> _back = delegate(int _error) {
 			if(_error == 0) {
 				gotoPreviousScreen();
 			} else {
 				getUICtrl().popupInformation("event_edit_popup_error_title", "event_edit_popup_error_content");
 			}
-		});
+		};
+		if(__isTour) getApp().tour_edit(__item.getId(), _values, _back);
+		else getApp().admin_editEvent(__item.getId(), _values, _back);
 	}
 }

@@ -7,8 +7,8 @@ using System.Collections.Generic;
 ///
 /// Ranking (computeRanking): a run's score is the average of the judges' scores of that run; a
 /// participant's total is the sum of its best N runs (N = the rules' number of runs counted,
-/// default 2). A participant's first interference halves its lowest counted run, a second one
-/// removes it. Participants are ranked by total, higher first; ties go to the better best run,
+/// default 2), less its deductions. A participant's first interference halves its lowest counted
+/// run, a second one removes it. Participants are ranked by total, higher first; ties go to the better best run,
 /// then to the better second run ..., then to the lower seed. Forced ranks (1-based, 0 = none)
 /// then put their participants at those places and the others fill the free places in order.
 /// </summary>
@@ -41,6 +41,10 @@ public class BSEventMgtHeat : BSEntity
 	/// Forced rank of each participant, in participant order; 0 = not forced.
 	/// </summary>
 	protected List<int> __forcedRanks = new List<int>();
+	/// <summary>
+	/// Play-by-play of a game, in order: "team index;play id;player user id".
+	/// </summary>
+	protected List<string> __plays = new List<string>();
 
 	// ======================================================
 	// CONSTRUCT
@@ -89,6 +93,7 @@ public class BSEventMgtHeat : BSEntity
 			__interferences.Add(new BSEventMgtHeatInterference(iarr[i]));
 		}
 		__forcedRanks = ISString.DeserializeListToInt(ISAWS.GetValueFromJSON(_json, "forced_ranks"));
+		__plays = ReadStringList(_json, "plays");
 	}
 
 	override public JSONObject exportToJSON()
@@ -111,6 +116,7 @@ public class BSEventMgtHeat : BSEntity
 		}
 		json.AddField("interferences", iarr);
 		json.AddField("forced_ranks", ISString.Serialize(__forcedRanks));
+		json.AddField("plays", ExportStringList(__plays));
 		return json;
 	}
 
@@ -216,6 +222,11 @@ public class BSEventMgtHeat : BSEntity
 		return nb;
 	}
 
+	public List<string> getPlays()
+	{
+		return __plays;
+	}
+
 	/// <summary>
 	/// Forced rank per participant in participant order (1-based, 0 = not forced).
 	/// </summary>
@@ -271,12 +282,12 @@ public class BSEventMgtHeat : BSEntity
 	}
 
 	/// <summary>
-	/// The participant's total: sum of its counted scores.
+	/// The participant's total: sum of its counted scores, less its deductions.
 	/// </summary>
 	public float getTotal(BSEventMgtHeatParticipant _participant)
 	{
 		List<float> counted = getCountedScores(_participant);
-		float total = 0f;
+		float total = -_participant.getDeductionsTotal();
 		for (int i = 0; i < counted.Count; ++i) {
 			total += counted[i];
 		}
@@ -293,13 +304,8 @@ public class BSEventMgtHeat : BSEntity
 		Dictionary<BSEventMgtHeatParticipant, List<float>> counted = new Dictionary<BSEventMgtHeatParticipant, List<float>>();
 		Dictionary<BSEventMgtHeatParticipant, float> totals = new Dictionary<BSEventMgtHeatParticipant, float>();
 		for (int i = 0; i < natural.Count; ++i) {
-			List<float> scores = getCountedScores(natural[i]);
-			float total = 0f;
-			for (int k = 0; k < scores.Count; ++k) {
-				total += scores[k];
-			}
-			counted[natural[i]] = scores;
-			totals[natural[i]] = total;
+			counted[natural[i]] = getCountedScores(natural[i]);
+			totals[natural[i]] = getTotal(natural[i]);
 		}
 		natural.Sort(delegate (BSEventMgtHeatParticipant a, BSEventMgtHeatParticipant b) {
 			if (totals[a] != totals[b]) {

@@ -23,6 +23,8 @@ public class BSEventMgtHeatParticipant : BSObject
 	protected Dictionary<string, string> __lineup = new Dictionary<string, string>();
 	protected int __rank;
 	protected float __total;
+	protected List<string> __deductions = new List<string>();
+	protected string __workoutFinal = "";
 
 	// ======================================================
 	// CONSTRUCT
@@ -91,6 +93,8 @@ public class BSEventMgtHeatParticipant : BSObject
 		}
 		__rank = ISAWS.GetValueFromJSONToInt(_json, "rank");
 		__total = ISAWS.GetValueFromJSONToFloat(_json, "total");
+		__deductions = ReadStringList(_json, "deductions");
+		__workoutFinal = ISAWS.GetValueFromJSON(_json, "workout_final");
 
 		__runs.Clear();
 		List<JSONObject> rarr = ReadArray(_json, "runs");
@@ -128,6 +132,8 @@ public class BSEventMgtHeatParticipant : BSObject
 		}
 		json.AddField("rank", __rank);
 		json.AddField("total", __total);
+		json.AddField("deductions", ExportStringList(__deductions));
+		json.AddField("workout_final", __workoutFinal);
 
 		JSONObject runs = new JSONObject(JSONObject.Type.ARRAY);
 		for (int i = 0; i < __runs.Count; ++i) {
@@ -285,6 +291,36 @@ public class BSEventMgtHeatParticipant : BSObject
 	{
 		__rank = _rank;
 		__total = _total;
+	}
+
+	/// <summary>
+	/// Deductions called by the head judge, as "name;points"; their points come off the total.
+	/// </summary>
+	public List<string> getDeductions()
+	{
+		return __deductions;
+	}
+
+	public int getDeductionsTotal()
+	{
+		int points = 0;
+		for (int i = 0; i < __deductions.Count; ++i) {
+			points += ISString.ParseInt(__deductions[i].Substring(__deductions[i].LastIndexOf(';') + 1), 0);
+		}
+		return points;
+	}
+
+	/// <summary>
+	/// Final result of a workout: repetitions, time and tie-break time ("" when none).
+	/// </summary>
+	public string getWorkoutFinal()
+	{
+		return __workoutFinal;
+	}
+
+	public void setWorkoutFinal(int _reps, float _time, float _timeTieBreaker)
+	{
+		__workoutFinal = _reps.ToString() + " / " + FloatToString(_time) + " / " + FloatToString(_timeTieBreaker);
 	}
 
 	// ======================================================

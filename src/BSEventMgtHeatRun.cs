@@ -11,6 +11,7 @@ public class BSEventMgtHeatRun : BSObject
 
 	protected int __index;
 	protected List<float> __judgeScores = new List<float>();
+	protected List<string> __tricks = new List<string>();
 
 	// ======================================================
 	// CONSTRUCT
@@ -39,6 +40,7 @@ public class BSEventMgtHeatRun : BSObject
 		for (int i = 0; i < arr.Count; ++i) {
 			__judgeScores.Add((arr[i].type == JSONObject.Type.NUMBER) ? (float)arr[i].n : ISString.ParseFloat(arr[i].str, -1f));
 		}
+		__tricks = ReadStringList(_json, "tricks");
 	}
 
 	override public JSONObject exportToJSON()
@@ -50,12 +52,26 @@ public class BSEventMgtHeatRun : BSObject
 			arr.Add(JSONObject.Create(__judgeScores[i]));
 		}
 		json.AddField("scores", arr);
+		json.AddField("tricks", ExportStringList(__tricks));
 		return json;
 	}
 
 	public int getIndex()
 	{
 		return __index;
+	}
+
+	/// <summary>
+	/// The tricks of the run (keys of the rules' tricks), in order.
+	/// </summary>
+	public List<string> getTricks()
+	{
+		return __tricks;
+	}
+
+	public void setTricks(List<string> _tricks)
+	{
+		__tricks = new List<string>(_tricks);
 	}
 
 	/// <summary>

@@ -10,6 +10,7 @@ public class BSEventMgtScoringRules_judging : BSEventMgtScoringRules
 	public new const string OBJECT_TYPE = "EventMgtScoringRulesJudging";
 
 	protected List<string> __runCategories = new List<string>();
+	protected List<string> __tricks = new List<string>();
 
 	// ======================================================
 	// CONSTRUCT
@@ -32,12 +33,14 @@ public class BSEventMgtScoringRules_judging : BSEventMgtScoringRules
 	{
 		base.initFromJSON(_json);
 		__runCategories = ReadStringList(_json, "run_categories");
+		__tricks = ReadStringList(_json, "tricks");
 	}
 
 	override public JSONObject exportToJSON()
 	{
 		JSONObject json = base.exportToJSON();
 		json.AddField("run_categories", ExportStringList(__runCategories));
+		json.AddField("tricks", ExportStringList(__tricks));
 		return json;
 	}
 
@@ -45,6 +48,7 @@ public class BSEventMgtScoringRules_judging : BSEventMgtScoringRules
 	{
 		Dictionary<string, string> _values = base.getValues();
 		_values.Add("run_categories", ISString.Serialize(__runCategories));
+		_values.Add("tricks", ISString.Serialize(__tricks));
 		return _values;
 	}
 
@@ -52,6 +56,19 @@ public class BSEventMgtScoringRules_judging : BSEventMgtScoringRules
 	{
 		base.setValues(_values);
 		if (_values.ContainsKey("run_categories")) __runCategories = ISString.DeserializeList(_values["run_categories"]);
+		if (_values.ContainsKey("tricks")) __tricks = ISString.DeserializeList(_values["tricks"]);
+	}
+
+	/// <summary>
+	/// The tricks a run may hold ("tricks"): key → localized name.
+	/// </summary>
+	public Dictionary<string, string> getTricks()
+	{
+		Dictionary<string, string> tricks = new Dictionary<string, string>();
+		for (int i = 0; i < __tricks.Count; ++i) {
+			tricks[__tricks[i]] = ISLocalization.Localize(__tricks[i]);
+		}
+		return tricks;
 	}
 
 	/// <summary>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Registration discounts of an event; edit and delete act on the one selected item, Add opens the
-/// discount form for this event. Listing and deleting come with the registration job.
+/// discount form for this event.
 /// </summary>
 public class BSEventRegDiscountListController : BSAdminAppScreenPageListCtrl {
 	public const string PARAM_ID					= "id";
@@ -49,11 +49,16 @@ public class BSEventRegDiscountListController : BSAdminAppScreenPageListCtrl {
 		_addParams.Add("type", __type);
 		getUICtrl().initTopBarActionBtn(BSTopBarController.BtnAction.Add, "page_event_reg_discount_add", "right", _addParams);
 
-		__selectedItem = null;
 		getView().open();
-		getView().activateMenu(false);
 
 		__app.onScreenOpened(getScreenCode(), __id);
+		reloadContent(false);
+	}
+
+	protected override void reloadContentRaw(bool _manualReload = false) {
+		__selectedItem = null;
+		getView().activateMenu(false);
+		getApp().eventReg_getDiscounts(__id, __type, reloadContent_back<BSEventRegDiscount>);
 	}
 
 	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {
@@ -67,10 +72,15 @@ public class BSEventRegDiscountListController : BSAdminAppScreenPageListCtrl {
 		getUICtrl().showPage_eventReg_editDiscount(__selectedItem);
 	}
 
-	/// <summary>
-	/// Deleting a discount needs its app call, which comes with the registration job.
-	/// </summary>
 	public void onBtnDelete() {
 		if(__selectedItem == null) return;
+		string _id = __selectedItem.getId();
+		getUICtrl().popupQuestion("event_reg_discount_list_delete_confirm_title", "event_reg_discount_list_delete_confirm_content", delegate(bool _ok) {
+			if(!_ok) return;
+			getApp().eventReg_deleteDiscount(_id, delegate(int _error) {
+				if(_error != 0) getUICtrl().popupInformation("event_reg_discount_list_popup_error_title", "event_reg_discount_list_popup_error_content");
+				reloadContent(true);
+			});
+		});
 	}
 }

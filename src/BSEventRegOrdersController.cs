@@ -1,12 +1,13 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Registration orders of an event, with a settings menu in the top bar (popup_event_reg_orders).
-/// The orders and the menu entries come with the registration job.
+/// Registration orders of an event, with a settings menu in the top bar (popup_event_reg_orders)
+/// that exports them.
 /// </summary>
 public class BSEventRegOrdersController : BSAdminAppScreenPageListCtrl {
 	public const string PARAM_ID					= "id";
 	public const string PARAM_TYPE					= "type";
+	public const string MENU_ACTION_EXPORT			= "export";
 
 	protected int __type = 0;
 
@@ -37,11 +38,18 @@ public class BSEventRegOrdersController : BSAdminAppScreenPageListCtrl {
 		getView().open();
 
 		__app.onScreenOpened(getScreenCode(), __id);
+		reloadContent(false);
 	}
 
-	/// <summary>
-	/// The settings menu of the orders list; its entries come with the registration job.
-	/// </summary>
+	protected override void reloadContentRaw(bool _manualReload = false) {
+		getApp().eventReg_getOrders(__id, __type, reloadContent_back<BSUserOrder>);
+	}
+
 	public void onBtnMenu() {
+		Dictionary<string, string> _items = new Dictionary<string, string>();
+		_items.Add(MENU_ACTION_EXPORT, ISLocalization.Localize("event_reg_orders_popup_menu_action_export"));
+		getUICtrl().popupInputDropDown("event_reg_orders_popup_menu_title", "event_reg_orders_popup_menu_label", _items, "", delegate(bool _ok, string _action) {
+			if(_ok && _action == MENU_ACTION_EXPORT) getApp().exportData("event_reg_orders_popup_export_title", "event_order", __id);
+		}, false, true);
 	}
 }

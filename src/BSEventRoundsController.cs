@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Lists the rounds of the selected division's heat draw; the view keeps only the rounds. A click
-/// asks whether to open the round's heats or its results.
+/// Lists the rounds of the selected division's stored heat draw (loaded afresh, as other devices
+/// score its heats); the view keeps only the rounds. A click asks whether to open the round's
+/// heats or its results.
 /// </summary>
 public class BSEventRoundsController : BSAdminAppScreenPageListCtrl {
 	public const string ACTION_HEATS				= "heats";
@@ -31,7 +32,7 @@ public class BSEventRoundsController : BSAdminAppScreenPageListCtrl {
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {
-		getApp().heatMgr_getActionsForEvent(__id, reloadContent_back<BSEventMgtAction>);
+		getApp().heatMgr_getDataForEvent(__id, delegate(BSHeatDrawData _draw) { reloadContent_back<BSEventMgtAction>(_draw.getActions()); });
 	}
 
 	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Page content of the event schedule screen.
+/// List view of the event schedule screen: the event's days, then its heats.
 /// </summary>
-public class BSEventScheduleView : BSAppScreenPageContentView {
+public class BSEventScheduleView : BSAppScreenPageListView {
 }

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Summary of an event's results per division; opened after the review with can_validate set,
-/// it also validates them. At this step it opens with its title; the summaries and the validation
-/// come with the validation job.
+/// Summary of an event's results: each division with its final ranking. Opened after the review
+/// with can_validate set, its top-bar button validates them: the reviewed prize money and tour
+/// points are stored and the event's results marked validated.
 /// </summary>
 public class BSEventSummaryController : BSAdminAppScreenPageContentCtrl {
 	public const string PARAM_ID					= "id";
@@ -34,8 +34,37 @@ public class BSEventSummaryController : BSAdminAppScreenPageContentCtrl {
 
 	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
 		initFromParams(_params);
-		initHeaders("");
 		getView().showScreen();
 		__app.onScreenOpened(getScreenCode(), __id);
+		reload();
+	}
+
+	protected void reload() {
+		initHeaders("");
+		if(__canValidate) getUICtrl().initTopBarActionBtnWithCallback(BSTopBarController.BtnAction.SettingsRight, onBtnValidate, "right");
+		getView().m_layout.emptyLayout();
+		getApp().event_getSummary(__id, delegate(List<BSEventMgrModel> _models) {
+			if(!isViewInit()) return;
+			for(int i = 0; i < _models.Count; i++) getView().addDivisionSummary(_models[i]);
+		});
+	}
+
+	/// <summary>
+	/// Asks first; a refusal keeps everything as it is.
+	/// </summary>
+	public void onBtnValidate() {
+		if(!__canValidate) return;
+		getUICtrl().popupQuestion("event_summary_popup_validate_title", "event_summary_popup_validate_content", delegate(bool _ok) {
+			if(!_ok) return;
+			getApp().event_validateResults(__id, delegate(int _error) {
+				if(_error != BSApp.ERROR_NONE) {
+					getUICtrl().popupInformation("event_summary_popup_error_title", "event_summary_popup_error_content");
+					return;
+				}
+				__canValidate = false;
+				getUICtrl().updateCurrentScreenParamsValue(PARAM_CAN_VALIDATE, false);
+				reload();
+			});
+		});
 	}
 }

@@ -3,5 +3,5 @@ using UnityEngine;
 /// <summary>
 /// Page content of the head-judge scoring screen.
 /// </summary>
-public class BSHeadJudgeScoringView : BSAppScreenPageContentView {
+public class BSHeadJudgeScoringView : BSJudgingPageView {
 }

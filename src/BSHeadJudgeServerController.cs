@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Hosts the judging session of the selected event for the judges' devices. At this step it opens with its title; the session comes with the judging job.
+/// Hosts the judging session of the selected event for the crew devices: its address and the crew
+/// connected, out of the judges expected (BSAdminAppConfig.NB_JUDGES_MAX). It leads to the
+/// head-judge scoring, or to the crew page of this device.
 /// </summary>
 public class BSHeadJudgeServerController : BSAdminAppScreenPageContentCtrl {
 
@@ -20,5 +22,22 @@ public class BSHeadJudgeServerController : BSAdminAppScreenPageContentCtrl {
 		initHeaders("");
 		getView().showScreen();
 		__app.onScreenOpened(getScreenCode(), getUICtrl().getSelectedEvent());
+
+		BSJudgingNetworkMgr mgr = getApp().getJudgingMgr();
+		mgr.startServer();
+		List<string> lines = new List<string>();
+		lines.Add(ISLocalization.Localize("headjudge_server_address") + " " + mgr.getAddress());
+		lines.Add(ISLocalization.Localize("headjudge_server_nb_judges") + " " + mgr.getConnectedCrew().Count.ToString() + " / " + BSAdminAppConfig.NB_JUDGES_MAX.ToString());
+		lines.AddRange(mgr.getConnectedCrew());
+		if(mgr.getConnectedCrew().Count == 0) lines.Add(ISLocalization.Localize("headjudge_server_no_crew"));
+		getView().showLines(lines);
+	}
+
+	public void onBtnScoring() {
+		getUICtrl().showPage_scoring(false, true);
+	}
+
+	public void onBtnCrew() {
+		getUICtrl().openEventCrewSelection();
 	}
 }

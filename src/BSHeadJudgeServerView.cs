@@ -3,5 +3,5 @@ using UnityEngine;
 /// <summary>
 /// Page content of the head-judge server screen.
 /// </summary>
-public class BSHeadJudgeServerView : BSAppScreenPageContentView {
+public class BSHeadJudgeServerView : BSJudgingPageView {
 }

@@ -3,5 +3,5 @@ using UnityEngine;
 /// <summary>
 /// Page content of the beach commentator screen.
 /// </summary>
-public class BSJudgeBeachView : BSAppScreenPageContentView {
+public class BSJudgeBeachView : BSJudgingPageView {
 }

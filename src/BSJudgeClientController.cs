@@ -2,17 +2,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A crew member's device waiting for the head judge: it keeps the crew name, role and judge
-/// index (showPage_judgeClient) so that the judging page of that role can open. At this step it
-/// opens with its title; joining the head judge comes with the judging job.
+/// index (showPage_judgeClient), looks for the head judge's session, and opens the judging page
+/// of its role (showPageJudging).
 /// </summary>
-public class BSJudgeClientController : BSAdminAppScreenPageContentCtrl {
-	public const string PARAM_NAME					= "name";
-	public const string PARAM_TYPE					= "type";
-	public const string PARAM_JUDGE_INDEX			= "judge_index";
-
-	protected string __name = "";
-	protected int __type = 0;
-	protected int __judgeIndex = -1;
+public class BSJudgeClientController : BSJudgeRoleController {
 
 	public BSJudgeClientController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
 	}
@@ -21,26 +14,26 @@ public class BSJudgeClientController : BSAdminAppScreenPageContentCtrl {
 		return("page_judge_client");
 	}
 
-	protected BSJudgeClientView getView() {
-		return(__view as BSJudgeClientView);
+	protected override void refresh() {
+		getApp().getJudgingMgr().startClient();
+		base.refresh();
 	}
 
 	/// <summary>
-	/// Back from a judging page the screen opens with no params and keeps the last crew values.
+	/// Changes the crew name and role (crew popup).
 	/// </summary>
-	protected void initFromParams(Dictionary<string, object> _params) {
-		if(_params.ContainsKey(PARAM_NAME)) __name = _params[PARAM_NAME] as string;
-		if(_params.ContainsKey(PARAM_TYPE)) __type = (int)_params[PARAM_TYPE];
-		if(_params.ContainsKey(PARAM_JUDGE_INDEX)) __judgeIndex = (int)_params[PARAM_JUDGE_INDEX];
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_NAME, __name);
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_TYPE, __type);
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_JUDGE_INDEX, __judgeIndex);
+	public void onBtnCrew() {
+		getUICtrl().openEventCrewSelection();
 	}
 
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
-		initHeaders("");
-		getView().showScreen();
-		__app.onScreenOpened(getScreenCode(), "");
+	/// <summary>
+	/// Opens the judging page of the role, with the crew values.
+	/// </summary>
+	public void onBtnJudging() {
+		Dictionary<string, object> _params = new Dictionary<string, object>();
+		_params.Add(PARAM_NAME, __name);
+		_params.Add(PARAM_TYPE, __type);
+		_params.Add(PARAM_JUDGE_INDEX, __judgeIndex);
+		getUICtrl().showPageJudging(__type, _params);
 	}
 }

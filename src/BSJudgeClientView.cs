@@ -3,5 +3,5 @@ using UnityEngine;
 /// <summary>
 /// Page content of the judge client screen.
 /// </summary>
-public class BSJudgeClientView : BSAppScreenPageContentView {
+public class BSJudgeClientView : BSJudgingPageView {
 }

@@ -3,5 +3,5 @@ using UnityEngine;
 /// <summary>
 /// Page content of the play-by-play judge screen.
 /// </summary>
-public class BSJudgePbpView : BSAppScreenPageContentView {
+public class BSJudgePbpView : BSJudgingPageView {
 }

@@ -3,5 +3,5 @@ using UnityEngine;
 /// <summary>
 /// Page content of the priority judge screen.
 /// </summary>
-public class BSJudgePriorityView : BSAppScreenPageContentView {
+public class BSJudgePriorityView : BSJudgingPageView {
 }

@@ -3,5 +3,5 @@ using UnityEngine;
 /// <summary>
 /// Page content of the replay operator screen.
 /// </summary>
-public class BSJudgeReplayOperatorView : BSAppScreenPageContentView {
+public class BSJudgeReplayOperatorView : BSJudgingPageView {
 }

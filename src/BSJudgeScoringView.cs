@@ -3,5 +3,5 @@ using UnityEngine;
 /// <summary>
 /// Page content of the judge scoring screen.
 /// </summary>
-public class BSJudgeScoringView : BSAppScreenPageContentView {
+public class BSJudgeScoringView : BSJudgingPageView {
 }

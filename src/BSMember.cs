@@ -91,6 +91,16 @@ public class BSMember : BSEntity
 		return __idOrganization;
 	}
 
+	public string getIdMembership()
+	{
+		return __idMembership;
+	}
+
+	public string getRaceNumber()
+	{
+		return __raceNumber;
+	}
+
 	public string getIdMembershipType()
 	{
 		return __idMembershipType;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// One member: their name as title and their memberships; a membership opens its edit form. The
-/// memberships list comes with the members job.
+/// One member: their name as title and the memberships their user holds in the organization; a
+/// membership opens its edit form.
 /// </summary>
 public class BSMemberEditController : BSAdminAppScreenPageListCtrl {
 	public const string PARAM_MEMBER				= "member";
@@ -34,6 +34,15 @@ public class BSMemberEditController : BSAdminAppScreenPageListCtrl {
 		getView().open();
 
 		__app.onScreenOpened(getScreenCode(), __id);
+		reloadContent(false);
+	}
+
+	protected override void reloadContentRaw(bool _manualReload = false) {
+		if(__member == null) {
+			reloadContent_back<BSUserMembership>(null);
+			return;
+		}
+		getApp().registration_getUserMemberships(__member, reloadContent_back<BSUserMembership>);
 	}
 
 	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {

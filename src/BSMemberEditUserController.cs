@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Form screen that edits one membership of a member.
+/// Form screen that edits one membership of a member: its type, among the membership's types.
 /// </summary>
 public class BSMemberEditUserController : BSAdminAppScreenPageFormCtrl {
 	public const string PARAM_ITEM = "item";
@@ -21,14 +21,26 @@ public class BSMemberEditUserController : BSAdminAppScreenPageFormCtrl {
 		initHeaders();
 
 		getView().showScreen();
-		if(__item != null) getView().initForObject(__item, false);
 
 		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
+		if(__item == null) return;
+		getApp().registration_getMembership((__item as BSUserMembership).getIdMembership(), delegate(BSMembership _membership, List<BSMembershipType> _types) {
+			if(!isViewInit()) return;
+			Dictionary<string, string> _options = new Dictionary<string, string>();
+			for(int i = 0; i < _types.Count; i++) _options.Add(_types[i].getId(), _types[i].getName());
+			Dictionary<string, object> _moreData = new Dictionary<string, object>();
+			_moreData.Add("options", _options);
+			getView().initForObject(__item, false, _moreData);
+		});
 	}
 
-	/// <summary>
-	/// Saving the membership needs its app call, which comes with the members job.
-	/// </summary>
 	protected override void applyChanges(Dictionary<string, string> _values) {
+		getApp().registration_editUserMembership(__item.getId(), _values, delegate(int _error) {
+			if(_error == 0) {
+				gotoPreviousScreen();
+			} else {
+				getUICtrl().popupInformation("member_edit_user_popup_error_title", "member_edit_user_popup_error_content");
+			}
+		});
 	}
 }

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Race numbers of the organization's members: a membership is picked in the view's dropdown and
-/// members are searched by name after a typing pause. Setting the numbers comes with the members
-/// job.
+/// Race numbers of the organization's members: a membership is picked in the view's dropdown (the
+/// first one by default), its members are searched by name after a typing pause, and a click on a
+/// member sets their race number.
 /// </summary>
 public class BSMemberRaceNumberController : BSAdminAppScreenPageListCtrl {
 	public const string PARAM_ID					= "id";
@@ -45,6 +45,7 @@ public class BSMemberRaceNumberController : BSAdminAppScreenPageListCtrl {
 		// The dropdown offers the organization's active memberships.
 		getApp().registration_membershipGetList(__id, delegate(List<BSMembership> _memberships) {
 			if(!isViewInit()) return;
+			if(ISString.IsEmpty(__idMembership) && _memberships.Count > 0) changeMembership(_memberships[0].getId());
 			Dictionary<string, string> _options = new Dictionary<string, string>();
 			for(int i = 0; i < _memberships.Count; i++) {
 				_options.Add(_memberships[i].getId(), _memberships[i].getName());
@@ -64,6 +65,25 @@ public class BSMemberRaceNumberController : BSAdminAppScreenPageListCtrl {
 	}
 
 	/// <summary>
+	/// Only the members of the picked membership are shown.
+	/// </summary>
+	protected override List<T> processItems<T>(List<T> _items) {
+		return _items.FindAll(delegate(T _item) { return (_item as BSMember).getIdMembership() == __idMembership; });
+	}
+
+	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {
+		BSMember _member = _item as BSMember;
+		if(_member == null) return;
+		getUICtrl().popupInputInt("member_racenumber_popup_title", "member_racenumber_popup_field", "", ISString.ParseInt(_member.getRaceNumber(), 0, false), false, delegate(bool _ok, int _number) {
+			if(!_ok) return;
+			getApp().registration_setRaceNumber(_member.getId(), _number.ToString(), delegate(int _error) {
+				if(_error != 0) getUICtrl().popupInformation("member_racenumber_popup_error_title", "member_racenumber_popup_error_content");
+				reloadContent(true);
+			});
+		});
+	}
+
+	/// <summary>
 	/// Seconds of typing pause before the view starts a search.
 	/// </summary>
 	public float getSearchDelay() {
@@ -73,6 +93,7 @@ public class BSMemberRaceNumberController : BSAdminAppScreenPageListCtrl {
 	public void changeMembership(string _idMembership) {
 		__idMembership = _idMembership;
 		updateHistoryParams();
+		reloadContent(true);
 	}
 
 	public void startSearching() {

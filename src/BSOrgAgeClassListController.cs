@@ -2,8 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Age classes of an organization; a click selects one and shows its name for renaming, with edit
-/// and delete. Add opens the age class form. Listing, renaming and deleting come with the
-/// organization jobs.
+/// and delete. Add opens the age class form.
 /// </summary>
 public class BSOrgAgeClassListController : BSAdminAppScreenPageListCtrl {
 	public const string PARAM_ID					= "id";
@@ -36,11 +35,16 @@ public class BSOrgAgeClassListController : BSAdminAppScreenPageListCtrl {
 		_addParams.Add("id_organization", __id);
 		getUICtrl().initTopBarActionBtn(BSTopBarController.BtnAction.Add, "page_org_ageclass_add", "right", _addParams);
 
-		__selectedItem = null;
 		getView().open();
-		getView().activateMenu(false);
 
 		__app.onScreenOpened(getScreenCode(), __id);
+		reloadContent(false);
+	}
+
+	protected override void reloadContentRaw(bool _manualReload = false) {
+		__selectedItem = null;
+		getView().activateMenu(false);
+		getApp().org_getListAgeClass(__id, reloadContent_back);
 	}
 
 	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {
@@ -50,17 +54,15 @@ public class BSOrgAgeClassListController : BSAdminAppScreenPageListCtrl {
 		getView().activateMenu(true, __selectedItem.getName());
 	}
 
-	/// <summary>
-	/// Renames the selected age class; the rename needs its app call (organization jobs).
-	/// </summary>
 	public void onBtnEdit(string _name) {
 		if(__selectedItem == null) return;
+		getApp().org_editAgeClass(__selectedItem.getId(), _name, (_error) => { reloadContent(true); });
 	}
 
-	/// <summary>
-	/// Deletes the selected age class; the delete needs its app call (organization jobs).
-	/// </summary>
 	public void onBtnDelete() {
 		if(__selectedItem == null) return;
+		getUICtrl().popupQuestion("org_ageclass_list_popup_delete_title", "org_ageclass_list_popup_delete_content", (_ok) => {
+			if(_ok) getApp().org_deleteAgeClass(__selectedItem.getId(), (_error) => { reloadContent(true); });
+		}, "", false);
 	}
 }

@@ -26,9 +26,10 @@ public class BSOrgRewardEditController : BSAdminAppScreenPageFormCtrl {
 		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
 	}
 
-	/// <summary>
-	/// Saving an edited reward needs its app call, which comes with the rewards job.
-	/// </summary>
 	protected override void applyChanges(Dictionary<string, string> _values) {
+		getApp().org_editReward(__item.getId(), _values, (_error) => {
+			if(_error == 0) gotoPreviousScreen();
+			else getUICtrl().popupInformation("org_reward_edit_popup_error_title", "org_reward_edit_popup_error_content");
+		});
 	}
 }

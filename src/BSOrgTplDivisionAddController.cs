@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Form screen that adds a division template to an organization, prefilled from a template to
-/// copy when one is given. A blank template and saving come with the templates job.
+/// copy when one is given.
 /// </summary>
 public class BSOrgTplDivisionAddController : BSAdminAppScreenPageFormCtrl {
 	public const string PARAM_ID_ORGANIZATION = "id_organization";
@@ -29,11 +29,21 @@ public class BSOrgTplDivisionAddController : BSAdminAppScreenPageFormCtrl {
 		initHeaders();
 
 		getView().showScreen();
-		if(__item != null) getView().initForObject(__item, true);
+		// A copy gets a new id and belongs to this organization.
+		__item = new BSOrganizationTplDivision(__item != null ? __item.exportToJSON() : null);
+		Dictionary<string, string> _values = new Dictionary<string, string>();
+		_values.Add("id", "");
+		_values.Add("id_organization", __idOrg);
+		__item.setValues(_values);
+		getView().initForObject(__item, true);
 
 		__app.onScreenOpened(getScreenCode(), __idOrg);
 	}
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
+		getApp().org_addTplDivision(_values, (_error) => {
+			if(_error == 0) gotoPreviousScreen();
+			else getUICtrl().popupInformation("org_tpl_division_add_popup_error_title", "org_tpl_division_add_popup_error_content");
+		});
 	}
 }

@@ -26,9 +26,10 @@ public class BSOrgTplDivisionEditController : BSAdminAppScreenPageFormCtrl {
 		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
 	}
 
-	/// <summary>
-	/// Saving an edited template needs its app call, which comes with the templates job.
-	/// </summary>
 	protected override void applyChanges(Dictionary<string, string> _values) {
+		getApp().org_editTplDivision(__item.getId(), _values, (_error) => {
+			if(_error == 0) gotoPreviousScreen();
+			else getUICtrl().popupInformation("org_tpl_division_edit_popup_error_title", "org_tpl_division_edit_popup_error_content");
+		});
 	}
 }

@@ -2,8 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Form screen that adds a heat-draw template header to an organization, prefilled from a template
-/// to copy when one is given; its rounds are then edited in the heat-draw editor. A blank template
-/// and saving come with the templates job.
+/// to copy when one is given; its rounds are then edited in the heat-draw editor.
 /// </summary>
 public class BSOrgTplHeatDrawAddController : BSAdminAppScreenPageFormCtrl {
 	public const string PARAM_ID_ORGANIZATION = "id_organization";
@@ -30,11 +29,21 @@ public class BSOrgTplHeatDrawAddController : BSAdminAppScreenPageFormCtrl {
 		initHeaders();
 
 		getView().showScreen();
-		if(__item != null) getView().initForObject(__item, true);
+		// A copy gets a new id and belongs to this organization.
+		__item = new BSOrganizationTplHeatDraw(__item != null ? __item.exportToJSON() : null);
+		Dictionary<string, string> _values = new Dictionary<string, string>();
+		_values.Add("id", "");
+		_values.Add("id_organization", __idOrg);
+		__item.setValues(_values);
+		getView().initForObject(__item, true);
 
 		__app.onScreenOpened(getScreenCode(), __idOrg);
 	}
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
+		getApp().org_addTplHeatDraw(_values, (_error) => {
+			if(_error == 0) gotoPreviousScreen();
+			else getUICtrl().popupInformation("org_tpl_heatdraw_add_popup_error_title", "org_tpl_heatdraw_add_popup_error_content");
+		});
 	}
 }

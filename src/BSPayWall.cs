@@ -1,13 +1,8 @@
-
 /// <summary>
-/// Subscription check: no store is available, so the user is never subscribed.
+/// Paywall: the subscription levels asked by popupSubscription. No store is available here, so no
+/// subscription is ever sold.
 /// </summary>
 public class BSPayWall
 {
 	public enum SubscriptionLevel { free, premium, pro }
-
-	public static bool IsSubscribed(SubscriptionLevel _level)
-	{
-		return false;
-	}
 }

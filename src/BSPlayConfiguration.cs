@@ -48,6 +48,11 @@ public class BSPlayConfiguration
 		__value3 = _value3;
 	}
 
+	public string getPlayId()
+	{
+		return __playId;
+	}
+
 	// ======================================================
 	// LINE-UPS
 	// ======================================================

@@ -15,6 +15,7 @@ public class BSPopupInterferenceAdd : ISPopupModule
     public const string PARAM_RUN_INDEX   = "run_index";
 
     public Text m_title;
+    public Text m_value;
 
     protected Action<bool, Dictionary<string, object>> __callback;
     protected BSEventMgtHeat __heat;
@@ -34,16 +35,26 @@ public class BSPopupInterferenceAdd : ISPopupModule
         __runIndex = 0;
 
         if (m_title != null) m_title.text = ISLocalization.Localize("popup_interference_add_title", "");
+        refresh();
+    }
+
+    protected void refresh()
+    {
+        List<BSEventMgtHeatParticipant> riders = __heat != null ? __heat.getParticipants() : new List<BSEventMgtHeatParticipant>();
+        string rider = __riderIndex < riders.Count ? riders[__riderIndex].getName(false, false) : "";
+        if (m_value != null) m_value.text = rider + " – " + ISLocalization.Localize("popup_input_score_run") + " " + (__runIndex + 1).ToString();
     }
 
     public void setRider(int _riderIndex)
     {
         __riderIndex = _riderIndex;
+        refresh();
     }
 
     public void setRun(int _runIndex)
     {
         __runIndex = _runIndex;
+        refresh();
     }
 
     public void onBtnOk()

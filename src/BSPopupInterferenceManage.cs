@@ -16,6 +16,7 @@ public class BSPopupInterferenceManage : ISPopupModule
     public const string PARAM_CALLBACK_SET = "callback_set";
 
     public Text m_title;
+    public Text m_list;
 
     protected BSEventMgtHeat __heat;
     protected int __judgeIndex = -1;
@@ -35,6 +36,20 @@ public class BSPopupInterferenceManage : ISPopupModule
         __callbackSet = _params.ContainsKey(PARAM_CALLBACK_SET) ? _params[PARAM_CALLBACK_SET] as Action<bool, Dictionary<string, object>> : null;
 
         if (m_title != null) m_title.text = (__heat != null) ? __heat.getName() : "";
+        if (m_list == null || __heat == null) return;
+        string txt = "";
+        List<BSEventMgtHeatParticipant> riders = __heat.getParticipants();
+        List<BSEventMgtHeatInterference> all = __heat.getInterferences();
+        for (int r = 0; r < riders.Count; r++)
+        {
+            for (int i = 0; i < all.Count; i++)
+            {
+                if (all[i].getIdUser() != riders[r].getUserId()) continue;
+                txt += riders[r].getName(false, false) + " – " + ISLocalization.Localize("popup_input_score_run") + " " + (all[i].getRunIndex() + 1).ToString() + " – " + ISLocalization.Localize("popup_interference_set_judge") + " " + (all[i].getJudgeIndex() + 1).ToString() + "; ";
+            }
+            for (int d = 0; d < riders[r].getDeductions().Count; d++) txt += riders[r].getName(false, false) + " – " + riders[r].getDeductions()[d].Replace(";", " -") + "; ";
+        }
+        m_list.text = txt;
     }
 
     /// <summary>

@@ -36,6 +36,6 @@ public class BSSpotSearchView : BSAppScreenPageListView
 
 	public override void onItemClicked<T>(T _object)
 	{
-		getCtrl().onItemClicked(_object as BSSpot);
+		getCtrl().onItemClicked(new BSSpot(_object as ISSurfAtlasSpot));
 	}
 }

@@ -170,4 +170,12 @@ public class BSTopBarView : ISUIScreenView
 	{
 		getCtrl().onBtnTitle();
 	}
+
+	/// <summary>
+	/// Close: leaves the selected entity's screens together (BSAppUI.onTopBarClose).
+	/// </summary>
+	public void onBtnClose()
+	{
+		(ISUIController.Instance as BSAppUI).onTopBarClose();
+	}
 }

@@ -67,4 +67,9 @@ public class BSTourDivisionStop : BSEntity
 		if (_values.ContainsKey("id_event")) __idEvent = _values["id_event"];
 		if (_values.ContainsKey("id_division")) __idDivision = _values["id_division"];
 	}
+
+	public string getIdTourDivision()
+	{
+		return __idTourDivision;
+	}
 }

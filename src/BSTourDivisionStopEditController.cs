@@ -1,34 +1,42 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Form screen that edits one stop of a tour division (the event division it links).
+/// Form screen that edits one stop of a tour division (the event division it links) or deletes
+/// it.
 /// </summary>
-public class BSTourDivisionStopEditController : BSAdminAppScreenPageFormCtrl {
+public class BSTourDivisionStopEditController : BSTourDivisionStopAddController {
 	public const string PARAM_ITEM = "item";
 
 	public BSTourDivisionStopEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {}
 
 	public override string getScreenCode() { return "page_tour_division_stop_edit"; }
 
-	protected void initFromParams(Dictionary<string, object> _params) {
-		__item = _params.ContainsKey(PARAM_ITEM) ? _params[PARAM_ITEM] as BSTourDivisionStop : null;
-		// Kept in history so that a return shows the same item.
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_ITEM, __item);
-	}
-
 	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
+		BSTourDivisionStop _stop = _params.ContainsKey(PARAM_ITEM) ? _params[PARAM_ITEM] as BSTourDivisionStop : null;
+		// Kept in history so that a return shows the same item.
+		getUICtrl().updateCurrentScreenParamsValue(PARAM_ITEM, _stop);
 		initHeaders();
 
 		getView().showScreen();
-		if(__item != null) getView().initForObject(__item, false);
 
-		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
+		__app.onScreenOpened(getScreenCode(), (_stop != null) ? _stop.getId() : "");
+		if(_stop == null) return;
+		__item = _stop;
+		loadForm(_stop.getIdTourDivision(), false);
 	}
 
-	/// <summary>
-	/// Saving the stop needs its app call, which comes with the tours job.
-	/// </summary>
+	protected override void onFormReady() {
+		getView().addButton("tour_division_stop_edit_btn_delete", onBtnDelete);
+	}
+
 	protected override void applyChanges(Dictionary<string, string> _values) {
+		completeValues(_values);
+		getApp().tour_editStop(__item.getId(), _values, manageApplyReturn);
+	}
+
+	public void onBtnDelete() {
+		getUICtrl().popupQuestion("tour_division_stop_edit_delete_confirm_title", "tour_division_stop_edit_delete_confirm_content", delegate(bool _ok) {
+			if(_ok) getApp().tour_deleteStop(__item.getId(), manageApplyReturn);
+		});
 	}
 }

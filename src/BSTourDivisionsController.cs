@@ -29,9 +29,9 @@ public class BSTourDivisionsController : BSAdminAppScreenPageListCtrl {
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {
-		// The tour and its divisions are the ones the tour menu loaded.
-		BSTour _tour = getApp().getSelectedTour();
-		reloadContent_back<BSTourDivision>(_tour != null ? _tour.getDivisions() : new List<BSTourDivision>());
+		getApp().tour_getInfo(__id, delegate(BSTour _tour) {
+			reloadContent_back<BSTourDivision>(_tour != null ? _tour.getDivisions() : null);
+		});
 	}
 
 	protected override void onItemClickedRaw(BSObject _item, bool _saveHistory = true) {

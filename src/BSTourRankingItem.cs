@@ -61,6 +61,11 @@ public class BSTourRankingItem : BSEntity
 		return __rank;
 	}
 
+	public int getPoints()
+	{
+		return __points;
+	}
+
 	public void setRank(int _rank)
 	{
 		__rank = _rank;

@@ -73,6 +73,11 @@ public class BSUserMembership : BSEntity
 		return __idUser;
 	}
 
+	public string getIdMembership()
+	{
+		return __idMembership;
+	}
+
 	public string getIdMembershipType()
 	{
 		return __idMembershipType;

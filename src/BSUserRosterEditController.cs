@@ -21,19 +21,51 @@ public class BSUserRosterEditController : BSAdminAppScreenPageFormCtrl {
 		getUICtrl().updateCurrentScreenParamsValue(PARAM_SPORT, __sport);
 	}
 
+	/// <summary>
+	/// Number, position among the sport's positions, and whether the player is active.
+	/// </summary>
+	public override List<BSDataFieldDescriptor> getFieldsForObject(BSObject _object, bool _isNew = false, string _page = "", Dictionary<string, object> _moreData = null) {
+		Dictionary<string, string> _positions = new Dictionary<string, string>();
+		_positions.Add("", "common_position_none");
+		foreach(KeyValuePair<string, string> _pair in getApp().getOptionsForSportPositions(__sport)) _positions.Add(_pair.Key, _pair.Value);
+		Dictionary<string, string> _active = new Dictionary<string, string>();
+		_active.Add("1", "common_yes");
+		_active.Add("0", "common_no");
+		List<BSDataFieldDescriptor> _fields = new List<BSDataFieldDescriptor>();
+		_fields.Add(BSDataFieldDescriptor.CreateInt("number", "form_field_player_number", "", false, BSUserRoster.NUMBER_NONE, false, -1, 99));
+		_fields.Add(BSDataFieldDescriptor.CreateDropdown("position", "form_field_player_position", _positions, false, ""));
+		_fields.Add(BSDataFieldDescriptor.CreateDropdown("is_active", "form_field_roster_active", _active, true, "1"));
+		return _fields;
+	}
+
 	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
 		initFromParams(_params);
 		initHeaders();
 
 		getView().showScreen();
-		if(__item != null) getView().initForObject(__item, false);
+		if(__item != null) {
+			getView().initForObject(__item, false);
+			getView().addButton("user_roster_edit_btn_remove", onBtnRemove);
+		}
 
 		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
 	}
 
 	/// <summary>
-	/// Saving an edited roster entry needs its app call, which comes with the roster job.
+	/// Only the form's fields are sent.
 	/// </summary>
 	protected override void applyChanges(Dictionary<string, string> _values) {
+		getApp().roster_edit(__item.getId(), getView().getFormValues(), onSaved);
+	}
+
+	public void onBtnRemove() {
+		getUICtrl().popupQuestion("user_roster_edit_popup_remove_title", "user_roster_edit_popup_remove_content", delegate(bool _ok) {
+			if(_ok) getApp().roster_delete(__item.getId(), onSaved);
+		});
+	}
+
+	protected void onSaved(int _error) {
+		if(_error == 0) gotoPreviousScreen();
+		else getUICtrl().popupInformation("user_roster_edit_popup_error_title", "user_roster_edit_popup_error_content");
 	}
 }

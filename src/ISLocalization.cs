@@ -7,16 +7,12 @@ using System.Collections.Generic;
 /// </summary>
 public static class ISLocalization
 {
-	static string __sport = "";
-	static string __context = "";
-
 	/// <summary>
-	/// Selects the sport and context whose texts would override the common ones.
+	/// Selects the sport and context whose texts would override the common ones; with no string
+	/// table there is nothing to select.
 	/// </summary>
 	public static void SetContext(string _sport, string _context)
 	{
-		__sport = (_sport == null) ? "" : _sport;
-		__context = (_context == null) ? "" : _context;
 	}
 
 	/// <summary>
@@ -31,7 +27,8 @@ public static class ISLocalization
 	}
 
 	/// <summary>
-	/// Localizes the key and replaces _pattern (default "%v") with the value's text.
+	/// Localizes the key and replaces _pattern (default "%v") with the value's text; a text without
+	/// the pattern (a bare key) gets the value after it, so that the value stays visible.
 	/// </summary>
 	public static string LocalizeAndReplace(string _key, object _value, string _pattern = "%v")
 	{
@@ -39,6 +36,9 @@ public static class ISLocalization
 		string _v = (_value == null) ? "" : _value.ToString();
 		if (string.IsNullOrEmpty(_pattern)) {
 			return _txt;
+		}
+		if (!_txt.Contains(_pattern)) {
+			return _txt + " " + _v;
 		}
 		return _txt.Replace(_pattern, _v);
 	}

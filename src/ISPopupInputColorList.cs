@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
@@ -7,13 +5,9 @@ using UnityEngine.UI;
 /// comma-separated names, palette = the names offered); setValue types the whole list; the
 /// callback gets (ok, comma-separated names).
 /// </summary>
-public class ISPopupInputColorList : ISPopupGeneric
+public class ISPopupInputColorList : ISPopupInputText
 {
 	public Text m_palette;
-	public Text m_value;
-
-	protected Action<bool, string> __callback;
-	protected string __value = "";
 
 	public override string getName()
 	{
@@ -22,34 +16,9 @@ public class ISPopupInputColorList : ISPopupGeneric
 
 	protected override void initContent()
 	{
-		__callback = getParam("callback") as Action<bool, string>;
+		base.initContent();
 		BSDataFieldDescriptor field = getParamField("config");
-		m_text.text = getFieldTitle(field);
 		m_palette = ensureText(m_palette, "m_palette");
-		m_value = ensureText(m_value, "m_value");
 		m_palette.text = (field != null) ? field.palette : "";
-		setValue(getFieldDefault(field));
-	}
-
-	public void setValue(string _value)
-	{
-		__value = (_value != null) ? _value : "";
-		m_value.text = __value;
-	}
-
-	public override void onBtnOk()
-	{
-		answer(true);
-	}
-
-	public override void onBtnCancel()
-	{
-		answer(false);
-	}
-
-	protected void answer(bool _ok)
-	{
-		closePopup();
-		ISEventProcessor.QueueEvent(__callback, _ok, __value);
 	}
 }

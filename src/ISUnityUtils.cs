@@ -49,12 +49,9 @@ public static class ISUnityUtils
 		return GetDeviceSafeArea().height < Screen.height;
 	}
 
-	/// <summary>
-	/// Running inside the editor: never, this is a player (its platforms are players only).
-	/// </summary>
 	public static bool IsEditor()
 	{
-		return false;
+		return Application.isEditor;
 	}
 
 	public static bool IsMac()

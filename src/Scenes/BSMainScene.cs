@@ -110,6 +110,7 @@ public static class BSMainScene
 		{ "list_item_roster", typeof(BSListItem_roster) },
 		{ "list_item_roster_light", typeof(BSListItem_roster) },
 		{ "list_item_seeding_heat", typeof(BSListItem_seedingHeat) },
+		{ "list_item_heat", typeof(BSListItem_heat) },
 		{ "list_item_admin_import_item", typeof(BSListItem_adminImportItem) },
 		{ "list_separator_label", typeof(BSListItem_separatorLabel) },
 		{ "list_separator_button", typeof(BSListItem_separatorLabel) },
@@ -119,19 +120,22 @@ public static class BSMainScene
 		{ "list_item_organization_division", typeof(BSListItem) },
 		{ "list_item_event_action", typeof(BSListItem) },
 		{ "list_item_participant_ranking", typeof(BSListItem) },
-		{ "list_item_event_reg_discount", typeof(BSListItem) },
-		{ "list_item_userorder_event", typeof(BSListItem) },
+		{ "list_item_event_reg_discount", typeof(BSListItem_eventRegDiscount) },
+		{ "list_item_userorder_event", typeof(BSListItem_userOrder) },
 		{ "list_item_round", typeof(BSListItem) },
 		{ "list_item_round_light", typeof(BSListItem) },
 		{ "list_item_member", typeof(BSListItem) },
-		{ "list_item_member_bib", typeof(BSListItem) },
+		{ "list_item_member_bib", typeof(BSListItem_memberBib) },
+		{ "list_item_membershipStatus", typeof(BSListItem) },
+		{ "list_item_user_membership", typeof(BSListItem_userMembership) },
+		{ "list_item_tour_ranking", typeof(BSListItem_tourRanking) },
 		{ "list_item_membership_type", typeof(BSListItem) },
 		{ "list_item_spot", typeof(BSListItem) },
 		{ "list_item_user", typeof(BSListItem) },
 		{ "list_item_athlete_info_roster_one", typeof(BSListItem) },
 		{ "list_item_athlete_info_roster_multi", typeof(BSListItem) },
 		{ "list_item_athlete_info_roster_empty", typeof(BSListItem) },
-		{ "div_division_summary", typeof(BSListItem) },
+		{ "div_division_summary", typeof(BSListItem_divisionSummary) },
 	};
 
 	/// <summary>
@@ -155,6 +159,23 @@ public static class BSMainScene
 		"org_menu_btn_events", "org_menu_btn_last_event", "org_menu_btn_tours", "org_menu_btn_members",
 		"org_menu_btn_teams", "org_menu_btn_org",
 	};
+
+	/// <summary>
+	/// The tab group of the organization's pages in the top bar (labels: the codes).
+	/// </summary>
+	static readonly string[] ORG_MENU = { "page_org_edit", "page_org_edit_payment", "page_org_menu" };
+
+	/// <summary>
+	/// The tab groups of an event's pages and of its selected division's pages.
+	/// </summary>
+	static readonly string[] EVENT_MENU = { "page_event_menu", "page_event_divisions", "page_event_schedule" };
+	static readonly string[] EVENT_DIVISION_MENU = { "page_participant_list", "page_eventaction_list", "page_event_rounds", "page_division_edit" };
+
+	/// <summary>
+	/// The tab groups of a tour's pages and of the members' pages.
+	/// </summary>
+	static readonly string[] TOUR_MENU = { "page_tour_menu", "page_tour_divisions", "page_tour_ranking" };
+	static readonly string[] MEMBER_MENU = { "page_member_search", "page_member_list", "page_member_racenumber", "page_membership_list" };
 
 	/// <summary>
 	/// Form fields authored in the views whose controllers do not build their forms (screen code, field id,
@@ -191,6 +212,11 @@ public static class BSMainScene
 		{
 			AddField(root.transform.Find(AUTHORED_FIELDS[i, 0]).gameObject, AUTHORED_FIELDS[i, 1], AUTHORED_FIELDS[i, 2]);
 		}
+		// The spot search's form: its search field searches on each change.
+		BSSpotSearchView spots = root.transform.Find("page_spot_search").GetComponent<BSSpotSearchView>();
+		spots.m_form = AddChild(spots.gameObject, "spot_search", typeof(BSForm), true).GetComponent<BSForm>();
+		AddField(spots.m_form.gameObject, "search", "Standard");
+		spots.m_form.GetComponentInChildren<InputField>(true).onValueChanged.AddListener(spots.onSearchValueChanged);
 
 		GameObject prefabs = AddChild(root, ISUIController.PREFABS_HOLDER, null, false);
 		for (int i = 0; i < PREFABS.GetLength(0); i++)
@@ -210,9 +236,34 @@ public static class BSMainScene
 		main.m_screens = MAIN_MENU;
 		main.m_labels = MAIN_MENU_LABELS;
 		ui.m_MenuView.m_menus = new BSMenuGroup[] { main };
+		AddTopMenu(root, BSMenuController.Menu.Organization, ORG_MENU);
+		AddTopMenu(root, BSMenuController.Menu.Event, EVENT_MENU);
+		AddTopMenu(root, BSMenuController.Menu.EventDivision, EVENT_DIVISION_MENU);
+		AddTopMenu(root, BSMenuController.Menu.Tour, TOUR_MENU);
+		AddTopMenu(root, BSMenuController.Menu.Member, MEMBER_MENU);
 
 		Sprite blank = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), new Vector2(0.5f, 0.5f));
 		FillFields(root, blank, 0);
+		// The seeding settings and the review's tour division call their view when changed.
+		BSEventActionEditSeedingView seeding = root.transform.Find("page_eventaction_editseeding").GetComponent<BSEventActionEditSeedingView>();
+		seeding.m_type.onValueChanged.AddListener(seeding.onDropdownChanged);
+		seeding.m_order.onValueChanged.AddListener(seeding.onDropdownChanged);
+		seeding.m_swap.onValueChanged.AddListener(seeding.onToggleChanged);
+		BSEventReviewView review = root.transform.Find("page_event_review").GetComponent<BSEventReviewView>();
+		review.m_listTourPoints.onValueChanged.AddListener(review.onTourPointsChanged);
+		// The members' searches and filters call their view when changed; the labels of the buttons the views switch.
+		BSMemberSearchView members = root.transform.Find("page_member_search").GetComponent<BSMemberSearchView>();
+		InputOf(members.m_searchInput).onValueChanged.AddListener(members.onSearchInputChanged);
+		BSMemberListView memberList = root.transform.Find("page_member_list").GetComponent<BSMemberListView>();
+		memberList.m_listTypes.onValueChanged.AddListener(memberList.onListTypeChanged);
+		BSMemberRaceNumberView bibs = root.transform.Find("page_member_racenumber").GetComponent<BSMemberRaceNumberView>();
+		bibs.m_membershipList.onValueChanged.AddListener(bibs.onMembershipListChanged);
+		InputOf(bibs.m_searchInput).onValueChanged.AddListener(bibs.onSearchInputChanged);
+		BSEventRegDiscountListView discounts = root.transform.Find("page_event_reg_discount_list").GetComponent<BSEventRegDiscountListView>();
+		discounts.m_btnEdit.setText("event_reg_discount_list_btn_edit");
+		discounts.m_btnDelete.setText("event_reg_discount_list_btn_delete");
+		memberList.m_btnPagePrevious.setText("member_list_btn_previous");
+		memberList.m_btnPageNext.setText("member_list_btn_next");
 		root.SetActive(true);
 	}
 
@@ -231,6 +282,37 @@ public static class BSMainScene
 		}
 		InputField.ContentType type = (InputField.ContentType)Enum.Parse(typeof(InputField.ContentType), _contentType);
 		field.init(BSDataFieldDescriptor.CreateText(_id, title, "", BSFormField.Type.StandardText, type, true, ""));
+	}
+
+	/// <summary>
+	/// Appends a tab group to the top bar (made on first use); the views of its screens show it.
+	/// </summary>
+	static void AddTopMenu(GameObject _root, BSMenuController.Menu _menu, string[] _screens)
+	{
+		BSAppUI ui = _root.GetComponent<BSAppUI>();
+		if (ui.m_TopBarView == null)
+		{
+			ui.m_TopBarView = AddChild(_root, "m_TopBarView", typeof(BSTopBarView), true).GetComponent<BSTopBarView>();
+		}
+		BSMenuGroup group = AddChild(ui.m_TopBarView.gameObject, "menu_" + _menu, typeof(BSMenuGroup), false).GetComponent<BSMenuGroup>();
+		group.m_menu = _menu;
+		group.m_screens = _screens;
+		List<BSMenuGroup> groups = new List<BSMenuGroup>(ui.m_TopBarView.m_menus);
+		groups.Add(group);
+		ui.m_TopBarView.m_menus = groups.ToArray();
+		foreach (string code in _screens)
+		{
+			_root.transform.Find(code).GetComponent<BSAppScreenPageView>().m_menu = _menu;
+		}
+	}
+
+	/// <summary>
+	/// The text field of an input widget.
+	/// </summary>
+	static InputField InputOf(ISInputText _input)
+	{
+		InputField field = _input.GetComponent<InputField>();
+		return field != null ? field : _input.gameObject.AddComponent<InputField>();
 	}
 
 	static GameObject AddChild(GameObject _parent, string _name, Type _component, bool _active)

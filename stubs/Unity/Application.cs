@@ -38,6 +38,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>True: the host and the tests play the scene from the project, as the editor's play mode does.</summary>
+		public static bool isEditor
+		{
+			get { return true; }
+		}
+
 		/// <summary>Stored only; frames are run by EngineLoop.</summary>
 		public static int targetFrameRate { get; set; }
 
