@@ -147,7 +147,7 @@ public static class Program {
 		throw new FormatException(_type.Name);
 	}
 
-	/// <summary>The current screen, the open popup and the texts of the active objects (the renderer's stand-in).</summary>
+	/// <summary>The current screen, the open popup and the texts of the active objects, inputs as `name [value]` (the renderer's stand-in).</summary>
 	public static string Render() {
 		StringBuilder sb = new StringBuilder();
 		ISUIController ui = ISUIController.Instance;
@@ -166,9 +166,9 @@ public static class Program {
 		Dropdown dropdown = _t.GetComponent<Dropdown>();
 		Toggle toggle = _t.GetComponent<Toggle>();
 		Text text = _t.GetComponent<Text>();
-		if (input != null) txt = "[" + input.text + "]";
-		else if (dropdown != null && dropdown.value < dropdown.options.Count) txt = "[" + dropdown.options[dropdown.value].text + " v]";
-		else if (toggle != null) txt = toggle.isOn ? "[x]" : "[ ]";
+		if (input != null) txt = _t.name + " [" + input.text + "]";
+		else if (dropdown != null && dropdown.value < dropdown.options.Count) txt = _t.name + " [" + dropdown.options[dropdown.value].text + " v]";
+		else if (toggle != null) txt = _t.name + (toggle.isOn ? " [x]" : " [ ]");
 		if (text != null && !string.IsNullOrEmpty(text.text)) txt = txt == null ? text.text : text.text + " " + txt;
 		if (!string.IsNullOrEmpty(txt)) _sb.Append("  ").AppendLine(txt.Replace("\n", " "));
 		for (int i = 0; i < _t.childCount; i++) RenderTexts(_t.GetChild(i), _sb);

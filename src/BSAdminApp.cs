@@ -20,11 +20,10 @@ public class BSAdminApp : BSApp
 
 	protected BSJudgingNetworkMgr __judgingMgr;
 
-	// Organizations administered by the user (stored JSON by id) and the active one
-	protected List<BSOrganization> __adminOrgs = new List<BSOrganization>();
+	// Organizations: how many the user administers, the stored JSON of those loaded (by id), the active one
+	protected int __nbAdminOrgs = 0;
 	protected Dictionary<string, JSONObject> __orgJson = new Dictionary<string, JSONObject>();
 	protected BSOrganization __activeOrg;
-	protected JSONObject __activeOrgFlags = new JSONObject();
 
 	protected BSTour __selectedTour;
 
@@ -66,8 +65,11 @@ public class BSAdminApp : BSApp
 	// Hooks of the organizer cache (selected organization, first start)
 	protected virtual bool cache_isFirstExperience() { return false; }
 	protected virtual void cache_setFirstExperienceDone() {}
-	protected virtual string cache_getActiveOrgId() { return ""; }
-	protected virtual void cache_setActiveOrgId(string _id) {}
+	/// <summary>
+	/// The organization kept for the next start ("" when none).
+	/// </summary>
+	public virtual string cache_getSelectedOrg() { return ""; }
+	protected virtual void cache_setSelectedOrg(string _id) {}
 
 	/// <summary>
 	/// First screen: the presentation until it was seen once, then the session straight away when
@@ -107,19 +109,16 @@ public class BSAdminApp : BSApp
 	}
 
 	/// <summary>
-	/// Stores the credentials (the password only when remembered), loads the account, the user,
-	/// the organizations the user administers and restores the cached organization, then shows
-	/// the home page.
+	/// Stores the credentials (the password only when remembered), loads the account and the
+	/// organizations the user administers, restores the cached organization, then shows the home
+	/// page.
 	/// </summary>
 	public void startSession(string _authId, string _email, string _pwd, bool _remember)
 	{
 		__cacheMgr.setAuth(_email, _pwd, _remember);
-		__authId = _authId;
 		__email = _email;
 		startLoading();
-		JSONObject _p = new JSONObject();
-		_p.AddField("email", _email);
-		request("account_get", _p, delegate(int _error, JSONObject _account)
+		request("account_get", Params("email", _email), delegate(int _error, JSONObject _account)
 		{
 			if (_error != ERROR_NONE)
 			{
@@ -127,26 +126,22 @@ public class BSAdminApp : BSApp
 				getUI().showPage_signIn(false);
 				return;
 			}
-			__userId = GetText(_account, "user_id");
+			__userId = ISAWS.GetValueFromJSON(_account, "user_id");
 			__emailConfirmed = _account.HasField("email_confirmed") && _account.GetField("email_confirmed").b;
 			__signedIn = true;
 			loadOnlineVersion();
-			storeGet("users", __userId, delegate(int _errorUser, JSONObject _user)
+			admin_getListOfOrganizations(delegate(List<BSOrganization> _orgs)
 			{
-				__user = _errorUser == ERROR_NONE ? new BSUser(_user) : null;
-				admin_getListOfOrganizations(delegate(List<BSOrganization> _orgs)
+				stopLoading();
+				string _cached = cache_getSelectedOrg();
+				for (int _i = 0; _i < _orgs.Count; _i++)
 				{
-					stopLoading();
-					string _cached = cache_getActiveOrgId();
-					for (int _i = 0; _i < _orgs.Count; _i++)
+					if (_orgs[_i].getId() == _cached || _orgs.Count == 1)
 					{
-						if (_orgs[_i].getId() == _cached || _orgs.Count == 1)
-						{
-							setActiveOrganization(_orgs[_i]);
-						}
+						setActiveOrganization(_orgs[_i]);
 					}
-					showHome(false);
-				});
+				}
+				showHome(false);
 			});
 		});
 	}
@@ -184,15 +179,12 @@ public class BSAdminApp : BSApp
 	public virtual void signOut()
 	{
 		__cacheMgr.setAuth(__email, "", __cacheMgr.getAuthRemember());
-		cache_setActiveOrgId("");
+		cache_setSelectedOrg("");
 		__signedIn = false;
 		__emailConfirmed = false;
 		__userId = "";
-		__authId = "";
-		__user = null;
 		__activeOrg = null;
-		__activeOrgFlags = new JSONObject();
-		__adminOrgs.Clear();
+		__nbAdminOrgs = 0;
 		__currentEvent = null;
 		getUI().setSelectedOrganization("");
 		getUI().showPage_signIn(false);
@@ -218,11 +210,11 @@ public class BSAdminApp : BSApp
 	//========================================================================
 
 	/// <summary>
-	/// Keeps the stored JSON of an organization (flags) and returns its object.
+	/// Keeps the stored JSON of an organization (parent, third-party link) and returns its object.
 	/// </summary>
 	protected BSOrganization registerOrg(JSONObject _json)
 	{
-		__orgJson[GetText(_json, "id")] = _json;
+		__orgJson[ISAWS.GetValueFromJSON(_json, "id")] = _json;
 		BSOrganization _org = new BSOrganization(_json);
 		SetObjectName(_org);
 		return _org;
@@ -242,12 +234,12 @@ public class BSAdminApp : BSApp
 				_admin.AddRange(_created);
 				for (int _i = 0; _i < _admin.Count; _i++)
 				{
-					string _id = GetText(_admin[_i], "id");
+					string _id = ISAWS.GetValueFromJSON(_admin[_i], "id");
 					if (_ids.Contains(_id)) continue;
 					_ids.Add(_id);
 					_orgs.Add(registerOrg(_admin[_i]));
 				}
-				__adminOrgs = new List<BSOrganization>(_orgs);
+				__nbAdminOrgs = _orgs.Count;
 				reply<List<BSOrganization>>(_callback, _orgs);
 			});
 		});
@@ -282,41 +274,36 @@ public class BSAdminApp : BSApp
 	}
 
 	/// <summary>
-	/// Makes an organization the current one (cached for the next start) and reads its flags:
-	/// the stored JSON with the object's values on top.
+	/// Makes an organization the current one (cached for the next start).
 	/// </summary>
 	public void setActiveOrganization(BSOrganization _org)
 	{
 		__activeOrg = _org;
 		if (_org == null) return;
-		string _id = _org.getId();
-		JSONObject _flags = __orgJson.ContainsKey(_id) ? new JSONObject(__orgJson[_id].Print()) : _org.exportToJSON();
-		foreach (KeyValuePair<string, string> _pair in _org.getValues())
-		{
-			_flags.AddField(_pair.Key, _pair.Value);
-		}
-		__activeOrgFlags = _flags;
 		SetObjectName(_org);
-		cache_setActiveOrgId(_id);
-		getUI().setSelectedOrganization(_id);
+		cache_setSelectedOrg(_org.getId());
+		getUI().setSelectedOrganization(_org.getId());
 	}
 
-	protected bool getOrgFlag(string _field)
+	/// <summary>
+	/// A value of the active organization (flags are "1"/"0"); "" when none is active.
+	/// </summary>
+	protected string getOrgValue(string _field)
 	{
-		string _v = GetText(__activeOrgFlags, _field);
-		return _v == "1" || _v == "true";
+		Dictionary<string, string> _values = __activeOrg != null ? __activeOrg.getValues() : new Dictionary<string, string>();
+		return _values.ContainsKey(_field) ? _values[_field] : "";
 	}
 
-	public bool currentOrganizationIsLight() { return getOrgFlag("is_light"); }
-	public bool currentOrganizationIsValidated() { return getOrgFlag("is_validated"); }
-	public bool currentOrganizationUseRegistration() { return getOrgFlag("use_registration"); }
-	public bool currentOrganizationStripeLinked() { return GetText(__activeOrgFlags, "stripe_id") != ""; }
-	public bool currentOrganizationUseTours() { return getOrgFlag("use_tours"); }
-	public bool currentOrganizationUseMemberships() { return getOrgFlag("use_memberships"); }
+	public bool currentOrganizationIsLight() { return getOrgValue("is_light") == "1"; }
+	public bool currentOrganizationIsValidated() { return getOrgValue("is_validated") == "1"; }
+	public bool currentOrganizationUseRegistration() { return getOrgValue("use_registration") == "1"; }
+	public bool currentOrganizationStripeLinked() { return getOrgValue("stripe_id") != ""; }
+	public bool currentOrganizationUseTours() { return getOrgValue("use_tours") == "1"; }
+	public bool currentOrganizationUseMemberships() { return getOrgValue("use_memberships") == "1"; }
 
 	public bool getOrganizationHasParent()
 	{
-		return GetText(__activeOrgFlags, "id_parent") != "";
+		return getOrgValue("id_parent") != "";
 	}
 
 	/// <summary>
@@ -325,21 +312,21 @@ public class BSAdminApp : BSApp
 	public string getRootIdOrganization()
 	{
 		if (__activeOrg == null) return "";
-		string _root = GetText(__activeOrgFlags, "id_root");
+		string _root = getOrgValue("id_root");
 		if (_root != "") return _root;
 		string _id = __activeOrg.getId();
-		string _parent = GetText(__activeOrgFlags, "id_parent");
+		string _parent = getOrgValue("id_parent");
 		for (int _depth = 0; _parent != "" && _depth < 20; _depth++)
 		{
 			_id = _parent;
-			_parent = __orgJson.ContainsKey(_id) ? GetText(__orgJson[_id], "id_parent") : "";
+			_parent = __orgJson.ContainsKey(_id) ? ISAWS.GetValueFromJSON(__orgJson[_id], "id_parent") : "";
 		}
 		return _id;
 	}
 
 	public int getNbAdminOrgs()
 	{
-		return __adminOrgs.Count;
+		return __nbAdminOrgs;
 	}
 
 	/// <summary>
@@ -352,7 +339,7 @@ public class BSAdminApp : BSApp
 		if (_action == CustoAction.ImportEvent || _action == CustoAction.ExportResults)
 		{
 			string _root = Instance.getRootIdOrganization();
-			return Instance.__orgJson.ContainsKey(_root) && GetText(Instance.__orgJson[_root], "third_party") != "";
+			return Instance.__orgJson.ContainsKey(_root) && ISAWS.GetValueFromJSON(Instance.__orgJson[_root], "third_party") != "";
 		}
 		return !Instance.getOrganizationHasParent();
 	}
@@ -369,12 +356,7 @@ public class BSAdminApp : BSApp
 
 	public void org_getListAgeClass(string _orgId, Action<List<BSOrganizationDivision>> _callback)
 	{
-		storeList(ListParams("org_ageclasses", "id_organization", _orgId), delegate(int _error, List<JSONObject> _items)
-		{
-			List<BSOrganizationDivision> _list = new List<BSOrganizationDivision>();
-			for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSOrganizationDivision(_items[_i]));
-			reply<List<BSOrganizationDivision>>(_callback, _list);
-		});
+		storeListOf(ListParams("org_ageclasses", "id_organization", _orgId), delegate(JSONObject _j) { return new BSOrganizationDivision(_j); }, _callback);
 	}
 
 	public void org_editAgeClass(string _id, string _name, Action<int> _callback)
@@ -394,17 +376,7 @@ public class BSAdminApp : BSApp
 	/// </summary>
 	public void org_getTeams(string _orgId, Action<List<BSUser>> _callback, bool _ghosts)
 	{
-		storeList(ListParams("users", "team_id_org", _orgId, "is_team", "1", "is_ghost", _ghosts ? "1" : "0"), delegate(int _error, List<JSONObject> _items)
-		{
-			reply<List<BSUser>>(_callback, BuildUsers(_items));
-		});
-	}
-
-	protected static List<BSUser> BuildUsers(List<JSONObject> _items)
-	{
-		List<BSUser> _users = new List<BSUser>();
-		for (int _i = 0; _i < _items.Count; _i++) _users.Add(new BSUser(_items[_i]));
-		return _users;
+		storeListOf(ListParams("users", "team_id_org", _orgId, "is_team", "1", "is_ghost", _ghosts ? "1" : "0"), delegate(JSONObject _j) { return new BSUser(_j); }, _callback);
 	}
 
 	//========================================================================
@@ -413,12 +385,7 @@ public class BSAdminApp : BSApp
 
 	public void org_getListTplDivision(string _orgId, Action<List<BSOrganizationTplDivision>> _callback)
 	{
-		storeList(ListParams("tpl_divisions", "id_organization", _orgId), delegate(int _error, List<JSONObject> _items)
-		{
-			List<BSOrganizationTplDivision> _list = new List<BSOrganizationTplDivision>();
-			for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSOrganizationTplDivision(_items[_i]));
-			reply<List<BSOrganizationTplDivision>>(_callback, _list);
-		});
+		storeListOf(ListParams("tpl_divisions", "id_organization", _orgId), delegate(JSONObject _j) { return new BSOrganizationTplDivision(_j); }, _callback);
 	}
 
 	/// <summary>
@@ -437,17 +404,7 @@ public class BSAdminApp : BSApp
 
 	public void org_getListTplHeatDraw(string _orgId, Action<List<BSOrganizationTplHeatDraw>> _callback)
 	{
-		listTplHeatDraws(ListParams("tpl_heatdraws", "id_organization", _orgId), _callback);
-	}
-
-	protected void listTplHeatDraws(JSONObject _params, Action<List<BSOrganizationTplHeatDraw>> _callback)
-	{
-		storeList(_params, delegate(int _error, List<JSONObject> _items)
-		{
-			List<BSOrganizationTplHeatDraw> _list = new List<BSOrganizationTplHeatDraw>();
-			for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSOrganizationTplHeatDraw(_items[_i]));
-			reply<List<BSOrganizationTplHeatDraw>>(_callback, _list);
-		});
+		storeListOf(ListParams("tpl_heatdraws", "id_organization", _orgId), delegate(JSONObject _j) { return new BSOrganizationTplHeatDraw(_j); }, _callback);
 	}
 
 	/// <summary>
@@ -472,24 +429,13 @@ public class BSAdminApp : BSApp
 	/// </summary>
 	public void org_findTplHeatDraw(string _orgId, bool _onlyPublic, string _scoringType, Action<List<BSOrganizationTplHeatDraw>> _callback)
 	{
-		if (_onlyPublic)
-		{
-			listTplHeatDraws(ListParams("tpl_heatdraws", "is_public", "1", "scoring_type", _scoringType), _callback);
-		}
-		else
-		{
-			listTplHeatDraws(ListParams("tpl_heatdraws", "id_organization", _orgId, "scoring_type", _scoringType), _callback);
-		}
+		JSONObject _p = _onlyPublic ? ListParams("tpl_heatdraws", "is_public", "1", "scoring_type", _scoringType) : ListParams("tpl_heatdraws", "id_organization", _orgId, "scoring_type", _scoringType);
+		storeListOf(_p, delegate(JSONObject _j) { return new BSOrganizationTplHeatDraw(_j); }, _callback);
 	}
 
 	public void org_getListReward(string _orgId, Action<List<BSOrganizationReward>> _callback)
 	{
-		storeList(ListParams("rewards", "id_organization", _orgId), delegate(int _error, List<JSONObject> _items)
-		{
-			List<BSOrganizationReward> _list = new List<BSOrganizationReward>();
-			for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSOrganizationReward(_items[_i]));
-			reply<List<BSOrganizationReward>>(_callback, _list);
-		});
+		storeListOf(ListParams("rewards", "id_organization", _orgId), delegate(JSONObject _j) { return new BSOrganizationReward(_j); }, _callback);
 	}
 
 	/// <summary>
@@ -515,23 +461,16 @@ public class BSAdminApp : BSApp
 	//========================================================================
 
 	/// <summary>
-	/// Events of the selected organization (filtered by status when given).
+	/// Events of the selected organization, named in the name cache.
 	/// </summary>
-	public void admin_getListOfEvents(Action<List<BSEvent>> _callback, string _status = "", bool _onlyTests = false)
+	public void admin_getListOfEvents(Action<List<BSEvent>> _callback, string _p2 = "", bool _p3 = false)
 	{
-		JSONObject _p = _status == "" ? ListParams("events", "id_organization", __ui.getSelectedOrganization()) : ListParams("events", "id_organization", __ui.getSelectedOrganization(), "status", _status);
-		storeList(_p, delegate(int _error, List<JSONObject> _items)
+		storeListOf(ListParams("events", "id_organization", __ui.getSelectedOrganization()), delegate(JSONObject _j)
 		{
-			List<BSEvent> _events = new List<BSEvent>();
-			for (int _i = 0; _i < _items.Count; _i++)
-			{
-				BSEvent _event = new BSEvent(_items[_i]);
-				if (_onlyTests && !_event.getIsTest()) continue;
-				SetObjectName(_event);
-				_events.Add(_event);
-			}
-			reply<List<BSEvent>>(_callback, _events);
-		});
+			BSEvent _event = new BSEvent(_j);
+			SetObjectName(_event);
+			return _event;
+		}, _callback);
 	}
 
 	/// <summary>
@@ -542,15 +481,13 @@ public class BSAdminApp : BSApp
 	{
 		storeCreate(_isTour ? "tours" : "events", ToJSON(_values), delegate(int _error, JSONObject _data)
 		{
+			if (_error == ERROR_NONE) _values["id"] = ISAWS.GetValueFromJSON(_data, "id");
 			if (_error != ERROR_NONE || _divisionToCreate == null)
 			{
-				if (_error == ERROR_NONE) _values["id"] = GetText(_data, "id");
 				reply<int>(_callback, _error);
 				return;
 			}
-			string _eventId = GetText(_data, "id");
-			_values["id"] = _eventId;
-			storeCreate("divisions", divisionValues(_eventId, _divisionToCreate.getValues()), ErrorOnly(_callback));
+			storeCreate("divisions", divisionValues(_values["id"], _divisionToCreate.getValues()), ErrorOnly(_callback));
 		});
 	}
 
@@ -609,24 +546,14 @@ public class BSAdminApp : BSApp
 	{
 		loadEvent(_eventId, delegate(BSEvent _event)
 		{
-			if (_event != null)
-			{
-				__currentEvent = _event;
-				List<BSEventDivision> _divisions = _event.getDivisions();
-				for (int _i = 0; _i < _divisions.Count; _i++) SetObjectName(_divisions[_i]);
-			}
+			if (_event != null) __currentEvent = _event;
 			reply<BSEvent>(_callback, _event);
 		});
 	}
 
 	public void event_getDivisions(string _eventId, bool _forceReload, bool _p3, Action<List<BSEventDivision>> _callback)
 	{
-		storeList(ListParams("divisions", "id_event", _eventId), delegate(int _error, List<JSONObject> _items)
-		{
-			List<BSEventDivision> _list = new List<BSEventDivision>();
-			for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSEventDivision(_items[_i]));
-			reply<List<BSEventDivision>>(_callback, _list);
-		});
+		storeListOf(ListParams("divisions", "id_event", _eventId), delegate(JSONObject _j) { return new BSEventDivision(_j); }, _callback);
 	}
 
 	/// <summary>
@@ -634,12 +561,7 @@ public class BSAdminApp : BSApp
 	/// </summary>
 	public void events_getListToImport(string _orgId, Action<List<BSEvent>> _callback)
 	{
-		storeList(ListParams("import_events", "id_organization", getRootIdOrganization()), delegate(int _error, List<JSONObject> _items)
-		{
-			List<BSEvent> _events = new List<BSEvent>();
-			for (int _i = 0; _i < _items.Count; _i++) _events.Add(new BSEvent(_items[_i]));
-			reply<List<BSEvent>>(_callback, _events);
-		});
+		storeListOf(ListParams("import_events", "id_organization", getRootIdOrganization()), delegate(JSONObject _j) { return new BSEvent(_j); }, _callback);
 	}
 
 	/// <summary>
@@ -667,7 +589,7 @@ public class BSAdminApp : BSApp
 	{
 		string _eventId = _values.ContainsKey("id_event") ? _values["id_event"] : (__currentEvent != null ? __currentEvent.getId() : "");
 		JSONObject _json = divisionValues(_eventId, _values);
-		_values["id"] = GetText(_json, "id");
+		_values["id"] = ISAWS.GetValueFromJSON(_json, "id");
 		storeCreate("divisions", _json, ErrorOnly(_callback));
 	}
 
@@ -699,26 +621,21 @@ public class BSAdminApp : BSApp
 	/// </summary>
 	public void tour_getInfo(string _tourId, Action<BSTour> _callback)
 	{
-		storeGet("tours", _tourId, delegate(int _error, JSONObject _tour)
+		loadWithDivisions("tours", _tourId, "tour_divisions", "id_tour", delegate(JSONObject _tour)
 		{
-			if (_error != ERROR_NONE)
+			if (_tour == null)
 			{
 				reply<BSTour>(_callback, null);
 				return;
 			}
-			storeList(ListParams("tour_divisions", "id_tour", _tourId), delegate(int _errorDiv, List<JSONObject> _divisions)
+			List<JSONObject> _divisions = _tour.GetField("divisions").list;
+			for (int _i = 0; _i < _divisions.Count; _i++)
 			{
-				JSONObject _array = new JSONObject(JSONObject.Type.ARRAY);
-				for (int _i = 0; _i < _divisions.Count; _i++)
-				{
-					_array.Add(_divisions[_i]);
-					__names["tour_division:" + GetText(_divisions[_i], "id")] = GetText(_tour, "name") + " – " + GetText(_divisions[_i], "name");
-				}
-				_tour.AddField("divisions", _array);
-				__selectedTour = new BSTour(_tour);
-				SetObjectName(__selectedTour);
-				reply<BSTour>(_callback, __selectedTour);
-			});
+				__names["tour_division:" + ISAWS.GetValueFromJSON(_divisions[_i], "id")] = ISAWS.GetValueFromJSON(_tour, "name") + " – " + ISAWS.GetValueFromJSON(_divisions[_i], "name");
+			}
+			__selectedTour = new BSTour(_tour);
+			SetObjectName(__selectedTour);
+			reply<BSTour>(_callback, __selectedTour);
 		});
 	}
 
@@ -765,7 +682,7 @@ public class BSAdminApp : BSApp
 			{
 				List<string> _ids = new List<string>();
 				for (int _i = 0; _i < _events.Count; _i++) _ids.Add(_events[_i].getId());
-				storeListOf(ListParams("divisions", "id_event", _ids, "id_division", GetText(_tourDivision, "id_division"), "sport", GetText(_tourDivision, "sport")), delegate(JSONObject _j) { return new BSEventDivision(_j); }, _callback);
+				storeListOf(ListParams("divisions", "id_event", _ids, "id_division", ISAWS.GetValueFromJSON(_tourDivision, "id_division"), "sport", ISAWS.GetValueFromJSON(_tourDivision, "sport")), delegate(JSONObject _j) { return new BSEventDivision(_j); }, _callback);
 			});
 		});
 	}
@@ -796,19 +713,19 @@ public class BSAdminApp : BSApp
 			Dictionary<string, string> _tourNames = new Dictionary<string, string>();
 			for (int _i = 0; _i < _tours.Count; _i++)
 			{
-				_tourIds.Add(GetText(_tours[_i], "id"));
-				_tourNames[GetText(_tours[_i], "id")] = GetText(_tours[_i], "name");
+				_tourIds.Add(ISAWS.GetValueFromJSON(_tours[_i], "id"));
+				_tourNames[ISAWS.GetValueFromJSON(_tours[_i], "id")] = ISAWS.GetValueFromJSON(_tours[_i], "name");
 			}
 			storeList(ListParams("tour_divisions", "id_tour", _tourIds, "id_division", _ageClassCode, "sport", _sport), delegate(int _errorDiv, List<JSONObject> _divisions)
 			{
 				Dictionary<string, string> _options = new Dictionary<string, string>();
-				for (int _i = 0; _i < _divisions.Count && _tourIds.Count > 0; _i++)
+				for (int _i = 0; _i < _divisions.Count; _i++)
 				{
-					string _team = GetText(_divisions[_i], "is_team");
+					string _team = ISAWS.GetValueFromJSON(_divisions[_i], "is_team");
 					if (_team != "" && (_team == "1") != _isTeam) continue;
-					string _name = _tourNames[GetText(_divisions[_i], "id_tour")] + " – " + GetText(_divisions[_i], "name");
-					__names["tour_division:" + GetText(_divisions[_i], "id")] = _name;
-					_options[GetText(_divisions[_i], "id")] = _name;
+					string _name = _tourNames[ISAWS.GetValueFromJSON(_divisions[_i], "id_tour")] + " – " + ISAWS.GetValueFromJSON(_divisions[_i], "name");
+					__names["tour_division:" + ISAWS.GetValueFromJSON(_divisions[_i], "id")] = _name;
+					_options[ISAWS.GetValueFromJSON(_divisions[_i], "id")] = _name;
 				}
 				reply<Dictionary<string, string>>(_callback, _options);
 			});
@@ -816,15 +733,15 @@ public class BSAdminApp : BSApp
 	}
 
 	/// <summary>
-	/// Ranking of a tour division: tour points (participants' points for that tour division) summed per user over the divisions linked by its stops, best first; the first
-	/// _limit rows when _limit is positive.
+	/// Ranking of a tour division: tour points (participants' points for that tour division) summed
+	/// per user over the divisions linked by its stops, best first.
 	/// </summary>
-	public void tour_getRanking(string _tourDivId, bool _forceReload, Action<List<BSTourRankingItem>> _callback, int _limit = -1, int _p5 = -1)
+	public void tour_getRanking(string _tourDivId, bool _forceReload, Action<List<BSTourRankingItem>> _callback, int _p4 = -1, int _p5 = -1)
 	{
 		storeList(ListParams("tour_stops", "id_tour_division", _tourDivId), delegate(int _error, List<JSONObject> _stops)
 		{
 			List<string> _divisionIds = new List<string>();
-			for (int _i = 0; _i < _stops.Count; _i++) _divisionIds.Add(GetText(_stops[_i], "id_division"));
+			for (int _i = 0; _i < _stops.Count; _i++) _divisionIds.Add(ISAWS.GetValueFromJSON(_stops[_i], "id_division"));
 			storeList(ListParams("participants", "id_division", _divisionIds), delegate(int _errorPart, List<JSONObject> _participants)
 			{
 				withUsers(_participants, delegate()
@@ -832,7 +749,7 @@ public class BSAdminApp : BSApp
 					Dictionary<string, string> _names = new Dictionary<string, string>();
 					Dictionary<string, int> _points = new Dictionary<string, int>();
 					List<string> _order = new List<string>();
-					for (int _i = 0; _i < _participants.Count && _divisionIds.Count > 0; _i++)
+					for (int _i = 0; _i < _participants.Count; _i++)
 					{
 						BSOrganizationEventParticipant _participant = new BSOrganizationEventParticipant(_participants[_i]);
 						string _user = _participant.getIdUser();
@@ -847,7 +764,7 @@ public class BSAdminApp : BSApp
 					}
 					_order.Sort(delegate(string _a, string _b) { return _points[_b].CompareTo(_points[_a]); });
 					List<BSTourRankingItem> _ranking = new List<BSTourRankingItem>();
-					for (int _i = 0; _i < _order.Count && (_limit <= 0 || _i < _limit); _i++)
+					for (int _i = 0; _i < _order.Count; _i++)
 					{
 						_ranking.Add(new BSTourRankingItem(_order[_i], _names[_order[_i]], _i + 1, _points[_order[_i]]));
 					}
@@ -901,7 +818,7 @@ public class BSAdminApp : BSApp
 					List<BSEventMgtSessionParticipantResult> _results = new List<BSEventMgtSessionParticipantResult>();
 					for (int _i = 0; _i < _draws.Count; _i++)
 					{
-						if (GetText(_draws[_i], "id") != _divisions[_d].getId()) continue;
+						if (ISAWS.GetValueFromJSON(_draws[_i], "id") != _divisions[_d].getId()) continue;
 						List<BSEventMgtAction_round> _rounds = new BSHeatDrawData(_draws[_i]).getRounds();
 						for (int _r = _rounds.Count - 1; _r >= 0 && _results.Count == 0; _r--) _results = _rounds[_r].buildResults();
 					}
@@ -953,7 +870,7 @@ public class BSAdminApp : BSApp
 		List<string> _ids = new List<string>();
 		for (int _i = 0; _i < _items.Count; _i++)
 		{
-			string _id = GetText(_items[_i], "id_user");
+			string _id = ISAWS.GetValueFromJSON(_items[_i], "id_user");
 			if (_id != "" && !_ids.Contains(_id)) _ids.Add(_id);
 		}
 		if (_ids.Count == 0)
@@ -964,10 +881,10 @@ public class BSAdminApp : BSApp
 		storeList(ListParams("users", "id", _ids), delegate(int _error, List<JSONObject> _users)
 		{
 			Dictionary<string, JSONObject> _byId = new Dictionary<string, JSONObject>();
-			for (int _i = 0; _i < _users.Count; _i++) _byId[GetText(_users[_i], "id")] = _users[_i];
+			for (int _i = 0; _i < _users.Count; _i++) _byId[ISAWS.GetValueFromJSON(_users[_i], "id")] = _users[_i];
 			for (int _i = 0; _i < _items.Count; _i++)
 			{
-				string _id = GetText(_items[_i], "id_user");
+				string _id = ISAWS.GetValueFromJSON(_items[_i], "id_user");
 				if (_byId.ContainsKey(_id)) _items[_i].AddField("user", _byId[_id]);
 			}
 			_then();
@@ -1089,31 +1006,31 @@ public class BSAdminApp : BSApp
 		storeList(ListParams("divisions", _where.ToArray()), delegate(int _error, List<JSONObject> _divisions)
 		{
 			List<string> _eventIds = new List<string>();
-			for (int _i = 0; _i < _divisions.Count; _i++) _eventIds.Add(GetText(_divisions[_i], "id_event"));
+			for (int _i = 0; _i < _divisions.Count; _i++) _eventIds.Add(ISAWS.GetValueFromJSON(_divisions[_i], "id_event"));
 			JSONObject _events = _orgId == "" ? ListParams("events", "id", _eventIds) : ListParams("events", "id", _eventIds, "id_organization", _orgId);
 			storeList(_events, delegate(int _errorEvents, List<JSONObject> _eventItems)
 			{
 				List<string> _okEvents = new List<string>();
-				for (int _i = 0; _i < _eventItems.Count && _eventIds.Count > 0; _i++) _okEvents.Add(GetText(_eventItems[_i], "id"));
+				for (int _i = 0; _i < _eventItems.Count; _i++) _okEvents.Add(ISAWS.GetValueFromJSON(_eventItems[_i], "id"));
 				List<string> _divisionIds = new List<string>();
 				for (int _i = 0; _i < _divisions.Count; _i++)
 				{
-					if (_okEvents.Contains(GetText(_divisions[_i], "id_event"))) _divisionIds.Add(GetText(_divisions[_i], "id"));
+					if (_okEvents.Contains(ISAWS.GetValueFromJSON(_divisions[_i], "id_event"))) _divisionIds.Add(ISAWS.GetValueFromJSON(_divisions[_i], "id"));
 				}
 				storeList(ListParams("participants", "id_division", _divisionIds), delegate(int _errorPart, List<JSONObject> _participants)
 				{
 					List<string> _userIds = new List<string>();
-					for (int _i = 0; _i < _participants.Count && _divisionIds.Count > 0; _i++)
+					for (int _i = 0; _i < _participants.Count; _i++)
 					{
-						string _id = GetText(_participants[_i], "id_user");
+						string _id = ISAWS.GetValueFromJSON(_participants[_i], "id_user");
 						if (!_userIds.Contains(_id)) _userIds.Add(_id);
 					}
 					storeList(ListParams("users", "id", _userIds, "is_team", _isTeam ? "1" : "0"), delegate(int _errorUsers, List<JSONObject> _users)
 					{
 						List<BSUser> _list = new List<BSUser>();
-						for (int _i = 0; _i < _users.Count && _userIds.Count > 0; _i++)
+						for (int _i = 0; _i < _users.Count; _i++)
 						{
-							if (_onlyGhosts && GetText(_users[_i], "is_ghost") != "1") continue;
+							if (_onlyGhosts && ISAWS.GetValueFromJSON(_users[_i], "is_ghost") != "1") continue;
 							_list.Add(new BSUser(_users[_i]));
 						}
 						reply<List<BSUser>>(_callback, _list);
@@ -1131,10 +1048,7 @@ public class BSAdminApp : BSApp
 		JSONObject _p = (_isTeam && _sport != "") ? ListParams("users", "is_team", "1", "team_sport", _sport) : ListParams("users", "is_team", _isTeam ? "1" : "0");
 		if (_onlyGhosts) _p.GetField("where").AddField("is_ghost", "1");
 		_p.AddField("q", _text);
-		storeList(_p, delegate(int _error, List<JSONObject> _items)
-		{
-			reply<List<BSUser>>(_callback, BuildUsers(_items));
-		});
+		storeListOf(_p, delegate(JSONObject _j) { return new BSUser(_j); }, _callback);
 	}
 
 	/// <summary>
@@ -1177,7 +1091,7 @@ public class BSAdminApp : BSApp
 				for (int _i = 0; _i < _items.Count; _i++)
 				{
 					BSUserRoster _roster = new BSUserRoster(_items[_i]);
-					if (_items[_i].HasField("user")) _roster.setName(GetText(_items[_i].GetField("user"), "name"));
+					if (_items[_i].HasField("user")) _roster.setName(ISAWS.GetValueFromJSON(_items[_i].GetField("user"), "name"));
 					_list.Add(_roster);
 				}
 				reply<List<BSUserRoster>>(_callback, _list);
@@ -1215,8 +1129,8 @@ public class BSAdminApp : BSApp
 			string _today = DateTime.Today.ToString("yyyy-MM-dd");
 			for (int _i = 0; _i < _items.Count; _i++)
 			{
-				bool _test = GetText(_items[_i], "is_test") == "1";
-				string _end = GetText(_items[_i], "date_end");
+				bool _test = ISAWS.GetValueFromJSON(_items[_i], "is_test") == "1";
+				string _end = ISAWS.GetValueFromJSON(_items[_i], "date_end");
 				bool _finished = _end != "" && string.CompareOrdinal(_end, _today) < 0;
 				if (_filter == "test" && !_test) continue;
 				if (_filter == "active" && (_test || _finished)) continue;
@@ -1274,14 +1188,14 @@ public class BSAdminApp : BSApp
 					int _count = 0;
 					for (int _i = 0; _i < _all.Count; _i++)
 					{
-						if (GetText(_all[_i], "id_membership_type") == GetText(_types[_t], "id")) _count++;
+						if (ISAWS.GetValueFromJSON(_all[_i], "id_membership_type") == ISAWS.GetValueFromJSON(_types[_t], "id")) _count++;
 					}
-					_overview.Add(TypeOverview(GetText(_types[_t], "id"), GetText(_types[_t], "name"), _count));
+					_overview.Add(TypeOverview(ISAWS.GetValueFromJSON(_types[_t], "id"), ISAWS.GetValueFromJSON(_types[_t], "name"), _count));
 				}
 				List<JSONObject> _selected = new List<JSONObject>();
 				for (int _i = 0; _i < _all.Count; _i++)
 				{
-					if (_typeFilter == "all" || _typeFilter == "" || GetText(_all[_i], "id_membership_type") == _typeFilter) _selected.Add(_all[_i]);
+					if (_typeFilter == "all" || _typeFilter == "" || ISAWS.GetValueFromJSON(_all[_i], "id_membership_type") == _typeFilter) _selected.Add(_all[_i]);
 				}
 				int _size = _pageSize > 0 ? _pageSize : 50;
 				int _pageNb = Math.Max(1, (_selected.Count + _size - 1) / _size);
@@ -1317,12 +1231,7 @@ public class BSAdminApp : BSApp
 		JSONObject _fields = new JSONObject(JSONObject.Type.ARRAY);
 		_fields.Add(_searchType);
 		_p.AddField("q_fields", _fields);
-		storeList(_p, delegate(int _error, List<JSONObject> _items)
-		{
-			List<BSMember> _list = new List<BSMember>();
-			for (int _i = 0; _i < _items.Count; _i++) _list.Add(new BSMember(_items[_i]));
-			reply<List<BSMember>>(_callback, _list);
-		});
+		storeListOf(_p, delegate(JSONObject _j) { return new BSMember(_j); }, _callback);
 	}
 
 	/// <summary>
@@ -1390,19 +1299,6 @@ public class BSAdminApp : BSApp
 		storeListOf(ListParams("orders", "id_event", _eventId, "item_type", _type.ToString()), delegate(JSONObject _j) { return new BSUserOrder(_j); }, _callback);
 	}
 
-	/// <summary>
-	/// Lists stored objects as entities made by _make.
-	/// </summary>
-	protected void storeListOf<T>(JSONObject _params, Func<JSONObject, T> _make, Action<List<T>> _callback)
-	{
-		storeList(_params, delegate(int _error, List<JSONObject> _items)
-		{
-			List<T> _list = new List<T>();
-			for (int _i = 0; _i < _items.Count; _i++) _list.Add(_make(_items[_i]));
-			reply<List<T>>(_callback, _list);
-		});
-	}
-
 	public void eventReg_addDiscount(Dictionary<string, string> _values, Action<int> _callback)
 	{
 		storeCreate("discounts", ToJSON(_values), ErrorOnly(_callback));
@@ -1452,9 +1348,8 @@ public class BSAdminApp : BSApp
 		List<string> _columns = new List<string>();
 		for (int _i = 0; _i < _items.Count; _i++)
 		{
-			JSONObject _user = _items[_i].GetField("user");
-			for (int _k = 0; _k < _items[_i].keys.Count; _k++) if (!_columns.Contains(_items[_i].keys[_k]) && _items[_i].list[_k].type != JSONObject.Type.OBJECT && _items[_i].list[_k].type != JSONObject.Type.ARRAY) _columns.Add(_items[_i].keys[_k]);
-			for (int _k = 0; _user != null && _user.keys != null && _k < _user.keys.Count; _k++) if (!_columns.Contains("user." + _user.keys[_k]) && _user.list[_k].type != JSONObject.Type.OBJECT && _user.list[_k].type != JSONObject.Type.ARRAY) _columns.Add("user." + _user.keys[_k]);
+			AddColumns(_columns, _items[_i], "");
+			AddColumns(_columns, _items[_i].GetField("user"), "user.");
 		}
 		StringBuilder _sb = new StringBuilder();
 		_sb.Append(string.Join(";", _columns.ToArray())).Append('\n');
@@ -1462,12 +1357,24 @@ public class BSAdminApp : BSApp
 		{
 			for (int _c = 0; _c < _columns.Count; _c++)
 			{
-				string _v = _columns[_c].StartsWith("user.") ? GetText(_items[_i].GetField("user"), _columns[_c].Substring(5)) : GetText(_items[_i], _columns[_c]);
+				string _v = _columns[_c].StartsWith("user.") ? ISAWS.GetValueFromJSON(_items[_i].GetField("user"), _columns[_c].Substring(5)) : ISAWS.GetValueFromJSON(_items[_i], _columns[_c]);
 				_sb.Append(_c > 0 ? ";" : "").Append(_v.Replace(";", ",").Replace("\n", " "));
 			}
 			_sb.Append('\n');
 		}
 		return _sb.ToString();
+	}
+
+	/// <summary>
+	/// Adds the text fields of an object (not its objects and arrays) as columns _prefix + field.
+	/// </summary>
+	protected static void AddColumns(List<string> _columns, JSONObject _json, string _prefix)
+	{
+		for (int _k = 0; _json != null && _json.keys != null && _k < _json.keys.Count; _k++)
+		{
+			JSONObject.Type _type = _json.list[_k].type;
+			if (_type != JSONObject.Type.OBJECT && _type != JSONObject.Type.ARRAY && !_columns.Contains(_prefix + _json.keys[_k])) _columns.Add(_prefix + _json.keys[_k]);
+		}
 	}
 
 	//========================================================================
@@ -1662,7 +1569,7 @@ public class BSAdminApp : BSApp
 	{
 		storeGet("events", _eventId, delegate(int _errorEvent, JSONObject _event)
 		{
-			bool _validated = _errorEvent == ERROR_NONE && (GetText(_event, "is_validated") == "1" || GetText(_event, "is_validated") == "true");
+			bool _validated = _errorEvent == ERROR_NONE && (ISAWS.GetValueFromJSON(_event, "is_validated") == "1" || ISAWS.GetValueFromJSON(_event, "is_validated") == "true");
 			storeList(ListParams("heatdraws", "id_event", _eventId), delegate(int _error, List<JSONObject> _draws)
 			{
 				List<BSHeatDrawData> _list = new List<BSHeatDrawData>();

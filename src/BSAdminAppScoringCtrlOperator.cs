@@ -1,19 +1,15 @@
 using System;
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
-/// Scoring of one heat driven by an operator widget on screen: it starts the heat for its duration
-/// (minutes) with the number of judges taking part. Subclasses tell the judges' number
-/// (getNbJudgesOverride) and may ask before starting (startHeat). The heat runs until its operator
-/// stops it.
+/// Scoring of one heat driven by an operator widget on screen: startHeat stores the heat as running
+/// (subclasses tell the number of judges taking part, getNbJudgesOverride, and may ask before
+/// starting), and it runs until its operator stops it (stopHeat).
 /// </summary>
 public class BSAdminAppScoringCtrlOperator : BSAdminAppScoringCtrl
 {
 	protected MonoBehaviour	__widget;
 	protected bool	__running = false;
-	protected int	__duration = 0;
-	protected int	__nbJudges = 0;
 
 	//----------------------------------------------------------------------------------------------------
 	public BSAdminAppScoringCtrlOperator(MonoBehaviour _widget, BSAdminApp _app, BSAdminAppUI _uiCtrl)
@@ -43,13 +39,12 @@ public class BSAdminAppScoringCtrlOperator : BSAdminAppScoringCtrl
 	}
 
 	/// <summary>
-	/// Runs the heat for _duration with _nbJudges judges: it is stored as running.
+	/// Starts the heat: it is stored as running. _duration and _nbJudges are not kept (the heat has its
+	/// own duration).
 	/// </summary>
 	protected void startHeatRaw(int _duration, int _nbJudges)
 	{
 		__running = true;
-		__duration = _duration;
-		__nbJudges = _nbJudges;
 		__heat.setStatus(BSEventMgtHeat.HeatStatus.running);
 		save();
 	}

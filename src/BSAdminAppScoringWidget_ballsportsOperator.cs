@@ -16,12 +16,13 @@ public class BSAdminAppScoringWidget_ballsportsOperator : MonoBehaviour
 	public Text m_plays;
 	public Text m_log;
 
-	protected string __eventId = "";
 	protected BSAdminAppScoringCtrlOperator __scoring;
 
+	/// <summary>
+	/// The game to score; its event is the current event.
+	/// </summary>
 	public void setHeat(string _eventId, BSEventMgtHeat _heat)
 	{
-		__eventId = _eventId;
 		getScoring().setHeat(_heat);
 		refresh();
 	}

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// top-bar Add creates an event. BSAdminToursController reuses it for tours.
 /// </summary>
 public class BSAdminEventsController : BSAdminAppScreenPageListCtrl {
-	public const string PARAM_TOUR					= "tour";
 
 	public BSAdminEventsController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
 	}

@@ -90,11 +90,11 @@ public class BSAdminPrintMgr
 		});
 	}
 
-	public void print_heat(BSEventMgtHeat _heat, Action<bool> _callback, int _nbCopies = 1, bool _print = true)
+	public void print_heat(BSEventMgtHeat _heat, Action<bool> _callback, int _nbCopies = 1, bool _p4 = true)
 	{
 		StringBuilder _sb = new StringBuilder();
 		appendHeat(_sb, _heat);
-		_callback(!_print || write("heat_" + _heat.getId(), _sb.ToString(), _nbCopies));
+		_callback(write("heat_" + _heat.getId(), _sb.ToString(), _nbCopies));
 	}
 
 	/// <summary>

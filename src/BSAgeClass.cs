@@ -43,6 +43,18 @@ public class BSAgeClass
 	}
 
 	/// <summary>
+	/// The code of the form values _prefix + "gender", "age_min" and "age_max" (an empty "age_max"
+	/// gives no upper bound); null when one of the three keys is missing.
+	/// </summary>
+	public static string CreateCodeFromValues(Dictionary<string, string> _values, string _prefix)
+	{
+		if (!_values.ContainsKey(_prefix + "gender") || !_values.ContainsKey(_prefix + "age_min") || !_values.ContainsKey(_prefix + "age_max")) {
+			return null;
+		}
+		return CreateCode(StringToGender(_values[_prefix + "gender"]), ISString.ParseInt(_values[_prefix + "age_min"]), ISString.ParseInt(_values[_prefix + "age_max"], AGE_NO_MAX));
+	}
+
+	/// <summary>
 	/// The class of a code made by CreateCode; null when the code is empty or malformed.
 	/// </summary>
 	public static BSAgeClass CreateFromCode(string _code)

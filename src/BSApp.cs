@@ -35,7 +35,6 @@ public class BSApp : ISApplication
 	/// Names of loaded objects by "type:id" (e.g. "user:abc", "organization:x", "tour_division:y").
 	/// </summary>
 	protected static Dictionary<string, string> __names = new Dictionary<string, string>();
-	protected static Dictionary<string, BSStatsFilterValues> __filters = new Dictionary<string, BSStatsFilterValues>();
 
 	protected BSAppUI __ui;
 	protected BSCacheMgr __cacheMgr;
@@ -43,10 +42,8 @@ public class BSApp : ISApplication
 	// Session
 	protected bool __signedIn = false;
 	protected bool __emailConfirmed = false;
-	protected string __authId = "";
 	protected string __userId = "";
 	protected string __email = "";
-	protected BSUser __user;
 	protected int __onlineVersion = BSAppConfig.APP_VERSION;
 
 	// Current event, with its divisions
@@ -129,9 +126,11 @@ public class BSApp : ISApplication
 		}
 	}
 
+	/// <summary>
+	/// Stats filters of an object: no screen of this program reads them, so they are not kept.
+	/// </summary>
 	public static void SetObjectFilters(string _key, BSStatsFilterValues _filters)
 	{
-		__filters[_key] = _filters;
 	}
 
 	public static string GetTourDivisionFullNameFromCache(string _id)
@@ -265,22 +264,12 @@ public class BSApp : ISApplication
 	}
 
 	/// <summary>
-	/// A field of a stored object as text ("" when missing; numbers in invariant form, bools 1/0).
+	/// Parameters of a call, starting with one field (the collection's "type", an "email"...).
 	/// </summary>
-	protected static string GetText(JSONObject _json, string _field)
-	{
-		if (_json == null || !_json.HasField(_field)) return "";
-		JSONObject _v = _json.GetField(_field);
-		if (_v.type == JSONObject.Type.STRING) return _v.str;
-		if (_v.type == JSONObject.Type.NUMBER) return _v.n.ToString(System.Globalization.CultureInfo.InvariantCulture);
-		if (_v.type == JSONObject.Type.BOOL) return _v.b ? "1" : "0";
-		return "";
-	}
-
-	protected static JSONObject Params(string _type)
+	protected static JSONObject Params(string _field, string _value)
 	{
 		JSONObject _p = new JSONObject();
-		_p.AddField("type", _type);
+		_p.AddField(_field, _value);
 		return _p;
 	}
 
@@ -289,7 +278,7 @@ public class BSApp : ISApplication
 	/// </summary>
 	protected static JSONObject ListParams(string _type, params object[] _where)
 	{
-		JSONObject _p = Params(_type);
+		JSONObject _p = Params("type", _type);
 		JSONObject _w = new JSONObject();
 		for (int _i = 0; _i + 1 < _where.Length; _i += 2)
 		{
@@ -311,7 +300,7 @@ public class BSApp : ISApplication
 
 	protected void storeGet(string _type, string _id, Action<int, JSONObject> _onReply)
 	{
-		JSONObject _p = Params(_type);
+		JSONObject _p = Params("type", _type);
 		_p.AddField("id", _id);
 		request("get", _p, _onReply);
 	}
@@ -332,16 +321,29 @@ public class BSApp : ISApplication
 		});
 	}
 
+	/// <summary>
+	/// Lists stored objects as entities made by _make.
+	/// </summary>
+	protected void storeListOf<T>(JSONObject _params, Func<JSONObject, T> _make, Action<List<T>> _callback)
+	{
+		storeList(_params, delegate(int _error, List<JSONObject> _items)
+		{
+			List<T> _list = new List<T>();
+			for (int _i = 0; _i < _items.Count; _i++) _list.Add(_make(_items[_i]));
+			reply<List<T>>(_callback, _list);
+		});
+	}
+
 	protected void storeCreate(string _type, JSONObject _values, Action<int, JSONObject> _onReply)
 	{
-		JSONObject _p = Params(_type);
+		JSONObject _p = Params("type", _type);
 		_p.AddField("values", _values);
 		request("create", _p, _onReply);
 	}
 
 	protected void storeUpdate(string _type, string _id, JSONObject _values, Action<int, JSONObject> _onReply, bool _upsert = false)
 	{
-		JSONObject _p = Params(_type);
+		JSONObject _p = Params("type", _type);
 		_p.AddField("id", _id);
 		_p.AddField("values", _values);
 		if (_upsert) _p.AddField("upsert", true);
@@ -350,7 +352,7 @@ public class BSApp : ISApplication
 
 	protected void storeDelete(string _type, string _id, Action<int, JSONObject> _onReply)
 	{
-		JSONObject _p = Params(_type);
+		JSONObject _p = Params("type", _type);
 		_p.AddField("id", _id);
 		request("delete", _p, _onReply);
 	}
@@ -392,13 +394,7 @@ public class BSApp : ISApplication
 	/// </summary>
 	public void signIn(string _email, string _pwd, Action<int, string> _callback)
 	{
-		JSONObject _p = new JSONObject();
-		_p.AddField("email", _email);
-		_p.AddField("pwd", _pwd);
-		request("auth_signIn", _p, delegate(int _error, JSONObject _data)
-		{
-			reply<int, string>(_callback, _error, GetText(_data, "auth_id"));
-		});
+		authRequest("auth_signIn", _email, _pwd, _callback);
 	}
 
 	/// <summary>
@@ -406,20 +402,22 @@ public class BSApp : ISApplication
 	/// </summary>
 	public void signUp(string _email, string _pwd, Action<int, string> _callback)
 	{
-		JSONObject _p = new JSONObject();
-		_p.AddField("email", _email);
+		authRequest("auth_signUp", _email, _pwd, _callback);
+	}
+
+	protected void authRequest(string _action, string _email, string _pwd, Action<int, string> _callback)
+	{
+		JSONObject _p = Params("email", _email);
 		_p.AddField("pwd", _pwd);
-		request("auth_signUp", _p, delegate(int _error, JSONObject _data)
+		request(_action, _p, delegate(int _error, JSONObject _data)
 		{
-			reply<int, string>(_callback, _error, GetText(_data, "auth_id"));
+			reply<int, string>(_callback, _error, ISAWS.GetValueFromJSON(_data, "auth_id"));
 		});
 	}
 
 	public void startPasswordRecovery(string _email, Action<int> _callback)
 	{
-		JSONObject _p = new JSONObject();
-		_p.AddField("email", _email);
-		request("auth_recover", _p, ErrorOnly(_callback));
+		request("auth_recover", Params("email", _email), ErrorOnly(_callback));
 	}
 
 	/// <summary>
@@ -427,9 +425,7 @@ public class BSApp : ISApplication
 	/// </summary>
 	public void appUserAdmin_checkEmailAndOrg(string _email, string _orgName, Action<int> _callback)
 	{
-		JSONObject _p = new JSONObject();
-		_p.AddField("email", _email);
-		request("account_get", _p, delegate(int _error, JSONObject _data)
+		request("account_get", Params("email", _email), delegate(int _error, JSONObject _data)
 		{
 			if (_error == ERROR_NONE)
 			{
@@ -454,16 +450,14 @@ public class BSApp : ISApplication
 		_userValues.Add("name", _name);
 		_userValues.Add("email", _email);
 		_user.setValues(_userValues);
-		JSONObject _userJson = ToJSON(_user.getValues());
-		_userJson.AddField("id", "");
-		storeCreate("users", _userJson, delegate(int _error, JSONObject _userData)
+		storeCreate("users", ToJSON(_user.getValues()), delegate(int _error, JSONObject _userData)
 		{
 			if (_error != ERROR_NONE)
 			{
 				reply<int>(_callback, _error);
 				return;
 			}
-			string _userId = GetText(_userData, "id");
+			string _userId = ISAWS.GetValueFromJSON(_userData, "id");
 			JSONObject _org = new JSONObject();
 			_org.AddField("name", _orgName);
 			_org.AddField("sport_group", _orgSport);
@@ -493,9 +487,7 @@ public class BSApp : ISApplication
 	/// </summary>
 	public void appUserAdmin_resendEmailCode(string _email, Action<int> _callback)
 	{
-		JSONObject _p = new JSONObject();
-		_p.AddField("email", _email);
-		request("account_sendCode", _p, ErrorOnly(_callback));
+		request("account_sendCode", Params("email", _email), ErrorOnly(_callback));
 	}
 
 	/// <summary>
@@ -503,8 +495,7 @@ public class BSApp : ISApplication
 	/// </summary>
 	public void appUserAdmin_verifyEmail(string _email, string _code, Action<int> _callback)
 	{
-		JSONObject _p = new JSONObject();
-		_p.AddField("email", _email);
+		JSONObject _p = Params("email", _email);
 		_p.AddField("code", _code);
 		request("account_verify", _p, delegate(int _error, JSONObject _data)
 		{
@@ -612,35 +603,38 @@ public class BSApp : ISApplication
 	}
 
 	/// <summary>
-	/// The event object built from its stored JSON with its divisions under "divisions".
+	/// Gets a stored object with its divisions (the objects of _divisionType whose _ownerField is
+	/// its id) under "divisions"; null when it cannot be loaded.
 	/// </summary>
-	protected static BSEvent BuildEvent(JSONObject _event, List<JSONObject> _divisions)
+	protected void loadWithDivisions(string _type, string _id, string _divisionType, string _ownerField, Action<JSONObject> _onLoaded)
 	{
-		JSONObject _array = new JSONObject(JSONObject.Type.ARRAY);
-		for (int _i = 0; _i < _divisions.Count; _i++) _array.Add(_divisions[_i]);
-		_event.AddField("divisions", _array);
-		BSEvent _obj = new BSEvent(_event);
-		SetObjectName(_obj);
-		return _obj;
-	}
-
-	/// <summary>
-	/// Loads an event and its divisions (get events + list divisions); the callback gets an event,
-	/// empty when it cannot be loaded.
-	/// </summary>
-	protected void loadEvent(string _eventId, Action<BSEvent> _onLoaded)
-	{
-		storeGet("events", _eventId, delegate(int _error, JSONObject _event)
+		storeGet(_type, _id, delegate(int _error, JSONObject _json)
 		{
 			if (_error != ERROR_NONE)
 			{
 				_onLoaded(null);
 				return;
 			}
-			storeList(ListParams("divisions", "id_event", _eventId), delegate(int _errorDiv, List<JSONObject> _divisions)
+			storeList(ListParams(_divisionType, _ownerField, _id), delegate(int _errorDiv, List<JSONObject> _divisions)
 			{
-				_onLoaded(BuildEvent(_event, _divisions));
+				JSONObject _array = new JSONObject(JSONObject.Type.ARRAY);
+				for (int _i = 0; _i < _divisions.Count; _i++) _array.Add(_divisions[_i]);
+				_json.AddField("divisions", _array);
+				_onLoaded(_json);
 			});
+		});
+	}
+
+	/// <summary>
+	/// Loads an event and its divisions; null when it cannot be loaded.
+	/// </summary>
+	protected void loadEvent(string _eventId, Action<BSEvent> _onLoaded)
+	{
+		loadWithDivisions("events", _eventId, "divisions", "id_event", delegate(JSONObject _json)
+		{
+			BSEvent _event = _json != null ? new BSEvent(_json) : null;
+			SetObjectName(_event);
+			_onLoaded(_event);
 		});
 	}
 
@@ -665,8 +659,8 @@ public class BSApp : ISApplication
 	}
 
 	/// <summary>
-	/// Loads the names of "type:id" keys (user, organization, event, tour, tour_division,
-	/// division) into the name cache. A tour division is named "tour – division".
+	/// Loads the names of "type:id" keys (the collection is the type + "s") into the name cache.
+	/// A tour division is named "tour – division".
 	/// </summary>
 	public void getObjectNames(List<string> _keys, Action _callback)
 	{
@@ -691,14 +685,13 @@ public class BSApp : ISApplication
 			return;
 		}
 		string _type = _types[_index];
-		string _collection = _type == "division" ? "divisions" : _type + "s";
-		storeList(ListParams(_collection, "id", _ids[_type]), delegate(int _error, List<JSONObject> _items)
+		storeList(ListParams(_type + "s", "id", _ids[_type]), delegate(int _error, List<JSONObject> _items)
 		{
 			List<string> _tourIds = new List<string>();
 			for (int _i = 0; _i < _items.Count; _i++)
 			{
-				__names[_type + ":" + GetText(_items[_i], "id")] = GetText(_items[_i], "name");
-				if (_type == "tour_division") _tourIds.Add(GetText(_items[_i], "id_tour"));
+				__names[_type + ":" + ISAWS.GetValueFromJSON(_items[_i], "id")] = ISAWS.GetValueFromJSON(_items[_i], "name");
+				if (_type == "tour_division") _tourIds.Add(ISAWS.GetValueFromJSON(_items[_i], "id_tour"));
 			}
 			if (_type != "tour_division" || _tourIds.Count == 0)
 			{
@@ -709,12 +702,12 @@ public class BSApp : ISApplication
 			{
 				for (int _i = 0; _i < _tours.Count; _i++)
 				{
-					__names["tour:" + GetText(_tours[_i], "id")] = GetText(_tours[_i], "name");
+					__names["tour:" + ISAWS.GetValueFromJSON(_tours[_i], "id")] = ISAWS.GetValueFromJSON(_tours[_i], "name");
 				}
 				for (int _i = 0; _i < _items.Count; _i++)
 				{
-					string _tourName = getObjectNameFromCache("tour:" + GetText(_items[_i], "id_tour"));
-					__names["tour_division:" + GetText(_items[_i], "id")] = _tourName + " – " + GetText(_items[_i], "name");
+					string _tourName = getObjectNameFromCache("tour:" + ISAWS.GetValueFromJSON(_items[_i], "id_tour"));
+					__names["tour_division:" + ISAWS.GetValueFromJSON(_items[_i], "id")] = _tourName + " – " + ISAWS.GetValueFromJSON(_items[_i], "name");
 				}
 				loadNames(_types, _ids, _index + 1, _callback);
 			});
@@ -729,12 +722,7 @@ public class BSApp : ISApplication
 	{
 		JSONObject _p = ListParams("spots");
 		_p.AddField("q", _text);
-		storeList(_p, delegate(int _error, List<JSONObject> _items)
-		{
-			List<ISSurfAtlasSpot> _spots = new List<ISSurfAtlasSpot>();
-			for (int _i = 0; _i < _items.Count; _i++) _spots.Add(new ISSurfAtlasSpot(_items[_i]));
-			reply<List<ISSurfAtlasSpot>>(_callback, _spots);
-		});
+		storeListOf(_p, delegate(JSONObject _j) { return new ISSurfAtlasSpot(_j); }, _callback);
 	}
 
 	/// <summary>
@@ -750,11 +738,7 @@ public class BSApp : ISApplication
 	{
 		storeGet("config", "app", delegate(int _error, JSONObject _config)
 		{
-			int _version;
-			if (_error == ERROR_NONE && int.TryParse(GetText(_config, "online_version"), out _version))
-			{
-				__onlineVersion = _version;
-			}
+			if (_error == ERROR_NONE) __onlineVersion = ISAWS.GetValueFromJSONToInt(_config, "online_version", __onlineVersion);
 		});
 	}
 
@@ -811,7 +795,7 @@ public class BSApp : ISApplication
 	public List<BSAppDataHelpQuestion> getQuestionsForPage(string _screen)
 	{
 		List<BSAppDataHelpQuestion> _list = new List<BSAppDataHelpQuestion>();
-		_list.Add(new BSAppDataHelpQuestion(_screen, "help_" + _screen + "_question", "help_" + _screen + "_answer"));
+		_list.Add(new BSAppDataHelpQuestion("help_" + _screen + "_question", "help_" + _screen + "_answer"));
 		return _list;
 	}
 
@@ -851,9 +835,7 @@ public class BSApp : ISApplication
 					_types.Add("1", ISLocalization.Localize("event_add_form_type_singlegame", ""));
 					AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("event_type", "form_field_event_type", _types, true, "0"));
 					AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("division_id_sport", "form_field_sport", _sports, true, Sport.soccer.ToString()));
-					AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("division_ageclass_gender", "form_field_gender", _genders, true, BSAgeClass.Gender.coed.ToString()));
-					AddField(_f, "", BSDataFieldDescriptor.CreateInt("division_ageclass_age_min", "form_field_age_min", "", true, 0, true, 0, 99));
-					AddField(_f, "", BSDataFieldDescriptor.CreateInt("division_ageclass_age_max", "form_field_age_max", "", true, 99, true, 0, 99));
+					AddAgeClassFields(_f, "division_ageclass_", _genders);
 				}
 			}
 		}
@@ -863,9 +845,7 @@ public class BSApp : ISApplication
 			AddField(_f, "", BSDataFieldDescriptor.CreateText("id_division", "form_field_ageclass", "", BSFormField.Type.StandardText, InputField.ContentType.Alphanumeric, true, ""));
 			AddField(_f, "", BSDataFieldDescriptor.CreateText("name", "form_field_name", "", BSFormField.Type.Name, InputField.ContentType.Standard, true, ""));
 			AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("sport", "form_field_sport", _sports, true, Sport.soccer.ToString()));
-			AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("gender", "form_field_gender", _genders, true, BSAgeClass.Gender.coed.ToString()));
-			AddField(_f, "", BSDataFieldDescriptor.CreateInt("age_min", "form_field_age_min", "", true, 0, true, 0, 99));
-			AddField(_f, "", BSDataFieldDescriptor.CreateInt("age_max", "form_field_age_max", "", true, 99, true, 0, 99));
+			AddAgeClassFields(_f, "", _genders);
 			if (_object is BSEventDivision)
 			{
 				AddField(_f, "", BSDataFieldDescriptor.CreateInt("nb_judges", "form_field_nb_judges", "", true, 3, true, 1, BSAdminAppConfig.NB_JUDGES_MAX));
@@ -919,9 +899,7 @@ public class BSApp : ISApplication
 			if (_user.isTeam())
 			{
 				AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("team_sport", "form_field_sport", _sports, true, Sport.soccer.ToString()));
-				AddField(_f, "", BSDataFieldDescriptor.CreateDropdown("team_ageclass_gender", "form_field_gender", _genders, true, BSAgeClass.Gender.coed.ToString()));
-				AddField(_f, "", BSDataFieldDescriptor.CreateInt("team_ageclass_age_min", "form_field_age_min", "", true, 0, true, 0, 99));
-				AddField(_f, "", BSDataFieldDescriptor.CreateInt("team_ageclass_age_max", "form_field_age_max", "", true, 99, true, 0, 99));
+				AddAgeClassFields(_f, "team_ageclass_", _genders);
 				AddField(_f, "", BSDataFieldDescriptor.CreateColorPicker("team_color_primary", "form_field_team_color", "red,white,yellow,blue,black,green,pink,orange,teal,gold,grey", "jersey_", ""));
 			}
 			else
@@ -947,6 +925,16 @@ public class BSApp : ISApplication
 	protected static void AddField(List<KeyValuePair<string, BSDataFieldDescriptor>> _fields, string _page, BSDataFieldDescriptor _field)
 	{
 		_fields.Add(new KeyValuePair<string, BSDataFieldDescriptor>(_page, _field));
+	}
+
+	/// <summary>
+	/// Gender and age range of an age class: fields _prefix + "gender", "age_min", "age_max".
+	/// </summary>
+	protected static void AddAgeClassFields(List<KeyValuePair<string, BSDataFieldDescriptor>> _fields, string _prefix, Dictionary<string, string> _genders)
+	{
+		AddField(_fields, "", BSDataFieldDescriptor.CreateDropdown(_prefix + "gender", "form_field_gender", _genders, true, BSAgeClass.Gender.coed.ToString()));
+		AddField(_fields, "", BSDataFieldDescriptor.CreateInt(_prefix + "age_min", "form_field_age_min", "", true, 0, true, 0, 99));
+		AddField(_fields, "", BSDataFieldDescriptor.CreateInt(_prefix + "age_max", "form_field_age_max", "", true, 99, true, 0, 99));
 	}
 
 	/// <summary>

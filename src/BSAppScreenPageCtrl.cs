@@ -7,8 +7,6 @@ using UnityEngine;
 /// </summary>
 public abstract class BSAppScreenPageCtrl : ISUIScreenController
 {
-	protected bool __reloading = false;
-
 	public BSAppScreenPageCtrl(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl)
 	{
 	}
@@ -38,9 +36,8 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 	}
 
 	/// <summary>
-	/// Shows the top bar (or hides it when the title is empty) with a fresh set of buttons, opens
-	/// the top and bottom menus with _selectedScreen highlighted (default: this screen) and sizes
-	/// the page between them.
+	/// Shows the top bar (or hides it when the title is empty) with a fresh set of buttons and
+	/// opens the top and bottom menus with _selectedScreen highlighted (default: this screen).
 	/// </summary>
 	protected void initHeaders(string _selectedScreen = "")
 	{
@@ -52,7 +49,6 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 		string selected = string.IsNullOrEmpty(_selectedScreen) ? getScreenCode() : _selectedScreen;
 
 		string title = getTopbarTitle();
-		float top = 0;
 		if (string.IsNullOrEmpty(title))
 		{
 			ui.hideTopBar();
@@ -60,7 +56,7 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 		else
 		{
 			ui.showTopBar(title);
-			top = ui.getTopBarHeight(false) + ui.showMenuInTopBar(getMenuTop(), selected);
+			ui.showMenuInTopBar(getMenuTop(), selected);
 		}
 
 		BSAppScreenPageView view = getPageView();
@@ -69,12 +65,7 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 		{
 			bottomMenu = view.m_menu;
 		}
-		float bottom = ui.showMenu(bottomMenu, selected);
-
-		if (view != null)
-		{
-			view.resizeContent(bottom, top);
-		}
+		ui.showMenu(bottomMenu, selected);
 	}
 
 	/// <summary>
@@ -116,7 +107,6 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 		{
 			return;
 		}
-		__reloading = true;
 		reloadContentRaw(_manualReload);
 	}
 
@@ -133,7 +123,6 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 	/// </summary>
 	protected void reloadDone()
 	{
-		__reloading = false;
 		if (getUICtrl() != null)
 		{
 			getUICtrl().updateLastPageUpdate();

@@ -18,10 +18,6 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 	public const string ERROR_DATE = "common_form_error_date";
 	public const string ERROR_INVALID = "common_form_error_invalid";
 
-	protected BSObject __object;
-	protected bool __isNew = false;
-	protected string __page = "";
-	protected Dictionary<string, object> __moreData;
 	/// <summary>
 	/// Every field: those authored under the view (the scene's), then those built by initForObject.
 	/// </summary>
@@ -35,8 +31,6 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 	protected GameObject __fieldsRoot;
 	protected Text __submitLabel;
 	protected Text __formError;
-	protected List<string> __buttonLabels = new List<string>();
-	protected List<Action> __buttonCallbacks = new List<Action>();
 	protected List<GameObject> __buttons = new List<GameObject>();
 
 	//--------------------------------------------------------------------------
@@ -67,10 +61,6 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 	/// </summary>
 	public void initForObject(BSObject _object, bool _isNew = false, string _btnLabel = "", bool _stepByStep = false, string _page = "", Dictionary<string, object> _moreData = null)
 	{
-		__object = _object;
-		__isNew = _isNew;
-		__page = (_page != null) ? _page : "";
-		__moreData = _moreData;
 		__stepByStep = _stepByStep;
 		__currentStep = 0;
 		__formIsOver = false;
@@ -82,7 +72,7 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 		BSAppScreenPageFormCtrl ctrl = __ctrl as BSAppScreenPageFormCtrl;
 		if (ctrl != null)
 		{
-			descriptors = ctrl.getFieldsForObject(_object, _isNew, __page, _moreData);
+			descriptors = ctrl.getFieldsForObject(_object, _isNew, (_page != null) ? _page : "", _moreData);
 			values = ctrl.getValuesForObject(_object);
 		}
 		if (descriptors == null)
@@ -97,7 +87,7 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 		for (int i = 0; i < descriptors.Count; i++)
 		{
 			BSDataFieldDescriptor desc = descriptors[i];
-			if (desc == null || ISString.IsEmpty(desc.id) || __descriptors.ContainsKey(desc.id) || hasField(desc.id))
+			if (desc == null || ISString.IsEmpty(desc.id) || hasField(desc.id))
 			{
 				continue;
 			}
@@ -147,8 +137,6 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 			}
 		}
 		__buttons.Clear();
-		__buttonLabels.Clear();
-		__buttonCallbacks.Clear();
 		getFormError().text = "";
 	}
 
@@ -196,12 +184,8 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 	{
 		Text txt = createText("form_button_" + _labelKey);
 		txt.text = ISLocalization.Localize(_labelKey);
-		Button btn = txt.gameObject.AddComponent<Button>();
-		Action callback = _callback;
-		btn.onClick.AddListener(delegate () { if (callback != null) callback(); });
+		txt.gameObject.AddComponent<Button>().onClick.AddListener(delegate () { if (_callback != null) _callback(); });
 		__buttons.Add(txt.gameObject);
-		__buttonLabels.Add(_labelKey);
-		__buttonCallbacks.Add(_callback);
 	}
 
 	/// <summary>
@@ -209,16 +193,15 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 	/// </summary>
 	public void clickButton(string _labelKey)
 	{
-		int index = __buttonLabels.IndexOf(_labelKey);
-		if (index < 0)
+		for (int i = 0; i < __buttons.Count; i++)
 		{
-			Debug.LogWarning("[UI] No form button " + _labelKey);
-			return;
+			if (__buttons[i] != null && __buttons[i].name == "form_button_" + _labelKey)
+			{
+				__buttons[i].GetComponent<Button>().onClick.Invoke();
+				return;
+			}
 		}
-		if (__buttonCallbacks[index] != null)
-		{
-			__buttonCallbacks[index]();
-		}
+		Debug.LogWarning("[UI] No form button " + _labelKey);
 	}
 
 	//--------------------------------------------------------------------------
@@ -252,7 +235,7 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 		{
 			if (__fields[i] != null)
 			{
-				values[__fields[i].getId()] = getFieldValue(__fields[i]);
+				values[__fields[i].getId()] = __fields[i].getValue();
 			}
 		}
 		return values;
@@ -268,13 +251,7 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 		{
 			return "";
 		}
-		return getFieldValue(field);
-	}
-
-	protected string getFieldValue(BSFormField _field)
-	{
-		string value = _field.getValue();
-		return (value != null) ? value : "";
+		return field.getValue();
 	}
 
 	/// <summary>
@@ -330,24 +307,20 @@ public class BSAppScreenPageFormView : BSAppScreenPageView
 	}
 
 	/// <summary>
-	/// Clears the field's error, then checks it: filled when required, and when filled in the
-	/// format of its kind (BSFormField.isValid); the error names what is wrong.
+	/// Clears the field's error, then checks it (BSFormField.isValid); the error names what is
+	/// wrong: a required field left empty, or the format of its kind.
 	/// </summary>
 	protected bool validateField(BSFormField _field)
 	{
 		_field.setError("");
-		if (ISString.IsEmpty(getFieldValue(_field).Trim()))
-		{
-			if (_field.isRequired())
-			{
-				_field.setError(ERROR_REQUIRED);
-				return false;
-			}
-			return true;
-		}
 		if (_field.isValid())
 		{
 			return true;
+		}
+		if (ISString.IsEmpty(_field.getValue().Trim()))
+		{
+			_field.setError(ERROR_REQUIRED);
+			return false;
 		}
 		BSDataFieldDescriptor desc = null;
 		__descriptors.TryGetValue(_field.getId(), out desc);

@@ -98,13 +98,7 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 	/// </summary>
 	public BSListItem addSeparator(string _label, bool _b2 = true, bool _b3 = true, string _prefab = "list_separator_label")
 	{
-		BSListItem script = addLabelRow<BSListItem_separatorLabel>(_label, _prefab, getLayout());
-		BSListItem_separatorLabel sep = script as BSListItem_separatorLabel;
-		if (sep != null)
-		{
-			sep.setLabel(ISLocalization.Localize(_label));
-		}
-		return script;
+		return addLabelRow<BSListItem_separatorLabel>(ISLocalization.Localize(_label), _prefab, getLayout());
 	}
 
 	/// <summary>
@@ -113,12 +107,7 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 	public BSListItem addSeparatorButton(string _label, string _btnLabel, System.Action _callback, bool _b4 = true, bool _b5 = true, ISUIVerticalLayout _layout = null, bool _b7 = true, string _prefab = "list_separator_button")
 	{
 		ISUIVerticalLayout layout = (_layout != null) ? _layout : getLayout();
-		BSListItem script = addLabelRow<BSListItem_separatorLabel>(_label, _prefab, layout);
-		BSListItem_separatorLabel sep = script as BSListItem_separatorLabel;
-		if (sep != null)
-		{
-			sep.setLabel(ISLocalization.Localize(_label));
-		}
+		BSListItem script = addLabelRow<BSListItem_separatorLabel>(ISLocalization.Localize(_label), _prefab, layout);
 		BSTextButton btn = script.GetComponentInChildren<BSTextButton>(true);
 		if (btn != null)
 		{
@@ -136,14 +125,7 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 	/// </summary>
 	public BSListItem addSeparatorRankingHeader(string _label, bool _b2, ISUIVerticalLayout _layout, string _prefab)
 	{
-		ISUIVerticalLayout layout = (_layout != null) ? _layout : getLayout();
-		BSListItem script = addLabelRow<BSListItem_raceHeader>(_label, _prefab, layout);
-		BSListItem_raceHeader header = script as BSListItem_raceHeader;
-		if (header != null)
-		{
-			header.setLabel(_label);
-		}
-		return script;
+		return addLabelRow<BSListItem_raceHeader>(_label, _prefab, (_layout != null) ? _layout : getLayout());
 	}
 
 	/// <summary>
@@ -165,7 +147,8 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 	}
 
 	/// <summary>
-	/// A row that shows no model object (separator, header, menu).
+	/// A row that shows no model object (separator, header, menu); a separator or header row
+	/// shows _label as it is.
 	/// </summary>
 	protected BSListItem addLabelRow<TItem>(string _label, string _prefab, ISUIVerticalLayout _layout) where TItem : BSListItem
 	{
@@ -178,6 +161,11 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 		_layout.addItem(go, true, ISUIListItem.Type.item);
 		__rowLayouts[script] = _layout;
 		__items.Add(script);
+		BSListItem_separatorLabel sep = script as BSListItem_separatorLabel;
+		if (sep != null)
+		{
+			sep.setLabel(_label);
+		}
 		return script;
 	}
 
@@ -214,7 +202,7 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 		}
 		for (int i = __items.Count - 1; i >= 0; i--)
 		{
-			if (__items[i] != null && getRowTransform(__items[i]) == _row)
+			if (__items[i] != null && __items[i].transform == _row)
 			{
 				removeRow(i);
 				return;
@@ -243,22 +231,12 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 		__rowLayouts.Remove(row);
 		if (layout != null)
 		{
-			layout.removeItem(getRowTransform(row));
+			layout.removeItem(row.transform as RectTransform);
 		}
 		else if (row != null)
 		{
 			Destroy(row.gameObject);
 		}
-	}
-
-	protected RectTransform getRowTransform(BSListItem _row)
-	{
-		RectTransform rt = _row.transform as RectTransform;
-		if (rt == null)
-		{
-			rt = _row.GetComponent<RectTransform>();
-		}
-		return rt;
 	}
 
 	/// <summary>

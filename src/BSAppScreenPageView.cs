@@ -2,23 +2,19 @@ using UnityEngine;
 
 /// <summary>
 /// Base view of the app's pages: which menu the page uses (in the top bar, or at the bottom when
-/// m_menuBottom) and the margins the headers leave it.
+/// m_menuBottom).
 /// </summary>
 public class BSAppScreenPageView : ISUIScreenView
 {
 	public BSMenuController.Menu m_menu;
 	public bool m_menuBottom;
 
-	protected float __marginBottom = 0;
-	protected float __marginTop = 0;
-
 	/// <summary>
-	/// Fits the page between the bottom menu (_bottom) and the top bar (_top).
+	/// Would fit the page between the bottom menu (_bottom) and the top bar (_top); the player
+	/// lays nothing out, so there is nothing to fit.
 	/// </summary>
 	public void resizeContent(float _bottom, float _top)
 	{
-		__marginBottom = _bottom;
-		__marginTop = _top;
 	}
 
 	/// <summary>

@@ -33,7 +33,6 @@ public class BSCacheMgr
 		if (!File.Exists(_path))
 		{
 			resetValues();
-			save();
 			return;
 		}
 		JSONObject _json = new JSONObject(File.ReadAllText(_path));

@@ -10,12 +10,11 @@ using UnityEngine.UI;
 public class BSDataFieldDescriptor
 {
 	/// <summary>The widget that holds the value.</summary>
-	public enum Kind { text, dropdown, date, toggle, colorFree, colorList, colorPicker }
+	public enum Kind { text, dropdown, date, colorFree, colorList, colorPicker }
 
 	public string id = "";
 	/// <summary>Localization key of the field's title.</summary>
 	public string title = "";
-	public string placeholder = "";
 	public Kind kind = Kind.text;
 	public BSFormField.Type type = BSFormField.Type.none;
 	public InputField.ContentType contentType = InputField.ContentType.Standard;
@@ -24,10 +23,6 @@ public class BSDataFieldDescriptor
 	public bool localizeOptions = true;
 	public string defaultValue = "";
 	public bool mandatory = false;
-	/// <summary>The field takes the focus when its form or popup opens.</summary>
-	public bool focus = false;
-	/// <summary>Form page holding the field ("" = the single page).</summary>
-	public string page = "";
 	/// <summary>Integer bounds: min applies when &gt;= 0, max when &gt; 0.</summary>
 	public int min = -1;
 	public int max = -1;
@@ -37,35 +32,34 @@ public class BSDataFieldDescriptor
 	public string colorNamePrefix = "";
 
 	/// <summary>
-	/// A text field; _contentType sets the format checked (e-mail, integer, decimal …).
+	/// A text field; _contentType sets the format checked (e-mail, integer, decimal …). The form
+	/// field shows no placeholder and takes no focus, so _placeholder and _focus are not kept.
 	/// </summary>
 	public static BSDataFieldDescriptor CreateText(string _id, string _title, string _placeholder, BSFormField.Type _type, InputField.ContentType _contentType, bool _mandatory, string _default, bool _focus = false)
 	{
 		BSDataFieldDescriptor _d = Create(_id, _title, Kind.text, _mandatory, _default);
-		_d.placeholder = (_placeholder == null) ? "" : _placeholder;
 		_d.type = _type;
 		_d.contentType = _contentType;
-		_d.focus = _focus;
 		return _d;
 	}
 
 	/// <summary>
 	/// An integer field between _min and _max (a negative _min, or a _max &lt;= 0, sets no bound).
+	/// The form field shows no placeholder and takes no focus, so _placeholder and _focus are not kept.
 	/// </summary>
 	public static BSDataFieldDescriptor CreateInt(string _id, string _title, string _placeholder, bool _mandatory, int _default, bool _focus, int _min, int _max)
 	{
 		BSDataFieldDescriptor _d = Create(_id, _title, Kind.text, _mandatory, _default.ToString());
-		_d.placeholder = (_placeholder == null) ? "" : _placeholder;
 		_d.type = BSFormField.Type.Int;
 		_d.contentType = InputField.ContentType.IntegerNumber;
-		_d.focus = _focus;
 		_d.min = _min;
 		_d.max = _max;
 		return _d;
 	}
 
 	/// <summary>
-	/// A choice among the options (key to label); the value is the chosen key.
+	/// A choice among the options (key to label); the value is the chosen key. The form field
+	/// takes no focus, so _focus is not kept.
 	/// </summary>
 	public static BSDataFieldDescriptor CreateDropdown(string _id, string _title, Dictionary<string, string> _options, bool _mandatory, string _default, bool _localizeOptions = true, BSFormField.Type _type = BSFormField.Type.none, bool _focus = false)
 	{
@@ -73,7 +67,6 @@ public class BSDataFieldDescriptor
 		_d.options = (_options == null) ? new Dictionary<string, string>() : _options;
 		_d.localizeOptions = _localizeOptions;
 		_d.type = _type;
-		_d.focus = _focus;
 		return _d;
 	}
 

@@ -36,10 +36,6 @@ public class BSDateTime
 		if (day.Length > 10) {
 			day = day.Substring(0, 10);
 		}
-		DateTime result = ISString.ParseDate(day, default(DateTime));
-		if (result == default(DateTime)) {
-			return result;
-		}
-		return result.Date;
+		return ISString.ParseDate(day, default(DateTime)).Date;
 	}
 }

@@ -9,15 +9,13 @@ using System.Collections.Generic;
 /// </summary>
 public class BSDivisionObjectStatus : BSEntity
 {
-	public const int NB_JUDGES_DEFAULT = 3;
-
 	protected string __idOrganization = "";
 	protected string __idDivision = "";
 	protected BSAgeClass __divisionInfo;
 	protected string __divisionSportCode = "";
 	protected BSApp.Sport __sport;
 	protected bool __isTeam;
-	protected int __nbJudges = NB_JUDGES_DEFAULT;
+	protected int __nbJudges = BSEventMgtScoringRules.NB_JUDGES_DEFAULT;
 	protected BSEventMgtScoringRules.ScoringType __scoringType = BSEventMgtScoringRules.ScoringType.classic;
 	protected int __registrationPrice;
 	protected bool __bibRequired;
@@ -68,7 +66,7 @@ public class BSDivisionObjectStatus : BSEntity
 		__divisionSportCode = ISAWS.GetValueFromJSON(_json, "division_sport_code");
 		__sport = BSApp.StringToSport(ISAWS.GetValueFromJSON(_json, "sport"));
 		__isTeam = ReadBool(_json, "is_team");
-		__nbJudges = ISAWS.GetValueFromJSONToInt(_json, "nb_judges", NB_JUDGES_DEFAULT);
+		__nbJudges = ISAWS.GetValueFromJSONToInt(_json, "nb_judges", BSEventMgtScoringRules.NB_JUDGES_DEFAULT);
 		__scoringType = BSEventMgtScoringRules.StringToScoringType(ISAWS.GetValueFromJSON(_json, "scoring_type"));
 		__registrationPrice = ISAWS.GetValueFromJSONToInt(_json, "registration_price");
 		__bibRequired = ReadBool(_json, "bib_required");
@@ -123,13 +121,12 @@ public class BSDivisionObjectStatus : BSEntity
 		base.setValues(_values);
 		if (_values.ContainsKey("id_organization")) __idOrganization = _values["id_organization"];
 		if (_values.ContainsKey("id_division")) setDivisionId(_values["id_division"]);
-		if (_values.ContainsKey("gender") && _values.ContainsKey("age_min") && _values.ContainsKey("age_max")) {
-			setDivisionId(BSAgeClass.CreateCode(BSAgeClass.StringToGender(_values["gender"]), ISString.ParseInt(_values["age_min"]), ISString.ParseInt(_values["age_max"], BSAgeClass.AGE_NO_MAX)));
-		}
+		string ageClass = BSAgeClass.CreateCodeFromValues(_values, "");
+		if (ageClass != null) setDivisionId(ageClass);
 		if (_values.ContainsKey("division_sport_code")) __divisionSportCode = _values["division_sport_code"];
 		if (_values.ContainsKey("sport")) __sport = BSApp.StringToSport(_values["sport"]);
 		if (_values.ContainsKey("is_team")) __isTeam = ParseBool(_values["is_team"]);
-		if (_values.ContainsKey("nb_judges")) __nbJudges = ISString.ParseInt(_values["nb_judges"], NB_JUDGES_DEFAULT);
+		if (_values.ContainsKey("nb_judges")) __nbJudges = ISString.ParseInt(_values["nb_judges"], BSEventMgtScoringRules.NB_JUDGES_DEFAULT);
 		if (_values.ContainsKey("scoring_type")) __scoringType = BSEventMgtScoringRules.StringToScoringType(_values["scoring_type"]);
 		if (_values.ContainsKey("registration_price")) __registrationPrice = ISString.ParseInt(_values["registration_price"]);
 		if (_values.ContainsKey("bib_required")) __bibRequired = ParseBool(_values["bib_required"]);
@@ -148,11 +145,6 @@ public class BSDivisionObjectStatus : BSEntity
 	public string getIdOrganization()
 	{
 		return __idOrganization;
-	}
-
-	public void setIdOrganization(string _idOrganization)
-	{
-		__idOrganization = _idOrganization;
 	}
 
 	/// <summary>

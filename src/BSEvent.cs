@@ -35,10 +35,6 @@ public class BSEvent : BSOrganizationEvent
 	// CONSTRUCT
 	// ======================================================
 
-	public BSEvent()
-	{
-	}
-
 	/// <summary>
 	/// A new event of an organization; _type 0 normal, 1 single game.
 	/// </summary>
@@ -66,8 +62,8 @@ public class BSEvent : BSOrganizationEvent
 		__isTest = ReadBool(_json, "is_test");
 		__isPrivate = ReadBool(_json, "is_private", true);
 		__type = ISAWS.GetValueFromJSONToInt(_json, "event_type", TYPE_NORMAL);
-		__status = IntToStatus(ISAWS.GetValueFromJSONToInt(_json, "status"));
-		__subStatus = IntToSubStatus(ISAWS.GetValueFromJSONToInt(_json, "status_sub"));
+		__status = IntToEnum(ISAWS.GetValueFromJSONToInt(_json, "status"), Status.upcoming);
+		__subStatus = IntToEnum(ISAWS.GetValueFromJSONToInt(_json, "status_sub"), SubStatus.none);
 		__statusContent = ISAWS.GetValueFromJSON(_json, "status_content");
 		__isValidated = ReadBool(_json, "is_validated");
 		__dateStart = ISAWS.GetValueFromJSON(_json, "date_start");
@@ -154,8 +150,8 @@ public class BSEvent : BSOrganizationEvent
 		if (_values.ContainsKey("is_test")) __isTest = ParseBool(_values["is_test"]);
 		if (_values.ContainsKey("is_private")) __isPrivate = ParseBool(_values["is_private"]);
 		if (_values.ContainsKey("event_type")) __type = ISString.ParseInt(_values["event_type"], TYPE_NORMAL);
-		if (_values.ContainsKey("status")) __status = IntToStatus(ISString.ParseInt(_values["status"]));
-		if (_values.ContainsKey("status_sub")) __subStatus = IntToSubStatus(ISString.ParseInt(_values["status_sub"]));
+		if (_values.ContainsKey("status")) __status = IntToEnum(ISString.ParseInt(_values["status"]), Status.upcoming);
+		if (_values.ContainsKey("status_sub")) __subStatus = IntToEnum(ISString.ParseInt(_values["status_sub"]), SubStatus.none);
 		if (_values.ContainsKey("status_content")) __statusContent = _values["status_content"];
 		if (_values.ContainsKey("is_validated")) __isValidated = ParseBool(_values["is_validated"]);
 		if (_values.ContainsKey("date_start")) __dateStart = _values["date_start"];
@@ -167,9 +163,8 @@ public class BSEvent : BSOrganizationEvent
 		if (_values.ContainsKey("single_game_ageclass")) __singleGameAgeClass = _values["single_game_ageclass"];
 
 		if (_values.ContainsKey("division_id_sport")) __singleGameSport = BSApp.StringToSport(_values["division_id_sport"]);
-		if (_values.ContainsKey("division_ageclass_gender") && _values.ContainsKey("division_ageclass_age_min") && _values.ContainsKey("division_ageclass_age_max")) {
-			__singleGameAgeClass = BSAgeClass.CreateCode(BSAgeClass.StringToGender(_values["division_ageclass_gender"]), ISString.ParseInt(_values["division_ageclass_age_min"]), ISString.ParseInt(_values["division_ageclass_age_max"], BSAgeClass.AGE_NO_MAX));
-		}
+		string ageClass = BSAgeClass.CreateCodeFromValues(_values, "division_ageclass_");
+		if (ageClass != null) __singleGameAgeClass = ageClass;
 
 		if (ISString.IsEmpty(__id) && !ISString.IsEmpty(__name)) {
 			__id = BSUser.GenerateUserIdFromName(__name);
@@ -223,11 +218,6 @@ public class BSEvent : BSOrganizationEvent
 		return (getRealStatus() == Status.over) && __isValidated;
 	}
 
-	public Status getStatus()
-	{
-		return __status;
-	}
-
 	// ======================================================
 	// ACCESSORS
 	// ======================================================
@@ -245,11 +235,6 @@ public class BSEvent : BSOrganizationEvent
 	public bool getIsPrivate()
 	{
 		return __isPrivate;
-	}
-
-	public int getType()
-	{
-		return __type;
 	}
 
 	public bool isSingleGame()
@@ -303,11 +288,6 @@ public class BSEvent : BSOrganizationEvent
 	public List<BSEventDivision> getDivisions()
 	{
 		return __divisions;
-	}
-
-	public void setDivisions(List<BSEventDivision> _divisions)
-	{
-		__divisions = (_divisions == null) ? new List<BSEventDivision>() : _divisions;
 	}
 
 	public int getNbDivisions()

@@ -24,10 +24,6 @@ public class BSEventDivision : BSDivisionObjectStatus
 	// CONSTRUCT
 	// ======================================================
 
-	public BSEventDivision()
-	{
-	}
-
 	public BSEventDivision(string _idEvent)
 	{
 		__idEvent = _idEvent;

@@ -9,7 +9,6 @@ public class BSEventMgrModel : BSEntity
 {
 	public const string OBJECT_TYPE = "EventMgrModel";
 
-	protected string __idDivision = "";
 	protected List<BSEventMgtSessionParticipantResult> __results = new List<BSEventMgtSessionParticipantResult>();
 
 	// ======================================================
@@ -19,7 +18,6 @@ public class BSEventMgrModel : BSEntity
 	public BSEventMgrModel(string _idDivision, string _name, List<BSEventMgtSessionParticipantResult> _results)
 	{
 		__id = _idDivision;
-		__idDivision = _idDivision;
 		__name = _name;
 		if (_results != null) {
 			__results = _results;
@@ -29,11 +27,6 @@ public class BSEventMgrModel : BSEntity
 	override public string getObjectType()
 	{
 		return OBJECT_TYPE;
-	}
-
-	public string getIdDivision()
-	{
-		return __idDivision;
 	}
 
 	public List<BSEventMgtSessionParticipantResult> getResults()

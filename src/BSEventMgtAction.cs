@@ -114,14 +114,6 @@ public class BSEventMgtAction : BSEntity
 		return values;
 	}
 
-	/// <summary>
-	/// Only the name is edited here; the type, the heat draw and the statuses are the model's.
-	/// </summary>
-	override public void setValues(Dictionary<string, string> _values)
-	{
-		base.setValues(_values);
-	}
-
 	// ======================================================
 	// TYPE AND STATUS
 	// ======================================================
@@ -137,11 +129,6 @@ public class BSEventMgtAction : BSEntity
 	public void setEventId(string _idHeatDraw)
 	{
 		__idHeatDraw = _idHeatDraw;
-	}
-
-	public string getType()
-	{
-		return __type;
 	}
 
 	public string getInternalName()
@@ -192,11 +179,7 @@ public class BSEventMgtAction : BSEntity
 	/// </summary>
 	public void setCreationStatus(int _status)
 	{
-		if (Enum.IsDefined(typeof(CreationStatus), _status)) {
-			__creationStatus = (CreationStatus)_status;
-		} else {
-			__creationStatus = CreationStatus.New;
-		}
+		__creationStatus = IntToEnum(_status, CreationStatus.New);
 	}
 
 	public string getSrcStatus()
@@ -260,9 +243,17 @@ public class BSEventMgtAction : BSEntity
 	/// </summary>
 	public int getNbPlayersIn()
 	{
+		return CountPlayers(__sources, __sources.Count);
+	}
+
+	/// <summary>
+	/// The athletes of the first _nb links (all heats counted).
+	/// </summary>
+	protected static int CountPlayers(List<BSEventMgtAthleteSource> _links, int _nb)
+	{
 		int nb = 0;
-		for (int i = 0; i < __sources.Count; ++i) {
-			nb += __sources[i].getNbPlayers(true);
+		for (int i = 0; i < _nb; ++i) {
+			nb += _links[i].getNbPlayers(true);
 		}
 		return nb;
 	}

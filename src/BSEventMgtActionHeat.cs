@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A heat of a round as the seeding screen shows it: one seed (or none) per slot, the jersey
-/// colour of each slot, and how its seed total compares with the average (score status).
+/// A heat of a round as the seeding screen shows it: one seed (or none) per slot and the jersey
+/// colour of each slot.
 /// </summary>
 public class BSEventMgtActionHeat : BSObject
 {
@@ -12,10 +12,6 @@ public class BSEventMgtActionHeat : BSObject
 	protected int __index;
 	protected BSEventMgtActionSeed[] __seeds;
 	protected string[] __jerseyColors;
-	/// <summary>
-	/// -1: seed total below the average, 0: at it, 1: above it.
-	/// </summary>
-	protected int __scoreStatus;
 
 	// ======================================================
 	// CONSTRUCT
@@ -133,13 +129,11 @@ public class BSEventMgtActionHeat : BSObject
 		return lowest;
 	}
 
-	public int getScoreStatus()
-	{
-		return __scoreStatus;
-	}
-
+	/// <summary>
+	/// How the heat's seed total compares with the average (-1 below, 0 at, 1 above): the seeding
+	/// screen does not show it, so it is not kept.
+	/// </summary>
 	public void setScoreStatus(int _status)
 	{
-		__scoreStatus = _status;
 	}
 }

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A seed of a round on the seeding screen: its number (1-based), where it comes from (label,
-/// e.g. "Seed 3" or "Round 1 H2 #1") and whether the operator may pick it.
+/// A seed of a round on the seeding screen: its number (1-based) and where it comes from (label,
+/// e.g. "Seed 3" or "Round 1 H2 #1").
 /// </summary>
 public class BSEventMgtActionSeed : BSObject
 {
@@ -11,7 +11,6 @@ public class BSEventMgtActionSeed : BSObject
 
 	protected int __seed;
 	protected string __label = "";
-	protected bool __canSelect;
 
 	// ======================================================
 	// CONSTRUCT
@@ -42,13 +41,10 @@ public class BSEventMgtActionSeed : BSObject
 		return __label;
 	}
 
-	public bool canSelect()
-	{
-		return __canSelect;
-	}
-
+	/// <summary>
+	/// The seeding screen lets every seed be picked, so whether one may be is not kept.
+	/// </summary>
 	public void setCanSelect(bool _canSelect)
 	{
-		__canSelect = _canSelect;
 	}
 }

@@ -189,20 +189,12 @@ public class BSEventMgtAction_round : BSEventMgtAction
 
 	public static SeedingType StringToSeedingType(string _value)
 	{
-		try {
-			return (SeedingType)Enum.Parse(typeof(SeedingType), _value);
-		} catch {
-			return SeedingType.classic;
-		}
+		return ParseEnum(_value, SeedingType.classic);
 	}
 
 	public static SeedingOrder StringToSeedingOrder(string _value)
 	{
-		try {
-			return (SeedingOrder)Enum.Parse(typeof(SeedingOrder), _value);
-		} catch {
-			return SeedingOrder.lowest_to_highest;
-		}
+		return ParseEnum(_value, SeedingOrder.lowest_to_highest);
 	}
 
 	/// <summary>
@@ -230,8 +222,8 @@ public class BSEventMgtAction_round : BSEventMgtAction
 	}
 
 	/// <summary>
-	/// The default custom list of a seeding type for _nbHeats heats: the lead seeds 0..H-1 in heat
-	/// order (the classic leads).
+	/// The default custom list for _nbHeats heats, whatever the seeding type: the lead seeds 0..H-1
+	/// in heat order (the classic leads).
 	/// </summary>
 	public static List<int> GetSeedingForType(SeedingType _type, int _nbHeats)
 	{
@@ -378,14 +370,6 @@ public class BSEventMgtAction_round : BSEventMgtAction
 	}
 
 	/// <summary>
-	/// Heat length in minutes.
-	/// </summary>
-	public int getDuration()
-	{
-		return __duration;
-	}
-
-	/// <summary>
 	/// How many of each heat go on to the next round.
 	/// </summary>
 	public int getNbAdvancing()
@@ -395,7 +379,7 @@ public class BSEventMgtAction_round : BSEventMgtAction
 
 	public bool isFromTemplate()
 	{
-		return __idHeatDraw.StartsWith("template_");
+		return __idHeatDraw.StartsWith(BSHeatDrawData.TEMPLATE_PREFIX);
 	}
 
 	public BSEventMgtScoringRules getRules()
@@ -504,7 +488,7 @@ public class BSEventMgtAction_round : BSEventMgtAction
 						}
 					}
 				} else {
-					int first = getSeedOffsetInSource(link);
+					int first = GetSeedOffsetInSource(link);
 					int nb = link.getNbPlayers(true);
 					for (int k = 0; k < nb; ++k) {
 						seeds.Add(new BSEventMgtActionSeed(seeds.Count + 1, "Seed " + (first + k + 1).ToString()));
@@ -519,21 +503,10 @@ public class BSEventMgtAction_round : BSEventMgtAction
 	/// <summary>
 	/// The seeds of the source given to its destinations before this link.
 	/// </summary>
-	protected static int getSeedOffsetInSource(BSEventMgtAthleteSource _link)
+	protected static int GetSeedOffsetInSource(BSEventMgtAthleteSource _link)
 	{
-		BSEventMgtAction source = _link.getSourceActionObject();
-		if (source == null) {
-			return 0;
-		}
-		int offset = 0;
-		List<BSEventMgtAthleteSource> destinations = source.getDestinations();
-		for (int i = 0; i < destinations.Count; ++i) {
-			if (destinations[i] == _link) {
-				break;
-			}
-			offset += destinations[i].getNbPlayers(true);
-		}
-		return offset;
+		List<BSEventMgtAthleteSource> destinations = _link.getSourceActionObject().getDestinations();
+		return CountPlayers(destinations, destinations.IndexOf(_link));
 	}
 
 	/// <summary>

@@ -34,10 +34,6 @@ public class BSEventMgtAction_seeding : BSEventMgtAction
 	/// </summary>
 	public int getNbPlayersOut()
 	{
-		int nb = 0;
-		for (int i = 0; i < __destinations.Count; ++i) {
-			nb += __destinations[i].getNbPlayers(true);
-		}
-		return nb;
+		return CountPlayers(__destinations, __destinations.Count);
 	}
 }

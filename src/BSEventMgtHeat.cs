@@ -16,8 +16,6 @@ public class BSEventMgtHeat : BSEntity
 {
 	public const string OBJECT_TYPE = "EventMgtHeat";
 
-	public const int DURATION_DEFAULT = 20;
-
 	/// <summary>
 	/// pending: not started; running: in the water; onhold: paused; finished: over.
 	/// </summary>
@@ -33,7 +31,7 @@ public class BSEventMgtHeat : BSEntity
 	protected string __idRound = "";
 	protected int __indexInRound;
 	protected HeatStatus __status = HeatStatus.pending;
-	protected int __duration = DURATION_DEFAULT;
+	protected int __duration = BSEventMgtAction_round.DURATION_DEFAULT;
 	protected int __nbRunsCounted = BSEventMgtScoringRules.NB_RUNS_COUNTED_DEFAULT;
 	protected List<BSEventMgtHeatParticipant> __participants = new List<BSEventMgtHeatParticipant>();
 	protected List<BSEventMgtHeatInterference> __interferences = new List<BSEventMgtHeatInterference>();
@@ -78,8 +76,8 @@ public class BSEventMgtHeat : BSEntity
 		__idDivision = ISAWS.GetValueFromJSON(_json, "id_division");
 		__idRound = ISAWS.GetValueFromJSON(_json, "id_round");
 		__indexInRound = ISAWS.GetValueFromJSONToInt(_json, "index");
-		__status = IntToStatus(ISAWS.GetValueFromJSONToInt(_json, "status"));
-		__duration = ISAWS.GetValueFromJSONToInt(_json, "duration", DURATION_DEFAULT);
+		__status = IntToEnum(ISAWS.GetValueFromJSONToInt(_json, "status"), HeatStatus.pending);
+		__duration = ISAWS.GetValueFromJSONToInt(_json, "duration", BSEventMgtAction_round.DURATION_DEFAULT);
 		__nbRunsCounted = ISAWS.GetValueFromJSONToInt(_json, "nb_runs_counted", BSEventMgtScoringRules.NB_RUNS_COUNTED_DEFAULT);
 
 		__participants.Clear();
@@ -118,14 +116,6 @@ public class BSEventMgtHeat : BSEntity
 		json.AddField("forced_ranks", ISString.Serialize(__forcedRanks));
 		json.AddField("plays", ExportStringList(__plays));
 		return json;
-	}
-
-	public static HeatStatus IntToStatus(int _value)
-	{
-		if (Enum.IsDefined(typeof(HeatStatus), _value)) {
-			return (HeatStatus)_value;
-		}
-		return HeatStatus.pending;
 	}
 
 	// ======================================================
@@ -184,16 +174,6 @@ public class BSEventMgtHeat : BSEntity
 	public void addParticipant(BSEventMgtHeatParticipant _participant)
 	{
 		__participants.Add(_participant);
-	}
-
-	public BSEventMgtHeatParticipant findParticipant(string _idUser)
-	{
-		for (int i = 0; i < __participants.Count; ++i) {
-			if (__participants[i].getUserId() == _idUser) {
-				return __participants[i];
-			}
-		}
-		return null;
 	}
 
 	public List<BSEventMgtHeatInterference> getInterferences()

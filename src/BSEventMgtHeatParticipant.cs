@@ -197,16 +197,6 @@ public class BSEventMgtHeatParticipant : BSObject
 		return __seed;
 	}
 
-	public void setBib(string _bib)
-	{
-		__bib = (_bib == null) ? "" : _bib;
-	}
-
-	public bool isTeam()
-	{
-		return __isTeam;
-	}
-
 	public BSApp.Sport getSport()
 	{
 		return __sport;
@@ -237,7 +227,7 @@ public class BSEventMgtHeatParticipant : BSObject
 	}
 
 	/// <summary>
-	/// The run of that index, created (with the runs before it) when missing.
+	/// The run of that index, created when missing.
 	/// </summary>
 	public BSEventMgtHeatRun getRun(int _runIndex)
 	{

@@ -37,10 +37,6 @@ public class BSEventMgtScoringRules : BSObject
 		__nbRunsCounted = (_nbRunsCounted > 0) ? _nbRunsCounted : NB_RUNS_COUNTED_DEFAULT;
 	}
 
-	public BSEventMgtScoringRules(JSONObject _json) : base(_json)
-	{
-	}
-
 	/// <summary>
 	/// The rules object of a scoring type: judged types get BSEventMgtScoringRules_judging.
 	/// </summary>
@@ -59,11 +55,7 @@ public class BSEventMgtScoringRules : BSObject
 
 	public static ScoringType StringToScoringType(string _value)
 	{
-		try {
-			return (ScoringType)Enum.Parse(typeof(ScoringType), _value);
-		} catch {
-			return ScoringType.classic;
-		}
+		return ParseEnum(_value, ScoringType.classic);
 	}
 
 	override public string getObjectType()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Rules of a judged round: adds optional names of run categories (e.g. "Left", "Right"), one per
-/// run index, stored as "run_categories".
+/// run index, stored as "run_categories", and the tricks a run may hold ("tricks").
 /// </summary>
 public class BSEventMgtScoringRules_judging : BSEventMgtScoringRules
 {
@@ -17,10 +17,6 @@ public class BSEventMgtScoringRules_judging : BSEventMgtScoringRules
 	// ======================================================
 
 	public BSEventMgtScoringRules_judging(ScoringType _scoringType, int _nbJudges, int _nbRunsCounted) : base(_scoringType, _nbJudges, _nbRunsCounted)
-	{
-	}
-
-	public BSEventMgtScoringRules_judging(JSONObject _json) : base(_json)
 	{
 	}
 

@@ -3,20 +3,15 @@ using System.Collections.Generic;
 using System.Globalization;
 
 /// <summary>
-/// One row of a round's results: the participant, its rank in the round (and in its heat), its
-/// total, its counted scores ("result_i" for heat runs, "session_i" for session totals, as getCalc
-/// says), whether it advances (1) or not (-1), the scores it needs (need_1: to win its heat,
-/// need_2: to advance; 0 when not computed) and its team group.
+/// One row of a round's results, built by BSEventMgtAction_round.buildResults: the participant
+/// (its user id is the row's id), its rank in the round (and in its heat), its total, its counted
+/// scores ("result_i" for heat runs, "session_i" for session totals, as getCalc says) and whether
+/// it advances (1) or not (-1).
 /// </summary>
 public class BSEventMgtSessionParticipantResult : BSEntity
 {
 	public const string OBJECT_TYPE = "EventMgtSessionParticipantResult";
 
-	public const int ADVANCE_NOT = -1;
-	public const int ADVANCE_YES = 1;
-
-	protected string __idUser = "";
-	protected BSUser __user;
 	protected int __rank;
 	protected int __rankInHeat;
 	protected int __heatIndex;
@@ -24,10 +19,7 @@ public class BSEventMgtSessionParticipantResult : BSEntity
 	protected List<float> __scores = new List<float>();
 	protected int __nbScoresToCount;
 	protected int __calc;
-	protected int __advanceStatus = ADVANCE_NOT;
-	protected float __need1;
-	protected float __need2;
-	protected string __teamGroup = "";
+	protected int __advanceStatus;
 
 	// ======================================================
 	// CONSTRUCT
@@ -40,7 +32,6 @@ public class BSEventMgtSessionParticipantResult : BSEntity
 	public BSEventMgtSessionParticipantResult(string _idUser, string _name, int _rank, float _total, List<float> _scores, int _nbScoresToCount, int _calc, int _advanceStatus)
 	{
 		__id = _idUser;
-		__idUser = _idUser;
 		__name = (_name == null) ? "" : _name;
 		__rank = _rank;
 		__rankInHeat = _rank;
@@ -53,82 +44,20 @@ public class BSEventMgtSessionParticipantResult : BSEntity
 		__advanceStatus = _advanceStatus;
 	}
 
-	public BSEventMgtSessionParticipantResult(JSONObject _json) : base(_json)
-	{
-	}
-
 	override public string getObjectType()
 	{
 		return OBJECT_TYPE;
 	}
 
-	override public void initFromJSON(JSONObject _json)
-	{
-		base.initFromJSON(_json);
-		__idUser = ISAWS.GetValueFromJSON(_json, "id_user");
-		__rank = ISAWS.GetValueFromJSONToInt(_json, "rank");
-		__rankInHeat = ISAWS.GetValueFromJSONToInt(_json, "rank_in_heat");
-		__heatIndex = ISAWS.GetValueFromJSONToInt(_json, "heat_index");
-		__total = ISAWS.GetValueFromJSONToFloat(_json, "total");
-		__scores.Clear();
-		List<JSONObject> arr = ReadArray(_json, "scores");
-		for (int i = 0; i < arr.Count; ++i) {
-			__scores.Add((float)arr[i].n);
-		}
-		__nbScoresToCount = ISAWS.GetValueFromJSONToInt(_json, "nb_scores_to_count");
-		__calc = ISAWS.GetValueFromJSONToInt(_json, "calc");
-		__advanceStatus = ISAWS.GetValueFromJSONToInt(_json, "advance_status", ADVANCE_NOT);
-		__need1 = ISAWS.GetValueFromJSONToFloat(_json, "need_1");
-		__need2 = ISAWS.GetValueFromJSONToFloat(_json, "need_2");
-		__teamGroup = ISAWS.GetValueFromJSON(_json, "team_group");
-		__user = null;
-		if (_json.HasField("user")) {
-			JSONObject userJson = _json.GetField("user");
-			if (userJson != null && userJson.type == JSONObject.Type.OBJECT) {
-				__user = new BSUser(userJson);
-			}
-		}
-	}
-
-	override public JSONObject exportToJSON()
-	{
-		JSONObject json = base.exportToJSON();
-		json.AddField("id_user", __idUser);
-		json.AddField("rank", __rank);
-		json.AddField("rank_in_heat", __rankInHeat);
-		json.AddField("heat_index", __heatIndex);
-		json.AddField("total", __total);
-		JSONObject arr = new JSONObject(JSONObject.Type.ARRAY);
-		for (int i = 0; i < __scores.Count; ++i) {
-			arr.Add(JSONObject.Create(__scores[i]));
-		}
-		json.AddField("scores", arr);
-		json.AddField("nb_scores_to_count", __nbScoresToCount);
-		json.AddField("calc", __calc);
-		json.AddField("advance_status", __advanceStatus);
-		json.AddField("need_1", __need1);
-		json.AddField("need_2", __need2);
-		json.AddField("team_group", __teamGroup);
-		if (__user != null) {
-			json.AddField("user", __user.exportToJSON());
-		}
-		return json;
-	}
-
 	/// <summary>
-	/// The text of a column: "total", "result_i" / "session_i" (the i-th counted score), "need_1",
-	/// "need_2". Scores have two decimals ("7.50"); a missing score or need gives "".
+	/// The text of a column: "total", "result_i" / "session_i" (the i-th counted score). Scores
+	/// have two decimals ("7.50"); a missing score, or another column ("need_1", "need_2": no need
+	/// is computed), gives "".
 	/// </summary>
 	public string getScoreStr(string _dataType)
 	{
 		if (_dataType == "total") {
 			return FormatScore(__total);
-		}
-		if (_dataType == "need_1") {
-			return (__need1 > 0f) ? FormatScore(__need1) : "";
-		}
-		if (_dataType == "need_2") {
-			return (__need2 > 0f) ? FormatScore(__need2) : "";
 		}
 		string index = "";
 		if (_dataType.StartsWith("result_")) {
@@ -156,20 +85,15 @@ public class BSEventMgtSessionParticipantResult : BSEntity
 
 	public string getIdUser()
 	{
-		return __idUser;
+		return __id;
 	}
 
 	/// <summary>
-	/// The user when loaded (the app attaches it), else null.
+	/// Rows carry the user's id, not the user: null.
 	/// </summary>
 	public BSUser getUser()
 	{
-		return __user;
-	}
-
-	public void setUser(BSUser _user)
-	{
-		__user = _user;
+		return null;
 	}
 
 	public int getRank()
@@ -228,18 +152,19 @@ public class BSEventMgtSessionParticipantResult : BSEntity
 		__advanceStatus = _status;
 	}
 
+	/// <summary>
+	/// The score needed to win the heat: not computed, 0.
+	/// </summary>
 	public float getNeed1()
 	{
-		return __need1;
+		return 0f;
 	}
 
-	public float getNeed2()
-	{
-		return __need2;
-	}
-
+	/// <summary>
+	/// Rows of this program have no team group: "".
+	/// </summary>
 	public string getTeamGroup()
 	{
-		return __teamGroup;
+		return "";
 	}
 }

@@ -9,7 +9,6 @@ public class BSEventMgtWorkoutStage_scaled : BSEntity
 {
 	public const string OBJECT_TYPE = "EventMgtWorkoutStageScaled";
 
-	protected int __index;
 	protected List<string> __exercices = new List<string>();
 
 	// ======================================================
@@ -17,11 +16,10 @@ public class BSEventMgtWorkoutStage_scaled : BSEntity
 	// ======================================================
 
 	/// <summary>
-	/// The stage at _index of a workout, read from its JSON.
+	/// A stage of a workout read from its JSON; nothing reads its place (_index) in the workout.
 	/// </summary>
 	public BSEventMgtWorkoutStage_scaled(int _index, JSONObject _json) : base(_json)
 	{
-		__index = _index;
 	}
 
 	/// <summary>
@@ -48,11 +46,6 @@ public class BSEventMgtWorkoutStage_scaled : BSEntity
 		JSONObject json = base.exportToJSON();
 		json.AddField("e", ExportStringList(__exercices));
 		return json;
-	}
-
-	public int getIndex()
-	{
-		return __index;
 	}
 
 	/// <summary>

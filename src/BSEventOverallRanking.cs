@@ -15,10 +15,6 @@ public class BSEventOverallRanking : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSEventOverallRanking()
-	{
-	}
-
 	public BSEventOverallRanking(JSONObject _json) : base(_json)
 	{
 	}

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// One row of an overall ranking: a user, its rank and its summed points.
+/// One row of a ranking: a user (its id is the row's id), its rank and its summed points (an
+/// event's overall ranking; a tour division's ranking has the BSTourRankingItem rows).
 /// </summary>
 public class BSEventOverallRankingResult : BSEntity
 {
 	public const string OBJECT_TYPE = "EventOverallRankingResult";
 
-	protected string __idUser = "";
 	protected int __rank;
 	protected float __totalScore;
 
@@ -19,14 +19,9 @@ public class BSEventOverallRankingResult : BSEntity
 	public BSEventOverallRankingResult(string _idUser, string _name, int _rank, float _totalScore)
 	{
 		__id = _idUser;
-		__idUser = _idUser;
 		__name = _name;
 		__rank = _rank;
 		__totalScore = _totalScore;
-	}
-
-	public BSEventOverallRankingResult(JSONObject _json) : base(_json)
-	{
 	}
 
 	override public string getObjectType()
@@ -34,36 +29,14 @@ public class BSEventOverallRankingResult : BSEntity
 		return OBJECT_TYPE;
 	}
 
-	override public void initFromJSON(JSONObject _json)
-	{
-		base.initFromJSON(_json);
-		__idUser = ISAWS.GetValueFromJSON(_json, "id_user");
-		__rank = ISAWS.GetValueFromJSONToInt(_json, "rank");
-		__totalScore = ISAWS.GetValueFromJSONToFloat(_json, "total");
-	}
-
-	override public JSONObject exportToJSON()
-	{
-		JSONObject json = base.exportToJSON();
-		json.AddField("id_user", __idUser);
-		json.AddField("rank", __rank);
-		json.AddField("total", __totalScore);
-		return json;
-	}
-
 	public string getIdUser()
 	{
-		return __idUser;
+		return __id;
 	}
 
 	public int getRank()
 	{
 		return __rank;
-	}
-
-	public void setRank(int _rank)
-	{
-		__rank = _rank;
 	}
 
 	public float getTotalScore()

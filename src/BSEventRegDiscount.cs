@@ -18,10 +18,6 @@ public class BSEventRegDiscount : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSEventRegDiscount()
-	{
-	}
-
 	public BSEventRegDiscount(string _idEvent, int _itemType)
 	{
 		__idEvent = _idEvent;

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 /// Registration discounts of an event; edit and delete act on the one selected item, Add opens the
 /// discount form for this event.
 /// </summary>
-public class BSEventRegDiscountListController : BSAdminAppScreenPageListCtrl {
-	public const string PARAM_ID					= "id";
+public class BSEventRegDiscountListController : BSAdminAppScreenIdListCtrl {
 	public const string PARAM_TYPE					= "type";
 
 	protected int __type = 0;
@@ -22,37 +21,24 @@ public class BSEventRegDiscountListController : BSAdminAppScreenPageListCtrl {
 		return(__view as BSEventRegDiscountListView);
 	}
 
-	protected void initFromParams(Dictionary<string, object> _params) {
-		string	_id		= _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : getUICtrl().getSelectedEvent();
-		int		_type	= _params.ContainsKey(PARAM_TYPE) ? (int)_params[PARAM_TYPE] : 0;
-		updateParams(_id, _type);
+	protected override string getDefaultId() {
+		return(getUICtrl().getSelectedEvent());
 	}
 
-	protected void updateHistoryParams() {
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID, __id);
+	protected override void initFromParams(Dictionary<string, object> _params) {
+		base.initFromParams(_params);
+		__type	= _params.ContainsKey(PARAM_TYPE) ? (int)_params[PARAM_TYPE] : 0;
 		getUICtrl().updateCurrentScreenParamsValue(PARAM_TYPE, __type);
 	}
 
-	protected void updateParams(string _id, int _type) {
-		__id = _id;
-		__type = _type;
-		updateHistoryParams();
-	}
-
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
-		initHeaders("");
-
-		// The add form takes the event and the item type, as showPage_eventReg_editDiscount passes them.
+	/// <summary>
+	/// The add form takes the event and the item type, as showPage_eventReg_editDiscount passes them.
+	/// </summary>
+	public override void initAdditionalTopBarActions() {
 		Dictionary<string, object> _addParams = new Dictionary<string, object>();
 		_addParams.Add("id_event", __id);
 		_addParams.Add("type", __type);
 		getUICtrl().initTopBarActionBtn(BSTopBarController.BtnAction.Add, "page_event_reg_discount_add", "right", _addParams);
-
-		getView().open();
-
-		__app.onScreenOpened(getScreenCode(), __id);
-		reloadContent(false);
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {

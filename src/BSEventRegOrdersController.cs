@@ -4,8 +4,7 @@ using System.Collections.Generic;
 /// Registration orders of an event, with a settings menu in the top bar (popup_event_reg_orders)
 /// that exports them.
 /// </summary>
-public class BSEventRegOrdersController : BSAdminAppScreenPageListCtrl {
-	public const string PARAM_ID					= "id";
+public class BSEventRegOrdersController : BSAdminAppScreenIdListCtrl {
 	public const string PARAM_TYPE					= "type";
 	public const string MENU_ACTION_EXPORT			= "export";
 
@@ -22,23 +21,21 @@ public class BSEventRegOrdersController : BSAdminAppScreenPageListCtrl {
 		return(__view as BSEventRegOrdersView);
 	}
 
-	protected void initFromParams(Dictionary<string, object> _params) {
-		__id	= _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : getUICtrl().getSelectedEvent();
+	protected override string getDefaultId() {
+		return(getUICtrl().getSelectedEvent());
+	}
+
+	protected override void initFromParams(Dictionary<string, object> _params) {
+		base.initFromParams(_params);
 		__type	= _params.ContainsKey(PARAM_TYPE) ? (int)_params[PARAM_TYPE] : 0;
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID, __id);
 		getUICtrl().updateCurrentScreenParamsValue(PARAM_TYPE, __type);
 	}
 
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
-		initHeaders("");
-		// The settings button goes through BSAdminAppUI.showPopup, which calls onBtnMenu.
+	/// <summary>
+	/// The settings button goes through BSAdminAppUI.showPopup, which calls onBtnMenu.
+	/// </summary>
+	public override void initAdditionalTopBarActions() {
 		getUICtrl().initTopBarActionBtn(BSTopBarController.BtnAction.SettingsRight, BSAdminAppUI.POPUP_NAME_EVENT_REG_ORDERS_MENU, "right", null);
-
-		getView().open();
-
-		__app.onScreenOpened(getScreenCode(), __id);
-		reloadContent(false);
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One form field built from a BSDataFieldDescriptor: a title Text, the value in an InputField
-/// (text, numbers, dates, colours), an ISDropdown (choices) or an ISInputToggle, and an error Text
-/// shown by setError. Children: "title", "value", "error".
+/// (text, numbers, dates, colours) or an ISDropdown (choices), and an error Text shown by
+/// setError. Children: "title", the value named by the field's id, "error".
 /// </summary>
 public class BSFormField : MonoBehaviour
 {
@@ -20,7 +20,6 @@ public class BSFormField : MonoBehaviour
 	protected Text __error;
 	protected InputField __input;
 	protected ISDropdown __dropdown;
-	protected ISInputToggle __toggle;
 
 	/// <summary>
 	/// Builds the field's widgets for the descriptor and shows its default value.
@@ -33,12 +32,10 @@ public class BSFormField : MonoBehaviour
 		__title.text = ISLocalization.Localize(__descriptor.title) + (__descriptor.mandatory ? " *" : "");
 
 		if (__descriptor.kind == BSDataFieldDescriptor.Kind.dropdown) {
-			__dropdown = createChild<ISDropdown>("value");
+			__dropdown = createChild<ISDropdown>(__descriptor.id);
 			__dropdown.initOptions(__descriptor.options, __descriptor.localizeOptions);
-		} else if (__descriptor.kind == BSDataFieldDescriptor.Kind.toggle) {
-			__toggle = createChild<ISInputToggle>("value");
 		} else {
-			__input = createChild<InputField>("value");
+			__input = createChild<InputField>(__descriptor.id);
 			__input.contentType = __descriptor.contentType;
 		}
 
@@ -65,15 +62,12 @@ public class BSFormField : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The value: the text typed, the chosen option's key, or "1"/"0" for a toggle.
+	/// The value: the text typed, or the chosen option's key.
 	/// </summary>
 	public string getValue()
 	{
 		if (__dropdown != null) {
 			return __dropdown.getValue();
-		}
-		if (__toggle != null) {
-			return __toggle.isOn ? "1" : "0";
 		}
 		if (__input != null) {
 			return (__input.text == null) ? "" : __input.text;
@@ -82,16 +76,14 @@ public class BSFormField : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows a value: an option's key, "1"/"true" for a toggle, else the text (a date shown as
-	/// "yyyy-MM-dd" when it parses).
+	/// Shows a value: an option's key, else the text (a date shown as "yyyy-MM-dd" when it
+	/// parses).
 	/// </summary>
 	public void setValue(string _value)
 	{
 		string _v = (_value == null) ? "" : _value;
 		if (__dropdown != null) {
 			__dropdown.setValue(_v);
-		} else if (__toggle != null) {
-			__toggle.setValue(_v == "1" || _v.ToLower() == "true");
 		} else if (__input != null) {
 			if (__descriptor.kind == BSDataFieldDescriptor.Kind.date && ISString.IsValidDate(_v)) {
 				_v = ISString.DateToString(ISString.ParseDate(_v, default(DateTime)), false, false, false);
@@ -138,7 +130,6 @@ public class BSFormField : MonoBehaviour
 		}
 		switch (__descriptor.kind) {
 			case BSDataFieldDescriptor.Kind.dropdown:
-			case BSDataFieldDescriptor.Kind.toggle:
 				return true;
 			case BSDataFieldDescriptor.Kind.date:
 				return ISString.IsValidDate(_v);

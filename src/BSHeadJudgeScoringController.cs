@@ -19,7 +19,7 @@ public class BSHeadJudgeScoringController : BSAdminAppScreenPageContentCtrl {
 
 	protected bool __reviewMode = false;
 	protected bool __readInput = true;
-	protected List<BSAdminAppScoringCtrl> __operators = new List<BSAdminAppScoringCtrl>();
+	protected List<BSAdminAppScoringCtrlOperator> __operators = new List<BSAdminAppScoringCtrlOperator>();
 
 	public BSHeadJudgeScoringController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
 	}
@@ -86,18 +86,18 @@ public class BSHeadJudgeScoringController : BSAdminAppScreenPageContentCtrl {
 		});
 	}
 
-	protected void removeOperator(BSAdminAppScoringCtrl _op) {
+	protected void removeOperator(BSAdminAppScoringCtrlOperator _op) {
 		__operators.Remove(_op);
-		UnityEngine.Object.Destroy((_op as BSAdminAppScoringCtrlOperator).getWidgetObject().gameObject);
+		UnityEngine.Object.Destroy(_op.getWidgetObject().gameObject);
 	}
 
 	protected BSAdminAppScoringCtrlOperator getOperator(int _heat) {
-		return(_heat >= 0 && _heat < __operators.Count ? __operators[_heat] as BSAdminAppScoringCtrlOperator : null);
+		return(_heat >= 0 && _heat < __operators.Count ? __operators[_heat] : null);
 	}
 
 	protected BSAdminAppScoringCtrlOperator findOperator(string _heatId) {
 		for(int i = 0; i < __operators.Count; i++) {
-			if(__operators[i].getHeat().getId() == _heatId) return(getOperator(i));
+			if(__operators[i].getHeat().getId() == _heatId) return(__operators[i]);
 		}
 		return(null);
 	}
@@ -184,7 +184,7 @@ public class BSHeadJudgeScoringController : BSAdminAppScreenPageContentCtrl {
 		if(op == null || !op.isRunning()) return;
 		op.stopHeat(delegate(int _error) {
 			getApp().getJudgingMgr().send(getActiveOperating());
-			if(getApp().cache_getJudgeAutoValidation()) validate(op);
+			if(getApp().cache_getJudgeAutoValidation()) validated(op, _error);
 		});
 	}
 
@@ -194,21 +194,22 @@ public class BSHeadJudgeScoringController : BSAdminAppScreenPageContentCtrl {
 	/// </summary>
 	public void onBtnValidate(int _heat = 0) {
 		BSAdminAppScoringCtrlOperator op = getOperator(_heat);
-		if(op != null) validate(op);
+		if(op != null) op.stopHeat(delegate(int _error) { validated(op, _error); });
 	}
 
-	protected void validate(BSAdminAppScoringCtrlOperator _op) {
-		BSEventMgtHeat heat = _op.getHeat();
-		_op.stopHeat(delegate(int _error) {
-			if(_error != BSApp.ERROR_NONE) {
-				getUICtrl().popupInformation("headjudge_scoring_popup_error_title", "headjudge_scoring_popup_error_save");
-				return;
-			}
-			removeOperator(_op);
-			if(isViewInit()) refresh();
-			if(getApp().cache_getJudgeAutoPrint()) getUICtrl().print_heat(heat, delegate(bool _printed) {}, getApp().cache_getJudgePrintCopies());
-			if(!__reviewMode && getApp().cache_getJudgeAutoStartNext()) startNextHeat();
-		});
+	/// <summary>
+	/// The heat was stored as finished (_error: the save's result): it is taken off this device, then
+	/// printed and the next heat started when the config asks for it.
+	/// </summary>
+	protected void validated(BSAdminAppScoringCtrlOperator _op, int _error) {
+		if(_error != BSApp.ERROR_NONE) {
+			getUICtrl().popupInformation("headjudge_scoring_popup_error_title", "headjudge_scoring_popup_error_save");
+			return;
+		}
+		removeOperator(_op);
+		if(isViewInit()) refresh();
+		if(getApp().cache_getJudgeAutoPrint()) getUICtrl().print_heat(_op.getHeat(), delegate(bool _printed) {}, getApp().cache_getJudgePrintCopies());
+		if(!__reviewMode && getApp().cache_getJudgeAutoStartNext()) startNextHeat();
 	}
 
 	/// <summary>

@@ -68,16 +68,6 @@ public class BSHeatDrawData : BSObject
 		return json;
 	}
 
-	public string getIdEvent()
-	{
-		return __idEvent;
-	}
-
-	public bool isTemplate()
-	{
-		return __id.StartsWith(TEMPLATE_PREFIX);
-	}
-
 	// ======================================================
 	// ACTIONS
 	// ======================================================

@@ -42,9 +42,4 @@ public class BSImg : MonoBehaviour
 	{
 		getImage().color = ISStylesheet.GetColor(_colorName);
 	}
-
-	public void setSprite(Sprite _sprite)
-	{
-		getImage().sprite = _sprite;
-	}
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Judge role 8: a replay controller. At this step it opens with its title; replays come with the judging job.
+/// Judge role 8: a replay controller. It shows the crew member and the head judge's session.
 /// </summary>
 public class BSJudgeReplayOperatorController : BSJudgeRoleController {
 

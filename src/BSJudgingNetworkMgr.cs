@@ -10,8 +10,6 @@ public class BSJudgingNetworkMgr : MonoBehaviour
 {
 	public const int PORT = 7777;
 
-	protected bool __server = false;
-	protected bool __client = false;
 	protected List<string> __crew = new List<string>();
 
 	/// <summary>
@@ -19,8 +17,6 @@ public class BSJudgingNetworkMgr : MonoBehaviour
 	/// </summary>
 	public void startServer()
 	{
-		__server = true;
-		__client = false;
 	}
 
 	/// <summary>
@@ -28,8 +24,6 @@ public class BSJudgingNetworkMgr : MonoBehaviour
 	/// </summary>
 	public void startClient()
 	{
-		__client = true;
-		__server = false;
 	}
 
 	/// <summary>

@@ -3,20 +3,18 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Menu row: a localized label with an icon.
+/// Menu row: a localized label.
 /// </summary>
 public class BSListItem_menu : BSListItem
 {
 	public enum MenuIcon { none, edit, play, podium, feed, locked, unlocked, pause, heats }
 
-	protected MenuIcon __icon = MenuIcon.none;
-
 	/// <summary>
-	/// Shows the label key (localized) with that icon; the key is the row's item.
+	/// Shows the label key (localized); the key is the row's item. The row draws no icon, so
+	/// _icon is not kept.
 	/// </summary>
 	public void setMenu(string _labelKey, MenuIcon _icon)
 	{
-		__icon = _icon;
 		setItem(_labelKey);
 	}
 

@@ -6,16 +6,9 @@ using UnityEngine;
 /// Header row of a ranking: shows the label of the current data column; its button asks to
 /// switch the column.
 /// </summary>
-public class BSListItem_raceHeader : BSListItem
+public class BSListItem_raceHeader : BSListItem_separatorLabel
 {
-	protected string __text = "";
 	protected Action __onBtnDataType;
-
-	public void setLabel(string _text)
-	{
-		__text = (_text == null) ? "" : _text;
-		refresh();
-	}
 
 	public void setOnBtnDataTypeCallback(Action _callback)
 	{
@@ -30,10 +23,5 @@ public class BSListItem_raceHeader : BSListItem
 		if (__onBtnDataType != null) {
 			__onBtnDataType();
 		}
-	}
-
-	protected override string buildLabel()
-	{
-		return __text;
 	}
 }

@@ -19,10 +19,6 @@ public class BSMember : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSMember()
-	{
-	}
-
 	public BSMember(JSONObject _json) : base(_json)
 	{
 	}
@@ -101,18 +97,8 @@ public class BSMember : BSEntity
 		return __raceNumber;
 	}
 
-	public string getIdMembershipType()
-	{
-		return __idMembershipType;
-	}
-
 	public string getIdUser()
 	{
 		return __idUser;
-	}
-
-	public string getEmail()
-	{
-		return __email;
 	}
 }

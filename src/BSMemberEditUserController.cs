@@ -3,27 +3,17 @@ using System.Collections.Generic;
 /// <summary>
 /// Form screen that edits one membership of a member: its type, among the membership's types.
 /// </summary>
-public class BSMemberEditUserController : BSAdminAppScreenPageFormCtrl {
+public class BSMemberEditUserController : BSAdminAppScreenItemEditCtrl<BSUserMembership> {
 	public const string PARAM_ITEM = "item";
 
-	public BSMemberEditUserController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {}
+	public BSMemberEditUserController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl, PARAM_ITEM) {}
 
 	public override string getScreenCode() { return "page_member_edit_user"; }
 
-	protected void initFromParams(Dictionary<string, object> _params) {
-		__item = _params.ContainsKey(PARAM_ITEM) ? _params[PARAM_ITEM] as BSUserMembership : null;
-		// Kept in history so that a return shows the same item.
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_ITEM, __item);
-	}
-
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
-		initHeaders();
-
-		getView().showScreen();
-
-		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
-		if(__item == null) return;
+	/// <summary>
+	/// The form shows once the membership's types are loaded: they are the options of the type field.
+	/// </summary>
+	protected override void showItem() {
 		getApp().registration_getMembership((__item as BSUserMembership).getIdMembership(), delegate(BSMembership _membership, List<BSMembershipType> _types) {
 			if(!isViewInit()) return;
 			Dictionary<string, string> _options = new Dictionary<string, string>();

@@ -17,10 +17,6 @@ public class BSMembership : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSMembership()
-	{
-	}
-
 	public BSMembership(string _idOrganization)
 	{
 		__idOrganization = _idOrganization;
@@ -84,20 +80,5 @@ public class BSMembership : BSEntity
 			return otherStart.CompareTo(start);
 		}
 		return string.Compare(__name, _other.__name, StringComparison.OrdinalIgnoreCase);
-	}
-
-	public string getIdOrganization()
-	{
-		return __idOrganization;
-	}
-
-	public string getDateStart()
-	{
-		return __dateStart;
-	}
-
-	public string getDateEnd()
-	{
-		return __dateEnd;
 	}
 }

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 /// One membership and its types: edit the membership, Add creates a type, a click on a type opens
 /// its edit form.
 /// </summary>
-public class BSMembershipMenuController : BSAdminAppScreenPageListCtrl {
-	public const string PARAM_ID					= "id";
-
+public class BSMembershipMenuController : BSAdminAppScreenIdListCtrl {
 	protected BSMembership __membership;
 
 	public BSMembershipMenuController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
@@ -20,16 +18,8 @@ public class BSMembershipMenuController : BSAdminAppScreenPageListCtrl {
 		return(__view as BSMembershipMenuView);
 	}
 
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		__id = _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : "";
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID, __id);
-		initHeaders("");
+	public override void initAdditionalTopBarActions() {
 		getUICtrl().initTopBarActionBtnWithCallback(BSTopBarController.BtnAction.Add, onBtnAddType, "right");
-
-		getView().open();
-
-		__app.onScreenOpened(getScreenCode(), __id);
-		reloadContent(false);
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {

@@ -16,10 +16,6 @@ public class BSMembershipType : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSMembershipType()
-	{
-	}
-
 	public BSMembershipType(string _idMembership)
 	{
 		__idMembership = _idMembership;
@@ -71,15 +67,5 @@ public class BSMembershipType : BSEntity
 	public string getIdMembership()
 	{
 		return __idMembership;
-	}
-
-	public string getIdOrganization()
-	{
-		return __idOrganization;
-	}
-
-	public void setIdOrganization(string _idOrganization)
-	{
-		__idOrganization = _idOrganization;
 	}
 }

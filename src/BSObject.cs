@@ -128,12 +128,35 @@ public abstract class BSObject
 		if (ISString.IsEmpty(value)) {
 			return _default;
 		}
-		return (value == "1" || value.ToLower() == "true");
+		return ParseBool(value);
 	}
 
 	protected static bool ParseBool(string _value)
 	{
 		return (_value == "1" || (_value != null && _value.ToLower() == "true"));
+	}
+
+	/// <summary>
+	/// The enum value Enum.Parse reads in _value (a name or a number); _default when it reads none.
+	/// </summary>
+	protected static T ParseEnum<T>(string _value, T _default) where T : struct
+	{
+		try {
+			return (T)Enum.Parse(typeof(T), _value);
+		} catch {
+			return _default;
+		}
+	}
+
+	/// <summary>
+	/// The enum value of that number; _default when the enum does not define it.
+	/// </summary>
+	protected static T IntToEnum<T>(int _value, T _default) where T : struct
+	{
+		if (Enum.IsDefined(typeof(T), _value)) {
+			return (T)Enum.ToObject(typeof(T), _value);
+		}
+		return _default;
 	}
 
 	protected static string BoolToString(bool _value)

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 /// Age classes of an organization; a click selects one and shows its name for renaming, with edit
 /// and delete. Add opens the age class form.
 /// </summary>
-public class BSOrgAgeClassListController : BSAdminAppScreenPageListCtrl {
-	public const string PARAM_ID					= "id";
+public class BSOrgAgeClassListController : BSAdminAppScreenIdListCtrl {
 	protected BSOrganizationDivision __selectedItem;
 
 	public BSOrgAgeClassListController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
@@ -19,26 +18,19 @@ public class BSOrgAgeClassListController : BSAdminAppScreenPageListCtrl {
 		return(__view as BSOrgAgeClassListView);
 	}
 
-	protected void initFromParams(Dictionary<string, object> _params) {
-		// showPage_org_ageClass_list passes "" by default, which means the selected organisation.
-		string	_id	= _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : "";
-		if(ISString.IsEmpty(_id)) _id = getUICtrl().getSelectedOrganization();
-		__id = _id;
+	/// <summary>
+	/// showPage_org_ageClass_list passes "" by default, which means the selected organisation.
+	/// </summary>
+	protected override void initFromParams(Dictionary<string, object> _params) {
+		__id = _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : "";
+		if(ISString.IsEmpty(__id)) __id = getUICtrl().getSelectedOrganization();
 		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID, __id);
 	}
 
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
-		initHeaders("");
-
+	public override void initAdditionalTopBarActions() {
 		Dictionary<string, object> _addParams = new Dictionary<string, object>();
 		_addParams.Add("id_organization", __id);
 		getUICtrl().initTopBarActionBtn(BSTopBarController.BtnAction.Add, "page_org_ageclass_add", "right", _addParams);
-
-		getView().open();
-
-		__app.onScreenOpened(getScreenCode(), __id);
-		reloadContent(false);
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {

@@ -1,12 +1,8 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Menu of one organization: its profile and banner pictures, age classes, division and heat-draw
 /// templates, rewards and memberships.
 /// </summary>
-public class BSOrgMenuController : BSAdminAppScreenPageListCtrl {
-	public const string PARAM_ID					= "id";
-
+public class BSOrgMenuController : BSAdminAppScreenIdListCtrl {
 	public BSOrgMenuController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
 	}
 
@@ -14,19 +10,8 @@ public class BSOrgMenuController : BSAdminAppScreenPageListCtrl {
 		return("page_org_menu");
 	}
 
-	protected BSOrgMenuView getView() {
-		return(__view as BSOrgMenuView);
-	}
-
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		__id = _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : getUICtrl().getSelectedOrganization();
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID, __id);
-		initHeaders("");
-
-		getView().open();
-
-		__app.onScreenOpened(getScreenCode(), __id);
-		reloadContent(false);
+	protected override string getDefaultId() {
+		return(getUICtrl().getSelectedOrganization());
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {

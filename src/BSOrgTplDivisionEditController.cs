@@ -3,28 +3,12 @@ using System.Collections.Generic;
 /// <summary>
 /// Form screen that edits one division template.
 /// </summary>
-public class BSOrgTplDivisionEditController : BSAdminAppScreenPageFormCtrl {
+public class BSOrgTplDivisionEditController : BSAdminAppScreenItemEditCtrl<BSOrganizationTplDivision> {
 	public const string PARAM_TEMPLATE = "template";
 
-	public BSOrgTplDivisionEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {}
+	public BSOrgTplDivisionEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl, PARAM_TEMPLATE) {}
 
 	public override string getScreenCode() { return "page_org_tpl_division_edit"; }
-
-	protected void initFromParams(Dictionary<string, object> _params) {
-		__item = _params.ContainsKey(PARAM_TEMPLATE) ? _params[PARAM_TEMPLATE] as BSOrganizationTplDivision : null;
-		// Kept in history so that a return shows the same item.
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_TEMPLATE, __item);
-	}
-
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
-		initHeaders();
-
-		getView().showScreen();
-		if(__item != null) getView().initForObject(__item, false);
-
-		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
-	}
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
 		getApp().org_editTplDivision(__item.getId(), _values, (_error) => {

@@ -28,10 +28,6 @@ public class BSOrganization : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSOrganization()
-	{
-	}
-
 	public BSOrganization(JSONObject _json) : base(_json)
 	{
 	}

@@ -17,10 +17,6 @@ public class BSOrganizationDivision : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSOrganizationDivision()
-	{
-	}
-
 	public BSOrganizationDivision(string _idOrganization)
 	{
 		__idOrganization = _idOrganization;
@@ -63,14 +59,8 @@ public class BSOrganizationDivision : BSEntity
 		base.setValues(_values);
 		if (_values.ContainsKey("id_organization")) __idOrganization = _values["id_organization"];
 		if (_values.ContainsKey("id_ageclass")) __idAgeClass = _values["id_ageclass"];
-		if (_values.ContainsKey("gender") && _values.ContainsKey("age_min") && _values.ContainsKey("age_max")) {
-			__idAgeClass = BSAgeClass.CreateCode(BSAgeClass.StringToGender(_values["gender"]), ISString.ParseInt(_values["age_min"]), ISString.ParseInt(_values["age_max"], BSAgeClass.AGE_NO_MAX));
-		}
-	}
-
-	public string getIdOrganization()
-	{
-		return __idOrganization;
+		string ageClass = BSAgeClass.CreateCodeFromValues(_values, "");
+		if (ageClass != null) __idAgeClass = ageClass;
 	}
 
 	public string getAgeClassId()

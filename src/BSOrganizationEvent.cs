@@ -45,20 +45,4 @@ public class BSOrganizationEvent : BSEntity
 	{
 		return OBJECT_TYPE;
 	}
-
-	public static Status IntToStatus(int _value)
-	{
-		if (Enum.IsDefined(typeof(Status), _value)) {
-			return (Status)_value;
-		}
-		return Status.upcoming;
-	}
-
-	public static SubStatus IntToSubStatus(int _value)
-	{
-		if (Enum.IsDefined(typeof(SubStatus), _value)) {
-			return (SubStatus)_value;
-		}
-		return SubStatus.none;
-	}
 }

@@ -41,19 +41,10 @@ public class BSOrganizationEventParticipant : BSEntity
 	protected string __bib = "";
 	protected int __prizeMoney;
 	protected Dictionary<string, int> __tourPoints = new Dictionary<string, int>();
-	/// <summary>
-	/// Check result shown by the participant list ("ok", "not_claimed", "bib_empty" ...); not
-	/// stored.
-	/// </summary>
-	protected string __error = "ok";
 
 	// ======================================================
 	// CONSTRUCT
 	// ======================================================
-
-	public BSOrganizationEventParticipant()
-	{
-	}
 
 	/// <summary>
 	/// A new entrant; _user may be null (an empty slot when _idUser is empty too).
@@ -87,8 +78,8 @@ public class BSOrganizationEventParticipant : BSEntity
 		__idEvent = ISAWS.GetValueFromJSON(_json, "id_event");
 		__isTeam = ReadBool(_json, "is_team");
 		__seed = ISAWS.GetValueFromJSONToInt(_json, "seed");
-		__label = StringToLabel(ISAWS.GetValueFromJSON(_json, "label"));
-		__registrationStatus = StringToRegistration(ISAWS.GetValueFromJSON(_json, "registration_status"));
+		__label = ParseEnum(ISAWS.GetValueFromJSON(_json, "label"), Label.main);
+		__registrationStatus = ParseEnum(ISAWS.GetValueFromJSON(_json, "registration_status"), Registration.confirmed);
 		__idOrder = ISAWS.GetValueFromJSON(_json, "id_order");
 		__bib = ISAWS.GetValueFromJSON(_json, "bib");
 		__prizeMoney = ISAWS.GetValueFromJSONToInt(_json, "prize_money");
@@ -115,11 +106,7 @@ public class BSOrganizationEventParticipant : BSEntity
 		foreach (KeyValuePair<string, string> pair in values) {
 			json.AddField(pair.Key, pair.Value);
 		}
-		JSONObject points = new JSONObject();
-		foreach (KeyValuePair<string, int> pair in __tourPoints) {
-			points.AddField(pair.Key, pair.Value);
-		}
-		json.AddField("tour_points", points);
+		json.AddField("tour_points", exportTourPoints());
 		return json;
 	}
 
@@ -133,12 +120,20 @@ public class BSOrganizationEventParticipant : BSEntity
 		foreach (KeyValuePair<string, string> pair in values) {
 			_values.Add(pair.Key, pair.Value);
 		}
+		_values.Add("tour_points", exportTourPoints().Print());
+		return _values;
+	}
+
+	/// <summary>
+	/// The tour points as a JSON object: tour division id to points.
+	/// </summary>
+	protected JSONObject exportTourPoints()
+	{
 		JSONObject points = new JSONObject();
 		foreach (KeyValuePair<string, int> pair in __tourPoints) {
 			points.AddField(pair.Key, pair.Value);
 		}
-		_values.Add("tour_points", points.Print());
-		return _values;
+		return points;
 	}
 
 	protected Dictionary<string, string> getParticipantValues()
@@ -165,30 +160,12 @@ public class BSOrganizationEventParticipant : BSEntity
 		if (_values.ContainsKey("id_event")) __idEvent = _values["id_event"];
 		if (_values.ContainsKey("is_team")) __isTeam = ParseBool(_values["is_team"]);
 		if (_values.ContainsKey("seed")) __seed = ISString.ParseInt(_values["seed"]);
-		if (_values.ContainsKey("label")) __label = StringToLabel(_values["label"]);
-		if (_values.ContainsKey("registration_status")) __registrationStatus = StringToRegistration(_values["registration_status"]);
+		if (_values.ContainsKey("label")) __label = ParseEnum(_values["label"], Label.main);
+		if (_values.ContainsKey("registration_status")) __registrationStatus = ParseEnum(_values["registration_status"], Registration.confirmed);
 		if (_values.ContainsKey("id_order")) __idOrder = _values["id_order"];
 		if (_values.ContainsKey("bib")) __bib = _values["bib"];
 		if (_values.ContainsKey("prize_money")) __prizeMoney = ISString.ParseInt(_values["prize_money"]);
 		if (_values.ContainsKey("tour_points")) __tourPoints = ISString.DeserializeDictionaryToInt(_values["tour_points"]);
-	}
-
-	public static Label StringToLabel(string _value)
-	{
-		try {
-			return (Label)Enum.Parse(typeof(Label), _value);
-		} catch {
-			return Label.main;
-		}
-	}
-
-	public static Registration StringToRegistration(string _value)
-	{
-		try {
-			return (Registration)Enum.Parse(typeof(Registration), _value);
-		} catch {
-			return Registration.confirmed;
-		}
 	}
 
 	// ======================================================
@@ -240,11 +217,6 @@ public class BSOrganizationEventParticipant : BSEntity
 		return __label;
 	}
 
-	public void setLabel(Label _label)
-	{
-		__label = _label;
-	}
-
 	public bool isWaitingList()
 	{
 		return __label == Label.waitinglist;
@@ -275,24 +247,9 @@ public class BSOrganizationEventParticipant : BSEntity
 		return __idDivision;
 	}
 
-	public string getIdEvent()
-	{
-		return __idEvent;
-	}
-
-	public void setIdEvent(string _idEvent)
-	{
-		__idEvent = _idEvent;
-	}
-
 	public BSUser getUser()
 	{
 		return __user;
-	}
-
-	public void setUser(BSUser _user)
-	{
-		__user = _user;
 	}
 
 	/// <summary>
@@ -329,9 +286,12 @@ public class BSOrganizationEventParticipant : BSEntity
 		return __bib;
 	}
 
+	/// <summary>
+	/// The participant list's check result ("ok", "not_claimed", "bib_empty" ...): the list does
+	/// not show it, so it is not kept.
+	/// </summary>
 	public void setError(string _error)
 	{
-		__error = _error;
 	}
 
 	public bool isLinkedToOrder()
@@ -387,10 +347,5 @@ public class BSOrganizationEventParticipant : BSEntity
 			return;
 		}
 		__tourPoints[_idTourDivision] = _points;
-	}
-
-	public Dictionary<string, int> getAllTourPoints()
-	{
-		return __tourPoints;
 	}
 }

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One page of an organization's members: the membership-type filter applied, the page (0-based)
-/// and the number of pages, the types with their counts, and the members of the page.
+/// and the number of pages, the types with their counts, and the members of the page. Read from
+/// the JSON the app builds; it is never exported.
 /// </summary>
 public class BSOrganizationMembers : BSObject
 {
@@ -18,19 +19,6 @@ public class BSOrganizationMembers : BSObject
 	// ======================================================
 	// CONSTRUCT
 	// ======================================================
-
-	public BSOrganizationMembers(string _idMembershipType, int _page, int _pageNb, List<BSOrganizationMembershipTypeOverview> _memberships, List<BSMember> _members)
-	{
-		__idMembershipType = _idMembershipType;
-		__page = _page;
-		__pageNb = _pageNb;
-		if (_memberships != null) {
-			__memberships = _memberships;
-		}
-		if (_members != null) {
-			__members = _members;
-		}
-	}
 
 	public BSOrganizationMembers(JSONObject _json) : base(_json)
 	{
@@ -57,25 +45,6 @@ public class BSOrganizationMembers : BSObject
 		for (int i = 0; i < arr.Count; ++i) {
 			__members.Add(new BSMember(arr[i]));
 		}
-	}
-
-	override public JSONObject exportToJSON()
-	{
-		JSONObject json = base.exportToJSON();
-		json.AddField("id_membership_type", __idMembershipType);
-		json.AddField("page", __page);
-		json.AddField("page_nb", __pageNb);
-		JSONObject marr = new JSONObject(JSONObject.Type.ARRAY);
-		for (int i = 0; i < __memberships.Count; ++i) {
-			marr.Add(__memberships[i].exportToJSON());
-		}
-		json.AddField("memberships", marr);
-		JSONObject arr = new JSONObject(JSONObject.Type.ARRAY);
-		for (int i = 0; i < __members.Count; ++i) {
-			arr.Add(__members[i].exportToJSON());
-		}
-		json.AddField("members", arr);
-		return json;
 	}
 
 	public string getIdMembershipType()

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A membership type with its member count, as the member list offers it as a filter; the id
-/// "all" stands for every type.
+/// "all" stands for every type. Read from BSOrganizationMembers' JSON; it is never exported.
 /// </summary>
 public class BSOrganizationMembershipTypeOverview : BSObject
 {
 	public const string OBJECT_TYPE = "OrganizationMembershipTypeOverview";
-	public const string ID_ALL = "all";
 
 	protected string __name = "";
 	protected int __count;
@@ -16,13 +15,6 @@ public class BSOrganizationMembershipTypeOverview : BSObject
 	// ======================================================
 	// CONSTRUCT
 	// ======================================================
-
-	public BSOrganizationMembershipTypeOverview(string _id, string _name, int _count)
-	{
-		__id = _id;
-		__name = _name;
-		__count = _count;
-	}
 
 	public BSOrganizationMembershipTypeOverview(JSONObject _json) : base(_json)
 	{
@@ -38,14 +30,6 @@ public class BSOrganizationMembershipTypeOverview : BSObject
 		base.initFromJSON(_json);
 		__name = ISAWS.GetValueFromJSON(_json, "name");
 		__count = ISAWS.GetValueFromJSONToInt(_json, "count");
-	}
-
-	override public JSONObject exportToJSON()
-	{
-		JSONObject json = base.exportToJSON();
-		json.AddField("name", __name);
-		json.AddField("count", __count);
-		return json;
 	}
 
 	public string getName()

@@ -15,10 +15,6 @@ public class BSOrganizationReward : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSOrganizationReward()
-	{
-	}
-
 	public BSOrganizationReward(string _idOrganization)
 	{
 		__idOrganization = _idOrganization;
@@ -63,21 +59,11 @@ public class BSOrganizationReward : BSEntity
 		if (_values.ContainsKey("amount")) __amount = ISString.ParseInt(_values["amount"]);
 	}
 
-	public string getIdOrganization()
-	{
-		return __idOrganization;
-	}
-
 	/// <summary>
 	/// Used to make a copy belong to another organization.
 	/// </summary>
 	public void setIdOrganization(string _idOrganization)
 	{
 		__idOrganization = _idOrganization;
-	}
-
-	public int getAmount()
-	{
-		return __amount;
 	}
 }

@@ -13,15 +13,6 @@ public class BSOrganizationTplDivision : BSDivisionObjectStatus
 	// CONSTRUCT
 	// ======================================================
 
-	public BSOrganizationTplDivision()
-	{
-	}
-
-	public BSOrganizationTplDivision(string _idOrganization)
-	{
-		__idOrganization = _idOrganization;
-	}
-
 	public BSOrganizationTplDivision(JSONObject _json) : base(_json)
 	{
 	}

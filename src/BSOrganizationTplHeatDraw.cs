@@ -17,15 +17,6 @@ public class BSOrganizationTplHeatDraw : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSOrganizationTplHeatDraw()
-	{
-	}
-
-	public BSOrganizationTplHeatDraw(string _idOrganization)
-	{
-		__idOrganization = _idOrganization;
-	}
-
 	public BSOrganizationTplHeatDraw(JSONObject _json) : base(_json)
 	{
 	}
@@ -67,11 +58,6 @@ public class BSOrganizationTplHeatDraw : BSEntity
 		if (_values.ContainsKey("id_organization")) __idOrganization = _values["id_organization"];
 		if (_values.ContainsKey("scoring_type")) __scoringType = BSEventMgtScoringRules.StringToScoringType(_values["scoring_type"]);
 		if (_values.ContainsKey("is_public")) __isPublic = ParseBool(_values["is_public"]);
-	}
-
-	public string getIdOrganization()
-	{
-		return __idOrganization;
 	}
 
 	public BSEventMgtScoringRules.ScoringType getScoringType()

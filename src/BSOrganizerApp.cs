@@ -28,22 +28,14 @@ public class BSOrganizerApp : BSAdminApp
 		getOrganizerCache().set1stExperience(true);
 	}
 
-	protected override string cache_getActiveOrgId()
+	public override string cache_getSelectedOrg()
 	{
 		return getOrganizerCache().getSelectedOrg();
 	}
 
-	protected override void cache_setActiveOrgId(string _id)
+	protected override void cache_setSelectedOrg(string _id)
 	{
 		getOrganizerCache().setSelectedOrg(_id);
-	}
-
-	/// <summary>
-	/// The organization kept for the next start ("" when none).
-	/// </summary>
-	public string cache_getSelectedOrg()
-	{
-		return getOrganizerCache().getSelectedOrg();
 	}
 
 	public string cache_getLastEvent()

@@ -3,28 +3,12 @@ using System.Collections.Generic;
 /// <summary>
 /// Form screen that edits one participant of a division (entry information).
 /// </summary>
-public class BSParticipantEditController : BSAdminAppScreenPageFormCtrl {
+public class BSParticipantEditController : BSAdminAppScreenItemEditCtrl<BSOrganizationEventParticipant> {
 	public const string PARAM_USER_EDIT = "user_edit";
 
-	public BSParticipantEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {}
+	public BSParticipantEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl, PARAM_USER_EDIT) {}
 
 	public override string getScreenCode() { return "page_participant_edit"; }
-
-	protected void initFromParams(Dictionary<string, object> _params) {
-		__item = _params.ContainsKey(PARAM_USER_EDIT) ? _params[PARAM_USER_EDIT] as BSOrganizationEventParticipant : null;
-		// Kept in history so that a return shows the same item.
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_USER_EDIT, __item);
-	}
-
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
-		initHeaders();
-
-		getView().showScreen();
-		if(__item != null) getView().initForObject(__item, false);
-
-		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
-	}
 
 	/// <summary>
 	/// The entry information: bib number and list (main or waiting list).

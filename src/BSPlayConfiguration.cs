@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A play that can be recorded in a team sport (a shot, a foul, a substitution ...): its colour,
-/// its id, the roles of the players it involves ("all", "team", "oncourt", "onbench",
-/// "oncourt_opposite"; "|" adds a position filter, "!" an offense/defense filter), an optional
-/// follow-up play (e.g. the assist of a goal), its menu group and three values of the play
-/// catalogue. Also holds the line-up helpers of team games.
+/// A play that can be recorded in a team sport (a shot, a foul, a substitution ...), as the play
+/// catalogue (BSPlayConfigurationMgr) lists it; the scoring screen records a play by its id and
+/// reads nothing else of it. Also holds the line-up helpers of team games.
 /// </summary>
 public class BSPlayConfiguration
 {
@@ -19,33 +17,20 @@ public class BSPlayConfiguration
 		FirstName = 1
 	}
 
-	protected string __color = "";
 	protected string __playId = "";
-	protected string __role1 = "";
-	protected string __role2 = "";
-	protected string __role3 = "";
-	protected BSPlayConfiguration __followUp;
-	protected string __group = "";
-	protected int __value1;
-	protected int __value2;
-	protected int __value3;
 
 	// ======================================================
 	// CONSTRUCT
 	// ======================================================
 
+	/// <summary>
+	/// A play of the catalogue: its colour, its id, the roles of the players it involves ("all",
+	/// "team", "oncourt" ...), an optional follow-up play (e.g. the assist of a goal), its menu
+	/// group and three values; only the id is kept.
+	/// </summary>
 	public BSPlayConfiguration(string _color, string _playId, string _role1, string _role2, string _role3, BSPlayConfiguration _followUp, string _group, int _value1, int _value2, int _value3)
 	{
-		__color = _color;
 		__playId = _playId;
-		__role1 = _role1;
-		__role2 = _role2;
-		__role3 = _role3;
-		__followUp = _followUp;
-		__group = _group;
-		__value1 = _value1;
-		__value2 = _value2;
-		__value3 = _value3;
 	}
 
 	public string getPlayId()

@@ -16,21 +16,15 @@ public class BSPopupHeadJudgeForceRank : ISPopupModule
     public Text m_value;
 
     protected Action<bool, int[]> __callback;
-    protected BSEventMgtHeat __heat;
     protected int[] __ranks = new int[0];
-
-    public override string getName()
-    {
-        return "";
-    }
 
     protected override void init(Dictionary<string, object> _params)
     {
         __callback = _params.ContainsKey(PARAM_CALLBACK) ? _params[PARAM_CALLBACK] as Action<bool, int[]> : null;
-        __heat = _params.ContainsKey(PARAM_HEAT) ? _params[PARAM_HEAT] as BSEventMgtHeat : null;
+        BSEventMgtHeat heat = _params.ContainsKey(PARAM_HEAT) ? _params[PARAM_HEAT] as BSEventMgtHeat : null;
         __ranks = new int[0];
 
-        if (m_title != null) m_title.text = (__heat != null) ? __heat.getName() : "";
+        if (m_title != null) m_title.text = (heat != null) ? heat.getName() : "";
         if (m_value != null) m_value.text = "";
     }
 
@@ -46,23 +40,12 @@ public class BSPopupHeadJudgeForceRank : ISPopupModule
     public void onBtnOk()
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent(__callback, true, __ranks);
-        }
+        ISEventProcessor.QueueEvent(__callback, true, __ranks);
     }
 
     public override void onBtnClose()
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent<int[]>(__callback, false, null);
-        }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
+        ISEventProcessor.QueueEvent<int[]>(__callback, false, null);
     }
 }

@@ -22,11 +22,6 @@ public class BSPopupHeadJudgeWorkoutFinal : ISPopupModule
     protected float __time = 0f;
     protected float __timeTieBreaker = 0f;
 
-    public override string getName()
-    {
-        return "";
-    }
-
     protected override void init(Dictionary<string, object> _params)
     {
         __callback = _params.ContainsKey(PARAM_CALLBACK) ? _params[PARAM_CALLBACK] as Action<bool, int, float, float> : null;
@@ -84,10 +79,5 @@ public class BSPopupHeadJudgeWorkoutFinal : ISPopupModule
             float timeTieBreaker = __timeTieBreaker;
             ISEventProcessor.QueueEvent(delegate() { callback(_ok, reps, time, timeTieBreaker); });
         }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
     }
 }

@@ -25,11 +25,6 @@ public class BSPopupInputMatching : ISPopupModule
     protected Dictionary<string, string> __options = new Dictionary<string, string>();
     protected List<string> __values = new List<string>();
 
-    public override string getName()
-    {
-        return "";
-    }
-
     protected override void init(Dictionary<string, object> _params)
     {
         __callback = _params.ContainsKey(PARAM_CALLBACK) ? _params[PARAM_CALLBACK] as Action<bool, List<string>> : null;
@@ -84,23 +79,12 @@ public class BSPopupInputMatching : ISPopupModule
     public void onBtnOk()
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent(__callback, true, new List<string>(__values));
-        }
+        ISEventProcessor.QueueEvent(__callback, true, new List<string>(__values));
     }
 
     public override void onBtnClose()
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent<List<string>>(__callback, false, null);
-        }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
+        ISEventProcessor.QueueEvent<List<string>>(__callback, false, null);
     }
 }

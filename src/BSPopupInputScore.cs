@@ -30,11 +30,6 @@ public class BSPopupInputScore : ISPopupModule
     protected int __judgeIndex = 0;
     protected int __judgeNb = -1;
 
-    public override string getName()
-    {
-        return "";
-    }
-
     /// <summary>
     /// The plain score popup passes a label; the run popup passes the run index and rider name
     /// instead, with the judge fields.
@@ -55,13 +50,19 @@ public class BSPopupInputScore : ISPopupModule
         }
         else if (_params.ContainsKey(PARAM_RUN))
         {
-            // Runs are shown one-based, e.g. "Kelly - run 2".
-            string rider = _params.ContainsKey(PARAM_RIDER_NAME) ? _params[PARAM_RIDER_NAME] as string : "";
-            title = ISLocalization.LocalizeAndReplace("popup_input_score_run", ((int)_params[PARAM_RUN] + 1).ToString(), "%v");
-            if (!ISString.IsEmpty(rider)) title = rider + " - " + title;
+            title = FormatRunTitle(_params.ContainsKey(PARAM_RIDER_NAME) ? _params[PARAM_RIDER_NAME] as string : "", (int)_params[PARAM_RUN]);
         }
         if (m_title != null) m_title.text = title;
         refresh();
+    }
+
+    /// <summary>
+    /// The title of a run's score popup, the run shown one-based, e.g. "Kelly - run 2".
+    /// </summary>
+    public static string FormatRunTitle(string _rider, int _run)
+    {
+        string title = ISLocalization.LocalizeAndReplace("popup_input_score_run", (_run + 1).ToString(), "%v");
+        return ISString.IsEmpty(_rider) ? title : _rider + " - " + title;
     }
 
     protected void refresh()
@@ -105,14 +106,6 @@ public class BSPopupInputScore : ISPopupModule
     protected void callCallback(bool _ok)
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent(__callback, _ok, __judgeIndex, __score);
-        }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
+        ISEventProcessor.QueueEvent(__callback, _ok, __judgeIndex, __score);
     }
 }

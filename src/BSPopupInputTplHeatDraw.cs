@@ -19,11 +19,6 @@ public class BSPopupInputTplHeatDraw : ISPopupModule
     protected List<BSOrganizationTplHeatDraw> __list = new List<BSOrganizationTplHeatDraw>();
     protected string __selected = "";
 
-    public override string getName()
-    {
-        return "";
-    }
-
     protected override void init(Dictionary<string, object> _params)
     {
         __callback = _params.ContainsKey(PARAM_CALLBACK) ? _params[PARAM_CALLBACK] as Action<bool, string> : null;
@@ -82,14 +77,6 @@ public class BSPopupInputTplHeatDraw : ISPopupModule
     protected void callCallback(bool _ok)
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent(__callback, _ok, _ok ? __selected : "");
-        }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
+        ISEventProcessor.QueueEvent(__callback, _ok, _ok ? __selected : "");
     }
 }

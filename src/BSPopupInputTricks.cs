@@ -20,11 +20,6 @@ public class BSPopupInputTricks : ISPopupModule
     protected Dictionary<string, string> __available = new Dictionary<string, string>();
     protected List<string> __final = new List<string>();
 
-    public override string getName()
-    {
-        return "";
-    }
-
     protected override void init(Dictionary<string, object> _params)
     {
         __callback = _params.ContainsKey(PARAM_CALLBACK) ? _params[PARAM_CALLBACK] as Action<bool, List<string>> : null;
@@ -69,23 +64,12 @@ public class BSPopupInputTricks : ISPopupModule
     public void onBtnOk()
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent(__callback, true, new List<string>(__final));
-        }
+        ISEventProcessor.QueueEvent(__callback, true, new List<string>(__final));
     }
 
     public override void onBtnClose()
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent<List<string>>(__callback, false, null);
-        }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
+        ISEventProcessor.QueueEvent<List<string>>(__callback, false, null);
     }
 }

@@ -26,11 +26,6 @@ public class BSPopupInputTricksScore : ISPopupModule
     protected int __judgeIndex = 0;
     protected BSEventMgtScoringRules_judging __rules;
 
-    public override string getName()
-    {
-        return "";
-    }
-
     protected override void init(Dictionary<string, object> _params)
     {
         __callback = _params.ContainsKey(PARAM_CALLBACK) ? _params[PARAM_CALLBACK] as Action<bool, BSEventMgtHeatRun> : null;
@@ -38,9 +33,7 @@ public class BSPopupInputTricksScore : ISPopupModule
 
         string rider = _params.ContainsKey(PARAM_RIDER_NAME) ? _params[PARAM_RIDER_NAME] as string : "";
         int run = _params.ContainsKey(PARAM_RUN) ? (int)_params[PARAM_RUN] : 0;
-        string title = ISLocalization.LocalizeAndReplace("popup_input_score_run", (run + 1).ToString(), "%v");
-        if (!ISString.IsEmpty(rider)) title = rider + " - " + title;
-        if (m_title != null) m_title.text = title;
+        if (m_title != null) m_title.text = BSPopupInputScore.FormatRunTitle(rider, run);
         __judgeIndex = _params.ContainsKey(PARAM_JUDGE_INDEX) ? (int)_params[PARAM_JUDGE_INDEX] : 0;
         __rules = _params.ContainsKey(PARAM_RULES) ? _params[PARAM_RULES] as BSEventMgtScoringRules_judging : null;
         refresh();
@@ -82,23 +75,12 @@ public class BSPopupInputTricksScore : ISPopupModule
     public void onBtnOk()
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent<BSEventMgtHeatRun>(__callback, true, __run);
-        }
+        ISEventProcessor.QueueEvent<BSEventMgtHeatRun>(__callback, true, __run);
     }
 
     public override void onBtnClose()
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent<BSEventMgtHeatRun>(__callback, false, null);
-        }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
+        ISEventProcessor.QueueEvent<BSEventMgtHeatRun>(__callback, false, null);
     }
 }

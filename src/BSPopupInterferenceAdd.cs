@@ -22,11 +22,6 @@ public class BSPopupInterferenceAdd : ISPopupModule
     protected int __riderIndex = 0;
     protected int __runIndex = 0;
 
-    public override string getName()
-    {
-        return "";
-    }
-
     protected override void init(Dictionary<string, object> _params)
     {
         __callback = _params.ContainsKey(PARAM_CALLBACK) ? _params[PARAM_CALLBACK] as Action<bool, Dictionary<string, object>> : null;
@@ -77,10 +72,5 @@ public class BSPopupInterferenceAdd : ISPopupModule
             values.Add(PARAM_RUN_INDEX, __runIndex);
             ISEventProcessor.QueueEvent(__callback, _ok, values);
         }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
     }
 }

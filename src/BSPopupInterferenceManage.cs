@@ -11,29 +11,18 @@ using System.Collections.Generic;
 public class BSPopupInterferenceManage : ISPopupModule
 {
     public const string PARAM_HEAT         = "heat";
-    public const string PARAM_JUDGE_INDEX  = "judge_index";
     public const string PARAM_CALLBACK_ADD = "callback_add";
-    public const string PARAM_CALLBACK_SET = "callback_set";
 
     public Text m_title;
     public Text m_list;
 
     protected BSEventMgtHeat __heat;
-    protected int __judgeIndex = -1;
     protected Action<bool, Dictionary<string, object>> __callbackAdd;
-    protected Action<bool, Dictionary<string, object>> __callbackSet;
-
-    public override string getName()
-    {
-        return "";
-    }
 
     protected override void init(Dictionary<string, object> _params)
     {
         __heat = _params.ContainsKey(PARAM_HEAT) ? _params[PARAM_HEAT] as BSEventMgtHeat : null;
-        __judgeIndex = _params.ContainsKey(PARAM_JUDGE_INDEX) ? (int)_params[PARAM_JUDGE_INDEX] : -1;
         __callbackAdd = _params.ContainsKey(PARAM_CALLBACK_ADD) ? _params[PARAM_CALLBACK_ADD] as Action<bool, Dictionary<string, object>> : null;
-        __callbackSet = _params.ContainsKey(PARAM_CALLBACK_SET) ? _params[PARAM_CALLBACK_SET] as Action<bool, Dictionary<string, object>> : null;
 
         if (m_title != null) m_title.text = (__heat != null) ? __heat.getName() : "";
         if (m_list == null || __heat == null) return;
@@ -83,15 +72,5 @@ public class BSPopupInterferenceManage : ISPopupModule
     public void onBtnDelDeduction(int _riderIndex, int _index)
     {
         BSAdminAppUI.GetInstance().headJudge_delDeduction(getHeatId(), _riderIndex, _index);
-    }
-
-    public override void onBtnClose()
-    {
-        closePopup();
-    }
-
-    protected override void closePopup()
-    {
-        hide();
     }
 }

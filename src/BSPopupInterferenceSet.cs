@@ -10,7 +10,6 @@ using System.Collections.Generic;
 public class BSPopupInterferenceSet : ISPopupModule
 {
     public const string PARAM_CALLBACK      = "callback";
-    public const string PARAM_HEAT          = "heat";
     public const string PARAM_INTERFERENCE  = "interference";
     public const string PARAM_JUDGE         = "judge";
     public const string PARAM_JUDGE_CANEDIT = "judge_canedit";
@@ -19,20 +18,13 @@ public class BSPopupInterferenceSet : ISPopupModule
     public Text m_judge;
 
     protected Action<bool, Dictionary<string, object>> __callback;
-    protected BSEventMgtHeat __heat;
     protected BSEventMgtHeatInterference __interference;
     protected int __judge = 0;
     protected bool __judgeCanEdit = true;
 
-    public override string getName()
-    {
-        return "";
-    }
-
     protected override void init(Dictionary<string, object> _params)
     {
         __callback = _params.ContainsKey(PARAM_CALLBACK) ? _params[PARAM_CALLBACK] as Action<bool, Dictionary<string, object>> : null;
-        __heat = _params.ContainsKey(PARAM_HEAT) ? _params[PARAM_HEAT] as BSEventMgtHeat : null;
         __interference = _params.ContainsKey(PARAM_INTERFERENCE) ? _params[PARAM_INTERFERENCE] as BSEventMgtHeatInterference : null;
         __judge = _params.ContainsKey(PARAM_JUDGE) ? (int)_params[PARAM_JUDGE] : 0;
         __judgeCanEdit = _params.ContainsKey(PARAM_JUDGE_CANEDIT) ? (bool)_params[PARAM_JUDGE_CANEDIT] : true;
@@ -73,10 +65,5 @@ public class BSPopupInterferenceSet : ISPopupModule
             values.Add(PARAM_JUDGE, __judge);
             ISEventProcessor.QueueEvent(__callback, _ok, values);
         }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using System.IO;
 using System.Collections.Generic;
 
 /// <summary>
@@ -24,11 +23,6 @@ public class BSPopupUploadImage : ISPopupModule
     protected BSImg.S3Image __type = BSImg.S3Image.profile;
     protected BSImg.S3Entity __entity = BSImg.S3Entity.user;
     protected string __path = "";
-
-    public override string getName()
-    {
-        return "";
-    }
 
     protected override void init(Dictionary<string, object> _params)
     {
@@ -58,10 +52,11 @@ public class BSPopupUploadImage : ISPopupModule
     public void onBtnOk()
     {
         Texture2D tex = null;
-        if (!ISString.IsEmpty(__path) && File.Exists(__path))
+        byte[] bytes = ISUtils.FileToByteArray(__path);
+        if (bytes != null)
         {
             tex = new Texture2D(2, 2);
-            if (!tex.LoadImage(File.ReadAllBytes(__path))) tex = null;
+            if (!tex.LoadImage(bytes)) tex = null;
         }
         if (tex == null)
         {
@@ -85,14 +80,6 @@ public class BSPopupUploadImage : ISPopupModule
     protected void callCallback(bool _ok)
     {
         closePopup();
-        if (__callback != null)
-        {
-            ISEventProcessor.QueueEvent(__callback, _ok);
-        }
-    }
-
-    protected override void closePopup()
-    {
-        hide();
+        ISEventProcessor.QueueEvent(__callback, _ok);
     }
 }

@@ -9,38 +9,20 @@ using System.Collections.Generic;
 public class BSPopupWorkoutInfo : ISPopupModule
 {
     public const string PARAM_HEAT     = "heat";
-    public const string PARAM_ID_EVENT = "id_event";
 
     public Text m_title;
     public Text m_text;
 
     protected BSEventMgtHeat __heat;
-    protected string __idEvent = "";
-
-    public override string getName()
-    {
-        return "";
-    }
 
     protected override void init(Dictionary<string, object> _params)
     {
         __heat = _params.ContainsKey(PARAM_HEAT) ? _params[PARAM_HEAT] as BSEventMgtHeat : null;
-        __idEvent = _params.ContainsKey(PARAM_ID_EVENT) ? _params[PARAM_ID_EVENT] as string : "";
         if (m_title != null) m_title.text = (__heat != null) ? __heat.getName() : "";
         if (m_text == null || __heat == null) return;
         string txt = ISLocalization.Localize("popup_workout_info_duration") + " " + __heat.getDuration().ToString();
         List<BSEventMgtHeatParticipant> riders = __heat.getParticipants();
         for (int i = 0; i < riders.Count; i++) txt += "; " + riders[i].getName(false, false) + ": " + riders[i].getWorkoutFinal();
         m_text.text = txt;
-    }
-
-    public override void onBtnClose()
-    {
-        closePopup();
-    }
-
-    protected override void closePopup()
-    {
-        hide();
     }
 }

@@ -16,29 +16,16 @@ public class BSSpot : BSEntity
 
 	public BSSpot(ISSurfAtlasSpot _spot)
 	{
-		setSpot(_spot);
-	}
-
-	/// <summary>
-	/// Reads the stored spot ("id", "name" ...) into its atlas entry.
-	/// </summary>
-	public BSSpot(JSONObject _json) : base(_json)
-	{
-		setSpot(new ISSurfAtlasSpot(_json));
-	}
-
-	override public string getObjectType()
-	{
-		return OBJECT_TYPE;
-	}
-
-	protected void setSpot(ISSurfAtlasSpot _spot)
-	{
 		__spot = _spot;
 		if (__spot != null) {
 			__id = __spot.getId().ToString();
 			__name = __spot.getName();
 		}
+	}
+
+	override public string getObjectType()
+	{
+		return OBJECT_TYPE;
 	}
 
 	public ISSurfAtlasSpot getSpot()

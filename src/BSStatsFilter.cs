@@ -2,16 +2,9 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A statistics filter to compare users with: a field and the value it must have.
+/// A statistics filter to compare users with (the type of BSAppUI.showPage_user_compare's
+/// filter); no screen of this program makes one.
 /// </summary>
 public class BSStatsFilter
 {
-	protected string __field = "";
-	protected string __value = "";
-
-	public BSStatsFilter(string _field, string _value)
-	{
-		__field = _field;
-		__value = _value;
-	}
 }

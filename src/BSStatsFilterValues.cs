@@ -2,23 +2,12 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A user's saved statistics filters (the user's "filters" object): filter name to value.
+/// A user's saved statistics filters (the user's "filters" object). No screen of this program
+/// reads them (see BSApp.SetObjectFilters), so the values are not kept.
 /// </summary>
 public class BSStatsFilterValues
 {
-	protected Dictionary<string, string> __values = new Dictionary<string, string>();
-
-	// ======================================================
-	// CONSTRUCT
-	// ======================================================
-
 	public BSStatsFilterValues(JSONObject _json)
 	{
-		if (_json == null || _json.keys == null) {
-			return;
-		}
-		for (int i = 0; i < _json.keys.Count; ++i) {
-			__values[_json.keys[i]] = ISAWS.GetValueFromJSON(_json, _json.keys[i]);
-		}
 	}
 }

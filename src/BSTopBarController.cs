@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// Controller of the top bar: title (optionally a button), back button, one action button that
@@ -16,15 +15,10 @@ public class BSTopBarController : ISUIScreenController
 		SettingsRight
 	};
 
-	protected string __title = "";
-	protected bool __hasAction = false;
-	protected BtnAction __action;
 	protected string __actionScreen = "";
-	protected string __actionPlacement = "right";
 	protected Dictionary<string, object> __actionParams;
 	protected Action __actionCallback;
 	protected Action __titleCallback;
-	protected float __lastUpdate = 0;
 
 	public BSTopBarController(ISApplication _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl)
 	{
@@ -55,16 +49,11 @@ public class BSTopBarController : ISUIScreenController
 	/// </summary>
 	public void open(string _title, bool _back, bool _localize, bool _menu)
 	{
-		__hasAction = false;
-		__actionCallback = null;
-		__actionScreen = "";
-		__actionParams = null;
-		__titleCallback = null;
 		getView().showScreen();
 		setTitle(_title, _localize, true);
 		showBtnBack(_back);
-		getView().showActionBtn(false, "");
-		getView().showTitleBtn(false);
+		hideActionBtn();
+		showTitleBtn(null);
 	}
 
 	/// <summary>
@@ -76,13 +65,7 @@ public class BSTopBarController : ISUIScreenController
 		{
 			return;
 		}
-		__title = (_title == null) ? "" : (_localize ? ISLocalization.Localize(_title) : _title);
-		getView().setTitle(__title);
-	}
-
-	public string getTitle()
-	{
-		return __title;
+		getView().setTitle((_title == null) ? "" : (_localize ? ISLocalization.Localize(_title) : _title));
 	}
 
 	public void showBtnBack(bool _show)
@@ -97,34 +80,33 @@ public class BSTopBarController : ISUIScreenController
 
 	public void hideActionBtn()
 	{
-		__hasAction = false;
-		__actionCallback = null;
-		getView().showActionBtn(false, "");
+		setAction("", "", null, null);
 	}
 
 	/// <summary>
 	/// The action button opens _screen with _params, or routes a "popup_*" code to showPopup.
+	/// The bar has a single place for the button: _placement is not used.
 	/// </summary>
 	public void initActionBtn(BtnAction _action, string _screen, string _placement, Dictionary<string, object> _params)
 	{
-		__hasAction = true;
-		__action = _action;
-		__actionScreen = (_screen == null) ? "" : _screen;
-		__actionPlacement = _placement;
-		__actionParams = _params;
-		__actionCallback = null;
-		getView().showActionBtn(true, _action.ToString());
+		setAction(_action.ToString(), _screen, _params, null);
 	}
 
 	public void initActionBtnWithCallback(BtnAction _action, Action _callback, string _placement)
 	{
-		__hasAction = true;
-		__action = _action;
-		__actionScreen = "";
-		__actionPlacement = _placement;
-		__actionParams = null;
+		setAction(_action.ToString(), "", null, _callback);
+	}
+
+	/// <summary>
+	/// Sets what the action button does (a callback, else a screen or "popup_*" code with its
+	/// params) and shows it labelled _label; an empty label hides it.
+	/// </summary>
+	protected void setAction(string _label, string _screen, Dictionary<string, object> _params, Action _callback)
+	{
+		__actionScreen = (_screen == null) ? "" : _screen;
+		__actionParams = _params;
 		__actionCallback = _callback;
-		getView().showActionBtn(true, _action.ToString());
+		getView().showActionBtn(_label != "", _label);
 	}
 
 	/// <summary>
@@ -184,9 +166,11 @@ public class BSTopBarController : ISUIScreenController
 		return reload;
 	}
 
+	/// <summary>
+	/// A page's content was updated; the bar shows no update time, so nothing is kept.
+	/// </summary>
 	public void updateLastUpdate()
 	{
-		__lastUpdate = Time.time;
 	}
 
 	public void showSeparator(bool _show)
@@ -215,10 +199,6 @@ public class BSTopBarController : ISUIScreenController
 
 	public void onBtnAction()
 	{
-		if (!__hasAction)
-		{
-			return;
-		}
 		if (__actionCallback != null)
 		{
 			__actionCallback();

@@ -19,10 +19,6 @@ public class BSTour : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSTour()
-	{
-	}
-
 	public BSTour(string _idOrganization, bool _isTest)
 	{
 		__idOrganization = _idOrganization;
@@ -95,18 +91,8 @@ public class BSTour : BSEntity
 		return __idOrganization;
 	}
 
-	public bool getIsTest()
-	{
-		return __isTest;
-	}
-
 	public List<BSTourDivision> getDivisions()
 	{
 		return __divisions;
-	}
-
-	public void setDivisions(List<BSTourDivision> _divisions)
-	{
-		__divisions = (_divisions == null) ? new List<BSTourDivision>() : _divisions;
 	}
 }

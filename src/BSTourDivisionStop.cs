@@ -16,10 +16,6 @@ public class BSTourDivisionStop : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSTourDivisionStop()
-	{
-	}
-
 	public BSTourDivisionStop(string _idTourDivision)
 	{
 		__idTourDivision = _idTourDivision;

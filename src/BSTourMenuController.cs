@@ -1,12 +1,8 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Admin menu of one tour: edit the tour, its divisions, add divisions from templates, and its
 /// ranking. The tour is loaded fresh, which also makes it the selected tour.
 /// </summary>
-public class BSTourMenuController : BSAdminAppScreenPageListCtrl {
-	public const string PARAM_ID					= "id";
-
+public class BSTourMenuController : BSAdminAppScreenIdListCtrl {
 	public BSTourMenuController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {
 	}
 
@@ -14,19 +10,8 @@ public class BSTourMenuController : BSAdminAppScreenPageListCtrl {
 		return("page_tour_menu");
 	}
 
-	protected BSTourMenuView getView() {
-		return(__view as BSTourMenuView);
-	}
-
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		__id = _params.ContainsKey(PARAM_ID) ? _params[PARAM_ID] as string : getUICtrl().getSelectedTourId();
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_ID, __id);
-		initHeaders("");
-
-		getView().open();
-
-		__app.onScreenOpened(getScreenCode(), __id);
-		reloadContent(false);
+	protected override string getDefaultId() {
+		return(getUICtrl().getSelectedTourId());
 	}
 
 	protected override void reloadContentRaw(bool _manualReload = false) {

@@ -2,30 +2,13 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// One row of a tour division's ranking: a user, its rank and its tour points.
+/// One row of a tour division's ranking: its summed points are the user's tour points.
 /// </summary>
-public class BSTourRankingItem : BSEntity
+public class BSTourRankingItem : BSEventOverallRankingResult
 {
-	public const string OBJECT_TYPE = "TourRankingItem";
+	public new const string OBJECT_TYPE = "TourRankingItem";
 
-	protected string __idUser = "";
-	protected int __rank;
-	protected int __points;
-
-	// ======================================================
-	// CONSTRUCT
-	// ======================================================
-
-	public BSTourRankingItem(string _idUser, string _name, int _rank, int _points)
-	{
-		__id = _idUser;
-		__idUser = _idUser;
-		__name = _name;
-		__rank = _rank;
-		__points = _points;
-	}
-
-	public BSTourRankingItem(JSONObject _json) : base(_json)
+	public BSTourRankingItem(string _idUser, string _name, int _rank, int _points) : base(_idUser, _name, _rank, _points)
 	{
 	}
 
@@ -34,40 +17,8 @@ public class BSTourRankingItem : BSEntity
 		return OBJECT_TYPE;
 	}
 
-	override public void initFromJSON(JSONObject _json)
-	{
-		base.initFromJSON(_json);
-		__idUser = ISAWS.GetValueFromJSON(_json, "id_user");
-		__rank = ISAWS.GetValueFromJSONToInt(_json, "rank");
-		__points = ISAWS.GetValueFromJSONToInt(_json, "points");
-	}
-
-	override public JSONObject exportToJSON()
-	{
-		JSONObject json = base.exportToJSON();
-		json.AddField("id_user", __idUser);
-		json.AddField("rank", __rank);
-		json.AddField("points", __points);
-		return json;
-	}
-
-	public string getIdUser()
-	{
-		return __idUser;
-	}
-
-	public int getRank()
-	{
-		return __rank;
-	}
-
 	public int getPoints()
 	{
-		return __points;
-	}
-
-	public void setRank(int _rank)
-	{
-		__rank = _rank;
+		return (int)__totalScore;
 	}
 }

@@ -17,10 +17,6 @@ public class BSUserMembership : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSUserMembership()
-	{
-	}
-
 	public BSUserMembership(JSONObject _json) : base(_json)
 	{
 	}
@@ -66,11 +62,6 @@ public class BSUserMembership : BSEntity
 		if (_values.ContainsKey("id_organization")) __idOrganization = _values["id_organization"];
 		if (_values.ContainsKey("id_membership")) __idMembership = _values["id_membership"];
 		if (_values.ContainsKey("id_membership_type")) __idMembershipType = _values["id_membership_type"];
-	}
-
-	public string getIdUser()
-	{
-		return __idUser;
 	}
 
 	public string getIdMembership()

@@ -38,19 +38,4 @@ public class BSUserOrigin
 		_values["origin_id_division"] = __idDivision;
 		return _values;
 	}
-
-	public string getIdOrganization()
-	{
-		return __idOrganization;
-	}
-
-	public string getIdEvent()
-	{
-		return __idEvent;
-	}
-
-	public string getIdDivision()
-	{
-		return __idDivision;
-	}
 }

@@ -37,10 +37,6 @@ public class BSUserRoster : BSEntity
 	// CONSTRUCT
 	// ======================================================
 
-	public BSUserRoster()
-	{
-	}
-
 	/// <summary>
 	/// A player of the team; _number -1 means none.
 	/// </summary>

@@ -3,21 +3,19 @@ using System.Collections.Generic;
 /// <summary>
 /// Form screen that edits one entry of a team roster (number, position…) for the team's sport.
 /// </summary>
-public class BSUserRosterEditController : BSAdminAppScreenPageFormCtrl {
+public class BSUserRosterEditController : BSAdminAppScreenItemEditCtrl<BSUserRoster> {
 	public const string PARAM_USER_EDIT = "user_edit";
 	public const string PARAM_SPORT = "sport";
 
 	protected BSApp.Sport __sport;
 
-	public BSUserRosterEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl) {}
+	public BSUserRosterEditController(BSApp _app, BSAppUI _uiCtrl) : base(_app, _uiCtrl, PARAM_USER_EDIT) {}
 
 	public override string getScreenCode() { return "page_user_roster_edit"; }
 
-	protected void initFromParams(Dictionary<string, object> _params) {
-		__item = _params.ContainsKey(PARAM_USER_EDIT) ? _params[PARAM_USER_EDIT] as BSUserRoster : null;
+	protected override void initFromParams(Dictionary<string, object> _params) {
+		base.initFromParams(_params);
 		if(_params.ContainsKey(PARAM_SPORT)) __sport = (BSApp.Sport)_params[PARAM_SPORT];
-		// Kept in history so that a return shows the same entry.
-		getUICtrl().updateCurrentScreenParamsValue(PARAM_USER_EDIT, __item);
 		getUICtrl().updateCurrentScreenParamsValue(PARAM_SPORT, __sport);
 	}
 
@@ -38,17 +36,9 @@ public class BSUserRosterEditController : BSAdminAppScreenPageFormCtrl {
 		return _fields;
 	}
 
-	protected override void openRaw(Dictionary<string, object> _params = null, bool _fromReload = false) {
-		initFromParams(_params);
-		initHeaders();
-
-		getView().showScreen();
-		if(__item != null) {
-			getView().initForObject(__item, false);
-			getView().addButton("user_roster_edit_btn_remove", onBtnRemove);
-		}
-
-		__app.onScreenOpened(getScreenCode(), (__item != null) ? __item.getId() : "");
+	protected override void showItem() {
+		base.showItem();
+		getView().addButton("user_roster_edit_btn_remove", onBtnRemove);
 	}
 
 	/// <summary>

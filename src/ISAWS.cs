@@ -36,10 +36,7 @@ public class ISAWS
 	/// </summary>
 	public static string GetValueFromJSON(JSONObject _json, string _key)
 	{
-		if (_json == null || !_json.HasField(_key)) {
-			return "";
-		}
-		JSONObject _value = _json.GetField(_key);
+		JSONObject _value = GetField(_json, _key);
 		if (_value == null) {
 			return "";
 		}
@@ -63,10 +60,7 @@ public class ISAWS
 	/// </summary>
 	public static int GetValueFromJSONToInt(JSONObject _json, string _key, int _default = 0)
 	{
-		if (_json == null || !_json.HasField(_key)) {
-			return _default;
-		}
-		JSONObject _value = _json.GetField(_key);
+		JSONObject _value = GetField(_json, _key);
 		if (_value == null) {
 			return _default;
 		}
@@ -87,10 +81,7 @@ public class ISAWS
 	/// </summary>
 	public static float GetValueFromJSONToFloat(JSONObject _json, string _key, float _default = 0f)
 	{
-		if (_json == null || !_json.HasField(_key)) {
-			return _default;
-		}
-		JSONObject _value = _json.GetField(_key);
+		JSONObject _value = GetField(_json, _key);
 		if (_value == null) {
 			return _default;
 		}
@@ -104,6 +95,14 @@ public class ISAWS
 			return ISString.ParseFloat(_value.str, _default);
 		}
 		return _default;
+	}
+
+	/// <summary>
+	/// The value of a field; null when the object or the field is missing.
+	/// </summary>
+	protected static JSONObject GetField(JSONObject _json, string _key)
+	{
+		return (_json == null) ? null : _json.GetField(_key);
 	}
 
 	// ------------------------------------------------------------------------
@@ -120,7 +119,7 @@ public class ISAWS
 	{
 		if (_tex == null || ISUIController.Instance == null) {
 			Debug.LogError("ISAWS: nothing to upload to " + _path);
-			queueResult(_callback, -1);
+			ISEventProcessor.QueueEvent<int>(_callback, -1);
 			return;
 		}
 		byte[] _bytes = _tex.EncodeToJPG();
@@ -156,13 +155,6 @@ public class ISAWS
 			_error = (_request.responseCode > 0) ? (int)_request.responseCode : -1;
 			Debug.LogError("ISAWS: upload of " + _url + " failed: " + _request.error);
 		}
-		queueResult(_callback, _error);
-	}
-
-	protected static void queueResult(System.Action<int> _callback, int _error)
-	{
-		if (_callback != null) {
-			ISEventProcessor.QueueEvent<int>(_callback, _error);
-		}
+		ISEventProcessor.QueueEvent<int>(_callback, _error);
 	}
 }

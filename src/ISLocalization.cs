@@ -34,9 +34,6 @@ public static class ISLocalization
 	{
 		string _txt = Localize(_key);
 		string _v = (_value == null) ? "" : _value.ToString();
-		if (string.IsNullOrEmpty(_pattern)) {
-			return _txt;
-		}
 		if (!_txt.Contains(_pattern)) {
 			return _txt + " " + _v;
 		}

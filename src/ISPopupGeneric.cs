@@ -31,9 +31,20 @@ public abstract class ISPopupGeneric : ISPopupModule
 	/// </summary>
 	protected abstract void initContent();
 
-	public abstract void onBtnOk();
+	public virtual void onBtnOk()
+	{
+		answer(true);
+	}
 
-	public abstract void onBtnCancel();
+	public virtual void onBtnCancel()
+	{
+		answer(false);
+	}
+
+	/// <summary>
+	/// Closes the popup, then queues the callback with the answer (true for Ok) and the values.
+	/// </summary>
+	protected abstract void answer(bool _ok);
 
 	public override void onBtnClose()
 	{
@@ -98,11 +109,7 @@ public abstract class ISPopupGeneric : ISPopupModule
 	/// </summary>
 	protected string getFieldTitle(BSDataFieldDescriptor _field)
 	{
-		if (_field == null || _field.title == null)
-		{
-			return "";
-		}
-		return ISLocalization.Localize(_field.title);
+		return (_field == null) ? "" : ISLocalization.Localize(_field.title);
 	}
 
 	protected string getFieldDefault(BSDataFieldDescriptor _field)

@@ -20,14 +20,9 @@ public class ISPopupInformation : ISPopupGeneric
 		m_text.text = ISLocalization.Localize(getParamString("text"));
 	}
 
-	public override void onBtnOk()
+	protected override void answer(bool _ok)
 	{
 		closePopup();
 		ISEventProcessor.QueueEvent(__callback);
-	}
-
-	public override void onBtnCancel()
-	{
-		onBtnOk();
 	}
 }

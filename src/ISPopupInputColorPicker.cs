@@ -52,17 +52,7 @@ public class ISPopupInputColorPicker : ISPopupGeneric
 		}
 	}
 
-	public override void onBtnOk()
-	{
-		answer(true);
-	}
-
-	public override void onBtnCancel()
-	{
-		answer(false);
-	}
-
-	protected void answer(bool _ok)
+	protected override void answer(bool _ok)
 	{
 		closePopup();
 		ISEventProcessor.QueueEvent(__callback, _ok, __selected);

@@ -33,17 +33,7 @@ public class ISPopupInputText : ISPopupGeneric
 		m_value.text = __value;
 	}
 
-	public override void onBtnOk()
-	{
-		answer(true);
-	}
-
-	public override void onBtnCancel()
-	{
-		answer(false);
-	}
-
-	protected void answer(bool _ok)
+	protected override void answer(bool _ok)
 	{
 		closePopup();
 		ISEventProcessor.QueueEvent(__callback, _ok, __value);

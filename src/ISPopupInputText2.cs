@@ -51,17 +51,7 @@ public class ISPopupInputText2 : ISPopupGeneric
 		m_value2.text = __value2;
 	}
 
-	public override void onBtnOk()
-	{
-		answer(true);
-	}
-
-	public override void onBtnCancel()
-	{
-		answer(false);
-	}
-
-	protected void answer(bool _ok)
+	protected override void answer(bool _ok)
 	{
 		closePopup();
 		ISEventProcessor.QueueEvent(__callback, _ok, __value1, __value2);

@@ -19,17 +19,7 @@ public class ISPopupQuestion : ISPopupGeneric
 		m_text.text = ISLocalization.Localize(getParamString("text"));
 	}
 
-	public override void onBtnOk()
-	{
-		answer(true);
-	}
-
-	public override void onBtnCancel()
-	{
-		answer(false);
-	}
-
-	protected void answer(bool _ok)
+	protected override void answer(bool _ok)
 	{
 		closePopup();
 		ISEventProcessor.QueueEvent(__callback, _ok);

@@ -16,7 +16,6 @@ public abstract class ISUIController : ISSingleton
 	public enum PrefabType
 	{
 		ListItem,
-		Screen,
 		Div,
 		Separator
 	};
@@ -152,8 +151,8 @@ public abstract class ISUIController : ISSingleton
 	}
 
 	/// <summary>
-	/// The view of a screen: the scene's ISUIScreenView whose object is named by the screen code,
-	/// else an instance of the prefab of that name (kept hidden); null when neither exists.
+	/// The view of a screen: the scene's ISUIScreenView whose object is named by the screen code;
+	/// null when there is none.
 	/// </summary>
 	public ISUIScreenView findScreenView(string _code)
 	{
@@ -169,13 +168,7 @@ public abstract class ISUIController : ISSingleton
 				return views[i];
 			}
 		}
-		GameObject go = createGameObject(_code, PrefabType.Screen, gameObject);
-		if (go == null)
-		{
-			return null;
-		}
-		go.SetActive(false);
-		return go.GetComponent<ISUIScreenView>();
+		return null;
 	}
 
 	/// <summary>
@@ -353,10 +346,6 @@ public abstract class ISUIController : ISSingleton
 	/// </summary>
 	public void updateCurrentScreenParamsValue(string _key, object _value)
 	{
-		if (__currentParams == null)
-		{
-			__currentParams = new Dictionary<string, object>();
-		}
 		__currentParams[_key] = _value;
 	}
 
@@ -432,14 +421,6 @@ public abstract class ISUIController : ISSingleton
 			}
 		}
 		return null;
-	}
-
-	/// <summary>
-	/// The open popup (the one the user acts on), or null.
-	/// </summary>
-	public ISPopupModule getOpenPopup()
-	{
-		return getOpenedPopup();
 	}
 
 	public bool isPopupOpen()

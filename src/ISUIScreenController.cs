@@ -72,14 +72,6 @@ public abstract class ISUIScreenController
 		}
 	}
 
-	/// <summary>
-	/// The attached view, or null before the first open.
-	/// </summary>
-	public ISUIScreenView getScreenView()
-	{
-		return __view;
-	}
-
 	public virtual void hideScreen(bool _cleanUp = false)
 	{
 		if (__view != null)

@@ -120,9 +120,6 @@ public class ISUIVerticalLayout : MonoBehaviour
 	{
 		RectTransform _rt = _go.transform as RectTransform;
 		if (_rt == null) {
-			_rt = _go.GetComponent<RectTransform>();
-		}
-		if (_rt == null) {
 			_rt = _go.AddComponent<RectTransform>();
 		}
 		return _rt;

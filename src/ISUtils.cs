@@ -89,7 +89,7 @@ public static class ISUtils
 			return;
 		}
 		string _dir = Path.GetDirectoryName(_filePath);
-		if (!string.IsNullOrEmpty(_dir) && !Directory.Exists(_dir)) {
+		if (!string.IsNullOrEmpty(_dir)) {
 			Directory.CreateDirectory(_dir);
 		}
 	}

@@ -161,21 +161,16 @@ public static class BSMainScene
 	};
 
 	/// <summary>
-	/// The tab group of the organization's pages in the top bar (labels: the codes).
+	/// The tab groups of the top bar (labels: the codes): the organization's pages, an event's pages and its
+	/// selected division's pages, a tour's pages and the members' pages; the views of their screens show them.
 	/// </summary>
-	static readonly string[] ORG_MENU = { "page_org_edit", "page_org_edit_payment", "page_org_menu" };
-
-	/// <summary>
-	/// The tab groups of an event's pages and of its selected division's pages.
-	/// </summary>
-	static readonly string[] EVENT_MENU = { "page_event_menu", "page_event_divisions", "page_event_schedule" };
-	static readonly string[] EVENT_DIVISION_MENU = { "page_participant_list", "page_eventaction_list", "page_event_rounds", "page_division_edit" };
-
-	/// <summary>
-	/// The tab groups of a tour's pages and of the members' pages.
-	/// </summary>
-	static readonly string[] TOUR_MENU = { "page_tour_menu", "page_tour_divisions", "page_tour_ranking" };
-	static readonly string[] MEMBER_MENU = { "page_member_search", "page_member_list", "page_member_racenumber", "page_membership_list" };
+	static readonly object[,] TOP_MENUS = {
+		{ BSMenuController.Menu.Organization, new string[] { "page_org_edit", "page_org_edit_payment", "page_org_menu" } },
+		{ BSMenuController.Menu.Event, new string[] { "page_event_menu", "page_event_divisions", "page_event_schedule" } },
+		{ BSMenuController.Menu.EventDivision, new string[] { "page_participant_list", "page_eventaction_list", "page_event_rounds", "page_division_edit" } },
+		{ BSMenuController.Menu.Tour, new string[] { "page_tour_menu", "page_tour_divisions", "page_tour_ranking" } },
+		{ BSMenuController.Menu.Member, new string[] { "page_member_search", "page_member_list", "page_member_racenumber", "page_membership_list" } },
+	};
 
 	/// <summary>
 	/// Form fields authored in the views whose controllers do not build their forms (screen code, field id,
@@ -191,6 +186,32 @@ public static class BSMainScene
 		{ "page_signup", "org_name", "Standard" },
 		{ "page_signup", "org_sport", "" },
 		{ "page_signup_confirm_email", "code", "IntegerNumber" },
+	};
+
+	/// <summary>
+	/// The views' change listeners (screen code, widget field, view method): a change of the widget's value
+	/// calls the view. A widget that wraps a text field (text input, form) is listened to through that field.
+	/// </summary>
+	static readonly string[,] LISTENERS = {
+		{ "page_spot_search", "m_form", "onSearchValueChanged" },
+		{ "page_eventaction_editseeding", "m_type", "onDropdownChanged" },
+		{ "page_eventaction_editseeding", "m_order", "onDropdownChanged" },
+		{ "page_eventaction_editseeding", "m_swap", "onToggleChanged" },
+		{ "page_event_review", "m_listTourPoints", "onTourPointsChanged" },
+		{ "page_member_search", "m_searchInput", "onSearchInputChanged" },
+		{ "page_member_list", "m_listTypes", "onListTypeChanged" },
+		{ "page_member_racenumber", "m_membershipList", "onMembershipListChanged" },
+		{ "page_member_racenumber", "m_searchInput", "onSearchInputChanged" },
+	};
+
+	/// <summary>
+	/// Labels of the buttons that the views switch (screen code, button field, label key).
+	/// </summary>
+	static readonly string[,] BUTTON_LABELS = {
+		{ "page_event_reg_discount_list", "m_btnEdit", "event_reg_discount_list_btn_edit" },
+		{ "page_event_reg_discount_list", "m_btnDelete", "event_reg_discount_list_btn_delete" },
+		{ "page_member_list", "m_btnPagePrevious", "member_list_btn_previous" },
+		{ "page_member_list", "m_btnPageNext", "member_list_btn_next" },
 	};
 
 	/// <summary>
@@ -212,11 +233,10 @@ public static class BSMainScene
 		{
 			AddField(root.transform.Find(AUTHORED_FIELDS[i, 0]).gameObject, AUTHORED_FIELDS[i, 1], AUTHORED_FIELDS[i, 2]);
 		}
-		// The spot search's form: its search field searches on each change.
+		// The spot search's form and its search field.
 		BSSpotSearchView spots = root.transform.Find("page_spot_search").GetComponent<BSSpotSearchView>();
 		spots.m_form = AddChild(spots.gameObject, "spot_search", typeof(BSForm), true).GetComponent<BSForm>();
 		AddField(spots.m_form.gameObject, "search", "Standard");
-		spots.m_form.GetComponentInChildren<InputField>(true).onValueChanged.AddListener(spots.onSearchValueChanged);
 
 		GameObject prefabs = AddChild(root, ISUIController.PREFABS_HOLDER, null, false);
 		for (int i = 0; i < PREFABS.GetLength(0); i++)
@@ -231,39 +251,32 @@ public static class BSMainScene
 
 		BSAppUI ui = root.GetComponent<BSAppUI>();
 		ui.m_MenuView = AddChild(root, "m_MenuView", typeof(BSMenuView), true).GetComponent<BSMenuView>();
-		BSMenuGroup main = AddChild(ui.m_MenuView.gameObject, "menu_main", typeof(BSMenuGroup), false).GetComponent<BSMenuGroup>();
-		main.m_menu = BSMenuController.Menu.Main;
-		main.m_screens = MAIN_MENU;
+		BSMenuGroup main = AddMenuGroup(ui.m_MenuView.gameObject, "menu_main", BSMenuController.Menu.Main, MAIN_MENU);
 		main.m_labels = MAIN_MENU_LABELS;
 		ui.m_MenuView.m_menus = new BSMenuGroup[] { main };
-		AddTopMenu(root, BSMenuController.Menu.Organization, ORG_MENU);
-		AddTopMenu(root, BSMenuController.Menu.Event, EVENT_MENU);
-		AddTopMenu(root, BSMenuController.Menu.EventDivision, EVENT_DIVISION_MENU);
-		AddTopMenu(root, BSMenuController.Menu.Tour, TOUR_MENU);
-		AddTopMenu(root, BSMenuController.Menu.Member, MEMBER_MENU);
+		ui.m_TopBarView = AddChild(root, "m_TopBarView", typeof(BSTopBarView), true).GetComponent<BSTopBarView>();
+		ui.m_TopBarView.m_menus = new BSMenuGroup[TOP_MENUS.GetLength(0)];
+		for (int i = 0; i < TOP_MENUS.GetLength(0); i++)
+		{
+			BSMenuController.Menu menu = (BSMenuController.Menu)TOP_MENUS[i, 0];
+			string[] screens = (string[])TOP_MENUS[i, 1];
+			ui.m_TopBarView.m_menus[i] = AddMenuGroup(ui.m_TopBarView.gameObject, "menu_" + menu, menu, screens);
+			foreach (string code in screens)
+			{
+				root.transform.Find(code).GetComponent<BSAppScreenPageView>().m_menu = menu;
+			}
+		}
 
 		Sprite blank = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), new Vector2(0.5f, 0.5f));
 		FillFields(root, blank, 0);
-		// The seeding settings and the review's tour division call their view when changed.
-		BSEventActionEditSeedingView seeding = root.transform.Find("page_eventaction_editseeding").GetComponent<BSEventActionEditSeedingView>();
-		seeding.m_type.onValueChanged.AddListener(seeding.onDropdownChanged);
-		seeding.m_order.onValueChanged.AddListener(seeding.onDropdownChanged);
-		seeding.m_swap.onValueChanged.AddListener(seeding.onToggleChanged);
-		BSEventReviewView review = root.transform.Find("page_event_review").GetComponent<BSEventReviewView>();
-		review.m_listTourPoints.onValueChanged.AddListener(review.onTourPointsChanged);
-		// The members' searches and filters call their view when changed; the labels of the buttons the views switch.
-		BSMemberSearchView members = root.transform.Find("page_member_search").GetComponent<BSMemberSearchView>();
-		InputOf(members.m_searchInput).onValueChanged.AddListener(members.onSearchInputChanged);
-		BSMemberListView memberList = root.transform.Find("page_member_list").GetComponent<BSMemberListView>();
-		memberList.m_listTypes.onValueChanged.AddListener(memberList.onListTypeChanged);
-		BSMemberRaceNumberView bibs = root.transform.Find("page_member_racenumber").GetComponent<BSMemberRaceNumberView>();
-		bibs.m_membershipList.onValueChanged.AddListener(bibs.onMembershipListChanged);
-		InputOf(bibs.m_searchInput).onValueChanged.AddListener(bibs.onSearchInputChanged);
-		BSEventRegDiscountListView discounts = root.transform.Find("page_event_reg_discount_list").GetComponent<BSEventRegDiscountListView>();
-		discounts.m_btnEdit.setText("event_reg_discount_list_btn_edit");
-		discounts.m_btnDelete.setText("event_reg_discount_list_btn_delete");
-		memberList.m_btnPagePrevious.setText("member_list_btn_previous");
-		memberList.m_btnPageNext.setText("member_list_btn_next");
+		for (int i = 0; i < LISTENERS.GetLength(0); i++)
+		{
+			AddListener(root, LISTENERS[i, 0], LISTENERS[i, 1], LISTENERS[i, 2]);
+		}
+		for (int i = 0; i < BUTTON_LABELS.GetLength(0); i++)
+		{
+			((BSTextButton)ViewField(root, BUTTON_LABELS[i, 0], BUTTON_LABELS[i, 1])).setText(BUTTON_LABELS[i, 2]);
+		}
 		root.SetActive(true);
 	}
 
@@ -284,35 +297,47 @@ public static class BSMainScene
 		field.init(BSDataFieldDescriptor.CreateText(_id, title, "", BSFormField.Type.StandardText, type, true, ""));
 	}
 
-	/// <summary>
-	/// Appends a tab group to the top bar (made on first use); the views of its screens show it.
-	/// </summary>
-	static void AddTopMenu(GameObject _root, BSMenuController.Menu _menu, string[] _screens)
+	static BSMenuGroup AddMenuGroup(GameObject _parent, string _name, BSMenuController.Menu _menu, string[] _screens)
 	{
-		BSAppUI ui = _root.GetComponent<BSAppUI>();
-		if (ui.m_TopBarView == null)
-		{
-			ui.m_TopBarView = AddChild(_root, "m_TopBarView", typeof(BSTopBarView), true).GetComponent<BSTopBarView>();
-		}
-		BSMenuGroup group = AddChild(ui.m_TopBarView.gameObject, "menu_" + _menu, typeof(BSMenuGroup), false).GetComponent<BSMenuGroup>();
+		BSMenuGroup group = AddChild(_parent, _name, typeof(BSMenuGroup), false).GetComponent<BSMenuGroup>();
 		group.m_menu = _menu;
 		group.m_screens = _screens;
-		List<BSMenuGroup> groups = new List<BSMenuGroup>(ui.m_TopBarView.m_menus);
-		groups.Add(group);
-		ui.m_TopBarView.m_menus = groups.ToArray();
-		foreach (string code in _screens)
-		{
-			_root.transform.Find(code).GetComponent<BSAppScreenPageView>().m_menu = _menu;
-		}
+		return group;
 	}
 
 	/// <summary>
-	/// The text field of an input widget.
+	/// The value of a view's inspector field.
 	/// </summary>
-	static InputField InputOf(ISInputText _input)
+	static object ViewField(GameObject _root, string _screen, string _field)
 	{
-		InputField field = _input.GetComponent<InputField>();
-		return field != null ? field : _input.gameObject.AddComponent<InputField>();
+		ISUIScreenView view = _root.transform.Find(_screen).GetComponent<ISUIScreenView>();
+		return view.GetType().GetField(_field).GetValue(view);
+	}
+
+	/// <summary>
+	/// Makes the change of a view widget's value call a method of the view, as the scene's persistent
+	/// listeners do.
+	/// </summary>
+	static void AddListener(GameObject _root, string _screen, string _field, string _method)
+	{
+		ISUIScreenView view = _root.transform.Find(_screen).GetComponent<ISUIScreenView>();
+		Component widget = (Component)ViewField(_root, _screen, _field);
+		if (!(widget is Selectable))
+		{
+			widget = InputOf(widget);
+		}
+		object changed = widget.GetType().GetProperty("onValueChanged").GetValue(widget);
+		MethodInfo add = changed.GetType().GetMethod("AddListener");
+		add.Invoke(changed, new object[] { Delegate.CreateDelegate(add.GetParameters()[0].ParameterType, view, _method) });
+	}
+
+	/// <summary>
+	/// The text field of a widget that wraps one, added to the widget when it has none.
+	/// </summary>
+	static InputField InputOf(Component _widget)
+	{
+		InputField field = _widget.GetComponentInChildren<InputField>(true);
+		return field != null ? field : _widget.gameObject.AddComponent<InputField>();
 	}
 
 	static GameObject AddChild(GameObject _parent, string _name, Type _component, bool _active)

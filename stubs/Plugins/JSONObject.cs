@@ -45,7 +45,7 @@ public class JSONObject {
 		}
 	}
 
-	public static JSONObject CreateStringObject(string _s) {
+	static JSONObject CreateStringObject(string _s) {
 		JSONObject o = new JSONObject(Type.STRING);
 		o.str = _s;
 		return o;
@@ -57,7 +57,7 @@ public class JSONObject {
 		return o;
 	}
 
-	public static JSONObject Create(bool _b) {
+	static JSONObject Create(bool _b) {
 		JSONObject o = new JSONObject(Type.BOOL);
 		o.b = _b;
 		return o;
@@ -85,9 +85,7 @@ public class JSONObject {
 		}
 	}
 
-	public bool IsNull { get { return type == Type.NULL; } }
 	public int Count { get { return list == null ? 0 : list.Count; } }
-	public long i { get { return (long)n; } }
 
 	public bool HasField(string _name) {
 		return keys != null && keys.Contains(_name);
@@ -120,14 +118,14 @@ public class JSONObject {
 		}
 	}
 
+	public void Add(string _value) { Add(CreateStringObject(_value)); }
+
 	public void AddField(string _name, string _value) {
 		AddField(_name, _value == null ? new JSONObject(Type.NULL) : CreateStringObject(_value));
 	}
 
 	public void AddField(string _name, int _value) { AddField(_name, Create(_value)); }
-	public void AddField(string _name, long _value) { AddField(_name, Create(_value)); }
 	public void AddField(string _name, float _value) { AddField(_name, Create(_value)); }
-	public void AddField(string _name, double _value) { AddField(_name, Create(_value)); }
 	public void AddField(string _name, bool _value) { AddField(_name, Create(_value)); }
 
 	public void RemoveField(string _name) {
@@ -146,8 +144,6 @@ public class JSONObject {
 		}
 		list.Add(_value == null ? new JSONObject(Type.NULL) : _value);
 	}
-
-	public void Add(string _value) { Add(CreateStringObject(_value)); }
 
 	/// <summary>The JSON text of this value.</summary>
 	public string Print() {

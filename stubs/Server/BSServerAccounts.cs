@@ -28,7 +28,7 @@ public class BSServerAccounts
 		{
 			return -1;
 		}
-		if (findAccount(_email) != null)
+		if (findAccount(_params) != null)
 		{
 			return -2;
 		}
@@ -51,7 +51,7 @@ public class BSServerAccounts
 	public int signIn(JsonObject _params, out JsonNode _data)
 	{
 		_data = null;
-		JsonObject _account = findAccount(BSServerStore.Text(_params["email"]));
+		JsonObject _account = findAccount(_params);
 		if (_account == null)
 		{
 			return -1;
@@ -69,7 +69,7 @@ public class BSServerAccounts
 	public int recover(JsonObject _params, out JsonNode _data)
 	{
 		_data = null;
-		JsonObject _account = findAccount(BSServerStore.Text(_params["email"]));
+		JsonObject _account = findAccount(_params);
 		if (_account == null)
 		{
 			return -1;
@@ -98,7 +98,7 @@ public class BSServerAccounts
 	public int sendCode(JsonObject _params, out JsonNode _data)
 	{
 		_data = null;
-		JsonObject _account = findAccount(BSServerStore.Text(_params["email"]));
+		JsonObject _account = findAccount(_params);
 		if (_account == null)
 		{
 			return -1;
@@ -116,7 +116,7 @@ public class BSServerAccounts
 	public int verify(JsonObject _params, out JsonNode _data)
 	{
 		_data = null;
-		JsonObject _account = findAccount(BSServerStore.Text(_params["email"]));
+		JsonObject _account = findAccount(_params);
 		if (_account == null)
 		{
 			return -1;
@@ -137,7 +137,7 @@ public class BSServerAccounts
 	public int get(JsonObject _params, out JsonNode _data)
 	{
 		_data = null;
-		JsonObject _account = findAccount(BSServerStore.Text(_params["email"]));
+		JsonObject _account = findAccount(_params);
 		if (_account == null)
 		{
 			return -1;
@@ -148,9 +148,10 @@ public class BSServerAccounts
 
 	// ======================================================
 
-	protected JsonObject findAccount(string _email)
+	/// <summary>The account of _params["email"] (trimmed, ignoring case), or null.</summary>
+	protected JsonObject findAccount(JsonObject _params)
 	{
-		return __store.findBy(BSServerStore.ACCOUNTS, "email", _email.Trim());
+		return __store.findBy(BSServerStore.ACCOUNTS, "email", BSServerStore.Text(_params["email"]).Trim());
 	}
 
 	protected JsonObject describe(JsonObject _account)

@@ -52,7 +52,7 @@ public class BSServerStore
 		return 0;
 	}
 
-	/// <summary>list {type, where?, q?, q_fields?, order?, desc?, page?, page_size?} → {items, total}.</summary>
+	/// <summary>list {type, where?, q?, q_fields?} → {items, total}.</summary>
 	public int list(JsonObject _params, out JsonNode _data)
 	{
 		_data = null;
@@ -64,35 +64,17 @@ public class BSServerStore
 		JsonObject _where = _params["where"] as JsonObject;
 		string _q = Text(_params["q"]);
 		JsonArray _qFields = _params["q_fields"] as JsonArray;
-		List<JsonObject> _found = new List<JsonObject>();
+		JsonArray _items = new JsonArray();
 		foreach (JsonObject _item in items(_type))
 		{
 			if (matchesWhere(_item, _where) && matchesQuery(_item, _q, _qFields))
 			{
-				_found.Add(_item);
+				_items.Add(_item.DeepClone());
 			}
-		}
-		string _order = Text(_params["order"]);
-		if (_order != "")
-		{
-			sortBy(_found, _order, IsTrue(_params["desc"]));
-		}
-		int _start = 0;
-		int _end = _found.Count;
-		int _pageSize = ToInt(_params["page_size"]);
-		if (_pageSize > 0)
-		{
-			_start = Math.Min(_found.Count, ToInt(_params["page"]) * _pageSize);
-			_end = Math.Min(_found.Count, _start + _pageSize);
-		}
-		JsonArray _items = new JsonArray();
-		for (int i = _start; i < _end; i++)
-		{
-			_items.Add(_found[i].DeepClone());
 		}
 		JsonObject _result = new JsonObject();
 		_result["items"] = _items;
-		_result["total"] = _found.Count;
+		_result["total"] = _items.Count;
 		_data = _result;
 		return 0;
 	}
@@ -198,7 +180,7 @@ public class BSServerStore
 		return 0;
 	}
 
-	/// <summary>batch {ops: [{op, type, id?, values?, upsert?}]} → [results]; stops at the first error and answers it.</summary>
+	/// <summary>batch {ops: [{op: create|update, type, id?, values?, upsert?}]} → [results]; stops at the first error and answers it.</summary>
 	public int batch(JsonObject _params, out JsonNode _data)
 	{
 		_data = null;
@@ -225,10 +207,6 @@ public class BSServerStore
 			else if (_kind == "update")
 			{
 				_error = update(_op, out _result);
-			}
-			else if (_kind == "delete")
-			{
-				_error = delete(_op, out _result);
 			}
 			if (_error != 0)
 			{
@@ -295,7 +273,7 @@ public class BSServerStore
 	}
 
 	// ======================================================
-	// matching and sorting
+	// matching
 
 	/// <summary>Each field of _where matches: a value by its text, an array of values as "one of".</summary>
 	protected static bool matchesWhere(JsonObject _item, JsonObject _where)
@@ -364,37 +342,6 @@ public class BSServerStore
 			}
 		}
 		return false;
-	}
-
-	/// <summary>Stable sort on one field: numbers by value, other texts ignoring case.</summary>
-	protected static void sortBy(List<JsonObject> _items, string _field, bool _desc)
-	{
-		Dictionary<JsonObject, int> _rank = new Dictionary<JsonObject, int>();
-		for (int i = 0; i < _items.Count; i++)
-		{
-			_rank[_items[i]] = i;
-		}
-		_items.Sort(delegate (JsonObject _a, JsonObject _b)
-		{
-			string _ta = Text(_a[_field]);
-			string _tb = Text(_b[_field]);
-			double _na, _nb;
-			int _c;
-			if (double.TryParse(_ta, NumberStyles.Float, CultureInfo.InvariantCulture, out _na) &&
-				double.TryParse(_tb, NumberStyles.Float, CultureInfo.InvariantCulture, out _nb))
-			{
-				_c = _na.CompareTo(_nb);
-			}
-			else
-			{
-				_c = string.Compare(_ta, _tb, StringComparison.OrdinalIgnoreCase);
-			}
-			if (_desc)
-			{
-				_c = -_c;
-			}
-			return _c != 0 ? _c : _rank[_a].CompareTo(_rank[_b]);
-		});
 	}
 
 	// ======================================================
@@ -533,12 +480,5 @@ public class BSServerStore
 	{
 		string _text = Text(_node);
 		return _text == "true" || _text == "1";
-	}
-
-	public static int ToInt(JsonNode _node)
-	{
-		int _value;
-		int.TryParse(Text(_node), NumberStyles.Integer, CultureInfo.InvariantCulture, out _value);
-		return _value;
 	}
 }

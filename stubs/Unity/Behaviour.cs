@@ -1,21 +1,8 @@
-// Stand-in for the Unity engine: UnityEngine.Behaviour, a component that can be enabled or disabled.
+// Stand-in for the Unity engine: UnityEngine.Behaviour, the base of MonoBehaviour (no enabled flag: the code sets none).
 namespace UnityEngine
 {
-	/// <summary>A component with an enabled flag; enabling/disabling sends OnEnable/OnDisable to MonoBehaviours.</summary>
+	/// <summary>A component that runs while its GameObject is active in the hierarchy.</summary>
 	public class Behaviour : Component
 	{
-		internal bool __enabled = true;
-
-		public bool enabled
-		{
-			get { return __enabled; }
-			set
-			{
-				if (__enabled == value)
-					return;
-				__enabled = value;
-				Lifecycle.EnabledChanged(this);
-			}
-		}
 	}
 }

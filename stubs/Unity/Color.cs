@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Color (RGBA floats 0..1).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	/// <summary>A colour with float components in [0, 1].</summary>
@@ -19,10 +17,6 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
 		public static Color white
 		{
 			get { return new Color(1f, 1f, 1f, 1f); }
@@ -31,11 +25,6 @@ namespace UnityEngine
 		public static Color red
 		{
 			get { return new Color(1f, 0f, 0f, 1f); }
-		}
-
-		public override string ToString()
-		{
-			return "RGBA(" + r.ToString("F3", CultureInfo.InvariantCulture) + ", " + g.ToString("F3", CultureInfo.InvariantCulture) + ", " + b.ToString("F3", CultureInfo.InvariantCulture) + ", " + a.ToString("F3", CultureInfo.InvariantCulture) + ")";
 		}
 	}
 }

@@ -28,11 +28,6 @@ namespace UnityEngine
 			return __gameObject.GetComponent<T>();
 		}
 
-		public T[] GetComponents<T>()
-		{
-			return __gameObject.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			return __gameObject.GetComponentInChildren<T>(includeInactive);

@@ -14,6 +14,7 @@ namespace UnityEngine
 	{
 		internal const double DeltaTime = 1.0 / 30.0;
 		const int SettleFrames = 2;
+		const int MaxFrames = 2000;
 
 		sealed class PendingInvoke
 		{
@@ -105,12 +106,12 @@ namespace UnityEngine
 		/// Runs frames until nothing is pending (no scene build, Start, destroy, coroutine step, HTTP request
 		/// or Invoke), then SettleFrames more frames that stay idle (so that work queued by an Update is done).
 		/// When only timers are pending the clock jumps to the next one; while a request is in flight each
-		/// frame sleeps a few ms. Returns true when idle, false when the frame cap is reached.
+		/// frame sleeps a few ms. Stops after MaxFrames frames at the most.
 		/// </summary>
-		public static bool RunUntilIdle(int _maxFrames = 2000)
+		public static void RunUntilIdle()
 		{
 			int quiet = 0;
-			for (int i = 0; i < _maxFrames; i++)
+			for (int i = 0; i < MaxFrames; i++)
 			{
 				bool frameWork;
 				bool http;
@@ -121,7 +122,7 @@ namespace UnityEngine
 				{
 					quiet++;
 					if (quiet > SettleFrames)
-						return true;
+						return;
 				}
 				else
 					quiet = 0;
@@ -131,11 +132,6 @@ namespace UnityEngine
 					Thread.Sleep(5);
 				RunFrame();
 			}
-			bool fw;
-			bool h;
-			double nt;
-			pending(out fw, out h, out nt);
-			return !fw && !h && nt == double.MaxValue;
 		}
 
 		/// <summary>Registers the code that builds the scene of that name (SceneManager.LoadSceneAsync, LoadScene).</summary>
@@ -308,7 +304,7 @@ namespace UnityEngine
 
 		static bool canRun(MonoBehaviour _mb)
 		{
-			return !_mb.__destroyed && _mb.__enabled && _mb.__gameObject.activeInHierarchy;
+			return !_mb.__destroyed && _mb.__gameObject.activeInHierarchy;
 		}
 
 		static bool isDone(Coroutine _c)

@@ -13,30 +13,19 @@ namespace UnityEngine
 	/// <summary>Screen orientation.</summary>
 	public enum ScreenOrientation
 	{
-		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4
+		LandscapeLeft = 3
 	}
 
 	/// <summary>Physical orientation of the device.</summary>
 	public enum DeviceOrientation
 	{
-		Unknown = 0,
 		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
-		FaceUp = 5,
-		FaceDown = 6
+		LandscapeLeft = 3
 	}
 
 	/// <summary>Full-screen mode of the window.</summary>
 	public enum FullScreenMode
 	{
-		ExclusiveFullScreen = 0,
-		FullScreenWindow = 1,
-		MaximizedWindow = 2,
 		Windowed = 3
 	}
 
@@ -44,7 +33,6 @@ namespace UnityEngine
 	public enum LogType
 	{
 		Error = 0,
-		Assert = 1,
 		Warning = 2,
 		Log = 3,
 		Exception = 4

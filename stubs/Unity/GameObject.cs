@@ -13,10 +13,6 @@ namespace UnityEngine
 		internal RectTransform __transform;
 		internal bool __activeSelf = true;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;

@@ -31,8 +31,11 @@ namespace UnityEngine
 			get { return __done; }
 		}
 
-		/// <summary>Starts the request; _onDone (may be null) runs on the background task before isDone turns true.</summary>
-		internal static HttpJob Start(string _method, string _url, List<KeyValuePair<string, string>> _headers, byte[] _body, string _contentType, Action<HttpJob> _onDone)
+		/// <summary>
+		/// Starts the request; a body is sent as application/octet-stream unless a Content-Type header is given.
+		/// _onDone (may be null) runs on the background task before isDone turns true.
+		/// </summary>
+		internal static HttpJob Start(string _method, string _url, List<KeyValuePair<string, string>> _headers, byte[] _body, Action<HttpJob> _onDone)
 		{
 			HttpJob job = new HttpJob();
 			Interlocked.Increment(ref s_inFlight);
@@ -42,7 +45,7 @@ namespace UnityEngine
 				{
 					using (HttpRequestMessage req = new HttpRequestMessage(new HttpMethod(_method), _url))
 					{
-						string contentType = _contentType;
+						string contentType = "application/octet-stream";
 						if (_headers != null)
 						{
 							for (int i = 0; i < _headers.Count; i++)
@@ -56,7 +59,7 @@ namespace UnityEngine
 						if (_body != null)
 						{
 							req.Content = new ByteArrayContent(_body);
-							req.Content.Headers.TryAddWithoutValidation("Content-Type", string.IsNullOrEmpty(contentType) ? "application/octet-stream" : contentType);
+							req.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
 						}
 						using (HttpResponseMessage res = await s_client.SendAsync(req).ConfigureAwait(false))
 						{

@@ -59,7 +59,7 @@ namespace UnityEngine
 				_mb.__awoken = true;
 				Send(_mb, "Awake");
 			}
-			if (_mb.__enabled && !_mb.__enableSent && !_mb.__destroyed && _mb.__gameObject.activeInHierarchy)
+			if (!_mb.__enableSent && !_mb.__destroyed && _mb.__gameObject.activeInHierarchy)
 			{
 				_mb.__enableSent = true;
 				Send(_mb, "OnEnable");
@@ -126,17 +126,6 @@ namespace UnityEngine
 				if (child.__activeSelf)
 					deactivateTree(child);
 			}
-		}
-
-		internal static void EnabledChanged(Behaviour _b)
-		{
-			MonoBehaviour mb = _b as MonoBehaviour;
-			if (mb == null || mb.__gameObject == null || !mb.__awoken || !mb.__gameObject.activeInHierarchy)
-				return;
-			if (mb.__enabled)
-				AwakeAndEnable(mb);
-			else
-				Disable(mb);
 		}
 
 		/// <summary>Destroys now: OnDisable and OnDestroy to the scripts, children first-level included, then unlinks.</summary>

@@ -32,11 +32,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopAllCoroutines()
-		{
-			EngineLoop.StopCoroutines(this);
-		}
-
 		/// <summary>Calls the parameterless method of that name (any visibility) after time seconds.</summary>
 		public void Invoke(string methodName, float time)
 		{

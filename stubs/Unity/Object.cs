@@ -42,10 +42,5 @@ namespace UnityEngine
 		{
 			return (Object)MemberwiseClone();
 		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().FullName + ")";
-		}
 	}
 }

@@ -72,9 +72,6 @@ namespace UnityEngine
 
 		static void copyFields(Component _from, Component _to, Dictionary<object, object> _map)
 		{
-			Behaviour b = _from as Behaviour;
-			if (b != null)
-				((Behaviour)_to).__enabled = b.__enabled;
 			for (Type t = _from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
 				FieldInfo[] fields = t.GetFields(Fields);

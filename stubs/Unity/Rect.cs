@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Rect.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	/// <summary>A rectangle: position (x, y) and size (width, height).</summary>
@@ -19,10 +17,8 @@ namespace UnityEngine
 			__height = height;
 		}
 
-		public float x { get { return __x; } set { __x = value; } }
-		public float y { get { return __y; } set { __y = value; } }
-		public float width { get { return __width; } set { __width = value; } }
-		public float height { get { return __height; } set { __height = value; } }
+		public float width { get { return __width; } }
+		public float height { get { return __height; } }
 
 		public Vector2 position
 		{
@@ -42,11 +38,6 @@ namespace UnityEngine
 		public float yMax
 		{
 			get { return __y + __height; }
-		}
-
-		public override string ToString()
-		{
-			return "(x:" + __x.ToString("F2", CultureInfo.InvariantCulture) + ", y:" + __y.ToString("F2", CultureInfo.InvariantCulture) + ", width:" + __width.ToString("F2", CultureInfo.InvariantCulture) + ", height:" + __height.ToString("F2", CultureInfo.InvariantCulture) + ")";
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.RectTransform (sizes and positions as plain values).
 namespace UnityEngine
 {
-	/// <summary>A Transform with a size; no layout is computed: rect is (-size/2, size) from sizeDelta.</summary>
+	/// <summary>A Transform with a size and an anchored position as plain values; no layout is computed.</summary>
 	public class RectTransform : Transform
 	{
 		public enum Axis
@@ -12,12 +12,6 @@ namespace UnityEngine
 
 		Vector2 __sizeDelta = new Vector2(100, 100);
 		Vector3 __anchoredPosition3D;
-
-		public Vector2 sizeDelta
-		{
-			get { return __sizeDelta; }
-			set { __sizeDelta = value; }
-		}
 
 		public Vector2 anchoredPosition
 		{

@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using SixLabors.ImageSharp;
-using SixLabors.ImageSharp.Formats.Jpeg;
 using SixLabors.ImageSharp.PixelFormats;
 
 namespace UnityEngine
@@ -56,13 +55,12 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] EncodeToJPG(int quality = 75)
+		/// <summary>At quality 75, Unity's default.</summary>
+		public byte[] EncodeToJPG()
 		{
 			using (MemoryStream ms = new MemoryStream())
 			{
-				JpegEncoder enc = new JpegEncoder();
-				enc.Quality = quality;
-				__image.SaveAsJpeg(ms, enc);
+				__image.SaveAsJpeg(ms);
 				return ms.ToArray();
 			}
 		}

@@ -11,12 +11,6 @@ namespace UnityEngine
 		internal Vector3 __localScale = Vector3.one;
 		internal Vector3 __eulerAngles;
 
-		public Transform parent
-		{
-			get { return __parent; }
-			set { SetParent(value, true); }
-		}
-
 		public int childCount
 		{
 			get { return __children.Count; }
@@ -52,11 +46,6 @@ namespace UnityEngine
 				t = found;
 			}
 			return t;
-		}
-
-		public void SetParent(Transform p)
-		{
-			SetParent(p, true);
 		}
 
 		/// <summary>Moves under p (null = root); sends activation messages where activeInHierarchy changes.</summary>

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Vector2 (mutable struct).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	/// <summary>A 2D vector with public fields.</summary>
@@ -25,11 +23,6 @@ namespace UnityEngine
 		{
 			t = Mathf.Clamp01(t);
 			return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public override string ToString()
-		{
-			return "(" + x.ToString("F2", CultureInfo.InvariantCulture) + ", " + y.ToString("F2", CultureInfo.InvariantCulture) + ")";
 		}
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.Vector3 (mutable struct).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	/// <summary>A 3D vector with public fields.</summary>
@@ -20,11 +18,6 @@ namespace UnityEngine
 		public static Vector3 one
 		{
 			get { return new Vector3(1, 1, 1); }
-		}
-
-		public override string ToString()
-		{
-			return "(" + x.ToString("F2", CultureInfo.InvariantCulture) + ", " + y.ToString("F2", CultureInfo.InvariantCulture) + ", " + z.ToString("F2", CultureInfo.InvariantCulture) + ")";
 		}
 	}
 }

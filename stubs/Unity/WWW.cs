@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.WWW, the legacy download object (real HTTP GET).
-using System.Text;
-
 namespace UnityEngine
 {
 	/// <summary>Starts a GET at construction; a coroutine yielding it waits until isDone.</summary>
@@ -10,7 +8,7 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			__job = HttpJob.Start("GET", url, null, null, null, null);
+			__job = HttpJob.Start("GET", url, null, null, null);
 		}
 
 		public bool isDone
@@ -33,16 +31,6 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] bytes
-		{
-			get { return __job.isDone && __job.data != null ? __job.data : new byte[0]; }
-		}
-
-		public string text
-		{
-			get { return Encoding.UTF8.GetString(bytes); }
-		}
-
 		/// <summary>A new texture decoded from the bytes; when they are not an image, an 8x8 texture (as Unity gives). Null until done.</summary>
 		public Texture2D texture
 		{
@@ -51,7 +39,7 @@ namespace UnityEngine
 				if (!__job.isDone)
 					return null;
 				Texture2D tex = new Texture2D(8, 8);
-				tex.LoadImage(bytes);
+				tex.LoadImage(__job.data);
 				return tex;
 			}
 		}

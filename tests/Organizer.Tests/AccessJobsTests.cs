@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>Jobs J01–J05: first launch, sign-in, sign-up, settings and sign-out, organizations.</summary>
@@ -110,13 +111,16 @@ public class AccessJobsTests {
 		using (AppSession app = new AppSession()) {
 			app.SignUp();
 			string userId = app.Call("list", "{\"type\":\"users\",\"where\":{\"email\":\"ann@club.org\"}}").GetField("data").GetField("items")[0].GetField("id").str;
-			app.Call("create", "{\"type\":\"organizations\",\"values\":{\"name\":\"Beach Club\",\"admins\":[\"" + userId + "\"]}}");
+			app.Seed("organizations", "{'name':'Beach Club','admins':['" + userId + "']}");
 			app.Launch();
 			Assert.Contains("org_menu_btn_events", app.Render());
 
 			app.Do("onBtnTitle");
 			Assert.Equal("page_org_list", app.Screen);
-			Assert.Contains("Beach Club", app.Render());
+			// A reload empties the list before it adds.
+			app.Do("reloadContent");
+			app.Do("reloadContent true");
+			Assert.Single(Regex.Matches(app.Render(), "Beach Club"));
 			app.Do("clickItem 1");
 			Assert.Equal("page_org_edit", app.Screen);
 			Assert.Contains("[Beach Club]", app.Render());

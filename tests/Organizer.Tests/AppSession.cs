@@ -72,6 +72,20 @@ public class AppSession : IDisposable {
 		}
 	}
 
+	/// <summary>Stores an object on the server as other users or devices would; the JSON may use single quotes.</summary>
+	public void Seed(string _type, string _values) {
+		Xunit.Assert.Equal(0, (int)Call("create", ("{'type':'" + _type + "','values':" + _values + "}").Replace('\'', '"'))["error"].n);
+	}
+
+	/// <summary>The id of the organization that SignUp created.</summary>
+	public string OrgId() { return Call("list", "{\"type\":\"organizations\"}")["data"]["items"][0]["id"].str; }
+
+	/// <summary>Sets these flags ("is_light", "use_tours"…) on the organization as the admin tool does, then relaunches.</summary>
+	public void SetOrgFlags(params string[] _flags) {
+		Call("update", "{\"type\":\"organizations\",\"id\":\"" + OrgId() + "\",\"values\":{\"" + string.Join("\":\"1\",\"", _flags) + "\":\"1\"}}");
+		Launch();
+	}
+
 	public string Screen { get { return ISUIController.Instance.getCurrentScreenName(); } }
 	public string Render() { return Program.Render(); }
 

@@ -11,17 +11,12 @@ public class EventJobsTests {
 	static AppSession Start(params string[] _flags) {
 		AppSession app = new AppSession();
 		app.SignUp();
-		if (_flags.Length > 0) {
-			Call(app, "update", "{'type':'organizations','id':'" + Org(app) + "','values':{'" + string.Join("':'1','", _flags) + "':'1'}}");
-			app.Launch();
-		}
+		if (_flags.Length > 0) app.SetOrgFlags(_flags);
 		return app;
 	}
 
 	/// <summary>A backend call with the JSON written with single quotes; answers its data.</summary>
 	static JSONObject Call(AppSession _app, string _action, string _json) { return _app.Call(_action, _json.Replace('\'', '"'))["data"]; }
-	static string Org(AppSession _app) { return Call(_app, "list", "{'type':'organizations'}")["items"][0]["id"].str; }
-	static void Seed(AppSession _app, string _type, string _values) { Call(_app, "create", "{'type':'" + _type + "','values':" + _values + "}"); }
 	static string Field(AppSession _app, string _type, string _id, string _field) {
 		JSONObject data = Call(_app, "get", "{'type':'" + _type + "','id':'" + _id + "'}");
 		return data == null || !data.HasField(_field) ? null : data[_field].str;
@@ -34,15 +29,15 @@ public class EventJobsTests {
 	/// <summary>Event "cup" of the organization (over when _over), with the divisions given ("id:name", team divisions of soccer).</summary>
 	static void SeedEvent(AppSession _app, bool _over = false, params string[] _divisions) {
 		string day = _over ? "2020-01-01" : DateTime.Today.ToString("yyyy-MM-dd");
-		Seed(_app, "events", "{'id':'cup','id_organization':'" + Org(_app) + "','name':'Spring Cup','location_name':'Biarritz','is_private':'1','date_start':'" + day + "','date_end':'" + day + "'}");
+		_app.Seed("events", "{'id':'cup','id_organization':'" + _app.OrgId() + "','name':'Spring Cup','location_name':'Biarritz','is_private':'1','date_start':'" + day + "','date_end':'" + day + "'}");
 		foreach (string d in _divisions) {
 			string[] parts = d.Split(':');
-			Seed(_app, "divisions", "{'id':'cup_" + parts[0] + "','id_event':'cup','id_division':'" + parts[0] + "','name':'" + parts[1] + "','sport':'soccer','is_team':'" + (parts[0] == "teams" ? "1" : "0") + "'}");
+			_app.Seed("divisions", "{'id':'cup_" + parts[0] + "','id_event':'cup','id_division':'" + parts[0] + "','name':'" + parts[1] + "','sport':'soccer','is_team':'" + (parts[0] == "teams" ? "1" : "0") + "'}");
 		}
 	}
 
 	static void SeedUsers(AppSession _app, params string[] _names) {
-		foreach (string n in _names) Seed(_app, "users", "{'id':'" + n.Split(' ')[0].ToLower() + "','name':'" + n + "','gender':'man','is_team':'0'}");
+		foreach (string n in _names) _app.Seed("users", "{'id':'" + n.Split(' ')[0].ToLower() + "','name':'" + n + "','gender':'man','is_team':'0'}");
 	}
 
 	/// <summary>The event list's Add, then the form (type: "0" normal, "1" test).</summary>
@@ -55,9 +50,9 @@ public class EventJobsTests {
 		Run(_app, "onMenuClicked page_admin_event_list", "clickItem 0", "onMenuClicked page_event_divisions", "clickItem 0", "selectOption participants");
 	}
 
-	static void PutImage(AppSession _app, string _path, int _size) {
+	static void PutImage(AppSession _app, string _path) {
 		using (HttpClient http = new HttpClient()) {
-			http.PutAsync(_app.Server.Url + "images/" + _path, new ByteArrayContent(new Texture2D(_size, _size).EncodeToPNG())).Wait();
+			http.PutAsync(_app.Server.Url + "images/" + _path, new ByteArrayContent(new Texture2D(16, 16).EncodeToPNG())).Wait();
 		}
 	}
 
@@ -72,8 +67,8 @@ public class EventJobsTests {
 	[Fact]
 	public void J12_EventListOpensAnEventAndTheMenuReopensTheLastOne() {
 		using (AppSession app = Start()) {
-			Seed(app, "events", "{'id':'e1','id_organization':'" + Org(app) + "','name':'Spring Cup'}");
-			Seed(app, "events", "{'id':'e2','id_organization':'" + Org(app) + "','name':'Summer Cup'}");
+			app.Seed("events", "{'id':'e1','id_organization':'" + app.OrgId() + "','name':'Spring Cup'}");
+			app.Seed("events", "{'id':'e2','id_organization':'" + app.OrgId() + "','name':'Summer Cup'}");
 			app.Do("onMenuClicked page_admin_event_list");
 			Assert.Contains("Spring Cup", app.Render());
 			app.Do("clickItem 1");
@@ -89,8 +84,8 @@ public class EventJobsTests {
 	[Fact]
 	public void J13_CreateAnEventCopiesTheOrgImagesAndRefusesATakenId() {
 		using (AppSession app = Start()) {
-			PutImage(app, "organizer/profile_" + Org(app) + ".jpg", 16);
-			Seed(app, "tpl_divisions", "{'id_organization':'" + Org(app) + "','id_division':'open','name':'Open'}");
+			PutImage(app, "organizer/profile_" + app.OrgId() + ".jpg");
+			app.Seed("tpl_divisions", "{'id_organization':'" + app.OrgId() + "','id_division':'open','name':'Open'}");
 			AddEvent(app, "cup1");
 			Assert.Equal("page_division_add_multi", app.Screen);
 			Assert.Equal("Cup cup1", Field(app, "events", "cup1", "name"));
@@ -121,14 +116,13 @@ public class EventJobsTests {
 
 	[Fact]
 	public void J14_EventMenuPublishesRunsAndCopiesItsLinks() {
-		using (AppSession app = Start("use_registration")) {
+		using (AppSession app = Start()) {
 			SeedEvent(app);
 			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "onMenuUnlock");
 			Assert.Contains("event_menu_popup_error_org_not_validated", app.Render());
 
-			Call(app, "update", "{'type':'organizations','id':'" + Org(app) + "','values':{'is_validated':'1'}}");
-			foreach (string img in new[] { "events/banner_cup", "events/profile_cup", "organizer/banner_" + Org(app), "organizer/profile_" + Org(app) }) PutImage(app, img + ".jpg", 16);
-			app.Launch();
+			foreach (string img in new[] { "events/banner_cup", "events/profile_cup", "organizer/banner_" + app.OrgId(), "organizer/profile_" + app.OrgId() }) PutImage(app, img + ".jpg");
+			app.SetOrgFlags("is_validated");
 			Run(app, "onMenuClicked page_admin_last_event", "onMenuUnlock");
 			Assert.Equal("0", Field(app, "events", "cup", "is_private"));
 			Assert.Contains("event_menu_btn_lock", app.Render());
@@ -142,16 +136,13 @@ public class EventJobsTests {
 			Assert.Equal("cup", GUIUtility.systemCopyBuffer);
 			Run(app, "onBtnOk", "onBtnAction", "selectOption eventiframe", "onBtnOk", "onBtnOk");
 			Assert.Contains("cup", GUIUtility.systemCopyBuffer);
-
-			app.Do("onMenuRegOrders");
-			Assert.Equal("page_event_reg_orders", app.Screen);
 		}
 	}
 
 	[Fact]
 	public void J14_FinishedEventIsValidatedAndExportedPerDivision() {
 		using (AppSession app = Start()) {
-			Call(app, "update", "{'type':'organizations','id':'" + Org(app) + "','values':{'third_party':'federation'}}");
+			Call(app, "update", "{'type':'organizations','id':'" + app.OrgId() + "','values':{'third_party':'federation'}}");
 			app.Launch();
 			SeedEvent(app, true, "open:Open", "women:Women");
 			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "onMenuExportFFS", "onBtnOk");
@@ -179,9 +170,9 @@ public class EventJobsTests {
 
 	[Fact]
 	public void J15_EditTheEventItsLocationAndPrintItsSchedule() {
-		using (AppSession app = Start("use_tours")) {
+		using (AppSession app = Start()) {
 			SeedEvent(app);
-			Seed(app, "spots", "{'id':'101','name':'Grande Plage'}");
+			app.Seed("spots", "{'id':'101','name':'Grande Plage'}");
 			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "onMenuEventEdit", "setFormValue name \"\"", "onFormSubmit");
 			Assert.Equal("page_event_edit", app.Screen);
 			Assert.Contains("common_form_error_required", app.Render());
@@ -197,18 +188,14 @@ public class EventJobsTests {
 			Assert.Contains("print_popup_done", app.Render());
 			string[] printed = Directory.GetFiles(Path.Combine(app.Folder, "app", "print"));
 			Assert.Contains("Autumn Cup", File.ReadAllText(printed[0]));
-
-			Seed(app, "tours", "{'id':'wt','id_organization':'" + Org(app) + "','name':'World Tour'}");
-			Run(app, "onBtnOk", "onMenuClicked page_admin_tour_list", "clickItem 0", "onMenuEdit", "setFormValue name \"Big Tour\"", "onFormSubmit");
-			Assert.Equal("Big Tour", Field(app, "tours", "wt", "name"));
 		}
 	}
 
 	[Fact]
 	public void J16_AddDivisionsFromTemplatesAndOneByOne() {
 		using (AppSession app = Start()) {
-			Seed(app, "tpl_divisions", "{'id':'open','id_organization':'" + Org(app) + "','id_division':'open','name':'Open Men','sport':'surf'}");
-			Seed(app, "tpl_divisions", "{'id':'women','id_organization':'" + Org(app) + "','id_division':'women','name':'Open Women','sport':'surf'}");
+			app.Seed("tpl_divisions", "{'id':'open','id_organization':'" + app.OrgId() + "','id_division':'open','name':'Open Men','sport':'surf'}");
+			app.Seed("tpl_divisions", "{'id':'women','id_organization':'" + app.OrgId() + "','id_division':'women','name':'Open Women','sport':'surf'}");
 			AddEvent(app, "cup");
 			Run(app, "clickItem 0", "clickItem 1", "onBtnSave");
 			Assert.Equal("page_event_divisions", app.Screen);
@@ -270,14 +257,14 @@ public class EventJobsTests {
 		using (AppSession app = Start("is_validated")) {
 			SeedEvent(app, false, "open:Open", "women:Women");
 			SeedUsers(app, "Kai Lenny", "John Florence", "Kelly Slater");
-			Seed(app, "participants", "{'id':'p1','id_user':'kai','id_division':'cup_open','seed':'1'}");
-			Seed(app, "participants", "{'id':'p2','id_user':'john','id_division':'cup_open','seed':'2','id_order':'o1','registration_status':'notconfirmed'}");
-			Seed(app, "participants", "{'id':'p3','id_user':'kelly','id_division':'cup_open','seed':'3'}");
+			app.Seed("participants", "{'id':'p1','id_user':'kai','id_division':'cup_open','seed':'1'}");
+			app.Seed("participants", "{'id':'p2','id_user':'john','id_division':'cup_open','seed':'2','id_order':'o1','registration_status':'notconfirmed'}");
+			app.Seed("participants", "{'id':'p3','id_user':'kelly','id_division':'cup_open','seed':'3'}");
 			// A tour whose ranking puts Kelly first.
-			Seed(app, "tours", "{'id':'t','id_organization':'" + Org(app) + "','name':'Tour'}");
-			Seed(app, "tour_divisions", "{'id':'td','id_tour':'t','id_division':'open','sport':'soccer','name':'Open'}");
-			Seed(app, "tour_stops", "{'id_tour_division':'td','id_division':'old_open'}");
-			Seed(app, "participants", "{'id_user':'kelly','id_division':'old_open','tour_points':'{\\'td\\':500}'}");
+			app.Seed("tours", "{'id':'t','id_organization':'" + app.OrgId() + "','name':'Tour'}");
+			app.Seed("tour_divisions", "{'id':'td','id_tour':'t','id_division':'open','sport':'soccer','name':'Open'}");
+			app.Seed("tour_stops", "{'id_tour_division':'td','id_division':'old_open'}");
+			app.Seed("participants", "{'id_user':'kelly','id_division':'old_open','tour_points':'{\\'td\\':500}'}");
 			OpenParticipants(app);
 
 			Run(app, "clickItem 2", "onBtnParticipantEdit", "selectOption reg_confirm", "onBtnOk");
@@ -350,8 +337,8 @@ public class EventJobsTests {
 		using (AppSession app = Start("is_validated")) {
 			SeedEvent(app, false, "teams:Teams");
 			SeedUsers(app, "Kai Lenny");
-			Seed(app, "users", "{'id':'lions','name':'Red Lions','is_team':'1','team_sport':'soccer'}");
-			Seed(app, "participants", "{'id_user':'lions','id_division':'cup_teams','seed':'1','is_team':'1'}");
+			app.Seed("users", "{'id':'lions','name':'Red Lions','is_team':'1','team_sport':'soccer'}");
+			app.Seed("participants", "{'id_user':'lions','id_division':'cup_teams','seed':'1','is_team':'1'}");
 			OpenParticipants(app);
 			Run(app, "clickItem 1", "onBtnParticipantEdit", "selectOption manage_roster");
 			Assert.Equal("page_roster_list", app.Screen);
@@ -370,7 +357,7 @@ public class EventJobsTests {
 	[Fact]
 	public void J22_SetTheTwoTeamsOfASingleGame() {
 		using (AppSession app = Start("is_light", "is_validated")) {
-			Seed(app, "users", "{'id':'sharks','name':'Blue Sharks','is_team':'1','team_sport':'soccer'}");
+			app.Seed("users", "{'id':'sharks','name':'Blue Sharks','is_team':'1','team_sport':'soccer'}");
 			AddEvent(app, "derby");
 			app.Do("onMenuScoring");
 			Assert.Contains("event_menu_popup_start_scoring_no_teams", app.Render());

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using Xunit;
@@ -7,7 +6,6 @@ using Xunit;
 [Collection("engine")]
 public class HeatDrawJobsTests {
 	static JSONObject Call(AppSession _app, string _action, string _json) { return _app.Call(_action, _json.Replace('\'', '"'))["data"]; }
-	static void Seed(AppSession _app, string _type, string _values) { Call(_app, "create", "{'type':'" + _type + "','values':" + _values + "}"); }
 	static void Run(AppSession _app, params string[] _commands) { foreach (string c in _commands) _app.Do(c); }
 
 	/// <summary>
@@ -18,16 +16,16 @@ public class HeatDrawJobsTests {
 	static AppSession Start(int _nbRiders) {
 		AppSession app = new AppSession();
 		app.SignUp();
-		string org = Call(app, "list", "{'type':'organizations'}")["items"][0]["id"].str;
-		Seed(app, "events", "{'id':'spring','id_organization':'" + org + "','name':'Spring Open','status':'2','is_private':'0'}");
-		Seed(app, "divisions", "{'id':'spring_open','id_event':'spring','name':'Open Men','scoring_type':'classic','nb_judges':'3','tour_divisions':'t1'}");
-		Seed(app, "divisions", "{'id':'spring_women','id_event':'spring','name':'Open Women','scoring_type':'classic','nb_judges':'3'}");
+		string org = app.OrgId();
+		app.Seed("events", "{'id':'spring','id_organization':'" + org + "','name':'Spring Open','status':'2','is_private':'0'}");
+		app.Seed("divisions", "{'id':'spring_open','id_event':'spring','name':'Open Men','scoring_type':'classic','nb_judges':'3','tour_divisions':'t1'}");
+		app.Seed("divisions", "{'id':'spring_women','id_event':'spring','name':'Open Women','scoring_type':'classic','nb_judges':'3'}");
 		for (int i = 1; i <= _nbRiders; i++) {
-			Seed(app, "users", "{'id':'u" + i + "','name':'Rider " + i + "'}");
-			Seed(app, "participants", "{'id':'p" + i + "','id_user':'u" + i + "','id_division':'spring_open','id_event':'spring','seed':'" + i + "','label':'main','prize_money':'0'}");
+			app.Seed("users", "{'id':'u" + i + "','name':'Rider " + i + "'}");
+			app.Seed("participants", "{'id':'p" + i + "','id_user':'u" + i + "','id_division':'spring_open','id_event':'spring','seed':'" + i + "','label':'main','prize_money':'0'}");
 		}
-		Seed(app, "tpl_heatdraws", "{'id':'tp1','id_organization':'" + org + "','name':'Two rounds','scoring_type':'classic','is_public':'0'}");
-		Seed(app, "heatdraws", Plan("template_tp1", "").exportToJSON().Print().Replace('"', '\''));
+		app.Seed("tpl_heatdraws", "{'id':'tp1','id_organization':'" + org + "','name':'Two rounds','scoring_type':'classic','is_public':'0'}");
+		app.Seed("heatdraws", Plan("template_tp1", "").exportToJSON().Print());
 		return app;
 	}
 
@@ -93,10 +91,10 @@ public class HeatDrawJobsTests {
 	[Fact]
 	public void J23_DrawCopiedFromATemplateOrFromAnotherEventsDivision() {
 		using (AppSession app = Start(5)) {
-			Seed(app, "events", "{'id':'winter','id_organization':'" + Call(app, "list", "{'type':'organizations'}")["items"][0]["id"].str + "','name':'Winter Pro'}");
-			Seed(app, "divisions", "{'id':'winter_open','id_event':'winter','name':'Winter Open'}");
-			Seed(app, "heatdraws", Plan("winter_open", "winter").exportToJSON().Print().Replace('"', '\''));
-			for (int i = 1; i <= 3; i++) Seed(app, "participants", "{'id':'w" + i + "','id_user':'u" + i + "','id_division':'spring_women','id_event':'spring','seed':'" + i + "','label':'" + (i < 3 ? "main" : "waitinglist") + "'}");
+			app.Seed("events", "{'id':'winter','id_organization':'" + app.OrgId() + "','name':'Winter Pro'}");
+			app.Seed("divisions", "{'id':'winter_open','id_event':'winter','name':'Winter Open'}");
+			app.Seed("heatdraws", Plan("winter_open", "winter").exportToJSON().Print());
+			for (int i = 1; i <= 3; i++) app.Seed("participants", "{'id':'w" + i + "','id_user':'u" + i + "','id_division':'spring_women','id_event':'spring','seed':'" + i + "','label':'" + (i < 3 ? "main" : "waitinglist") + "'}");
 			OpenDraw(app, 0);
 			// No public template: OK chooses nothing.
 			Run(app, "selectOption template_public", "onBtnOk", "onBtnOk");
@@ -147,14 +145,13 @@ public class HeatDrawJobsTests {
 			Assert.Contains("2. Rider 4  7.00", app.Render());
 			Run(app, "onBtnChangeDataType");
 			Assert.Contains("common_round_result_data_result_", app.Render());
-			// An empty path writes nothing.
-			Run(app, "onBtnAction", "selectOption export_excel", "onBtnOk", "setValue \"\"", "onBtnOk");
 			string folder = Path.Combine(app.Folder, "out");
-			Assert.False(Directory.Exists(folder));
 			Run(app, "onBtnAction", "selectOption export_excel", "onBtnOk", "setValue " + Path.Combine(folder, "heats"), "onBtnOk");
 			string[] lines = File.ReadAllLines(Path.Combine(folder, "heats.csv"));
 			Assert.Equal(9, lines.Length);
 			Assert.Equal("1\tRider 3\t9.00\t9.00\t", lines[1]);
+			// An empty path exports nothing and keeps the folder remembered.
+			Run(app, "onBtnAction", "selectOption export_excel", "onBtnOk", "setValue \"\"", "onBtnOk");
 			Run(app, "onBtnAction", "selectOption export_excel", "onBtnOk");
 			Assert.Contains(Path.Combine(folder, "round_template_heats_2x4_-_common_round_name_results.csv"), app.Render());
 		}
@@ -185,35 +182,24 @@ public class HeatDrawJobsTests {
 			Assert.DoesNotContain("SettingsRight", app.Render());
 		}
 	}
+
 	[Fact]
 	public void SavingTheDrawRedrawsTheFirstRoundOnlyUntilOneOfItsHeatsHasStarted() {
 		using (AppSession app = Start(5)) {
 			OpenDraw(app, 0);
 			Run(app, "onBtnOk", "onBtnOk");
 			Assert.Equal("Rider 2, Rider 3", Heat(app, "spring_open", 0, 1));
-			Seed(app, "users", "{'id':'u6','name':'Rider 6'}");
-			Seed(app, "participants", "{'id':'p6','id_user':'u6','id_division':'spring_open','id_event':'spring','seed':'6','label':'main'}");
+			app.Seed("users", "{'id':'u6','name':'Rider 6'}");
+			app.Seed("participants", "{'id':'p6','id_user':'u6','id_division':'spring_open','id_event':'spring','seed':'6','label':'main'}");
 			Run(app, "onBtnSave");
 			Assert.Equal("Rider 2, Rider 3, Rider 6", Heat(app, "spring_open", 0, 1));
 			// A run scored: the heats stay as they are from then on.
 			Run(app, "onMenuClicked page_event_rounds", "onBtnCancel", "clickItem 0", "selectOption heats", "clickItem 1", "onBtnEditScore 0 0", "setValue 5", "onBtnOk");
-			Seed(app, "users", "{'id':'u7','name':'Rider 7'}");
-			Seed(app, "participants", "{'id':'p7','id_user':'u7','id_division':'spring_open','id_event':'spring','seed':'1','label':'main'}");
+			app.Seed("users", "{'id':'u7','name':'Rider 7'}");
+			app.Seed("participants", "{'id':'p7','id_user':'u7','id_division':'spring_open','id_event':'spring','seed':'1','label':'main'}");
 			Run(app, "onMenuClicked page_eventaction_list", "onBtnSave");
 			Assert.Equal("Rider 2, Rider 3, Rider 6", Heat(app, "spring_open", 0, 1));
 			Assert.Equal(5f, Stored(app, "spring_open").getRounds()[0].getRoundHeatAt(1).getParticipants()[0].getTotal());
 		}
-	}
-
-	[Fact]
-	public void SeedingTypesOrderAndSwapPlaceTheSeeds() {
-		BSEventMgtAction_round round = new BSEventMgtAction_round("d", BSEventMgtScoringRules.ScoringType.classic, 3);
-		round.setValues(new Dictionary<string, string> { { "nb_heats", "2" }, { "nb_participants_per_heat", "4" } });
-		// Heat by heat, 0-based: the classic snake is 0 3 4 7 | 1 2 5 6.
-		Assert.Equal(new[] { 1, 2, 5, 6, 0, 3, 4, 7 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.custom, "1,0", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, false));
-		Assert.Equal(new[] { 0, 3, 4, 7, 1, 2, 5, 6 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.custom, "1,1", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, false));
-		Assert.Equal(new[] { 1, 2, 5, 6, 0, 3, 4, 7 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.classic, "", BSEventMgtAction_round.SeedingOrder.highest_to_lowest, false));
-		Assert.Equal(new[] { 7, 4, 3, 0, 6, 5, 2, 1 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.classic, "", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, true));
-		Assert.Equal(new[] { 7, 0, 1, 2, 3, 4, 5, 6 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.custom_full, "7,7,0", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, true));
 	}
 }

@@ -15,7 +15,7 @@ public class ISResourceMgrTests {
 
 	static string WritePng(string _path) {
 		Texture2D tex = new Texture2D(4, 2);
-		File.WriteAllBytes(_path, tex.EncodeToPNG());
+		File.WriteAllBytes(_path, tex.EncodeToJPG());
 		return _path;
 	}
 

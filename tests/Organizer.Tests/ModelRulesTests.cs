@@ -17,37 +17,53 @@ public class ModelRulesTests {
 	}
 
 	[Fact]
-	public void RoundSeedsRankedEntrantsIntoHeats() {
+	public void RoundSeedsRankedEntrantsIntoHeatsByItsSeedingTypeOrderAndSwap() {
 		List<BSEventMgtHeatParticipant> entrants = new List<BSEventMgtHeatParticipant>();
 		for (int seed = 1; seed <= 7; seed++) entrants.Add(new BSEventMgtHeatParticipant("u" + seed, "Rider " + seed, seed));
 
-		BSEventMgtAction_round classic = Round(2, 4, "classic");
-		classic.buildHeats(entrants, new string[] { "red", "white", "yellow", "blue" });
-		Assert.Equal(new List<int> { 1, 4, 5 }, SeedsOf(classic.getRoundHeatAt(0)));
-		Assert.Equal(new List<int> { 2, 3, 6, 7 }, SeedsOf(classic.getRoundHeatAt(1)));
-		Assert.Equal("blue", classic.getRoundHeatAt(1).getParticipants()[3].getJudging().getJerseyColor());
+		BSEventMgtAction_round round = Round(2, 4, "classic");
+		round.buildHeats(entrants, new string[] { "red", "white", "yellow", "blue" });
+		Assert.Equal(new List<int> { 1, 4, 5 }, SeedsOf(round.getRoundHeatAt(0)));
+		Assert.Equal(new List<int> { 2, 3, 6, 7 }, SeedsOf(round.getRoundHeatAt(1)));
+		Assert.Equal("blue", round.getRoundHeatAt(1).getParticipants()[3].getJudging().getJerseyColor());
 
-		BSEventMgtAction_round sequence = Round(2, 4, "sequence");
-		sequence.buildHeats(entrants, null);
-		Assert.Equal(new List<int> { 1, 2, 3, 4 }, SeedsOf(sequence.getRoundHeatAt(0)));
+		// Heat by heat, 0-based: the classic snake is 0 3 4 7 | 1 2 5 6.
+		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.sequence, "", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, false));
+		Assert.Equal(new[] { 1, 2, 5, 6, 0, 3, 4, 7 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.custom, "1,0", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, false));
+		Assert.Equal(new[] { 0, 3, 4, 7, 1, 2, 5, 6 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.custom, "1,1", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, false));
+		Assert.Equal(new[] { 1, 2, 5, 6, 0, 3, 4, 7 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.classic, "", BSEventMgtAction_round.SeedingOrder.highest_to_lowest, false));
+		Assert.Equal(new[] { 7, 4, 3, 0, 6, 5, 2, 1 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.classic, "", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, true));
+		Assert.Equal(new[] { 7, 0, 1, 2, 3, 4, 5, 6 }, round.buildSeeding(BSEventMgtAction_round.SeedingType.custom_full, "7,7,0", BSEventMgtAction_round.SeedingOrder.lowest_to_highest, true));
 	}
 
 	[Fact]
-	public void HeatIsOrderedByItsJudgesScores() {
+	public void HeatRankingAveragesJudgesCountsBestRunsBreaksTiesAndAppliesInterferencesDeductionsAndForcedRanks() {
 		BSEventMgtHeat heat = new BSEventMgtHeat("h1", "div1", "r1", 0, 20, 2);
 		BSEventMgtHeatParticipant a = new BSEventMgtHeatParticipant("a", "A", 1);
 		BSEventMgtHeatParticipant b = new BSEventMgtHeatParticipant("b", "B", 2);
 		BSEventMgtHeatParticipant c = new BSEventMgtHeatParticipant("c", "C", 3);
 		heat.addParticipant(a); heat.addParticipant(b); heat.addParticipant(c);
-		// a: runs 6 and 4 (two judges averaged) -> 10; b: 7, 2, 1 -> best two 9; c: 5 and 5 -> 10, tie with a broken by the best run.
+		// a: runs 6 (two judges averaged) and 4 -> 10; b: 7, 2, 1 -> best two 9; c: 5 and 5 -> 10, tie with a broken by the best run.
 		a.setJudgeScore(0, 0, 5); a.setJudgeScore(0, 1, 7); a.setJudgeScore(1, 0, 4); a.setJudgeScore(1, 1, 4);
 		b.setJudgeScore(0, 0, 7); b.setJudgeScore(1, 0, 2); b.setJudgeScore(2, 0, 1);
 		c.setJudgeScore(0, 0, 5); c.setJudgeScore(1, 0, 5);
-
-		List<BSEventMgtHeatParticipant> ranking = heat.computeRanking();
-		Assert.Equal(new[] { "a", "c", "b" }, new[] { ranking[0].getUserId(), ranking[1].getUserId(), ranking[2].getUserId() });
+		Assert.Equal(new[] { a, c, b }, heat.computeRanking());
 		Assert.Equal(9f, b.getTotal());
 		Assert.Equal(2, c.getRank());
+
+		// A first interference halves a's lowest counted run, a second one removes it.
+		heat.addInterference(new BSEventMgtHeatInterference("a", 0, -1));
+		Assert.Equal(8f, heat.getTotal(a));
+		heat.addInterference(new BSEventMgtHeatInterference("a", 1, 0));
+		Assert.Equal(6f, heat.getTotal(a));
+		// A deduction brings c to 9, level with b, whose best run is higher.
+		c.getDeductions().Add("late;1");
+		Assert.Equal(new[] { b, c, a }, heat.computeRanking());
+		Assert.Equal(9f, c.getTotal());
+		// A forced rank takes its place; the others fill the free places in order.
+		heat.setForcedRanks(new[] { 1, 0, 0 });
+		Assert.Equal(new[] { a, b, c }, heat.computeRanking());
+		Assert.Equal(3, c.getRank());
 	}
 
 	[Fact]

@@ -5,16 +5,9 @@ using Xunit;
 /// <summary>Jobs J06–J11: the organization's profile and images, age classes, templates, rewards, teams.</summary>
 [Collection("engine")]
 public class OrganizationJobsTests {
-	static string OrgId() { return BSAppUI.GetInstance().getSelectedOrganization(); }
-
-	static void SetOrgFlag(AppSession _app, string _flag) {
-		_app.Call("update", "{\"type\":\"organizations\",\"id\":\"" + OrgId() + "\",\"values\":{\"" + _flag + "\":\"1\"}}");
-		_app.Launch();
-	}
-
-	static bool? OrgImagesFound() {
+	static bool? OrgImagesFound(AppSession _app) {
 		bool? found = null;
-		BSAdminAppUI.GetInstance().checkImgForOrganizer(OrgId(), delegate(bool _ok) { found = _ok; });
+		BSAdminAppUI.GetInstance().checkImgForOrganizer(_app.OrgId(), delegate(bool _ok) { found = _ok; });
 		EngineLoop.RunUntilIdle();
 		return found;
 	}
@@ -39,14 +32,14 @@ public class OrganizationJobsTests {
 			app.Do("clickItem 1");
 			app.Do("setValue " + picture);
 			app.Do("onBtnOk");
-			Assert.False(OrgImagesFound());
+			Assert.False(OrgImagesFound(app));
 			Assert.Contains("event_menu_popup_error_public_no_profile_org", app.Render());
 			app.Do("onBtnOk");
 			Assert.Equal("page_org_menu", app.Screen);
 			app.Do("clickItem 0");
 			app.Do("setValue " + picture);
 			app.Do("onBtnOk");
-			Assert.True(OrgImagesFound());
+			Assert.True(OrgImagesFound(app));
 		}
 	}
 
@@ -56,7 +49,7 @@ public class OrganizationJobsTests {
 			app.SignUp();
 			Assert.Contains("page_org_menu", app.Render());
 			Assert.DoesNotContain("page_org_edit_payment", app.Render());
-			SetOrgFlag(app, "use_registration");
+			app.SetOrgFlags("use_registration");
 			app.Do("onMenuClicked page_org_edit_payment");
 			app.Do("setFormValue payment_currency EUR");
 			app.Do("onFormSubmit");
@@ -179,7 +172,7 @@ public class OrganizationJobsTests {
 			app.Do("onBtnBack");
 
 			string gold = app.Call("list", "{\"type\":\"rewards\",\"where\":{\"name\":\"Gold\"}}").GetField("data").GetField("items")[0].GetField("id").str;
-			app.Call("create", "{\"type\":\"divisions\",\"values\":{\"id_event\":\"e1\",\"id_reward\":\"" + gold + "\"}}");
+			app.Seed("divisions", "{'id_event':'e1','id_reward':'" + gold + "'}");
 			app.Do("clickItem 0");
 			app.Do("onBtnDelete");
 			app.Do("onBtnOk");
@@ -197,7 +190,7 @@ public class OrganizationJobsTests {
 	public void J11_ALightOrganizationAddsAndEditsItsTeams() {
 		using (AppSession app = new AppSession()) {
 			app.SignUp();
-			SetOrgFlag(app, "is_light");
+			app.SetOrgFlags("is_light");
 			app.Do("onMenuClicked page_org_team_list");
 			app.Do("onBtnAction");
 			app.Do("setFormValue name \"Red Sharks\"");

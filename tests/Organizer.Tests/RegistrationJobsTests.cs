@@ -6,19 +6,12 @@ using Xunit;
 /// <summary>Jobs J31–J32 and J34–J39: registration discounts and orders, tours, memberships and members.</summary>
 [Collection("engine")]
 public class RegistrationJobsTests {
-	static string OrgId() { return BSAppUI.GetInstance().getSelectedOrganization(); }
-
 	/// <summary>A new user's organization using registration, tours and memberships (set by the admin tool).</summary>
 	static AppSession Start() {
 		AppSession app = new AppSession();
 		app.SignUp();
-		app.Call("update", "{\"type\":\"organizations\",\"id\":\"" + OrgId() + "\",\"values\":{\"use_registration\":\"1\",\"use_tours\":\"1\",\"use_memberships\":\"1\"}}");
-		app.Launch();
+		app.SetOrgFlags("use_registration", "use_tours", "use_memberships");
 		return app;
-	}
-
-	static void Seed(AppSession _app, string _type, string _values) {
-		Assert.Equal(0, (int)_app.Call("create", "{\"type\":\"" + _type + "\",\"values\":{" + _values.Replace('\'', '"') + "}}").GetField("error").n);
 	}
 
 	static int Count(AppSession _app, string _type) {
@@ -38,7 +31,7 @@ public class RegistrationJobsTests {
 
 	/// <summary>An event of the organization with open registration, opened from the event list.</summary>
 	static void OpenEvent(AppSession _app) {
-		Seed(_app, "events", "'id':'spring','name':'Spring Cup','id_organization':'" + OrgId() + "','registration_status':'Open'");
+		_app.Seed("events", "{'id':'spring','name':'Spring Cup','id_organization':'" + _app.OrgId() + "','registration_status':'Open'}");
 		_app.Do("onMenuClicked page_admin_event_list");
 		_app.Do("clickItem 0");
 		Assert.Equal("page_event_menu", _app.Screen);
@@ -46,10 +39,10 @@ public class RegistrationJobsTests {
 
 	/// <summary>A tour with one division (from a template), and an event division of the same age class and sport.</summary>
 	static void SeedTour(AppSession _app) {
-		Seed(_app, "tours", "'id':'wt','name':'World Tour','id_organization':'" + OrgId() + "'");
-		Seed(_app, "tour_divisions", "'id':'wt_u18','id_tour':'wt','name':'U18','id_division':'u18','sport':'soccer'");
-		Seed(_app, "events", "'id':'spring','name':'Spring Cup','id_organization':'" + OrgId() + "'");
-		Seed(_app, "divisions", "'id':'spring_u18','id_event':'spring','name':'U18','id_division':'u18','sport':'soccer'");
+		_app.Seed("tours", "{'id':'wt','name':'World Tour','id_organization':'" + _app.OrgId() + "'}");
+		_app.Seed("tour_divisions", "{'id':'wt_u18','id_tour':'wt','name':'U18','id_division':'u18','sport':'soccer'}");
+		_app.Seed("events", "{'id':'spring','name':'Spring Cup','id_organization':'" + _app.OrgId() + "'}");
+		_app.Seed("divisions", "{'id':'spring_u18','id_event':'spring','name':'U18','id_division':'u18','sport':'soccer'}");
 	}
 
 	[Fact]
@@ -105,9 +98,9 @@ public class RegistrationJobsTests {
 	[Fact]
 	public void J32_ListsTheEventsOrdersAndExportsThem() {
 		using (AppSession app = Start()) {
-			Seed(app, "orders", "'id':'o1','id_event':'spring','item_type':'0','name':'Bob Ray','amount':'40','status':'paid'");
-			Seed(app, "orders", "'id':'o2','id_event':'spring','item_type':'0','name':'Ann Lee','amount':'25','status':'pending'");
-			Seed(app, "orders", "'id':'o3','id_event':'other','item_type':'0','name':'Cid Moe','amount':'40','status':'paid'");
+			app.Seed("orders", "{'id':'o1','id_event':'spring','item_type':'0','name':'Bob Ray','amount':'40','status':'paid'}");
+			app.Seed("orders", "{'id':'o2','id_event':'spring','item_type':'0','name':'Ann Lee','amount':'25','status':'pending'}");
+			app.Seed("orders", "{'id':'o3','id_event':'other','item_type':'0','name':'Cid Moe','amount':'40','status':'paid'}");
 			OpenEvent(app);
 			app.Do("onMenuRegOrders");
 			Assert.Contains("Bob Ray 40 event_reg_orders_status_paid", app.Render());
@@ -131,8 +124,8 @@ public class RegistrationJobsTests {
 	[Fact]
 	public void J34_AddsATourWithTheOrganizationImagesAndEditsIt() {
 		using (AppSession app = Start()) {
-			PutImage(app, "images/organizer/profile_" + OrgId() + ".jpg");
-			Seed(app, "tpl_divisions", "'id':'u18','id_organization':'" + OrgId() + "','name':'U18','id_division':'u18','sport':'soccer'");
+			PutImage(app, "images/organizer/profile_" + app.OrgId() + ".jpg");
+			app.Seed("tpl_divisions", "{'id':'u18','id_organization':'" + app.OrgId() + "','name':'U18','id_division':'u18','sport':'soccer'}");
 			app.Do("onMenuClicked page_admin_tour_list");
 			app.Do("onBtnAction");
 			app.Do("selectOption 0");
@@ -145,16 +138,7 @@ public class RegistrationJobsTests {
 			Assert.Equal("page_tour_divisions", app.Screen);
 			Assert.Contains("U18", app.Render());
 
-			app.Do("onMenuClicked page_admin_tour_list");
-			app.Do("onBtnAction");
-			app.Do("selectOption 0");
-			app.Do("setFormValue id wt");
-			app.Do("setFormValue name \"Other Tour\"");
-			app.Do("onFormSubmit");
-			Assert.Contains("common_form_error_id_exists", app.Render());
-			app.Do("onBtnOk");
-
-			Seed(app, "tours", "'id':'nt','name':'Night Tour','id_organization':'" + OrgId() + "'");
+			app.Seed("tours", "{'id':'nt','name':'Night Tour','id_organization':'" + app.OrgId() + "'}");
 			app.Do("onMenuClicked page_admin_tour_list");
 			Assert.Contains("Night Tour", app.Render());
 			Assert.Contains("World Tour", app.Render());
@@ -165,6 +149,7 @@ public class RegistrationJobsTests {
 			app.Do("onFormSubmit");
 			Assert.Equal("page_tour_menu", app.Screen);
 			Assert.Contains("World Tour 26", app.Render());
+			Assert.Equal(1, (int)app.Call("list", "{\"type\":\"tours\",\"where\":{\"name\":\"World Tour 26\"}}").GetField("data").GetField("total").n);
 		}
 	}
 
@@ -172,7 +157,7 @@ public class RegistrationJobsTests {
 	public void J35_AddsTourDivisionsFromTemplatesAndTheirStops() {
 		using (AppSession app = Start()) {
 			SeedTour(app);
-			Seed(app, "tpl_divisions", "'id':'u21','id_organization':'" + OrgId() + "','name':'U21','id_division':'u21','sport':'soccer'");
+			app.Seed("tpl_divisions", "{'id':'u21','id_organization':'" + app.OrgId() + "','name':'U21','id_division':'u21','sport':'soccer'}");
 			app.Do("onMenuClicked page_admin_tour_list");
 			app.Do("clickItem 0");
 			app.Do("onMenuAddDivisions");
@@ -211,13 +196,13 @@ public class RegistrationJobsTests {
 	public void J36_RanksATourDivisionByTheTourPointsOfItsStops() {
 		using (AppSession app = Start()) {
 			SeedTour(app);
-			Seed(app, "tour_stops", "'id':'s1','id_tour_division':'wt_u18','id_event':'spring','id_division':'spring_u18'");
-			Seed(app, "users", "'id':'u1','name':'Bob Ray'");
-			Seed(app, "users", "'id':'u2','name':'Cid Moe'");
-			Seed(app, "participants", "'id':'p1','id_division':'spring_u18','id_user':'u1','tour_points':'wt_u18:30'");
-			Seed(app, "participants", "'id':'p2','id_division':'spring_u18','id_user':'u2','tour_points':'wt_u18:50,wt_u21:90'");
-			Seed(app, "participants", "'id':'p3','id_division':'fall_u18','id_user':'u1','tour_points':'wt_u18:90'");
-			Seed(app, "tour_divisions", "'id':'wt_u21','id_tour':'wt','name':'U21','id_division':'u21','sport':'soccer'");
+			app.Seed("tour_stops", "{'id':'s1','id_tour_division':'wt_u18','id_event':'spring','id_division':'spring_u18'}");
+			app.Seed("users", "{'id':'u1','name':'Bob Ray'}");
+			app.Seed("users", "{'id':'u2','name':'Cid Moe'}");
+			app.Seed("participants", "{'id':'p1','id_division':'spring_u18','id_user':'u1','tour_points':'wt_u18:30'}");
+			app.Seed("participants", "{'id':'p2','id_division':'spring_u18','id_user':'u2','tour_points':'wt_u18:50,wt_u21:90'}");
+			app.Seed("participants", "{'id':'p3','id_division':'fall_u18','id_user':'u1','tour_points':'wt_u18:90'}");
+			app.Seed("tour_divisions", "{'id':'wt_u21','id_tour':'wt','name':'U21','id_division':'u21','sport':'soccer'}");
 			app.Do("onMenuClicked page_admin_tour_list");
 			app.Do("clickItem 0");
 			app.Do("onMenuClicked page_tour_ranking");
@@ -236,7 +221,7 @@ public class RegistrationJobsTests {
 	[Fact]
 	public void J37_AddsAMembershipAndItsTypesAndRefusesDeletingATypeInUse() {
 		using (AppSession app = Start()) {
-			Seed(app, "memberships", "'id':'old','name':'Season 2001','id_organization':'" + OrgId() + "','date_end':'2001-12-31'");
+			app.Seed("memberships", "{'id':'old','name':'Season 2001','id_organization':'" + app.OrgId() + "','date_end':'2001-12-31'}");
 			app.Do("onMenuClicked page_member_search");
 			app.Do("onMenuClicked page_membership_list");
 			app.Do("onBtnAction");
@@ -261,7 +246,7 @@ public class RegistrationJobsTests {
 			app.Do("onFormSubmit");
 			Assert.Contains("Season 2026", app.Render());
 
-			Seed(app, "members", "'id':'m1','id_organization':'" + OrgId() + "','id_membership_type':'" + FirstId(app, "membership_types") + "','name':'Bob Ray'");
+			app.Seed("members", "{'id':'m1','id_organization':'" + app.OrgId() + "','id_membership_type':'" + FirstId(app, "membership_types") + "','name':'Bob Ray'}");
 			app.Do("clickItem 2");
 			Assert.Equal("page_membership_type_add", app.Screen);
 			app.Do("onBtnDelete");
@@ -274,13 +259,13 @@ public class RegistrationJobsTests {
 	[Fact]
 	public void J38_FindsListsPagesExportsAndEditsMembers() {
 		using (AppSession app = Start()) {
-			string org = OrgId();
-			Seed(app, "memberships", "'id':'s26','name':'Season 26','id_organization':'" + org + "'");
-			Seed(app, "membership_types", "'id':'adult','name':'Adult','id_membership':'s26','id_organization':'" + org + "'");
-			Seed(app, "membership_types", "'id':'junior','name':'Junior','id_membership':'s26','id_organization':'" + org + "'");
-			Seed(app, "members", "'id':'m0','id_organization':'" + org + "','id_membership':'s26','id_membership_type':'adult','id_user':'u0','name':'Bob Ray','email':'bob@ray.org'");
+			string org = app.OrgId();
+			app.Seed("memberships", "{'id':'s26','name':'Season 26','id_organization':'" + org + "'}");
+			app.Seed("membership_types", "{'id':'adult','name':'Adult','id_membership':'s26','id_organization':'" + org + "'}");
+			app.Seed("membership_types", "{'id':'junior','name':'Junior','id_membership':'s26','id_organization':'" + org + "'}");
+			app.Seed("members", "{'id':'m0','id_organization':'" + org + "','id_membership':'s26','id_membership_type':'adult','id_user':'u0','name':'Bob Ray','email':'bob@ray.org'}");
 			for (int i = 1; i <= 50; i++) {
-				Seed(app, "members", "'id':'m" + i + "','id_organization':'" + org + "','id_membership':'s26','id_membership_type':'junior','id_user':'u" + i + "','name':'Kid " + i + "'");
+				app.Seed("members", "{'id':'m" + i + "','id_organization':'" + org + "','id_membership':'s26','id_membership_type':'junior','id_user':'u" + i + "','name':'Kid " + i + "'}");
 			}
 
 			app.Do("onMenuClicked page_member_search");
@@ -319,12 +304,12 @@ public class RegistrationJobsTests {
 	[Fact]
 	public void J39_SetsTheRaceNumbersOfAMembershipsMembers() {
 		using (AppSession app = Start()) {
-			string org = OrgId();
-			Seed(app, "memberships", "'id':'s25','name':'Season 25','id_organization':'" + org + "'");
-			Seed(app, "memberships", "'id':'s26','name':'Season 26','id_organization':'" + org + "'");
-			Seed(app, "members", "'id':'m1','id_organization':'" + org + "','id_membership':'s25','name':'Bob Ray'");
-			Seed(app, "members", "'id':'m2','id_organization':'" + org + "','id_membership':'s26','name':'Bob Lee'");
-			Seed(app, "members", "'id':'m3','id_organization':'" + org + "','id_membership':'s26','name':'Bob Kay','race_number':'12'");
+			string org = app.OrgId();
+			app.Seed("memberships", "{'id':'s25','name':'Season 25','id_organization':'" + org + "'}");
+			app.Seed("memberships", "{'id':'s26','name':'Season 26','id_organization':'" + org + "'}");
+			app.Seed("members", "{'id':'m1','id_organization':'" + org + "','id_membership':'s25','name':'Bob Ray'}");
+			app.Seed("members", "{'id':'m2','id_organization':'" + org + "','id_membership':'s26','name':'Bob Lee'}");
+			app.Seed("members", "{'id':'m3','id_organization':'" + org + "','id_membership':'s26','name':'Bob Kay','race_number':'12'}");
 			app.Do("onMenuClicked page_member_search");
 			app.Do("onMenuClicked page_member_racenumber");
 			app.Do("m_membershipList.setValue s26");

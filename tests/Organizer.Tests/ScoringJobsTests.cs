@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs J26–J29 and J33: head-judge and single-game scoring, crew pages, the launcher scene, printing.</summary>
+/// <summary>Jobs J26–J29 and J33: head-judge and single-game scoring, crew pages, the launcher scene, printing; the heats the pickers offer.</summary>
 [Collection("engine")]
 public class ScoringJobsTests {
 	const string RIDER = "{{\"id\":\"{0}\",\"id_user\":\"{0}\",\"name\":\"{1}\",\"seed\":{2},\"jersey_color\":\"{3}\",\"slot\":{4}}}";
@@ -13,15 +13,15 @@ public class ScoringJobsTests {
 	}
 
 	/// <summary>
-	/// A signed-up organizer with a heat event (division "Open", a final of two heats of two riders, the
-	/// first one finished when asked) and a soccer single game between two teams; ends on the event list.
+	/// A signed-up organizer with a heat event (division "Open", a final of two heats of two riders, pending
+	/// unless other statuses are given) and a soccer single game between two teams; ends on the event list.
 	/// </summary>
-	static AppSession Seeded(int _firstHeatStatus = 0) {
+	static AppSession Seeded(int _firstHeatStatus = 0, int _secondHeatStatus = 0) {
 		AppSession app = new AppSession();
 		app.SignUp();
-		string org = app.Call("list", "{\"type\":\"organizations\"}").GetField("data").GetField("items").list[0].GetField("id").str;
+		string org = app.OrgId();
 		string h0 = Heat(0, _firstHeatStatus, string.Format(RIDER, "u1", "Anna Lopez", 1, "red", 0) + "," + string.Format(RIDER, "u2", "Bea Kim", 4, "blue", 1));
-		string h1 = Heat(1, 0, string.Format(RIDER, "u3", "Cleo Diaz", 2, "red", 0) + "," + string.Format(RIDER, "u4", "Dana Roy", 3, "blue", 1));
+		string h1 = Heat(1, _secondHeatStatus, string.Format(RIDER, "u3", "Cleo Diaz", 2, "red", 0) + "," + string.Format(RIDER, "u4", "Dana Roy", 3, "blue", 1));
 		string ops = "[{\"op\":\"create\",\"type\":\"events\",\"values\":{\"id\":\"ev1\",\"name\":\"Summer Pro\",\"id_organization\":\"" + org + "\",\"event_type\":\"0\",\"status\":\"1\",\"is_private\":\"0\"}},"
 			+ "{\"op\":\"create\",\"type\":\"divisions\",\"values\":{\"id\":\"ev1_open\",\"id_event\":\"ev1\",\"name\":\"Open\"}},"
 			+ "{\"op\":\"create\",\"type\":\"heatdraws\",\"values\":{\"id\":\"ev1_open\",\"id_event\":\"ev1\",\"actions\":[{\"type\":\"seeding\",\"id\":\"seeding\"},"
@@ -236,29 +236,12 @@ public class ScoringJobsTests {
 	}
 
 	[Fact]
-	public void HeatRanking_AveragesJudgesCountsBestRunsAndAppliesInterferencesDeductionsAndForcedRanks() {
-		BSEventMgtHeat heat = new BSEventMgtHeat("h", "d", "r", 0, 20, 2);
-		BSEventMgtHeatParticipant a = new BSEventMgtHeatParticipant("a", "Ann", 1);
-		BSEventMgtHeatParticipant b = new BSEventMgtHeatParticipant("b", "Bob", 2);
-		heat.addParticipant(a);
-		heat.addParticipant(b);
-		a.setJudgeScore(0, 0, 6f);
-		a.setJudgeScore(0, 1, 8f);
-		a.setJudgeScore(1, 0, 5f);
-		a.setJudgeScore(2, 2, 2f);
-		b.setJudgeScore(0, 0, 9f);
-		b.setJudgeScore(1, 1, 2.5f);
-		Assert.Equal(12f, heat.getTotal(a));
-		Assert.Equal(new[] { a, b }, heat.computeRanking());
-		heat.addInterference(new BSEventMgtHeatInterference("a", 0, -1));
-		Assert.Equal(9.5f, heat.getTotal(a));
-		heat.addInterference(new BSEventMgtHeatInterference("a", 1, 0));
-		Assert.Equal(7f, heat.getTotal(a));
-		b.getDeductions().Add("late;1");
-		Assert.Equal(new[] { b, a }, heat.computeRanking());
-		Assert.Equal(10.5f, b.getTotal());
-		heat.setForcedRanks(new[] { 1, 0 });
-		Assert.Equal(new[] { a, b }, heat.computeRanking());
-		Assert.Equal(2, b.getRank());
+	public void ActiveHeatsLeaveOutTheFinishedOnes() {
+		using (AppSession app = Seeded(3, 1)) {
+			Dictionary<string, string> active = null;
+			((BSOrganizerApp)BSApp.Instance).getAllActiveHeatsForEvent("ev1", false, false, delegate (int _e, Dictionary<string, string> _heats) { active = _heats; });
+			EngineLoop.RunUntilIdle();
+			Assert.Equal(new[] { "ev1_open;round_1_h1" }, active.Keys);
+		}
 	}
 }

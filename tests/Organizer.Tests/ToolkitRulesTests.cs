@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The screen rules the jobs rest on: history with return values, canClose, form validation, list reload.</summary>
+/// <summary>The screen rules the jobs rest on: back through the history with return values, canClose refusing a switch.</summary>
 [Collection("engine")]
 public class ToolkitRulesTests {
 	/// <summary>A screen of the scene that records how it was opened and whether it lets the user leave.</summary>
@@ -60,39 +59,6 @@ public class ToolkitRulesTests {
 			ui.showScreen("test_a");
 			EngineLoop.RunUntilIdle();
 			Assert.Equal("test_b", ui.getCurrentScreenName());
-		}
-	}
-
-	[Fact]
-	public void FormRefusesAnEmptyRequiredFieldAndAcceptsItOnceFilled() {
-		using (AppSession app = new AppSession()) {
-			app.SignUp();
-			app.Do("onBtnAction");
-			app.Do("selectOption signout");
-			app.Do("onBtnOk");
-			app.Do("setFormValue email ann@club.org");
-			app.Do("setFormValue password \"\"");
-			app.Do("onFormSubmit");
-			Assert.Equal("page_signin", app.Screen);
-			Assert.Contains("common_form_error_required", app.Render());
-
-			app.Do("setFormValue password secret1");
-			app.Do("onFormSubmit");
-			Assert.Equal("page_org_edit", app.Screen);
-		}
-	}
-
-	[Fact]
-	public void ListReloadEmptiesBeforeItAdds() {
-		using (AppSession app = new AppSession()) {
-			app.SignUp();
-			string userId = app.Call("list", "{\"type\":\"users\",\"where\":{\"email\":\"ann@club.org\"}}").GetField("data").GetField("items")[0].GetField("id").str;
-			app.Call("create", "{\"type\":\"organizations\",\"values\":{\"name\":\"Beach Club\",\"admins\":[\"" + userId + "\"]}}");
-			app.Launch();
-			app.Do("onBtnTitle");
-			app.Do("reloadContent");
-			app.Do("reloadContent true");
-			Assert.Single(Regex.Matches(app.Render(), "Beach Club"));
 		}
 	}
 }

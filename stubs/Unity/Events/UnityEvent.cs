@@ -11,11 +11,6 @@ namespace UnityEngine.Events
 			addListener(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			removeListener(call);
-		}
-
 		public void Invoke()
 		{
 			Delegate[] calls = __listeners.ToArray();
@@ -30,11 +25,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call)
 		{
 			addListener(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			removeListener(call);
 		}
 
 		public void Invoke(T0 arg0)

@@ -9,27 +9,10 @@ namespace UnityEngine.Events
 	{
 		internal List<Delegate> __listeners = new List<Delegate>();
 
-		public void RemoveAllListeners()
-		{
-			__listeners.Clear();
-		}
-
 		internal void addListener(Delegate _d)
 		{
 			if (_d != null)
 				__listeners.Add(_d);
-		}
-
-		internal void removeListener(Delegate _d)
-		{
-			for (int i = __listeners.Count - 1; i >= 0; i--)
-			{
-				if (__listeners[i].Equals(_d))
-				{
-					__listeners.RemoveAt(i);
-					return;
-				}
-			}
 		}
 
 		/// <summary>For Instantiate: a new event of the same type with the listeners passed through _remap.</summary>

@@ -8,11 +8,6 @@ namespace UnityEngine.Networking
 	{
 		internal byte[] __data;
 
-		public byte[] data
-		{
-			get { return __data; }
-		}
-
 		/// <summary>The body as UTF-8 text (null before the request is done).</summary>
 		public string text
 		{

@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Networking.UnityWebRequest (real HTTP through HttpClient).
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Text;
 
 namespace UnityEngine.Networking
 {
@@ -10,15 +8,14 @@ namespace UnityEngine.Networking
 	/// An HTTP request sent on a background task by SendWebRequest. result/error/responseCode and the
 	/// downloadHandler's data are set when isDone turns true.
 	/// </summary>
-	public class UnityWebRequest : IDisposable
+	public class UnityWebRequest
 	{
 		public enum Result
 		{
 			InProgress = 0,
 			Success = 1,
 			ConnectionError = 2,
-			ProtocolError = 3,
-			DataProcessingError = 4
+			ProtocolError = 3
 		}
 
 		readonly string __url;
@@ -46,10 +43,9 @@ namespace UnityEngine.Networking
 		{
 			if (__job != null)
 				throw new InvalidOperationException("UnityWebRequest has already been sent; its request cannot be sent again.");
-			byte[] body = uploadHandler == null ? null : uploadHandler.data;
-			string contentType = uploadHandler == null ? null : uploadHandler.contentType;
+			byte[] body = uploadHandler == null ? null : uploadHandler.__data;
 			DownloadHandler dh = downloadHandler;
-			__job = HttpJob.Start(__method, __url, __headers, body, contentType, delegate(HttpJob _job)
+			__job = HttpJob.Start(__method, __url, __headers, body, delegate(HttpJob _job)
 			{
 				if (dh != null)
 					dh.__data = _job.data;
@@ -95,41 +91,6 @@ namespace UnityEngine.Networking
 		public long responseCode
 		{
 			get { return isDone ? __job.status : 0; }
-		}
-
-		public void Dispose()
-		{
-		}
-
-		public static UnityWebRequest Get(string uri)
-		{
-			UnityWebRequest r = new UnityWebRequest(uri, "GET");
-			r.downloadHandler = new DownloadHandlerBuffer();
-			return r;
-		}
-
-		public static UnityWebRequest Put(string uri, byte[] bodyData)
-		{
-			UnityWebRequest r = new UnityWebRequest(uri, "PUT");
-			r.uploadHandler = new UploadHandlerRaw(bodyData);
-			r.downloadHandler = new DownloadHandlerBuffer();
-			return r;
-		}
-
-		public static UnityWebRequest Put(string uri, string bodyData)
-		{
-			return Put(uri, Encoding.UTF8.GetBytes(bodyData));
-		}
-
-		/// <summary>As Unity: the string is sent URL-encoded as application/x-www-form-urlencoded (not suited to JSON bodies).</summary>
-		public static UnityWebRequest Post(string uri, string postData)
-		{
-			UnityWebRequest r = new UnityWebRequest(uri, "POST");
-			UploadHandlerRaw up = new UploadHandlerRaw(Encoding.UTF8.GetBytes(WebUtility.UrlEncode(postData)));
-			up.contentType = "application/x-www-form-urlencoded";
-			r.uploadHandler = up;
-			r.downloadHandler = new DownloadHandlerBuffer();
-			return r;
 		}
 	}
 }

@@ -11,11 +11,6 @@ namespace UnityEngine.Networking
 			__request = _request;
 		}
 
-		public UnityWebRequest webRequest
-		{
-			get { return __request; }
-		}
-
 		internal override bool getDone()
 		{
 			return __request.isDone;

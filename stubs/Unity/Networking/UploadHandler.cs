@@ -5,14 +5,6 @@ namespace UnityEngine.Networking
 	public class UploadHandler
 	{
 		internal byte[] __data;
-
-		public byte[] data
-		{
-			get { return __data; }
-		}
-
-		/// <summary>Content-Type of the body when no Content-Type header is set (default application/octet-stream).</summary>
-		public string contentType { get; set; }
 	}
 
 	/// <summary>A body given as bytes.</summary>

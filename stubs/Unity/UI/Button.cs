@@ -15,7 +15,6 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick
 		{
 			get { return __onClick; }
-			set { __onClick = value; }
 		}
 	}
 }

@@ -13,10 +13,6 @@ namespace UnityEngine.UI
 	{
 		public class OptionData
 		{
-			public OptionData()
-			{
-			}
-
 			public OptionData(string text)
 			{
 				this.text = text;
@@ -37,7 +33,6 @@ namespace UnityEngine.UI
 		public List<OptionData> options
 		{
 			get { return __options; }
-			set { __options = value; RefreshShownValue(); }
 		}
 
 		public Text captionText
@@ -49,7 +44,6 @@ namespace UnityEngine.UI
 		public DropdownEvent onValueChanged
 		{
 			get { return __onValueChanged; }
-			set { __onValueChanged = value; }
 		}
 
 		public int value

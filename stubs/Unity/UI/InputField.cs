@@ -3,35 +3,27 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-	/// <summary>A text entry. Setting text to a new value fires onValueChanged, as in Unity; onEndEdit is fired by whoever ends the edit.</summary>
+	/// <summary>A text entry. Setting text to a new value fires onValueChanged, as in Unity.</summary>
 	public class InputField : Selectable
 	{
 		public enum ContentType
 		{
 			Standard = 0,
-			Autocorrected = 1,
 			IntegerNumber = 2,
 			DecimalNumber = 3,
 			Alphanumeric = 4,
 			Name = 5,
 			EmailAddress = 6,
-			Password = 7,
-			Pin = 8,
-			Custom = 9
+			Password = 7
 		}
 
 		public class OnChangeEvent : UnityEvent<string>
 		{
 		}
 
-		public class SubmitEvent : UnityEvent<string>
-		{
-		}
-
 		string __text = "";
 		ContentType __contentType = ContentType.Standard;
 		OnChangeEvent __onValueChanged = new OnChangeEvent();
-		SubmitEvent __onEndEdit = new SubmitEvent();
 
 		public string text
 		{
@@ -56,12 +48,6 @@ namespace UnityEngine.UI
 		{
 			get { return __onValueChanged; }
 			set { __onValueChanged = value; }
-		}
-
-		public SubmitEvent onEndEdit
-		{
-			get { return __onEndEdit; }
-			set { __onEndEdit = value; }
 		}
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine.UI
 		public ToggleEvent onValueChanged
 		{
 			get { return __onValueChanged; }
-			set { __onValueChanged = value; }
 		}
 
 		public bool isOn
