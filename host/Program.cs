@@ -159,6 +159,15 @@ public static class Program {
 		return sb.ToString();
 	}
 
+	/// <summary>The options a form dropdown offers, as `(key: label, …)`: what `setFormValue` and `setValue` take.</summary>
+	static string Choices(ISDropdown _dropdown) {
+		if (_dropdown == null) return "";
+		List<string> keys = _dropdown.getKeys();
+		StringBuilder sb = new StringBuilder(" (");
+		for (int i = 0; i < keys.Count && i < _dropdown.options.Count; i++) sb.Append(i > 0 ? ", " : "").Append(keys[i]).Append(": ").Append(_dropdown.options[i].text);
+		return sb.Append(")").ToString();
+	}
+
 	static void RenderTexts(Transform _t, StringBuilder _sb) {
 		if (!_t.gameObject.activeSelf) return;
 		string txt = null;
@@ -167,7 +176,7 @@ public static class Program {
 		Toggle toggle = _t.GetComponent<Toggle>();
 		Text text = _t.GetComponent<Text>();
 		if (input != null) txt = _t.name + " [" + input.text + "]";
-		else if (dropdown != null && dropdown.value < dropdown.options.Count) txt = _t.name + " [" + dropdown.options[dropdown.value].text + " v]";
+		else if (dropdown != null && dropdown.value < dropdown.options.Count) txt = _t.name + " [" + dropdown.options[dropdown.value].text + " v]" + Choices(dropdown as ISDropdown);
 		else if (toggle != null) txt = _t.name + (toggle.isOn ? " [x]" : " [ ]");
 		if (text != null && !string.IsNullOrEmpty(text.text)) txt = txt == null ? text.text : text.text + " " + txt;
 		if (!string.IsNullOrEmpty(txt)) _sb.Append("  ").AppendLine(txt.Replace("\n", " "));

@@ -689,12 +689,28 @@ public class BSAdminApp : BSApp
 
 	public void tour_addStop(Dictionary<string, string> _values, Action<int> _callback)
 	{
-		storeCreate("tour_stops", ToJSON(_values), ErrorOnly(_callback));
+		storeStop(BatchOp("create", "tour_stops", null, ToJSON(_values)), _values, _callback);
 	}
 
 	public void tour_editStop(string _id, Dictionary<string, string> _values, Action<int> _callback)
 	{
-		storeUpdate("tour_stops", _id, ToJSON(_values), ErrorOnly(_callback));
+		storeStop(BatchOp("update", "tour_stops", _id, ToJSON(_values)), _values, _callback);
+	}
+
+	/// <summary>
+	/// Stores the stop, and its event division counts for the tour division from then on (the review's tour points).
+	/// </summary>
+	protected void storeStop(JSONObject _stopOp, Dictionary<string, string> _values, Action<int> _callback)
+	{
+		storeGet("divisions", _values["id_division"], delegate(int _error, JSONObject _division)
+		{
+			List<string> _tourDivs = new BSEventDivision(_division).getTourDivisions();
+			if (!_tourDivs.Contains(_values["id_tour_division"])) _tourDivs.Add(_values["id_tour_division"]);
+			JSONObject _ops = new JSONObject(JSONObject.Type.ARRAY);
+			_ops.Add(_stopOp);
+			_ops.Add(BatchOp("update", "divisions", _values["id_division"], ToJSON(new Dictionary<string, string> { { "tour_divisions", ISString.Serialize(_tourDivs) } })));
+			storeBatch(_ops, ErrorOnly(_callback));
+		});
 	}
 
 	public void tour_deleteStop(string _id, Action<int> _callback)

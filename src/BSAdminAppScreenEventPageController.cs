@@ -27,12 +27,12 @@ public abstract class BSAdminAppScreenEventPageController : BSAdminAppScreenPage
 	}
 
 	/// <summary>
-	/// Without a selected division the user is asked to choose one first; otherwise the content
-	/// is reloaded.
+	/// Without a division (or template) id the user is asked to choose a division first; otherwise
+	/// the content is reloaded.
 	/// </summary>
 	protected void checkIfEmptyThenLoad(bool _fromReload)
 	{
-		if (ISString.IsEmpty(getUICtrl().getSelectedEventDivision()))
+		if (ISString.IsEmpty(__id))
 		{
 			onTopBarChangeDivision();
 			return;

@@ -131,8 +131,7 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
         {
             for (int i = 0; i < __idAgeClassesInit.Count; i++)
             {
-                // Each matching template is built once, but the result is neither kept nor
-                // selected here.
+                // Each matching template is selected.
                 createDivisionForIdAgeClass(__idAgeClassesInit[i]);
             }
         }
@@ -200,7 +199,7 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
             // Only the first template with a matching sport code is used.
             if (__templates[i].getDivisionSportCode() == _idAgeClass)
             {
-                createDivisionFromTemplate(__templates[i]);
+                if (!__selection.Contains(__templates[i].getId())) __selection.Add(__templates[i].getId());
                 return;
             }
         }

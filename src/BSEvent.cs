@@ -203,6 +203,14 @@ public class BSEvent : BSOrganizationEvent
 	}
 
 	/// <summary>
+	/// Live and paused.
+	/// </summary>
+	public bool isOnHold()
+	{
+		return isRunningOrOnHold() && __subStatus == SubStatus.onhold;
+	}
+
+	/// <summary>
 	/// Over, with results not validated yet.
 	/// </summary>
 	public bool isPendingValidation()

@@ -303,7 +303,7 @@ public class BSEventMenuController : BSAdminAppScreenPageListCtrl {
         if(status != BSOrganizationEvent.Status.over) {
             // Single-game events have no live or on-hold toggle.
             if(!isSingleGame) {
-                if(status == BSOrganizationEvent.Status.live) getView().addMenu("event_menu_btn_status_onhold", BSListItem_menu.MenuIcon.pause, onMenuGoOnHold);
+                if(status == BSOrganizationEvent.Status.live && !__event.isOnHold()) getView().addMenu("event_menu_btn_status_onhold", BSListItem_menu.MenuIcon.pause, onMenuGoOnHold);
                 else getView().addMenu("event_menu_btn_status_live", BSListItem_menu.MenuIcon.play, onMenuGoLive);
             }
 

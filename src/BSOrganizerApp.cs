@@ -35,6 +35,7 @@ public class BSOrganizerApp : BSAdminApp
 
 	protected override void cache_setSelectedOrg(string _id)
 	{
+		if (_id != getOrganizerCache().getSelectedOrg()) cache_setLastEvent("");
 		getOrganizerCache().setSelectedOrg(_id);
 	}
 

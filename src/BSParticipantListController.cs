@@ -1001,6 +1001,9 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
 
     protected void openImport()
     {
+        // Imported entrants are seeded after the highest seed, as the ones added by search are.
+        __maxSeed = 1;
+        for (int i = 0; i < __participants.Count; i++) if (__participants[i].getSeed() >= __maxSeed) __maxSeed = __participants[i].getSeed() + 1;
         getUICtrl().importParticipants("participant", getApp().event_isTest());
     }
 }

@@ -40,6 +40,8 @@ public class BSTourDivisionMenuController : BSAdminAppScreenPageListCtrl {
 			}
 			if(__division == null) {
 				reloadContent_back<BSTourDivisionStop>(null);
+				// Deleted (from its edit page): back to the tour's divisions.
+				if(_tour != null) getUICtrl().gotoPreviousScreen();
 				return;
 			}
 			getApp().tour_getStops(__id, reloadContent_back<BSTourDivisionStop>);

@@ -72,6 +72,14 @@ public class ISDropdown : Dropdown
 	}
 
 	/// <summary>
+	/// The options' keys, in order.
+	/// </summary>
+	public List<string> getKeys()
+	{
+		return __keys;
+	}
+
+	/// <summary>
 	/// The key of the selected option ("" when there is none).
 	/// </summary>
 	public string getValue()

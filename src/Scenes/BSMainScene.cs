@@ -198,6 +198,7 @@ public static class BSMainScene
 		{ "page_eventaction_editseeding", "m_order", "onDropdownChanged" },
 		{ "page_eventaction_editseeding", "m_swap", "onToggleChanged" },
 		{ "page_event_review", "m_listTourPoints", "onTourPointsChanged" },
+		{ "page_org_list", "m_searchInput", "onSearchInputChanged" },
 		{ "page_member_search", "m_searchInput", "onSearchInputChanged" },
 		{ "page_member_list", "m_listTypes", "onListTypeChanged" },
 		{ "page_member_racenumber", "m_membershipList", "onMembershipListChanged" },
@@ -212,6 +213,17 @@ public static class BSMainScene
 		{ "page_event_reg_discount_list", "m_btnDelete", "event_reg_discount_list_btn_delete" },
 		{ "page_member_list", "m_btnPagePrevious", "member_list_btn_previous" },
 		{ "page_member_list", "m_btnPageNext", "member_list_btn_next" },
+		{ "page_org_ageclass_list", "m_btnEdit", "org_ageclass_list_btn_edit" },
+		{ "page_org_ageclass_list", "m_btnDelete", "org_ageclass_list_btn_delete" },
+		{ "page_org_tpl_division_list", "m_btnEdit", "org_tpl_division_list_btn_edit" },
+		{ "page_org_tpl_division_list", "m_btnCopy", "org_tpl_division_list_btn_copy" },
+		{ "page_org_tpl_division_list", "m_btnDelete", "org_tpl_division_list_btn_delete" },
+		{ "page_org_tpl_heatdraw_list", "m_btnEdit", "org_tpl_heatdraw_list_btn_edit" },
+		{ "page_org_tpl_heatdraw_list", "m_btnEditDraw", "org_tpl_heatdraw_list_btn_edit_draw" },
+		{ "page_org_tpl_heatdraw_list", "m_btnDelete", "org_tpl_heatdraw_list_btn_delete" },
+		{ "page_org_reward_list", "m_btnEdit", "org_reward_list_btn_edit" },
+		{ "page_org_reward_list", "m_btnCopy", "org_reward_list_btn_copy" },
+		{ "page_org_reward_list", "m_btnDelete", "org_reward_list_btn_delete" },
 	};
 
 	/// <summary>

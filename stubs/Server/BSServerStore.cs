@@ -221,16 +221,17 @@ public class BSServerStore
 	// ======================================================
 	// rules
 
-	/// <summary>Unique keys: participants (id_division + id_user).</summary>
+	/// <summary>Unique keys: participants (id_division + id_user), rosters (id_team + id_user).</summary>
 	protected bool breaksUniqueKey(string _type, JsonObject _item, JsonObject _self)
 	{
-		if (_type != "participants")
+		string _owner = _type == "participants" ? "id_division" : _type == "rosters" ? "id_team" : null;
+		if (_owner == null)
 		{
 			return false;
 		}
 		foreach (JsonObject _other in items(_type))
 		{
-			if (_other != _self && Text(_other["id_division"]) == Text(_item["id_division"]) &&
+			if (_other != _self && Text(_other[_owner]) == Text(_item[_owner]) &&
 				Text(_other["id_user"]) == Text(_item["id_user"]))
 			{
 				return true;

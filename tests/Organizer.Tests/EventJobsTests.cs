@@ -78,6 +78,12 @@ public class EventJobsTests {
 			Run(app, "onMenuClicked page_org_edit", "onMenuClicked page_admin_last_event");
 			Assert.Equal("page_event_menu", app.Screen);
 			Assert.Contains("Summer Cup", app.Render());
+
+			// Another organization has not that last event.
+			app.Seed("organizations", "{'name':'Beach Club','admins':['" + Items(app, "users", "email", "ann@club.org")[0]["id"].str + "']}");
+			app.Launch();
+			Run(app, "onBtnTitle", "clickItem 1");
+			Assert.DoesNotContain("org_menu_btn_last_event", app.Render());
 		}
 	}
 
@@ -111,6 +117,18 @@ public class EventJobsTests {
 			Assert.Equal("derby", Field(app, "divisions", "derby", "id_event"));
 			Assert.Equal("page_event_menu", app.Screen);
 			Assert.Contains("home: ", app.Render());
+		}
+	}
+
+	[Fact]
+	public void J13_AnImportedEventPreselectsTheTemplatesOfItsSportCodes() {
+		using (AppSession app = Start("third_party")) {
+			foreach (string d in new string[] { "open:Open:OPEN_M", "u12:Under 12:" }) app.Seed("tpl_divisions", "{'id':'" + d.Split(':')[0] + "','id_organization':'" + app.OrgId() + "','name':'" + d.Split(':')[1] + "','division_sport_code':'" + d.Split(':')[2] + "'}");
+			app.Seed("import_events", "{'id':'fed','id_organization':'" + app.OrgId() + "','name':'Fed Open','divisions':[{'id':'x','division_sport_code':'OPEN_M'}]}");
+			Run(app, "onMenuClicked page_admin_event_list", "onBtnAdd", "selectOption 0", "onBtnOk", "onBtnOk", "setFormValue location_name Lacanau", "onFormSubmit");
+			Assert.Equal("page_division_add_multi", app.Screen);
+			Assert.Contains("> Open", app.Render());
+			Assert.DoesNotContain("> Under 12", app.Render());
 		}
 	}
 

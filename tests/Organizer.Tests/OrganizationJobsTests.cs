@@ -138,7 +138,10 @@ public class OrganizationJobsTests {
 			app.Do("clickItem 0");
 			app.Do("onBtnEditDraw");
 			Assert.Equal("page_eventaction_list", app.Screen);
+			Assert.Contains("eventaction_list_popup_createrounds_title", app.Render());
+			app.Do("onBtnClose");
 			app.Do("onBtnBack");
+			app.Do("onBtnCancel");
 			app.Do("clickItem 0");
 			app.Do("onBtnDelete");
 			app.Do("onBtnOk");
