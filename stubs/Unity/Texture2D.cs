@@ -46,15 +46,6 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] EncodeToPNG()
-		{
-			using (MemoryStream ms = new MemoryStream())
-			{
-				__image.SaveAsPng(ms);
-				return ms.ToArray();
-			}
-		}
-
 		/// <summary>At quality 75, Unity's default.</summary>
 		public byte[] EncodeToJPG()
 		{

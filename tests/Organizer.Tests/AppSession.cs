@@ -86,6 +86,13 @@ public class AppSession : IDisposable {
 		Launch();
 	}
 
+	/// <summary>Stores a 16×16 picture on the server under images/_path, as an upload from another device would.</summary>
+	public void PutImage(string _path) {
+		using (HttpClient http = new HttpClient()) {
+			http.PutAsync(Server.Url + "images/" + _path, new ByteArrayContent(new Texture2D(16, 16).EncodeToJPG())).Wait();
+		}
+	}
+
 	public string Screen { get { return ISUIController.Instance.getCurrentScreenName(); } }
 	public string Render() { return Program.Render(); }
 

@@ -50,12 +50,6 @@ public class EventJobsTests {
 		Run(_app, "onMenuClicked page_admin_event_list", "clickItem 0", "onMenuClicked page_event_divisions", "clickItem 0", "selectOption participants");
 	}
 
-	static void PutImage(AppSession _app, string _path) {
-		using (HttpClient http = new HttpClient()) {
-			http.PutAsync(_app.Server.Url + "images/" + _path, new ByteArrayContent(new Texture2D(16, 16).EncodeToPNG())).Wait();
-		}
-	}
-
 	static int ImageWidth(AppSession _app, string _path) {
 		using (HttpClient http = new HttpClient()) {
 			Texture2D tex = new Texture2D(2, 2);
@@ -90,7 +84,7 @@ public class EventJobsTests {
 	[Fact]
 	public void J13_CreateAnEventCopiesTheOrgImagesAndRefusesATakenId() {
 		using (AppSession app = Start()) {
-			PutImage(app, "organizer/profile_" + app.OrgId() + ".jpg");
+			app.PutImage("organizer/profile_" + app.OrgId() + ".jpg");
 			app.Seed("tpl_divisions", "{'id_organization':'" + app.OrgId() + "','id_division':'open','name':'Open'}");
 			AddEvent(app, "cup1");
 			Assert.Equal("page_division_add_multi", app.Screen);
@@ -139,7 +133,7 @@ public class EventJobsTests {
 			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "onMenuUnlock");
 			Assert.Contains("event_menu_popup_error_org_not_validated", app.Render());
 
-			foreach (string img in new[] { "events/banner_cup", "events/profile_cup", "organizer/banner_" + app.OrgId(), "organizer/profile_" + app.OrgId() }) PutImage(app, img + ".jpg");
+			foreach (string img in new[] { "events/banner_cup", "events/profile_cup", "organizer/banner_" + app.OrgId(), "organizer/profile_" + app.OrgId() }) app.PutImage(img + ".jpg");
 			app.SetOrgFlags("is_validated");
 			Run(app, "onMenuClicked page_admin_last_event", "onMenuUnlock");
 			Assert.Equal("0", Field(app, "events", "cup", "is_private"));

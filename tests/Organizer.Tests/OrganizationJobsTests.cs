@@ -27,7 +27,7 @@ public class OrganizationJobsTests {
 			Assert.Contains("Surf Club North", app.Render());
 
 			string picture = Path.Combine(app.Folder, "logo.png");
-			File.WriteAllBytes(picture, new Texture2D(16, 12).EncodeToPNG());
+			File.WriteAllBytes(picture, new Texture2D(16, 12).EncodeToJPG());
 			app.Do("onMenuClicked page_org_menu");
 			app.Do("clickItem 1");
 			app.Do("setValue " + picture);

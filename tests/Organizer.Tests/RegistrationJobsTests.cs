@@ -23,12 +23,6 @@ public class RegistrationJobsTests {
 	}
 
 	/// <summary>An image stored on the server (as the organization's image upload does).</summary>
-	static void PutImage(AppSession _app, string _path) {
-		using (HttpClient http = new HttpClient()) {
-			http.PutAsync(_app.Server.Url + _path, new ByteArrayContent(new Texture2D(16, 16).EncodeToPNG())).Wait();
-		}
-	}
-
 	/// <summary>An event of the organization with open registration, opened from the event list.</summary>
 	static void OpenEvent(AppSession _app) {
 		_app.Seed("events", "{'id':'spring','name':'Spring Cup','id_organization':'" + _app.OrgId() + "','registration_status':'Open'}");
@@ -124,7 +118,7 @@ public class RegistrationJobsTests {
 	[Fact]
 	public void J34_AddsATourWithTheOrganizationImagesAndEditsIt() {
 		using (AppSession app = Start()) {
-			PutImage(app, "images/organizer/profile_" + app.OrgId() + ".jpg");
+			app.PutImage("organizer/profile_" + app.OrgId() + ".jpg");
 			app.Seed("tpl_divisions", "{'id':'u18','id_organization':'" + app.OrgId() + "','name':'U18','id_division':'u18','sport':'soccer'}");
 			app.Do("onMenuClicked page_admin_tour_list");
 			app.Do("onBtnAction");
