@@ -99,7 +99,8 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 	}
 
 	/// <summary>
-	/// Reloads the content while the view is shown. _manualReload asks for fresh data.
+	/// Reloads the content while the view is shown, with the loading indicator on until reloadDone.
+	/// _manualReload asks for fresh data.
 	/// </summary>
 	public virtual void reloadContent(bool _manualReload = false)
 	{
@@ -107,6 +108,7 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 		{
 			return;
 		}
+		startLoading();
 		reloadContentRaw(_manualReload);
 	}
 
@@ -125,6 +127,7 @@ public abstract class BSAppScreenPageCtrl : ISUIScreenController
 	{
 		if (getUICtrl() != null)
 		{
+			getUICtrl().stopLoading();
 			getUICtrl().updateLastPageUpdate();
 		}
 	}
