@@ -819,7 +819,7 @@ public class BSAdminApp : BSApp
 
 	/// <summary>
 	/// Each division of the event with its final ranking: the results of the last round of its heat
-	/// draw that has any.
+	/// draw that has any, then those that earlier rounds left out, round by round back to the first.
 	/// </summary>
 	public void event_getSummary(string _eventId, Action<List<BSEventMgrModel>> _callback)
 	{
@@ -836,13 +836,28 @@ public class BSAdminApp : BSApp
 					{
 						if (ISAWS.GetValueFromJSON(_draws[_i], "id") != _divisions[_d].getId()) continue;
 						List<BSEventMgtAction_round> _rounds = new BSHeatDrawData(_draws[_i]).getRounds();
-						for (int _r = _rounds.Count - 1; _r >= 0 && _results.Count == 0; _r--) _results = _rounds[_r].buildResults();
+						for (int _r = _rounds.Count - 1; _r >= 0; _r--) AddRankedOut(_results, _rounds[_r].buildResults());
 					}
 					_models.Add(new BSEventMgrModel(_divisions[_d].getId(), _divisions[_d].getDivisionName(), _results));
 				}
 				reply<List<BSEventMgrModel>>(_callback, _models);
 			});
 		});
+	}
+
+	/// <summary>
+	/// Adds to a ranking the results of a round whose riders it does not hold yet, ranked after it.
+	/// </summary>
+	protected static void AddRankedOut(List<BSEventMgtSessionParticipantResult> _ranking, List<BSEventMgtSessionParticipantResult> _round)
+	{
+		List<string> _ranked = new List<string>();
+		for (int _i = 0; _i < _ranking.Count; _i++) _ranked.Add(_ranking[_i].getIdUser());
+		for (int _i = 0; _i < _round.Count; _i++)
+		{
+			if (_ranked.Contains(_round[_i].getIdUser())) continue;
+			_round[_i].setRank(_ranking.Count + 1);
+			_ranking.Add(_round[_i]);
+		}
 	}
 
 	/// <summary>
@@ -1487,13 +1502,18 @@ public class BSAdminApp : BSApp
 	/// <summary>
 	/// Stores the local plan of _key. The first round of a division's plan (not a single game's)
 	/// is drawn first while none of its heats has started: the division's main-list participants,
-	/// by seed, go where the round's seeding places their seeds.
+	/// by seed, go where the round's seeding places their seeds. The later rounds get their riders
+	/// from the rounds before them (advanceRounds).
 	/// </summary>
 	public void heatMgr_save(string _key, Action<int> _callback)
 	{
-		Action _store = delegate() { storeUpdate("heatdraws", _key, getHeatDraw(_key).exportToJSON(), ErrorOnly(_callback), true); };
 		BSEventDivision _division = getDivision(_key);
 		List<BSEventMgtAction_round> _rounds = getHeatDraw(_key).getRounds();
+		Action _store = delegate()
+		{
+			if (_division != null) AdvanceRounds(_rounds, _division);
+			storeUpdate("heatdraws", _key, getHeatDraw(_key).exportToJSON(), ErrorOnly(_callback), true);
+		};
 		if (_division == null || event_isSingleGame() || _rounds.Count == 0 || HasStarted(_rounds[0]))
 		{
 			_store();
@@ -1510,6 +1530,36 @@ public class BSAdminApp : BSApp
 			_rounds[0].buildHeats(_entrants, _division.getJerseyColors(_rounds[0].getNbParticipantsPerHeat()));
 			_store();
 		});
+	}
+
+	/// <summary>
+	/// Each round whose heats are all finished sends its riders on while the next round has not
+	/// started: the best getNbAdvancing() of each heat are the next round's seeds (all first places
+	/// by heat, then all second places ..., as its getSeeds names them), drawn into its heats by its
+	/// seeding with the division's jersey colours.
+	/// </summary>
+	protected static void AdvanceRounds(List<BSEventMgtAction_round> _rounds, BSEventDivision _division)
+	{
+		for (int _r = 0; _r + 1 < _rounds.Count; _r++)
+		{
+			List<BSEventMgtHeat> _heats = _rounds[_r].getRoundHeats();
+			bool _finished = _heats.Count > 0 && _rounds[_r].getDestinations().Count > 0;
+			for (int _h = 0; _h < _heats.Count; _h++)
+			{
+				if (_heats[_h].getStatus() != BSEventMgtHeat.HeatStatus.finished) _finished = false;
+			}
+			if (!_finished || HasStarted(_rounds[_r + 1])) continue;
+			List<BSEventMgtHeatParticipant> _entrants = new List<BSEventMgtHeatParticipant>();
+			for (int _place = 0; _place < _rounds[_r].getNbAdvancing(); _place++)
+			{
+				for (int _h = 0; _h < _heats.Count; _h++)
+				{
+					List<BSEventMgtHeatParticipant> _ranking = _heats[_h].computeRanking();
+					_entrants.Add(_place < _ranking.Count ? _ranking[_place] : null);
+				}
+			}
+			_rounds[_r + 1].buildHeats(_entrants, _division.getJerseyColors(_rounds[_r + 1].getNbParticipantsPerHeat()));
+		}
 	}
 
 	/// <summary>

@@ -176,12 +176,12 @@ public class BSEvent : BSOrganizationEvent
 	// ======================================================
 
 	/// <summary>
-	/// The status the event really has: a stored "live" or "over" is kept; an upcoming event whose
-	/// end date (or start date when it has no end date) is before today is over.
+	/// The status the event really has: a stored "over" is kept; an upcoming, live or on-hold event
+	/// whose end date (or start date when it has no end date) is before today is over.
 	/// </summary>
 	public Status getRealStatus()
 	{
-		if (__status != Status.upcoming) {
+		if (__status == Status.over) {
 			return __status;
 		}
 		DateTime lastDay = BSDateTime.ParseDay(__dateEnd);
@@ -191,7 +191,7 @@ public class BSEvent : BSOrganizationEvent
 		if (lastDay != default(DateTime) && BSAppConfig.Now().Date > lastDay) {
 			return Status.over;
 		}
-		return Status.upcoming;
+		return __status;
 	}
 
 	/// <summary>

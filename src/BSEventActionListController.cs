@@ -247,6 +247,7 @@ public class BSEventActionListController : BSAdminAppScreenEventPageController {
 			if ( _ok == true ) {
 				// Remembered so the next single-round picker starts on the same template.
 				__lastRoundTemplate = _template;
+				__isLeaving							= false;
 				getUICtrl().showPage_eventAction_add( __id, _template, __scoringType, __defaultNbJudges );
 			}
 		}, false );

@@ -119,7 +119,7 @@ public static class BSMainScene
 		{ "list_item_organization_tpl_division_light", typeof(BSListItem) },
 		{ "list_item_organization_division", typeof(BSListItem) },
 		{ "list_item_event_action", typeof(BSListItem) },
-		{ "list_item_participant_ranking", typeof(BSListItem) },
+		{ "list_item_participant_ranking", typeof(BSListItem_participantRanking) },
 		{ "list_item_event_reg_discount", typeof(BSListItem_eventRegDiscount) },
 		{ "list_item_userorder_event", typeof(BSListItem_userOrder) },
 		{ "list_item_round", typeof(BSListItem) },

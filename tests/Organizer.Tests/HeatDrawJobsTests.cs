@@ -9,15 +9,15 @@ public class HeatDrawJobsTests {
 	static void Run(AppSession _app, params string[] _commands) { foreach (string c in _commands) _app.Do(c); }
 
 	/// <summary>
-	/// A new organizer whose organization has the finished event "spring" with the divisions "open" (Open Men) and
-	/// "women", judged by 3 judges, Open Men with _nbRiders riders seeded in order ("Rider 1" …), and the organization's
-	/// heat-draw template "tp1": 2 heats of 4 (the best 2 of each go on), then a final of 4.
+	/// A new organizer whose organization has the live event "spring" (ended on _dateEnd, none: still running) with the
+	/// divisions "open" (Open Men) and "women", judged by 3 judges, Open Men with _nbRiders riders seeded in order
+	/// ("Rider 1" …), and the organization's heat-draw template "tp1": 2 heats of 4 (the best 2 of each go on), then a final of 4.
 	/// </summary>
-	static AppSession Start(int _nbRiders) {
+	static AppSession Start(int _nbRiders, string _dateEnd = "2020-05-01") {
 		AppSession app = new AppSession();
 		app.SignUp();
 		string org = app.OrgId();
-		app.Seed("events", "{'id':'spring','id_organization':'" + org + "','name':'Spring Open','status':'2','is_private':'0'}");
+		app.Seed("events", "{'id':'spring','id_organization':'" + org + "','name':'Spring Open','status':'1','date_end':'" + _dateEnd + "','is_private':'0'}");
 		app.Seed("divisions", "{'id':'spring_open','id_event':'spring','name':'Open Men','scoring_type':'classic','nb_judges':'3','tour_divisions':'t1'}");
 		app.Seed("divisions", "{'id':'spring_women','id_event':'spring','name':'Open Women','scoring_type':'classic','nb_judges':'3'}");
 		for (int i = 1; i <= _nbRiders; i++) {
@@ -72,8 +72,8 @@ public class HeatDrawJobsTests {
 		using (AppSession app = Start(8)) {
 			OpenDraw(app, 0);
 			Assert.Contains("eventaction_list_popup_createrounds_title", app.Render());
-			// Two single rounds from round templates ("add more" once); the list asks to save before the add page: no.
-			Run(app, "selectOption single_round", "onBtnOk", "selectOption heats_2x4", "onBtnOk", "onBtnCancel", "onFormSubmit",
+			// Two single rounds from round templates ("add more" once).
+			Run(app, "selectOption single_round", "onBtnOk", "selectOption heats_2x4", "onBtnOk", "onFormSubmit",
 				"onBtnOk", "selectOption final_1x4", "onBtnOk", "onFormSubmit", "onBtnCancel");
 			Assert.Equal("page_eventaction_list", app.Screen);
 			Assert.Contains("round_template_final_1x4", app.Render());
@@ -163,11 +163,18 @@ public class HeatDrawJobsTests {
 			DrawAndOpenRounds(app);
 			Score(app, 0, 5, 7, 2, 1);
 			Score(app, 1, 3, 9, 4, 6);
-			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 1");
+			app.Seed("tours", "{'id':'pro','name':'Pro Tour'}");
+			app.Seed("tour_divisions", "{'id':'t1','id_tour':'pro','name':'Open'}");
+			// The event went live and its end date has passed: it is over and waits for its validation.
+			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0");
+			Assert.Contains("event_menu_btn_validate", app.Render());
+			Run(app, "clickItem 1");
 			Assert.Equal("page_event_review", app.Screen);
 			Assert.Contains("1/2 - Open Men", app.Render());
 			// Edit with no participant chosen does nothing.
-			Run(app, "onBtnEdit", "clickItem 3", "m_inputPrizeMoney.setValue 500", "m_inputTourPoints.setValue 120", "onBtnEdit", "onBtnNext");
+			Run(app, "onBtnEdit", "clickItem 3", "m_inputPrizeMoney.setValue 500", "m_inputTourPoints.setValue 120", "onBtnEdit");
+			Assert.Contains("Rider 4 – 500 – Pro Tour – Open: 120", app.Render());
+			Run(app, "onBtnNext");
 			Assert.Contains("2/2 - Open Women", app.Render());
 			Run(app, "onBtnNext");
 			Assert.Equal("page_event_summary", app.Screen);
@@ -180,6 +187,27 @@ public class HeatDrawJobsTests {
 			Assert.Equal(120, new BSOrganizationEventParticipant(rider4).getTourPoints("t1"));
 			Assert.Equal("1", Call(app, "get", "{'type':'events','id':'spring'}")["is_validated"].str);
 			Assert.DoesNotContain("SettingsRight", app.Render());
+		}
+	}
+
+	[Fact]
+	public void EndedHeatsSendTheirBestTwoIntoTheFinalWhichRanksTheDivision() {
+		using (AppSession app = Start(8, "")) {
+			DrawAndOpenRounds(app);
+			// The head judge scores and ends both heats of round 1 (heat 1: Riders 1, 4, 5, 8; heat 2: Riders 2, 3, 6, 7).
+			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 3");
+			foreach (string[] scores in new[] { new[] { "5", "7", "2" }, new[] { "3", "9", "0", "6" } }) {
+				Run(app, "onBtnOk", "onBtnStart", "onBtnOk");
+				for (int slot = 0; slot < scores.Length; slot++) Run(app, "onBtnScore " + slot + " 0", "setValue " + scores[slot], "onBtnOk");
+				Run(app, "onBtnEnd", "onBtnAddHeat");
+			}
+			Assert.Equal("Rider 4, Rider 3, Rider 1, Rider 7", Heat(app, "spring_open", 1, 0));
+			Run(app, "onBtnOk", "onBtnStart", "onBtnOk", "onBtnScore 3 0", "setValue 8", "onBtnOk", "onBtnScore 1 0", "setValue 4", "onBtnOk", "onBtnEnd");
+			Run(app, "onMenuClicked page_event_rounds", "onBtnCancel", "clickItem 1", "selectOption heats");
+			Assert.Contains("heat 1 (finished): 1. Rider 7 8.00, 2. Rider 3 4.00, 3. Rider 1 0.00, 4. Rider 4 0.00", app.Render());
+			app.Call("update", "{\"type\":\"events\",\"id\":\"spring\",\"values\":{\"date_end\":\"2020-05-01\"}}");
+			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 1", "onBtnNext", "onBtnNext");
+			Assert.Contains("Open Men: 1. Rider 7 8.00, 2. Rider 3 4.00, 3. Rider 1 0.00, 4. Rider 4 0.00, 5. Rider 2 3.00, 6. Rider 5 2.00", app.Render());
 		}
 	}
 
