@@ -271,6 +271,7 @@ public class BSEventMenuController : BSAdminAppScreenPageListCtrl {
 
         // Edit event
         getView().addMenu("event_menu_btn_edit", BSListItem_menu.MenuIcon.edit, onMenuEventEdit);
+        getView().addMenu("event_menu_btn_location", BSListItem_menu.MenuIcon.edit, onMenuEventChangeLocation);
 
         // Validate / Summary
         bool displaySummaryBtn = true;

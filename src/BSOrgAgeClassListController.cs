@@ -48,7 +48,8 @@ public class BSOrgAgeClassListController : BSAdminAppScreenIdListCtrl {
 
 	public void onBtnEdit(string _name) {
 		if(__selectedItem == null) return;
-		getApp().org_editAgeClass(__selectedItem.getId(), _name, (_error) => { reloadContent(true); });
+		if(ISString.IsEmpty(_name.Trim())) getUICtrl().popupInformation("org_ageclass_list_popup_edit_title", BSAppScreenPageFormView.ERROR_REQUIRED);
+		else getApp().org_editAgeClass(__selectedItem.getId(), _name, (_error) => { reloadContent(true); });
 	}
 
 	public void onBtnDelete() {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -203,6 +204,7 @@ public static class BSMainScene
 		{ "page_member_list", "m_listTypes", "onListTypeChanged" },
 		{ "page_member_racenumber", "m_membershipList", "onMembershipListChanged" },
 		{ "page_member_racenumber", "m_searchInput", "onSearchInputChanged" },
+		{ "page_user_search_or_add", "m_searchInput", "onSearchInputChanged" },
 	};
 
 	/// <summary>
@@ -328,7 +330,7 @@ public static class BSMainScene
 
 	/// <summary>
 	/// Makes the change of a view widget's value call a method of the view, as the scene's persistent
-	/// listeners do.
+	/// listeners do; a method without arguments is called without the value.
 	/// </summary>
 	static void AddListener(GameObject _root, string _screen, string _field, string _method)
 	{
@@ -340,7 +342,13 @@ public static class BSMainScene
 		}
 		object changed = widget.GetType().GetProperty("onValueChanged").GetValue(widget);
 		MethodInfo add = changed.GetType().GetMethod("AddListener");
-		add.Invoke(changed, new object[] { Delegate.CreateDelegate(add.GetParameters()[0].ParameterType, view, _method) });
+		Type type = add.GetParameters()[0].ParameterType;
+		Delegate call = Delegate.CreateDelegate(type, view, _method, false, false);
+		if (call == null)
+		{
+			call = Expression.Lambda(type, Expression.Call(Expression.Constant(view), _method, null), Expression.Parameter(type.GetGenericArguments()[0])).Compile();
+		}
+		add.Invoke(changed, new object[] { call });
 	}
 
 	/// <summary>

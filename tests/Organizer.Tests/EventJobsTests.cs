@@ -192,8 +192,9 @@ public class EventJobsTests {
 			Assert.Equal("page_event_menu", app.Screen);
 			Assert.Equal("Autumn Cup", Field(app, "events", "cup", "name"));
 
-			Run(app, "onMenuEventChangeLocation", "setFormValue search plage", "clickItem 0", "onBtnOk");
+			Run(app, "clickItem 1", "setFormValue search plage", "clickItem 0", "onBtnOk");
 			Assert.Equal("page_event_menu", app.Screen);
+			Assert.Contains("Autumn Cup", app.Render());
 			Assert.Equal("101", Field(app, "events", "cup", "spot_id"));
 
 			Run(app, "onMenuClicked page_event_schedule", "clickItem 0");
@@ -248,7 +249,7 @@ public class EventJobsTests {
 			SeedEvent(app, false, "open:Open");
 			SeedUsers(app, "Kai Lenny", "John Florence");
 			OpenParticipants(app);
-			Run(app, "addParticipant", "setSearchValue kai", "onSearchInputChanged", "clickItem 0", "setSearchValue john", "onSearchInputChanged", "clickItem 0", "onBtnCart", "onBtnConfirm");
+			Run(app, "addParticipant", "m_searchInput.setValue kai", "clickItem 0", "m_searchInput.setValue john", "clickItem 0", "onBtnCart", "onBtnConfirm");
 			Assert.Equal("page_participant_list", app.Screen);
 			Assert.Equal("2", Items(app, "participants", "id_user", "john")[0]["seed"].str);
 
@@ -311,7 +312,7 @@ public class EventJobsTests {
 		using (AppSession app = Start("is_validated")) {
 			SeedEvent(app, false, "open:Open");
 			OpenParticipants(app);
-			Run(app, "addParticipant", "setSearchValue zed", "onSearchInputChanged", "clickItem 0");
+			Run(app, "addParticipant", "m_searchInput.setValue zed", "clickItem 0");
 			Assert.Equal("page_user_add", app.Screen);
 			Run(app, "setFormValue name \"Zed Ray\"", "setFormValue email zed@ray.org", "setFormValue country_code FR", "onFormSubmit");
 			Assert.Equal("page_user_add", app.Screen);
@@ -354,7 +355,7 @@ public class EventJobsTests {
 			OpenParticipants(app);
 			Run(app, "clickItem 1", "onBtnParticipantEdit", "selectOption manage_roster");
 			Assert.Equal("page_roster_list", app.Screen);
-			Run(app, "onBtnAdd", "selectOption search", "onBtnOk", "setSearchValue kai", "onSearchInputChanged", "clickItem 0", "onBtnCart", "onBtnConfirm");
+			Run(app, "onBtnAdd", "selectOption search", "onBtnOk", "m_searchInput.setValue kai", "clickItem 0", "onBtnCart", "onBtnConfirm");
 			Assert.Contains("Kai Lenny", app.Render());
 
 			Run(app, "clickItem 0", "setFormValue number 7", "setFormValue position soccer_gk", "onFormSubmit");
@@ -374,16 +375,16 @@ public class EventJobsTests {
 			app.Do("onMenuScoring");
 			Assert.Contains("event_menu_popup_start_scoring_no_teams", app.Render());
 
-			// Rows: edit, unlock, scoring, the teams separator, home (own team), away.
-			Run(app, "onBtnOk", "clickItem 4", "selectOption ***NEW***", "setFormValue name \"Red Lions\"", "onFormSubmit");
+			// Rows: edit, location, unlock, scoring, the teams separator, home (own team), away.
+			Run(app, "onBtnOk", "clickItem 5", "selectOption ***NEW***", "setFormValue name \"Red Lions\"", "onFormSubmit");
 			Assert.Contains("home: Red Lions", app.Render());
-			Run(app, "clickItem 5", "setSearchValue shark", "onSearchInputChanged", "clickItem 0", "onBtnOk");
+			Run(app, "clickItem 6", "m_searchInput.setValue shark", "clickItem 0", "onBtnOk");
 			Assert.Contains("away: Blue Sharks", app.Render());
 			Assert.Equal("2", Items(app, "participants", "id_user", "sharks")[0]["seed"].str);
 
-			Run(app, "clickItem 5", "selectOption edit_info", "onBtnOk", "setFormValue bib 9", "onFormSubmit");
+			Run(app, "clickItem 6", "selectOption edit_info", "onBtnOk", "setFormValue bib 9", "onFormSubmit");
 			Assert.Equal("9", Items(app, "participants", "id_user", "sharks")[0]["bib"].str);
-			Run(app, "clickItem 5", "selectOption remove_manual", "onBtnOk", "onBtnOk");
+			Run(app, "clickItem 6", "selectOption remove_manual", "onBtnOk", "onBtnOk");
 			Assert.Equal(0, Items(app, "participants", "id_user", "sharks").Count);
 			Assert.Equal(1, Items(app, "participants", "id_division", "derby").Count);
 		}

@@ -163,7 +163,7 @@ public class HeatDrawJobsTests {
 			DrawAndOpenRounds(app);
 			Score(app, 0, 5, 7, 2, 1);
 			Score(app, 1, 3, 9, 4, 6);
-			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 1");
+			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 2");
 			Assert.Equal("page_event_review", app.Screen);
 			Assert.Contains("1/2 - Open Men", app.Render());
 			// Edit with no participant chosen does nothing.

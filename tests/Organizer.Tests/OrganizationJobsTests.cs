@@ -73,6 +73,9 @@ public class OrganizationJobsTests {
 			}
 			Assert.Equal("page_org_ageclass_list", app.Screen);
 			app.Do("clickItem 1");
+			app.Do("onBtnEdit \"\"");
+			Assert.Contains("common_form_error_required", app.Render());
+			app.Do("onBtnOk");
 			app.Do("onBtnEdit \"Under 14 years\"");
 			app.Do("clickItem 0");
 			app.Do("onBtnDelete");

@@ -53,7 +53,7 @@ public class ScoringJobsTests {
 	public void J26_HeadJudgeScoresEndsAndValidatesAHeatThenStartsTheNext() {
 		using (AppSession app = Seeded()) {
 			app.Do("clickItem 0");
-			app.Do("clickItem 3");
+			app.Do("clickItem 4");
 			Assert.Equal("page_headjudge_scoring", app.Screen);
 			app.Do("selectOption ev1_open;round_1_h0");
 			app.Do("onBtnOk");
@@ -102,7 +102,7 @@ public class ScoringJobsTests {
 	public void J26_ReviewModeForcesRanksAndEntersWorkoutAndTricks() {
 		using (AppSession app = Seeded(3)) {
 			app.Do("clickItem 0");
-			app.Do("clickItem 4");
+			app.Do("clickItem 5");
 			Assert.Contains("headjudge_scoring_review_mode", app.Render());
 			app.Do("selectOption ev1_open;round_1_h0");
 			app.Do("onBtnOk");
@@ -140,7 +140,7 @@ public class ScoringJobsTests {
 	public void J27_SingleGameRecordsPlaysLineUpAndScore() {
 		using (AppSession app = Seeded()) {
 			app.Do("clickItem 1");
-			app.Do("clickItem 2");
+			app.Do("clickItem 3");
 			Assert.Equal("page_scoring_singlegame", app.Screen);
 			Assert.Contains("4 soccer_shot_scored", app.Render());
 			app.Do("m_scoring.onBtnStart");
@@ -169,7 +169,7 @@ public class ScoringJobsTests {
 	public void J28_CrewPagesOfEachRoleWithNoHeadJudgeConnected() {
 		using (AppSession app = Seeded()) {
 			app.Do("clickItem 0");
-			app.Do("clickItem 3");
+			app.Do("clickItem 4");
 			app.Do("onBtnCancel");
 			app.Do("onBtnServer");
 			Assert.Equal("page_headjudge_server", app.Screen);
