@@ -168,7 +168,7 @@ public class HeatDrawJobsTests {
 			// The event went live and its end date has passed: it is over and waits for its validation.
 			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0");
 			Assert.Contains("event_menu_btn_validate", app.Render());
-			Run(app, "clickItem 1");
+			Run(app, "clickItem 2");
 			Assert.Equal("page_event_review", app.Screen);
 			Assert.Contains("1/2 - Open Men", app.Render());
 			// Edit with no participant chosen does nothing.
@@ -195,7 +195,7 @@ public class HeatDrawJobsTests {
 		using (AppSession app = Start(8, "")) {
 			DrawAndOpenRounds(app);
 			// The head judge scores and ends both heats of round 1 (heat 1: Riders 1, 4, 5, 8; heat 2: Riders 2, 3, 6, 7).
-			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 3");
+			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 4");
 			foreach (string[] scores in new[] { new[] { "5", "7", "2" }, new[] { "3", "9", "0", "6" } }) {
 				Run(app, "onBtnOk", "onBtnStart", "onBtnOk");
 				for (int slot = 0; slot < scores.Length; slot++) Run(app, "onBtnScore " + slot + " 0", "setValue " + scores[slot], "onBtnOk");
@@ -206,7 +206,7 @@ public class HeatDrawJobsTests {
 			Run(app, "onMenuClicked page_event_rounds", "onBtnCancel", "clickItem 1", "selectOption heats");
 			Assert.Contains("heat 1 (finished): 1. Rider 7 8.00, 2. Rider 3 4.00, 3. Rider 1 0.00, 4. Rider 4 0.00", app.Render());
 			app.Call("update", "{\"type\":\"events\",\"id\":\"spring\",\"values\":{\"date_end\":\"2020-05-01\"}}");
-			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 1", "onBtnNext", "onBtnNext");
+			Run(app, "onMenuClicked page_admin_event_list", "clickItem 0", "clickItem 2", "onBtnNext", "onBtnNext");
 			Assert.Contains("Open Men: 1. Rider 7 8.00, 2. Rider 3 4.00, 3. Rider 1 0.00, 4. Rider 4 0.00, 5. Rider 2 3.00, 6. Rider 5 2.00", app.Render());
 		}
 	}
