@@ -694,19 +694,19 @@ public class BSAdminApp : BSApp
 
 	public void tour_editStop(string _id, Dictionary<string, string> _values, Action<int> _callback)
 	{
-		storeStop(BatchOp("update", "tour_stops", _id, ToJSON(_values)), _values, _callback);
+		unlinkStop(_id, delegate(JSONObject _ops) { storeStop(BatchOp("update", "tour_stops", _id, ToJSON(_values)), _values, _callback, _ops); });
 	}
 
 	/// <summary>
 	/// Stores the stop, and its event division counts for the tour division from then on (the review's tour points).
 	/// </summary>
-	protected void storeStop(JSONObject _stopOp, Dictionary<string, string> _values, Action<int> _callback)
+	protected void storeStop(JSONObject _stopOp, Dictionary<string, string> _values, Action<int> _callback, JSONObject _ops = null)
 	{
 		storeGet("divisions", _values["id_division"], delegate(int _error, JSONObject _division)
 		{
 			List<string> _tourDivs = new BSEventDivision(_division).getTourDivisions();
 			if (!_tourDivs.Contains(_values["id_tour_division"])) _tourDivs.Add(_values["id_tour_division"]);
-			JSONObject _ops = new JSONObject(JSONObject.Type.ARRAY);
+			if (_ops == null) _ops = new JSONObject(JSONObject.Type.ARRAY);
 			_ops.Add(_stopOp);
 			_ops.Add(BatchOp("update", "divisions", _values["id_division"], ToJSON(new Dictionary<string, string> { { "tour_divisions", ISString.Serialize(_tourDivs) } })));
 			storeBatch(_ops, ErrorOnly(_callback));
@@ -715,7 +715,37 @@ public class BSAdminApp : BSApp
 
 	public void tour_deleteStop(string _id, Action<int> _callback)
 	{
-		storeDelete("tour_stops", _id, ErrorOnly(_callback));
+		unlinkStop(_id, delegate(JSONObject _ops)
+		{
+			storeDelete("tour_stops", _id, delegate(int _error, JSONObject _data)
+			{
+				if (_error != ERROR_NONE) reply<int>(_callback, _error);
+				else storeBatch(_ops, ErrorOnly(_callback));
+			});
+		});
+	}
+
+	/// <summary>
+	/// The ops that take the stored stop's tour division out of its event division's tour_divisions
+	/// when no other stop of that tour division points at that event division.
+	/// </summary>
+	protected void unlinkStop(string _id, Action<JSONObject> _callback)
+	{
+		storeGet("tour_stops", _id, delegate(int _error, JSONObject _stop)
+		{
+			string _tourDivId = ISAWS.GetValueFromJSON(_stop, "id_tour_division");
+			string _divisionId = ISAWS.GetValueFromJSON(_stop, "id_division");
+			storeList(ListParams("tour_stops", "id_tour_division", _tourDivId, "id_division", _divisionId), delegate(int _errorList, List<JSONObject> _stops)
+			{
+				storeGet("divisions", _divisionId, delegate(int _errorDiv, JSONObject _division)
+				{
+					List<string> _tourDivs = new BSEventDivision(_division).getTourDivisions();
+					JSONObject _ops = new JSONObject(JSONObject.Type.ARRAY);
+					if (_stops.Count <= 1 && _tourDivs.Remove(_tourDivId)) _ops.Add(BatchOp("update", "divisions", _divisionId, ToJSON(new Dictionary<string, string> { { "tour_divisions", ISString.Serialize(_tourDivs) } })));
+					_callback(_ops);
+				});
+			});
+		});
 	}
 
 	/// <summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Printing of heat draws, heats and schedules. The printer is a device: each printed document is
-/// written as a text file under persistentDataPath/print/ (one file per copy).
+/// written as a text file under persistentDataPath/print/ (one file per copy, never over another).
 /// </summary>
 public class BSAdminPrintMgr
 {
@@ -63,7 +63,7 @@ public class BSAdminPrintMgr
 	}
 
 	/// <summary>
-	/// The rounds of a division's heat draw, then its heats not finished yet.
+	/// The rounds of a division's heat draw, then its heats not finished yet with their riders.
 	/// </summary>
 	public void print_heatDraw(string _idEvent, string _idDivision, Action<bool> _callback, int _nbCopies = 1)
 	{
@@ -81,9 +81,20 @@ public class BSAdminPrintMgr
 			__app.getAllActiveHeatsForEvent(_idEvent, false, false, delegate(int _error, Dictionary<string, string> _heats)
 			{
 				_sb.Append('\n');
-				foreach (KeyValuePair<string, string> _pair in _heats)
+				for (int _i = 0; _i < _actions.Count; _i++)
 				{
-					if (_pair.Key.StartsWith(_idDivision + ";")) _sb.Append(_pair.Value).Append('\n');
+					BSEventMgtAction_round _round = _actions[_i] as BSEventMgtAction_round;
+					if (_round == null) continue;
+					foreach (BSEventMgtHeat _heat in _round.getRoundHeats())
+					{
+						string _key = _idDivision + ";" + _heat.getId();
+						if (!_heats.ContainsKey(_key)) continue;
+						_sb.Append(_heats[_key]).Append('\n');
+						foreach (BSEventMgtHeatParticipant _rider in _heat.getParticipants())
+						{
+							_sb.Append("  #").Append(_rider.getSeed()).Append(' ').Append(_rider.getName(false, false)).Append(_rider.isJudgingEmpty() ? "" : " (" + _rider.getJudging().getJerseyColor() + ")").Append('\n');
+						}
+					}
 				}
 				_callback(write("heatdraw_" + _idDivision, _sb.ToString(), _nbCopies));
 			});
@@ -98,15 +109,18 @@ public class BSAdminPrintMgr
 	}
 
 	/// <summary>
-	/// Heats of the current event not finished yet, in draw order (day and area are kept in the
-	/// file name).
+	/// Heats of the current event not finished yet, in draw order, under the date of the day
+	/// (_day from the event's first day) and the area when one is given.
 	/// </summary>
 	public void print_schedule(int _day, int _area, Action<bool> _callback, int _nbCopies = 1)
 	{
 		__app.getAllActiveHeatsForEvent(__ui.getSelectedEvent(), false, false, delegate(int _error, Dictionary<string, string> _heats)
 		{
 			StringBuilder _sb = new StringBuilder();
-			_sb.Append(__app.getCurrentEventName()).Append("\n\n");
+			_sb.Append(__app.getCurrentEventName()).Append('\n');
+			_sb.Append(ISString.DateToString(BSDateTime.ParseDay(__app.getCurrentEvent().getDateStart()).AddDays(_day), false, false, false)).Append('\n');
+			if (_area > 0) _sb.Append(ISLocalization.Localize("print_schedule_area", "")).Append(' ').Append(_area).Append('\n');
+			_sb.Append('\n');
 			foreach (KeyValuePair<string, string> _pair in _heats)
 			{
 				_sb.Append(_pair.Value).Append('\n');
@@ -135,10 +149,11 @@ public class BSAdminPrintMgr
 		{
 			string _folder = Path.Combine(Application.persistentDataPath, "print");
 			Directory.CreateDirectory(_folder);
-			string _stamp = DateTime.Now.ToString("yyyyMMdd_HHmmss");
-			for (int _c = 1; _c <= Math.Max(1, _nbCopies); _c++)
+			string _path = Path.Combine(_folder, DateTime.Now.ToString("yyyyMMdd_HHmmss") + "_" + ISUtils.MakePathSafe(_name) + "_");
+			for (int _c = 1, _n = 1; _c <= Math.Max(1, _nbCopies); _c++, _n++)
 			{
-				File.WriteAllText(Path.Combine(_folder, _stamp + "_" + ISUtils.MakePathSafe(_name) + "_" + _c + ".txt"), _text);
+				while (File.Exists(_path + _n + ".txt")) _n++;
+				File.WriteAllText(_path + _n + ".txt", _text);
 			}
 			return true;
 		}

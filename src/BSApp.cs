@@ -441,7 +441,7 @@ public class BSApp : ISApplication
 
 	/// <summary>
 	/// Creates the root organization and its admin user in the store, then links the sign-in
-	/// account to the user (the server prints the e-mail code).
+	/// account to the user (the server prints the e-mail code). A user id already taken is drawn again.
 	/// </summary>
 	public void appUserAdmin_createOrgAndUser(string _authId, string _name, string _email, string _orgName, string _orgSport, Action<int> _callback)
 	{
@@ -452,6 +452,11 @@ public class BSApp : ISApplication
 		_user.setValues(_userValues);
 		storeCreate("users", ToJSON(_user.getValues()), delegate(int _error, JSONObject _userData)
 		{
+			if (_error == ERROR_EXISTS)
+			{
+				appUserAdmin_createOrgAndUser(_authId, _name, _email, _orgName, _orgSport, _callback);
+				return;
+			}
 			if (_error != ERROR_NONE)
 			{
 				reply<int>(_callback, _error);

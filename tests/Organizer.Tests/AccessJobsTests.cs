@@ -57,6 +57,9 @@ public class AccessJobsTests {
 	[Fact]
 	public void J03_SignUpConfirmsTheEmailAndOpensTheOrganization() {
 		using (AppSession app = new AppSession()) {
+			for (int i = 1; i <= 90; i++) {
+				app.Seed("users", "{'id':'ann_lee_" + i + "','name':'Ann Lee'}");
+			}
 			app.Do("onNext");
 			app.Do("onSignUp");
 			foreach (string field in new[] { "name \"Ann Lee\"", "email ann@club.org", "password secret1", "password_confirm secret1", "org_name \"Surf Club\"", "org_sport soccer" }) {

@@ -151,6 +151,8 @@ public class RegistrationJobsTests {
 	public void J35_AddsTourDivisionsFromTemplatesAndTheirStops() {
 		using (AppSession app = Start()) {
 			SeedTour(app);
+			app.Seed("events", "{'id':'fall','name':'Fall Cup','id_organization':'" + app.OrgId() + "'}");
+			app.Seed("divisions", "{'id':'fall_u18','id_event':'fall','name':'U18','id_division':'u18','sport':'soccer'}");
 			app.Seed("tpl_divisions", "{'id':'u21','id_organization':'" + app.OrgId() + "','name':'U21','id_division':'u21','sport':'soccer'}");
 			app.Do("onMenuClicked page_admin_tour_list");
 			app.Do("clickItem 0");
@@ -174,6 +176,11 @@ public class RegistrationJobsTests {
 			app.Do("onBtnOk");
 			app.Do("onBtnBack");
 
+			app.Do("clickItem 4");
+			app.Do("setFormValue id_division fall_u18");
+			app.Do("onFormSubmit");
+			Assert.DoesNotContain("wt_u18", app.Call("get", "{\"type\":\"divisions\",\"id\":\"spring_u18\"}").GetField("data").Print());
+			Assert.Contains("wt_u18", app.Call("get", "{\"type\":\"divisions\",\"id\":\"fall_u18\"}").GetField("data").Print());
 			app.Do("clickItem 4");
 			Assert.Equal("page_tour_division_stop_edit", app.Screen);
 			app.Do("onBtnDelete");

@@ -22,7 +22,7 @@ public class ScoringJobsTests {
 		string org = app.OrgId();
 		string h0 = Heat(0, _firstHeatStatus, string.Format(RIDER, "u1", "Anna Lopez", 1, "red", 0) + "," + string.Format(RIDER, "u2", "Bea Kim", 4, "blue", 1));
 		string h1 = Heat(1, _secondHeatStatus, string.Format(RIDER, "u3", "Cleo Diaz", 2, "red", 0) + "," + string.Format(RIDER, "u4", "Dana Roy", 3, "blue", 1));
-		string ops = "[{\"op\":\"create\",\"type\":\"events\",\"values\":{\"id\":\"ev1\",\"name\":\"Summer Pro\",\"id_organization\":\"" + org + "\",\"event_type\":\"0\",\"status\":\"1\",\"is_private\":\"0\"}},"
+		string ops = "[{\"op\":\"create\",\"type\":\"events\",\"values\":{\"id\":\"ev1\",\"name\":\"Summer Pro\",\"date_start\":\"2025-06-14\",\"id_organization\":\"" + org + "\",\"event_type\":\"0\",\"status\":\"1\",\"is_private\":\"0\"}},"
 			+ "{\"op\":\"create\",\"type\":\"divisions\",\"values\":{\"id\":\"ev1_open\",\"id_event\":\"ev1\",\"name\":\"Open\"}},"
 			+ "{\"op\":\"create\",\"type\":\"heatdraws\",\"values\":{\"id\":\"ev1_open\",\"id_event\":\"ev1\",\"actions\":[{\"type\":\"seeding\",\"id\":\"seeding\"},"
 			+ "{\"type\":\"round\",\"id\":\"round_1\",\"name\":\"Final\",\"creation_order\":1,\"nb_heats\":2,\"nb_participants_per_heat\":2,\"tricks\":\"air,spin\",\"heats\":[" + h0 + "," + h1 + "]}]}},"
@@ -216,7 +216,7 @@ public class ScoringJobsTests {
 	public void J33_PrintsTheHeatDrawAHeatAndTheSchedule() {
 		using (AppSession app = Seeded()) {
 			app.Do("clickItem 0");
-			foreach (string choice in new[] { "heatdraw", "heat", "schedule" }) {
+			foreach (string choice in new[] { "heatdraw", "heatdraw", "heat", "schedule" }) {
 				app.Do("onBtnAction");
 				app.Do("selectOption print");
 				app.Do("onBtnOk");
@@ -229,9 +229,11 @@ public class ScoringJobsTests {
 				Assert.Contains("print_popup_done", app.Render());
 				app.Do("onBtnOk");
 			}
-			Assert.Contains("Open – Final – common_heat_number", File.ReadAllText(Assert.Single(Printed("heatdraw_ev1_open"))));
+			string[] draws = Printed("heatdraw_ev1_open");
+			Assert.Equal(2, draws.Length);
+			Assert.Contains("Open – Final – common_heat_number 2\n  #2 Cleo Diaz (red)\n  #3 Dana Roy (blue)", File.ReadAllText(draws[0]));
 			Assert.Contains("#1 Cleo Diaz (red)", File.ReadAllText(Assert.Single(Printed("heat_round_1_h1"))));
-			Assert.Contains("Summer Pro", File.ReadAllText(Assert.Single(Printed("schedule_0_0"))));
+			Assert.Contains("Summer Pro\n2025-06-14", File.ReadAllText(Assert.Single(Printed("schedule_0_0"))));
 		}
 	}
 
