@@ -6,6 +6,7 @@ using Xunit;
 /// <summary>Jobs J26–J29 and J33: head-judge and single-game scoring, crew pages, the launcher scene, printing; the heats the pickers offer.</summary>
 [Collection("engine")]
 public class ScoringJobsTests {
+	static readonly string TODAY = BSAppConfig.Now().ToString("yyyy-MM-dd");
 	const string RIDER = "{{\"id\":\"{0}\",\"id_user\":\"{0}\",\"name\":\"{1}\",\"seed\":{2},\"jersey_color\":\"{3}\",\"slot\":{4}}}";
 
 	static string Heat(int _index, int _status, string _riders) {
@@ -22,7 +23,7 @@ public class ScoringJobsTests {
 		string org = app.OrgId();
 		string h0 = Heat(0, _firstHeatStatus, string.Format(RIDER, "u1", "Anna Lopez", 1, "red", 0) + "," + string.Format(RIDER, "u2", "Bea Kim", 4, "blue", 1));
 		string h1 = Heat(1, _secondHeatStatus, string.Format(RIDER, "u3", "Cleo Diaz", 2, "red", 0) + "," + string.Format(RIDER, "u4", "Dana Roy", 3, "blue", 1));
-		string ops = "[{\"op\":\"create\",\"type\":\"events\",\"values\":{\"id\":\"ev1\",\"name\":\"Summer Pro\",\"date_start\":\"2025-06-14\",\"id_organization\":\"" + org + "\",\"event_type\":\"0\",\"status\":\"1\",\"is_private\":\"0\"}},"
+		string ops = "[{\"op\":\"create\",\"type\":\"events\",\"values\":{\"id\":\"ev1\",\"name\":\"Summer Pro\",\"date_start\":\"" + TODAY + "\",\"id_organization\":\"" + org + "\",\"event_type\":\"0\",\"status\":\"1\",\"is_private\":\"0\"}},"
 			+ "{\"op\":\"create\",\"type\":\"divisions\",\"values\":{\"id\":\"ev1_open\",\"id_event\":\"ev1\",\"name\":\"Open\"}},"
 			+ "{\"op\":\"create\",\"type\":\"heatdraws\",\"values\":{\"id\":\"ev1_open\",\"id_event\":\"ev1\",\"actions\":[{\"type\":\"seeding\",\"id\":\"seeding\"},"
 			+ "{\"type\":\"round\",\"id\":\"round_1\",\"name\":\"Final\",\"creation_order\":1,\"nb_heats\":2,\"nb_participants_per_heat\":2,\"tricks\":\"air,spin\",\"heats\":[" + h0 + "," + h1 + "]}]}},"
@@ -233,7 +234,7 @@ public class ScoringJobsTests {
 			Assert.Equal(2, draws.Length);
 			Assert.Contains("Open – Final – common_heat_number 2\n  #2 Cleo Diaz (red)\n  #3 Dana Roy (blue)", File.ReadAllText(draws[0]));
 			Assert.Contains("#1 Cleo Diaz (red)", File.ReadAllText(Assert.Single(Printed("heat_round_1_h1"))));
-			Assert.Contains("Summer Pro\n2025-06-14", File.ReadAllText(Assert.Single(Printed("schedule_0_0"))));
+			Assert.Contains("Summer Pro\n" + TODAY, File.ReadAllText(Assert.Single(Printed("schedule_0_0"))));
 		}
 	}
 
