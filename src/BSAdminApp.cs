@@ -1533,7 +1533,7 @@ public class BSAdminApp : BSApp
 	/// Stores the local plan of _key. The first round of a division's plan (not a single game's)
 	/// is drawn first while none of its heats has started: the division's main-list participants,
 	/// by seed, go where the round's seeding places their seeds. The later rounds get their riders
-	/// from the rounds before them (advanceRounds).
+	/// from the rounds before them (AdvanceRounds).
 	/// </summary>
 	public void heatMgr_save(string _key, Action<int> _callback)
 	{
