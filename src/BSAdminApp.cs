@@ -708,7 +708,7 @@ public class BSAdminApp : BSApp
 			if (!_tourDivs.Contains(_values["id_tour_division"])) _tourDivs.Add(_values["id_tour_division"]);
 			if (_ops == null) _ops = new JSONObject(JSONObject.Type.ARRAY);
 			_ops.Add(_stopOp);
-			_ops.Add(BatchOp("update", "divisions", _values["id_division"], ToJSON(new Dictionary<string, string> { { "tour_divisions", ISString.Serialize(_tourDivs) } })));
+			_ops.Add(TourDivisionsOp(_values["id_division"], _tourDivs));
 			storeBatch(_ops, ErrorOnly(_callback));
 		});
 	}
@@ -723,6 +723,14 @@ public class BSAdminApp : BSApp
 				else storeBatch(_ops, ErrorOnly(_callback));
 			});
 		});
+	}
+
+	/// <summary>
+	/// The batch op that sets an event division's tour divisions.
+	/// </summary>
+	protected static JSONObject TourDivisionsOp(string _divisionId, List<string> _tourDivs)
+	{
+		return BatchOp("update", "divisions", _divisionId, ToJSON(new Dictionary<string, string> { { "tour_divisions", ISString.Serialize(_tourDivs) } }));
 	}
 
 	/// <summary>
@@ -741,7 +749,7 @@ public class BSAdminApp : BSApp
 				{
 					List<string> _tourDivs = new BSEventDivision(_division).getTourDivisions();
 					JSONObject _ops = new JSONObject(JSONObject.Type.ARRAY);
-					if (_stops.Count <= 1 && _tourDivs.Remove(_tourDivId)) _ops.Add(BatchOp("update", "divisions", _divisionId, ToJSON(new Dictionary<string, string> { { "tour_divisions", ISString.Serialize(_tourDivs) } })));
+					if (_stops.Count <= 1 && _tourDivs.Remove(_tourDivId)) _ops.Add(TourDivisionsOp(_divisionId, _tourDivs));
 					_callback(_ops);
 				});
 			});
