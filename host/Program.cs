@@ -15,9 +15,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program {
 	public static int Main(string[] _args) {
-		EngineLoop.RegisterScene(BSMainScene.SCENE_NAME, BSMainScene.Build);
-		EngineLoop.LoadScene(BSMainScene.SCENE_NAME);
-		EngineLoop.RunUntilIdle();
+		Start();
 		Console.Write(Render());
 		string line;
 		while ((line = Console.ReadLine()) != null) {
@@ -30,6 +28,22 @@ public static class Program {
 			Console.Write(Render());
 		}
 		return 0;
+	}
+
+	/// <summary>The program's start: registers the scenes of this build and loads the main scene (a new launch on the same data).</summary>
+	public static void Start() {
+		EngineLoop.Reset();
+		EngineLoop.RegisterScene(BSMainScene.SCENE_NAME, BSMainScene.Build);
+		// Plain stand-in: the crew apps' launcher scene ("event crew") is another program of the same build, so its
+		// scene is blank; the scenes only the launcher opens stay unregistered.
+		EngineLoop.RegisterScene(BSAdminAppUI.APP_TYPE_LAUNCHER, delegate { });
+		EngineLoop.LoadScene(BSMainScene.SCENE_NAME);
+		EngineLoop.RunUntilIdle();
+	}
+
+	/// <summary>Whether the main scene (and so its UI) is loaded; "event crew" replaces it with the launcher scene.</summary>
+	static bool IsMainSceneLoaded() {
+		return EngineLoop.LoadedScenes().Contains(BSMainScene.SCENE_NAME);
 	}
 
 	/// <summary>Words separated by spaces; "double quotes" keep spaces inside a word ("" is an empty word).</summary>
@@ -56,6 +70,7 @@ public static class Program {
 	/// <summary>The objects a command may reach, in the order they are tried.</summary>
 	static List<object> Targets() {
 		List<object> targets = new List<object>();
+		if (!IsMainSceneLoaded()) return targets;
 		ISUIController ui = ISUIController.Instance;
 		ISPopupModule popup = OpenPopup();
 		if (popup != null) {
@@ -150,6 +165,7 @@ public static class Program {
 	/// <summary>The current screen, the open popup and the texts of the active objects, inputs as `name [value]` (the renderer's stand-in).</summary>
 	public static string Render() {
 		StringBuilder sb = new StringBuilder();
+		if (!IsMainSceneLoaded()) return sb.Append("== scene: ").AppendLine(string.Join(", ", EngineLoop.LoadedScenes())).ToString();
 		ISUIController ui = ISUIController.Instance;
 		ISPopupModule popup = OpenPopup();
 		sb.Append("== screen: ").Append(ui.getCurrentScreenName());

@@ -151,6 +151,12 @@ namespace UnityEngine
 			buildScene(_name);
 		}
 
+		/// <summary>The names of the scenes loaded now.</summary>
+		public static List<string> LoadedScenes()
+		{
+			return new List<string>(s_sceneRoots.Keys);
+		}
+
 		/// <summary>Destroys every object at once, drops coroutines, invokes and pending loads; the clock restarts at 0.</summary>
 		public static void Reset()
 		{

@@ -32,10 +32,7 @@ public class AppSession : IDisposable {
 
 	/// <summary>(Re)starts the program on the same data: a new launch.</summary>
 	public void Launch() {
-		EngineLoop.Reset();
-		EngineLoop.RegisterScene(BSMainScene.SCENE_NAME, BSMainScene.Build);
-		EngineLoop.LoadScene(BSMainScene.SCENE_NAME);
-		EngineLoop.RunUntilIdle();
+		Program.Start();
 	}
 
 	/// <summary>One host command (`method arg…`), then frames until nothing is pending; answers what the host prints.</summary>

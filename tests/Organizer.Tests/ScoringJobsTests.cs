@@ -200,7 +200,7 @@ public class ScoringJobsTests {
 	}
 
 	[Fact]
-	public void J29_EventCrewAsksForTheLauncherSceneThatIsNotInThisProgram() {
+	public void J29_EventCrewOpensTheLauncherSceneInPlaceOfTheMainScene() {
 		List<string> errors = new List<string>();
 		LogCallback log = delegate(string _text, string _stack, LogType _type) { if (_type != LogType.Log) errors.Add(_text); };
 		using (AppSession app = new AppSession()) {
@@ -208,8 +208,8 @@ public class ScoringJobsTests {
 			Application.logMessageReceived += log;
 			app.Do("onBtnEventCrew");
 			Application.logMessageReceived -= log;
-			Assert.Equal("page_signin", app.Screen);
-			Assert.Contains(errors, e => e.Contains("Scene 'launcher' couldn't be loaded"));
+			Assert.Equal("== scene: launcher", app.Render().Trim());
+			Assert.Empty(errors);
 		}
 	}
 
