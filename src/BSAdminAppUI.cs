@@ -988,7 +988,7 @@ public abstract class BSAdminAppUI : BSAppUI {
 		_params.Add("template", _template);
 		this.showScreen(BSAdminAppUI.SCREEN_NAME_PAGE_ORG_TPL_HEATDRAW_EDIT, _params);
 	}
-	public void showPage_org_tplHeatDraw_add(string _idOrg, BSOrganizationTplDivision _copy = null) {
+	public void showPage_org_tplHeatDraw_add(string _idOrg, BSOrganizationTplHeatDraw _copy = null) {
 		Dictionary<string, object> _params = new Dictionary<string, object>();
 		_params.Add("id_organization", _idOrg);
 		_params.Add("item_copy", _copy);
@@ -1509,7 +1509,7 @@ public abstract class BSAdminAppUI : BSAppUI {
 			this.popupInputDropDown("event_menu_popup_choose_team_title", "event_menu_popup_choose_team_lbl", _input_values, _indexToShow.ToString(),  delegate(bool _ok, string _action) {
 				// Reselecting the current default team counts as no change, and the callback gets
 				// null just as it does on cancel.
-				if (_ok == true && _defaultValue != _action) {
+				if (_ok == true && (_action == "***NEW***" || _users[ISString.ParseInt(_action, 0, false)].getId() != _defaultValue)) {
 					// check if need to create new participant
 					if ( _action == "***NEW***") {
 						// get a new user having origin from current

@@ -18,8 +18,8 @@ public class BSEventMenuView : BSAppScreenPageListView
 	// Init
 	//-------------------------------------------------------
 	public void createTeamParticipants(BSOrganizationEventParticipant _p1, BSOrganizationEventParticipant _p2, bool _isLight) {
-		__teamParticipants[0] = addItem(_p1, "list_item_participant_light") as BSListItem_participant;
-		__teamParticipants[1] = addItem(_p2, "list_item_participant_light") as BSListItem_participant;
+		__teamParticipants[0] = addItem(_p1, _isLight ? "list_item_participant_light" : "list_item_participant") as BSListItem_participant;
+		__teamParticipants[1] = addItem(_p2, _isLight ? "list_item_participant_light" : "list_item_participant") as BSListItem_participant;
 		//
 		if(_isLight) {
 			// Home and away labels are only set for the light layout; otherwise the items keep no

@@ -57,7 +57,7 @@ public class BSMenuController : ISUIScreenController
 
 		__selectedScreen = getView().showMenu(_menu, _selectedScreen, _bannerAd, _alwaysShow);
 
-		return getView().getHeight(false);
+		return getView().isOpen() ? getView().getHeight(false) : 0;
 	}
 
 	public void hideBanner()

@@ -201,7 +201,7 @@ public class BSMenuView : ISUIScreenView
 		{
 			if (SystemInfo.deviceModel.Contains("iPad"))
 				return 90;
-			else if(Screen.orientation == ScreenOrientation.LandscapeLeft)
+			else if(Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight)
 				return 32;
 			else
 				return 50;

@@ -567,9 +567,15 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
 
     public void saveSeeding()
     {
-        // Reload resets the snapshot to the saved seeds whatever the error code.
+        // A failed save keeps the edits on screen and says so; otherwise the reload resets the
+        // snapshot to the saved seeds.
         saveSeedingRaw(delegate (int _error)
         {
+            if (_error != 0)
+            {
+                getUICtrl().popupInformation("participant_edit_popup_error_title", "participant_edit_popup_error_content");
+                return;
+            }
             setSelectedParticipant(null);
             reloadContent(true);
         });
@@ -834,8 +840,8 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
     {
         if (__hasChanged)
         {
-            // Leaving with unsaved seed moves asks to save; closing goes ahead once the save
-            // replies, whatever its error code.
+            // Leaving with unsaved seed moves asks to save; closing goes ahead only if that save
+            // succeeds.
             getUICtrl().popupQuestion("participant_edit_ask_save_before_close_title", "participant_edit_ask_save_before_close_content", delegate (bool _ok)
             {
                 if (_ok)
@@ -843,9 +849,9 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
                     saveSeedingRaw(delegate (int _error)
                     {
                         setSelectedParticipant(null);
-                        // Closing is allowed in every branch; the callback is queued rather than
-                        // called directly.
-                        ISEventProcessor.QueueEvent(_callback, true);
+                        if (_error != 0) getUICtrl().popupInformation("participant_edit_popup_error_title", "participant_edit_popup_error_content");
+                        // The callback is queued rather than called directly.
+                        ISEventProcessor.QueueEvent(_callback, _error == 0);
                     });
                 }
                 else

@@ -132,6 +132,7 @@ public class BSRosterListController : BSAdminAppScreenPageListCtrl
             } else
             {
                 Debug.LogError("Error while getting the team information: " + __id);
+                reloadDone();
             }
         });
     }
@@ -172,6 +173,8 @@ public class BSRosterListController : BSAdminAppScreenPageListCtrl
 
     public void onBtnAdd()
     {
+        // Both actions need the team, which is null until it has loaded.
+        if (__team == null) return;
         if (canImport())
         {
             Dictionary<string, string> values = new Dictionary<string, string>();
@@ -186,7 +189,6 @@ public class BSRosterListController : BSAdminAppScreenPageListCtrl
                         getUICtrl().showPage_user_searchOrAddForRoster(__team, __userIds);
                     } else if (_action == ACTION_ADD_IMPORT)
                     {
-                        // Relies on the team having loaded; before that __team is still null.
                         getUICtrl().importParticipants("roster", __team.isGhost(), __team);
                     }
                 }

@@ -161,8 +161,8 @@ public class BSUserMatchController : BSAdminAppScreenPageListCtrl {
     }
 
     /// <summary>
-    /// Creates users one at a time in list order. On an error the chain stops with no popup and
-    /// never reaches import_finish, so the screen stays open.
+    /// Creates users one at a time in list order. On an error a popup tells it and the chain goes
+    /// on without that user, so import_finish still returns the others.
     /// </summary>
     protected void import_createNew(List<BSAdminImportItem> _list, int _index = 0) {
         if( _index >= _list.Count ) {
@@ -192,6 +192,8 @@ public class BSUserMatchController : BSAdminAppScreenPageListCtrl {
                     import_createNew(_list, _index + 1);
                 } else {
                     UnityEngine.Debug.LogError("Error while creating new user!!");
+                    getUICtrl().popupInformation("user_add_popup_error_title", "user_add_popup_error_content");
+                    import_createNew(_list, _index + 1);
                 }
             }
             );
@@ -200,7 +202,7 @@ public class BSUserMatchController : BSAdminAppScreenPageListCtrl {
 
     /// <summary>
     /// Returns every item that has a user, whether matched or newly created. Extra parameters are
-    /// keyed by user id; a repeated id would throw on Add.
+    /// keyed by user id; for a repeated id the last item's are kept.
     /// </summary>
     protected void import_finish() {
         List<BSUser> users = new List<BSUser>();
@@ -212,7 +214,7 @@ public class BSUserMatchController : BSAdminAppScreenPageListCtrl {
 
                 Dictionary<string, object> paramsToAdd = __items[i].getAdditionalParameters();
                 if( paramsToAdd.Count > 0 ) {
-                    parameters.Add( user.getId(), paramsToAdd);
+                    parameters[user.getId()] = paramsToAdd;
                 }
             }
         }

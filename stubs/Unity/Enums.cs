@@ -13,7 +13,8 @@ namespace UnityEngine
 	/// <summary>Screen orientation.</summary>
 	public enum ScreenOrientation
 	{
-		LandscapeLeft = 3
+		LandscapeLeft = 3,
+		LandscapeRight = 4
 	}
 
 	/// <summary>Physical orientation of the device.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using UnityEngine;
@@ -346,6 +347,20 @@ public class EventJobsTests {
 	}
 
 	[Fact]
+	public void J20_AUserMatchedByTwoRowsIsImportedOnceWithTheLastRowsTag() {
+		using (AppSession app = Start("is_validated")) {
+			SeedEvent(app, false, "open:Open");
+			SeedUsers(app, "Kelly Slater");
+			string csv = Path.Combine(app.Folder, "riders.csv");
+			File.WriteAllText(csv, "Name,Gender,Tag\nKelly Slater,man,A1\nKelly Slater,man,B2\n");
+			OpenParticipants(app);
+			Run(app, "onBtnAction", "selectOption import", "setValue " + csv, "onBtnOk", "setValue 0 full_name", "setValue 1 gender", "setValue 2 tag", "onBtnOk", "onBtnSave", "onBtnOk");
+			Assert.Equal("page_participant_list", app.Screen);
+			Assert.Equal("B2", Items(app, "participants", "id_division", "cup_open")[0]["tag"].str);
+		}
+	}
+
+	[Fact]
 	public void J21_ManageATeamRosterBySearchAndEditAnEntry() {
 		using (AppSession app = Start("is_validated")) {
 			SeedEvent(app, false, "teams:Teams");
@@ -364,6 +379,26 @@ public class EventJobsTests {
 
 			Run(app, "clickItem 0", "clickButton user_roster_edit_btn_remove", "onBtnOk");
 			Assert.Equal(0, Items(app, "rosters", "id_team", "lions").Count);
+		}
+	}
+
+	[Fact]
+	public void J21_ARosterWhoseTeamIsGoneOffersNoAdd() {
+		List<string> exceptions = new List<string>();
+		LogCallback log = delegate(string _text, string _stack, LogType _type) { if (_text.Contains("Exception")) exceptions.Add(_text); };
+		using (AppSession app = Start("is_validated")) {
+			SeedEvent(app, false, "teams:Teams");
+			app.Seed("users", "{'id':'lions','name':'Red Lions','is_team':'1','team_sport':'soccer'}");
+			app.Seed("participants", "{'id_user':'lions','id_division':'cup_teams','seed':'1','is_team':'1'}");
+			OpenParticipants(app);
+			Run(app, "clickItem 1", "onBtnParticipantEdit");
+			// Another organizer deletes the team while its actions are offered.
+			Call(app, "delete", "{'type':'users','id':'lions'}");
+			Application.logMessageReceived += log;
+			Run(app, "selectOption manage_roster", "onBtnAdd", "selectOption import", "onBtnOk");
+			Application.logMessageReceived -= log;
+			Assert.Equal("page_roster_list", app.Screen);
+			Assert.Empty(exceptions);
 		}
 	}
 
