@@ -853,7 +853,7 @@ public class BSApp : ISApplication
 			AddAgeClassFields(_f, "", _genders);
 			if (_object is BSEventDivision)
 			{
-				AddField(_f, "", BSDataFieldDescriptor.CreateInt("nb_judges", "form_field_nb_judges", "", true, 3, true, 1, BSAdminAppConfig.NB_JUDGES_MAX));
+				AddField(_f, "", BSDataFieldDescriptor.CreateInt("nb_judges", "form_field_nb_judges", "", true, BSEventMgtScoringRules.NB_JUDGES_DEFAULT, true, 1, BSAdminAppConfig.NB_JUDGES_MAX));
 				AddField(_f, "", BSDataFieldDescriptor.CreateInt("registration_price", "form_field_registration_price", "", true, 0, true, 0, -1));
 			}
 		}
@@ -921,8 +921,8 @@ public class BSApp : ISApplication
 			AddField(_f, "", BSDataFieldDescriptor.CreateInt("nb_heats", "form_field_nb_heats", "", true, 1, true, 1, -1));
 			AddField(_f, "", BSDataFieldDescriptor.CreateInt("nb_participants_per_heat", "form_field_nb_per_heat", "", true, 4, true, 1, -1));
 			AddField(_f, "", BSDataFieldDescriptor.CreateInt("nb_sessions", "form_field_nb_sessions", "", true, 0, true, 0, -1));
-			AddField(_f, "", BSDataFieldDescriptor.CreateInt("duration", "form_field_duration", "", true, 20, true, 1, -1));
-			AddField(_f, "links", BSDataFieldDescriptor.CreateInt("nb_advancing", "form_field_nb_advancing", "", true, 2, true, 0, -1));
+			AddField(_f, "", BSDataFieldDescriptor.CreateInt("duration", "form_field_duration", "", true, BSEventMgtAction_round.DURATION_DEFAULT, true, 1, -1));
+			AddField(_f, "links", BSDataFieldDescriptor.CreateInt("nb_advancing", "form_field_nb_advancing", "", true, BSEventMgtAction_round.NB_ADVANCING_DEFAULT, true, 0, -1));
 		}
 		return FilterFields(_f, _page);
 	}
@@ -938,8 +938,8 @@ public class BSApp : ISApplication
 	protected static void AddAgeClassFields(List<KeyValuePair<string, BSDataFieldDescriptor>> _fields, string _prefix, Dictionary<string, string> _genders)
 	{
 		AddField(_fields, "", BSDataFieldDescriptor.CreateDropdown(_prefix + "gender", "form_field_gender", _genders, true, BSAgeClass.Gender.coed.ToString()));
-		AddField(_fields, "", BSDataFieldDescriptor.CreateInt(_prefix + "age_min", "form_field_age_min", "", true, 0, true, 0, 99));
-		AddField(_fields, "", BSDataFieldDescriptor.CreateInt(_prefix + "age_max", "form_field_age_max", "", true, 99, true, 0, 99));
+		AddField(_fields, "", BSDataFieldDescriptor.CreateInt(_prefix + "age_min", "form_field_age_min", "", true, BSAgeClass.AGE_NO_MIN, true, BSAgeClass.AGE_NO_MIN, BSAgeClass.AGE_NO_MAX));
+		AddField(_fields, "", BSDataFieldDescriptor.CreateInt(_prefix + "age_max", "form_field_age_max", "", true, BSAgeClass.AGE_NO_MAX, true, BSAgeClass.AGE_NO_MIN, BSAgeClass.AGE_NO_MAX));
 	}
 
 	/// <summary>

@@ -126,7 +126,7 @@ public class BSDivisionAddController : BSAdminAppScreenPageFormCtrl
     {
         getApp().admin_addEventDivision(_values, (_error) =>
         {
-            if (_error == 0)
+            if (_error == BSApp.ERROR_NONE)
             {
                 getUICtrl().startLoading();
                 // Event info is reloaded before the admin page opens so the new division shows
@@ -137,7 +137,7 @@ public class BSDivisionAddController : BSAdminAppScreenPageFormCtrl
                     getUICtrl().showPage_event_admin(false, __idEvent, true);
                 });
             }
-            else if (_error == -2) // Duplicate error
+            else if (_error == BSApp.ERROR_EXISTS) // Duplicate error
             {
                 UnityEngine.Debug.LogError("Division already exists!");
                 getView().setFieldError("id_division", "division_add_form_error_division_exists");

@@ -26,7 +26,7 @@ public class BSDivisionEditController : BSAdminAppScreenPageFormCtrl {
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
 		getApp().admin_editEventDivision(__item.getId(), _values, delegate(int _error) {
-			if(_error == 0) gotoPreviousScreen();
+			if(_error == BSApp.ERROR_NONE) gotoPreviousScreen();
 			else getUICtrl().popupInformation("division_edit_popup_error_title", "division_edit_popup_error_content");
 		});
 	}
@@ -35,7 +35,7 @@ public class BSDivisionEditController : BSAdminAppScreenPageFormCtrl {
 		getUICtrl().popupQuestion("division_edit_popup_delete_title", "division_edit_popup_delete_content", delegate(bool _ok) {
 			if(!_ok) return;
 			getApp().admin_deleteEventDivision(__item.getId(), delegate(int _error) {
-				if(_error == 0) gotoPreviousScreen();
+				if(_error == BSApp.ERROR_NONE) gotoPreviousScreen();
 				else getUICtrl().popupInformation("division_edit_popup_error_title", "division_edit_popup_error_content");
 			});
 		});

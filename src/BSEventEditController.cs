@@ -40,7 +40,7 @@ public class BSEventEditController : BSAdminAppScreenPageFormCtrl {
 		if(__item == null) return;
 
 		System.Action<int> _back = delegate(int _error) {
-			if(_error == 0) {
+			if(_error == BSApp.ERROR_NONE) {
 				gotoPreviousScreen();
 			} else {
 				getUICtrl().popupInformation("event_edit_popup_error_title", "event_edit_popup_error_content");

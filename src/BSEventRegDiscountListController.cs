@@ -64,7 +64,7 @@ public class BSEventRegDiscountListController : BSAdminAppScreenIdListCtrl {
 		getUICtrl().popupQuestion("event_reg_discount_list_delete_confirm_title", "event_reg_discount_list_delete_confirm_content", delegate(bool _ok) {
 			if(!_ok) return;
 			getApp().eventReg_deleteDiscount(_id, delegate(int _error) {
-				if(_error != 0) getUICtrl().popupInformation("event_reg_discount_list_popup_error_title", "event_reg_discount_list_popup_error_content");
+				if(_error != BSApp.ERROR_NONE) getUICtrl().popupInformation("event_reg_discount_list_popup_error_title", "event_reg_discount_list_popup_error_content");
 				reloadContent(true);
 			});
 		});

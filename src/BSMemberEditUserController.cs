@@ -26,7 +26,7 @@ public class BSMemberEditUserController : BSAdminAppScreenItemEditCtrl<BSUserMem
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
 		getApp().registration_editUserMembership(__item.getId(), _values, delegate(int _error) {
-			if(_error == 0) {
+			if(_error == BSApp.ERROR_NONE) {
 				gotoPreviousScreen();
 			} else {
 				getUICtrl().popupInformation("member_edit_user_popup_error_title", "member_edit_user_popup_error_content");

@@ -77,7 +77,7 @@ public class BSMemberRaceNumberController : BSAdminAppScreenPageListCtrl {
 		getUICtrl().popupInputInt("member_racenumber_popup_title", "member_racenumber_popup_field", "", ISString.ParseInt(_member.getRaceNumber(), 0, false), false, delegate(bool _ok, int _number) {
 			if(!_ok) return;
 			getApp().registration_setRaceNumber(_member.getId(), _number.ToString(), delegate(int _error) {
-				if(_error != 0) getUICtrl().popupInformation("member_racenumber_popup_error_title", "member_racenumber_popup_error_content");
+				if(_error != BSApp.ERROR_NONE) getUICtrl().popupInformation("member_racenumber_popup_error_title", "member_racenumber_popup_error_content");
 				reloadContent(true);
 			});
 		});

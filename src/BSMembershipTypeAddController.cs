@@ -144,7 +144,7 @@ public class BSMembershipTypeAddController : BSAdminAppScreenPageFormCtrl {
 	/// </summary>
 	protected void manageApplyReturn(int _error) {
 		// Success? if so, go back to list
-		if(_error == 0) {
+		if(_error == BSApp.ERROR_NONE) {
 			// Go back to previous page
 			gotoPreviousScreen();
 		} else {
@@ -176,7 +176,7 @@ public class BSMembershipTypeAddController : BSAdminAppScreenPageFormCtrl {
 						_membership.getIdMembership(),
 						delegate(int _error) {
 							// Success? if so, go back to list
-							if(_error == 0) {
+							if(_error == BSApp.ERROR_NONE) {
 								// Go back to previous page
 								gotoPreviousScreen();
 							} else if(_error == -3) {

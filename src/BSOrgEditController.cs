@@ -123,7 +123,7 @@ public class BSOrgEditController : BSAdminAppScreenPageFormCtrl {
 			_values,
 			delegate(int _error) {
 				// All good?
-				if(_error != 0) {
+				if(_error != BSApp.ERROR_NONE) {
 					// Show error
 					getUICtrl().popupInformation("org_edit_popup_error_title", "org_edit_popup_error_content");
 				} else {

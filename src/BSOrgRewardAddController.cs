@@ -104,7 +104,7 @@ public class BSOrgRewardAddController : BSAdminAppScreenPageFormCtrl {
 			_values,
 			delegate(int _error) {
 				// All good? If so, close
-				if(_error == 0) {
+				if(_error == BSApp.ERROR_NONE) {
 					gotoPreviousScreen();
 				} else {
 					getUICtrl().popupInformation("org_reward_add_popup_error_title", "org_reward_add_popup_error_content");

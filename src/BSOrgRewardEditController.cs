@@ -12,7 +12,7 @@ public class BSOrgRewardEditController : BSAdminAppScreenItemEditCtrl<BSOrganiza
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
 		getApp().org_editReward(__item.getId(), _values, (_error) => {
-			if(_error == 0) gotoPreviousScreen();
+			if(_error == BSApp.ERROR_NONE) gotoPreviousScreen();
 			else getUICtrl().popupInformation("org_reward_edit_popup_error_title", "org_reward_edit_popup_error_content");
 		});
 	}

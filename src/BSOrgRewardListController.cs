@@ -80,7 +80,7 @@ public class BSOrgRewardListController : BSAdminAppScreenPageListCtrl {
 				getApp().org_deleteReward(__selectedItem.getId(), (_error) => {
 					// Only success reloads; any nonzero code is reported as the reward being in
 					// use.
-					if(_error == 0) reloadContent(true);
+					if(_error == BSApp.ERROR_NONE) reloadContent(true);
 					else getUICtrl().popupInformation("org_reward_list_popup_delete_title", "org_reward_list_popup_delete_error_used", null, "", true);
 				});
 			}

@@ -16,7 +16,7 @@ public class BSOrgTplDivisionAddController : BSOrgTplAddCtrl<BSOrganizationTplDi
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
 		getApp().org_addTplDivision(_values, (_error) => {
-			if(_error == 0) gotoPreviousScreen();
+			if(_error == BSApp.ERROR_NONE) gotoPreviousScreen();
 			else getUICtrl().popupInformation("org_tpl_division_add_popup_error_title", "org_tpl_division_add_popup_error_content");
 		});
 	}

@@ -12,7 +12,7 @@ public class BSOrgTplDivisionEditController : BSAdminAppScreenItemEditCtrl<BSOrg
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
 		getApp().org_editTplDivision(__item.getId(), _values, (_error) => {
-			if(_error == 0) gotoPreviousScreen();
+			if(_error == BSApp.ERROR_NONE) gotoPreviousScreen();
 			else getUICtrl().popupInformation("org_tpl_division_edit_popup_error_title", "org_tpl_division_edit_popup_error_content");
 		});
 	}

@@ -16,7 +16,7 @@ public class BSOrgTplHeatDrawAddController : BSOrgTplAddCtrl<BSOrganizationTplHe
 
 	protected override void applyChanges(Dictionary<string, string> _values) {
 		getApp().org_addTplHeatDraw(_values, (_error) => {
-			if(_error == 0) gotoPreviousScreen();
+			if(_error == BSApp.ERROR_NONE) gotoPreviousScreen();
 			else getUICtrl().popupInformation("org_tpl_heatdraw_add_popup_error_title", "org_tpl_heatdraw_add_popup_error_content");
 		});
 	}

@@ -29,7 +29,7 @@ public class BSParticipantEditController : BSAdminAppScreenItemEditCtrl<BSOrgani
 	/// </summary>
 	protected override void applyChanges(Dictionary<string, string> _values) {
 		getApp().admin_editEventParticipant(__item.getId(), getView().getFormValues(), delegate(int _error) {
-			if(_error == 0) gotoPreviousScreen();
+			if(_error == BSApp.ERROR_NONE) gotoPreviousScreen();
 			else getUICtrl().popupInformation("participant_edit_popup_error_title", "participant_edit_popup_error_content");
 		});
 	}

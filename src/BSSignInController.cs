@@ -112,7 +112,7 @@ public class BSSignInController : BSAdminAppScreenPageFormCtrl
                         getApp().startPasswordRecovery(tmpEmail, delegate (int _error) {
                             // Only 0 counts as success; every other code shows the same error
                             // text.
-                            string tmpMsg = (_error == 0) ?
+                            string tmpMsg = (_error == BSApp.ERROR_NONE) ?
                                 "signin_forget_password_ok" :
                                 "signin_forget_password_error";
 
@@ -137,11 +137,11 @@ public class BSSignInController : BSAdminAppScreenPageFormCtrl
             tmpPwd,
             delegate (int _error, string _userId)
             {
-                if (_error != 0)
+                if (_error != BSApp.ERROR_NONE)
                 {
-                    // -3 gets the password-specific message; any other non-zero code gets the
+                    // A bad key gets the password-specific message; any other error gets the
                     // generic one, both shown on the password field.
-                    string tmpMsg = (_error == -3) ?
+                    string tmpMsg = (_error == BSApp.ERROR_BAD_KEY) ?
                         "signin_error_password" :
                         "signin_error_other";
 

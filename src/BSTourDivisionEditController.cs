@@ -87,7 +87,7 @@ public class BSTourDivisionEditController : BSAdminAppScreenPageFormCtrl
                         delegate (int _error) {
                             // 0 returns to the previous screen. -3 shows the "other" message, and
                             // every other non-zero code shows the "stops" message.
-                            if (_error == 0)
+                            if (_error == BSApp.ERROR_NONE)
                             {
                                 gotoPreviousScreen();
                             }
@@ -122,7 +122,7 @@ public class BSTourDivisionEditController : BSAdminAppScreenPageFormCtrl
             _values,
             delegate(int _error)
             {
-                if (_error == 0)
+                if (_error == BSApp.ERROR_NONE)
                 {
                     gotoPreviousScreen();
                 }

@@ -67,7 +67,7 @@ public class BSTourDivisionStopAddController : BSAdminAppScreenPageFormCtrl {
 	}
 
 	protected void manageApplyReturn(int _error) {
-		if(_error != 0) {
+		if(_error != BSApp.ERROR_NONE) {
 			getUICtrl().popupInformation("tour_division_stop_add_popup_error_title", "tour_division_stop_add_popup_error_content");
 			return;
 		}

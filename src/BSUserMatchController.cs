@@ -187,7 +187,7 @@ public class BSUserMatchController : BSAdminAppScreenPageListCtrl {
             // An id is made locally before sending, so the server can reject a clash.
             user.initId();  // To give a chance to get fixed before sending data to BS
             getApp().admin_addUser( user.getValues(), (_error, _user) => {
-                if(_error == 0) {
+                if(_error == BSApp.ERROR_NONE) {
                     _list[_index].setUser(_user);
                     import_createNew(_list, _index + 1);
                 } else {
@@ -229,9 +229,9 @@ public class BSUserMatchController : BSAdminAppScreenPageListCtrl {
     protected List<BSAdminImportItem> getItemsToCreate() {
         List<BSAdminImportItem> list = new List<BSAdminImportItem>();
         for(int i = 0; i < __items.Count; i++) {
-            // "*****NEW*****" is the sentinel the option popup stores for "create a new user"; it
-            // must match onItemClickedRaw.
-            if( __items[i].getMatch() == "*****NEW*****" ) {
+            // OPTION_NEW_USER is what the option popup of onItemClickedRaw stores for "create a new
+            // user".
+            if( __items[i].getMatch() == BSAdminImportItem.OPTION_NEW_USER ) {
                 list.Add(__items[i]);
             }
         }
@@ -249,7 +249,7 @@ public class BSUserMatchController : BSAdminAppScreenPageListCtrl {
             // "Create new" is always offered first, whether or not matches exist. The other
             // options are keyed by user id, so a clash with the sentinel or a repeated id would
             // throw.
-            options.Add("*****NEW*****", ISLocalization.Localize("user_match_popup_options_action_new"));
+            options.Add(BSAdminImportItem.OPTION_NEW_USER, ISLocalization.Localize("user_match_popup_options_action_new"));
             List<BSUser> matches = item.getAllOptions();
             if( matches != null ) {
                 for(int i = 0; i < matches.Count; i++) {

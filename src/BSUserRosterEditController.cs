@@ -55,7 +55,7 @@ public class BSUserRosterEditController : BSAdminAppScreenItemEditCtrl<BSUserRos
 	}
 
 	protected void onSaved(int _error) {
-		if(_error == 0) gotoPreviousScreen();
+		if(_error == BSApp.ERROR_NONE) gotoPreviousScreen();
 		else getUICtrl().popupInformation("user_roster_edit_popup_error_title", "user_roster_edit_popup_error_content");
 	}
 }
