@@ -101,7 +101,7 @@ public class BSAdminPrintMgr
 		});
 	}
 
-	public void print_heat(BSEventMgtHeat _heat, Action<bool> _callback, int _nbCopies = 1, bool _p4 = true)
+	public void print_heat(BSEventMgtHeat _heat, Action<bool> _callback, int _nbCopies = 1, bool _print = true)
 	{
 		StringBuilder _sb = new StringBuilder();
 		appendHeat(_sb, _heat);

@@ -45,7 +45,7 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
     protected void initFromParams(Dictionary<string, object> _params)
     {
         string orgId = (_params.ContainsKey(PARAM_ID_ORGANIZATION) ? (_params[PARAM_ID_ORGANIZATION] as string) : getUICtrl().getSelectedOrganization());
-        List<string> dents = (_params.ContainsKey(PARAM_LIST_DIVISIONS) ? (_params[PARAM_LIST_DIVISIONS] as List<string>) : new List<string>());
+        List<string> divisionsToCreate = (_params.ContainsKey(PARAM_LIST_DIVISIONS) ? (_params[PARAM_LIST_DIVISIONS] as List<string>) : new List<string>());
         // A missing tour flag means an event; a value that is present but not a bool throws on the
         // cast.
         bool isTour = (_params.ContainsKey(PARAM_TOUR) ? (bool)_params[PARAM_TOUR] : false);
@@ -54,7 +54,7 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
         string id = (_params.ContainsKey(PARAM_ID_EVENT) ? (_params[PARAM_ID_EVENT] as string) : (isTour ? getUICtrl().getSelectedTourId() : getUICtrl().getSelectedEvent()));
         List<string> idAgeClasses = (_params.ContainsKey(PARAM_ID_AGECLASSES) ? (_params[PARAM_ID_AGECLASSES] as List<string>) : null);
 
-        updateParams(id, orgId, dents, isTour, idAgeClasses);
+        updateParams(id, orgId, divisionsToCreate, isTour, idAgeClasses);
     }
 
     protected void updateHistoryParams()
@@ -66,9 +66,9 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
         getUICtrl().updateCurrentScreenParamsValue(PARAM_ID_AGECLASSES, __idAgeClassesInit);
     }
 
-    protected void updateParams(string _eventId, string _orgId, List<string> _divisionsToCreate, bool _isTour, List<string> _idAgeClasses)
+    protected void updateParams(string _id, string _orgId, List<string> _divisionsToCreate, bool _isTour, List<string> _idAgeClasses)
     {
-        __id = _eventId;
+        __id = _id;
         __idOrg = _orgId;
         // The list is held by reference, so later toggles also change the list passed in.
         __selection = _divisionsToCreate;
@@ -174,21 +174,21 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
             __templates.Add(_templates[i]);
         }
 
-        List<string> anyAdded = new List<string>();
+        List<string> addedIds = new List<string>();
         for (int i = 0; i < __templates.Count; i++)
         {
             string id = __templates[i].getId();
             if (!beforeIdList.Contains(id))
             {
-                anyAdded.Add(id);
+                addedIds.Add(id);
             }
         }
 
         // This catches the template just created on the template screen, so the user does not have
         // to select it by hand.
-        if (anyAdded.Count == 1 && !__selection.Contains(anyAdded[0]))
+        if (addedIds.Count == 1 && !__selection.Contains(addedIds[0]))
         {
-            __selection.Add(anyAdded[0]);
+            __selection.Add(addedIds[0]);
         }
     }
 
@@ -254,9 +254,9 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
         // as well.
         if (__selection.Count == 0) return;
 
-        saveRaw((_ok) =>
+        saveRaw((_error) =>
         {
-            if (_ok == 0)
+            if (_error == BSApp.ERROR_NONE)
             {
                 if (__tour)
                 {
@@ -289,9 +289,9 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
             {
                 if (_ok)
                 {
-                    saveRaw((_okSave) =>
+                    saveRaw((_errorSave) =>
                     {
-                        ISEventProcessor.QueueEvent(_callback, _okSave == 0);
+                        ISEventProcessor.QueueEvent(_callback, _errorSave == BSApp.ERROR_NONE);
                     });
                 }
                 else
@@ -315,7 +315,7 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
 
         getApp().admin_addEventDivisionMulti(__id, divisionsToCreate, (_error) =>
         {
-            if (_error == 0)
+            if (_error == BSApp.ERROR_NONE)
             {
                 // The selection is cleared only on success, so after an error the user can retry
                 // without picking again.
@@ -339,8 +339,8 @@ public class BSDivisionAddMultiController : BSAdminAppScreenPageListCtrl
         {
             if (__selection.Contains(__templates[i].getId()))
             {
-                BSDivisionObjectStatus template = createDivisionFromTemplate(__templates[i]);
-                divisionsToCreate.Add(template);
+                BSDivisionObjectStatus division = createDivisionFromTemplate(__templates[i]);
+                divisionsToCreate.Add(division);
             }
         }
 

@@ -76,11 +76,7 @@ public class BSEventActionEditSeedingController : BSAdminAppScreenPageListCtrl
 		__seedingOrder = __item.getSeedingOrderValue();
 		__seedingSwapSeed = __item.getSeedingSwap();
 
-		BSEventMgtAction action = __item as BSEventMgtAction;
-		if(action != null)
-		{
-			getUICtrl().setTopBarTitle(action.getInternalName());
-		}
+		getUICtrl().setTopBarTitle(__item.getInternalName());
 
 		getView().initLists(BSEventMgtAction_round.GetOptionsForSeedingType(), BSEventMgtAction_round.GetOptionsForSeedingOrder());
 		loadSeedsAndHeats();
@@ -110,19 +106,19 @@ public class BSEventActionEditSeedingController : BSAdminAppScreenPageListCtrl
 		getView().initSettings(__seedingType.ToString(), __seedingOrder.ToString(), __seedingSwapSeed, enabledOrder, enabledSwap);
 		getView().setSaveActive(hasChanged());
 
-		int[] forType = __item.buildSeeding(__seedingType, __seedingCustom, __seedingOrder, __seedingSwapSeed);
+		int[] layout = __item.buildSeeding(__seedingType, __seedingCustom, __seedingOrder, __seedingSwapSeed);
 		// Expected seed total per heat: the sum 1..N over the heat count. Example: 12 seeds in 3
 		// heats gives 78 / 3 = 26. The division is done on the returned value before rounding.
-		int scoreRef = Mathf.RoundToInt(ISUtils.CalculateSumToNumber(forType.Length) / __item.getNbHeats());
+		int scoreRef = Mathf.RoundToInt(ISUtils.CalculateSumToNumber(layout.Length) / __item.getNbHeats());
 		int nb = __item.getNbParticipantsPerHeat();
 		int count = 0;
 		for(int h = 0; h < __heats.Count; h++)
 		{
 			for(int p = 0; p < nb; p++)
 			{
-				// forType must hold at least heats × participants-per-heat entries or this index
+				// layout must hold at least heats × participants-per-heat entries or this index
 				// fails.
-				int seed = forType[count];
+				int seed = layout[count];
 				// In custom mode only seeds below the heat count, one lead seed per heat, can be
 				// picked.
 				bool isValid = seed < __heats.Count;
@@ -352,7 +348,7 @@ public class BSEventActionEditSeedingController : BSAdminAppScreenPageListCtrl
 		__item.setSeedingSwap(__seedingSwapSeed);
 		// Clears the arrays held from the old settings so the next read uses the new ones.
 		__item.resetSeedingArrays();
-		__item.setCreationStatus(2);
+		__item.setCreationStatus((int)BSEventMgtAction.CreationStatus.Ok);
 	}
 
 	public override void canClose(System.Action<bool> _callback)

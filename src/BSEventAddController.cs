@@ -183,12 +183,12 @@ public class BSEventAddController : BSAdminAppScreenPageFormCtrl
         }
         else
         {
-            int defaultType = 0;
-            // Light organizations get type 1 with no type question; other organizations get type
-            // 0.
+            int defaultType = BSEvent.TYPE_NORMAL;
+            // Light organizations get the single-game type with no type question; other
+            // organizations get the normal type.
             if (getApp().currentOrganizationIsLight())
             {
-                defaultType = 1;
+                defaultType = BSEvent.TYPE_SINGLE_GAME;
                 extraParams.Add("event_dont_ask_type", true);
             }
 
@@ -220,9 +220,9 @@ public class BSEventAddController : BSAdminAppScreenPageFormCtrl
         BSEventDivision divisionToCreate = null;
         if (formValues.ContainsKey("event_type"))
         {
-            // Type 1 builds one division from the form and sends it with the event, so the
+            // A single game builds one division from the form and sends it with the event, so the
             // template list screen is skipped later.
-            if (formValues["event_type"] == 1.ToString())
+            if (formValues["event_type"] == BSEvent.TYPE_SINGLE_GAME.ToString())
             {
                 string idDivision = _values["id"];
 
@@ -238,7 +238,7 @@ public class BSEventAddController : BSAdminAppScreenPageFormCtrl
 
         getApp().admin_addEvent(_values, (_error) =>
         {
-            if (_error == 0)
+            if (_error == BSApp.ERROR_NONE)
             {
                 string eventId = _values["id"];
 
@@ -278,7 +278,7 @@ public class BSEventAddController : BSAdminAppScreenPageFormCtrl
                     }
                 });
             }
-            else if (_error == -2) // Duplicate error
+            else if (_error == BSApp.ERROR_EXISTS) // Duplicate error
             {
                 // Clearing the id lets the user enter a new one after the duplicate error.
                 __item.setId(""); // Reset ID so user can override it
@@ -350,31 +350,31 @@ public class BSEventAddController : BSAdminAppScreenPageFormCtrl
     {
         // Download idOrg banner image
         string idOrganization = getUICtrl().getSelectedOrganization();
-        string urlProfileImage = BSAppConfig.CreateS3ImageURL(idOrganization, BSImg.S3Image.banner, BSImg.S3Entity.organizer, false, -1, true);
-        BSAppUI.GetInstance().downloadSprite(urlProfileImage, (_spriteProfile) =>
+        string urlBannerImage = BSAppConfig.CreateS3ImageURL(idOrganization, BSImg.S3Image.banner, BSImg.S3Entity.organizer, false, -1, true);
+        BSAppUI.GetInstance().downloadSprite(urlBannerImage, (_spriteBanner) =>
         {
-            if (_spriteProfile != null)
+            if (_spriteBanner != null)
             {
                 Texture2D texBanner = null;
                 if (!_isTour)
                 {
                     // Resize image to cover default banner size
-                    texBanner = ISUnityImageProcessor.CreateFromImage(_spriteProfile.texture, 1920, 1132, ISUnityUtils.ColorFromRGB(7, 26, 35));
+                    texBanner = ISUnityImageProcessor.CreateFromImage(_spriteBanner.texture, 1920, 1132, ISUnityUtils.ColorFromRGB(7, 26, 35));
                 }
                 else
                 {
-                    texBanner = _spriteProfile.texture;
+                    texBanner = _spriteBanner.texture;
                 }
 
                 // Upload to event part
                 BSImg.S3Entity entity = ((!_isTour) ? BSImg.S3Entity.events : BSImg.S3Entity.tours);
-                string profileDstPath = "images/" + entity.ToString() + "/" + BSImg.S3Image.banner.ToString() + "_" + _idEvent + ".jpg";
+                string bannerDstPath = "images/" + entity.ToString() + "/" + BSImg.S3Image.banner.ToString() + "_" + _idEvent + ".jpg";
                 string bucketVideoUrl = BSAppConfig.GetAWSS3BucketVideoURL();
-                ISAWS.Instance.s3_uploadObject(bucketVideoUrl, texBanner, profileDstPath, (_errorProfile) =>
+                ISAWS.Instance.s3_uploadObject(bucketVideoUrl, texBanner, bannerDstPath, (_errorBanner) =>
                 {
-                    if (_errorProfile != 0)
+                    if (_errorBanner != 0)
                     {
-                        Debug.LogError("Upload image: error for banner: " + _errorProfile);
+                        Debug.LogError("Upload image: error for banner: " + _errorBanner);
                     }
                     ISEventProcessor.QueueEvent(_callback);
                 }, true);

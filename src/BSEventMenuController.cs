@@ -173,7 +173,7 @@ public class BSEventMenuController : BSAdminAppScreenPageListCtrl {
     }
     protected void removeTeam(BSOrganizationEventParticipant _toRemove, Action _callback) {
         getApp().admin_deleteEventParticipant(_toRemove.getId(), _toRemove.getIdDivision(), (_error) => {
-            if(_error == 0) _callback();
+            if(_error == BSApp.ERROR_NONE) _callback();
             else getUICtrl().popupInformation("participant_edit_popup_error_title", "participant_edit_popup_error_content_delete_team");
         });
     }
@@ -196,10 +196,9 @@ public class BSEventMenuController : BSAdminAppScreenPageListCtrl {
         Dictionary<string, string> data = new BSOrganizationEventParticipant(_user.getId(), __event.getDivisionAt(0).getId(), _user, true, _seed).getValues();
         getApp().admin_addEventParticipant(data, (_error) => {
             // Popup a custom information message if error
-            if (_error != 0) {
+            if (_error != BSApp.ERROR_NONE) {
                 string contentStr = "participant_add_popup_error_content_team";
-                // -2 means the participant already exists.
-                if (_error == -2) { // Participant already exists. We should not be there
+                if (_error == BSApp.ERROR_EXISTS) { // Participant already exists. We should not be there
                     contentStr = "participant_add_form_error_user_exists_team";
                 }
                 getUICtrl().popupInformation("participant_add_popup_error_title", contentStr);
@@ -328,8 +327,8 @@ public class BSEventMenuController : BSAdminAppScreenPageListCtrl {
             team0.setSeed(1);
             BSOrganizationEventParticipant team1 = new BSOrganizationEventParticipant("", divs[0].getId(), null, true, 0);
             team1.setSeed(2);
-            bool useFast = getApp().currentOrganizationIsLight();
-            getView().createTeamParticipants(team0, team1, useFast);
+            bool isLight = getApp().currentOrganizationIsLight();
+            getView().createTeamParticipants(team0, team1, isLight);
         }
 
         if (!isSingleGame && getApp().currentOrganizationUseRegistration() && !__event.getIsTest()) {
@@ -448,7 +447,7 @@ public class BSEventMenuController : BSAdminAppScreenPageListCtrl {
         string status = ISLocalization.LocalizeAndReplace("event_menu_popup_export_loading_status", divisionBuf.getDivisionName(), "%v").Replace("%i", (_index+1).ToString()).Replace("%t", __event.getNbDivisions().ToString());
         getUICtrl().setLoadingStatus(status, () => {
             getApp().events_exportDivisionTo3rdParty(divisionBuf.getId(), (_errorExport) => {
-                if(_errorExport == 0) {
+                if(_errorExport == BSApp.ERROR_NONE) {
                     onMenuExportFFS_divisionAt(_index + 1);
                 } else {
                     Debug.LogError("Error while exporting results for division: "+divisionBuf.getId());
@@ -506,7 +505,7 @@ public class BSEventMenuController : BSAdminAppScreenPageListCtrl {
                             getApp().admin_editEvent(__id, data, (_error) => {
                                 // Success reopens the event admin page with true. Cancelling the
                                 // spot search with no spot reopens it with false.
-                                if (_error == 0) getUICtrl().showPage_event_admin(true);
+                                if (_error == BSApp.ERROR_NONE) getUICtrl().showPage_event_admin(true);
                                 else getUICtrl().popupInformation("event_edit_popup_error_title", "event_edit_popup_error_content");
                             });
                         }
@@ -577,7 +576,7 @@ public class BSEventMenuController : BSAdminAppScreenPageListCtrl {
         getUICtrl().popupQuestion("event_menu_delete_confirm_title", "event_menu_delete_confirm_content", (_ok) => {
             if(_ok) {
                 getApp().admin_deleteEvent(__id, (_error) => {
-                    if(_error == 0) {
+                    if(_error == BSApp.ERROR_NONE) {
                         // The event list screen is popped from history before it is shown again,
                         // so it does not appear twice.
                         getUICtrl().popHistoryIfScreen("page_admin_event_list");

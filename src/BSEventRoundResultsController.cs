@@ -263,8 +263,8 @@ public class BSEventRoundResultsController : BSAdminAppScreenPageListCtrl
     {
         string[] extensions = new string[] { "csv" };
         // The lower-cased round title becomes the suggested file name.
-        string initializePath = ISUtils.MakePathSafe(__shortName.ToLower());
-        BSFileExplorer.SaveFileWindow(getApp().cache_getPathExportResults(), initializePath, (bool _okFile, string _fullPath) =>
+        string defaultFileName = ISUtils.MakePathSafe(__shortName.ToLower());
+        BSFileExplorer.SaveFileWindow(getApp().cache_getPathExportResults(), defaultFileName, (bool _okFile, string _fullPath) =>
         {
             if(_okFile) //save results
             {

@@ -5,7 +5,7 @@ public class BSListItem_tourRanking : BSListItem
 {
 	protected override string buildLabel()
 	{
-		BSTourRankingItem _rank = __item as BSTourRankingItem;
-		return _rank.getRank() + ". " + _rank.getName() + " " + _rank.getPoints();
+		BSTourRankingItem _row = __item as BSTourRankingItem;
+		return _row.getRank() + ". " + _row.getName() + " " + _row.getPoints();
 	}
 }

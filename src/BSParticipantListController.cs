@@ -418,23 +418,23 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
         __selectedParticipant.setSeed(newSeed);
 
         int seedDelta = _delta > 0 ? -1 : 1;
-        int seedingIndexMax = newSeed - 1;
-        int seedingIndexMin = currentSeed - 1;
+        int shiftIndex = newSeed - 1;
+        int oldIndex = currentSeed - 1;
         if (__selectedParticipant.isWaitingList())
         {
             // Waiting-list seeds start at capacity + 1 rather than at their list index, so this
             // offset turns seeds into list indexes. Example: first waiting entrant at index 5 with
             // seed 9 gives offset 3.
-            seedingIndexMax -= __seedFirstWaitingList - (__indexFirstWaitingList + 1);
-            seedingIndexMin -= __seedFirstWaitingList - (__indexFirstWaitingList + 1);
+            shiftIndex -= __seedFirstWaitingList - (__indexFirstWaitingList + 1);
+            oldIndex -= __seedFirstWaitingList - (__indexFirstWaitingList + 1);
         }
-        int seedCommonMax = newSeed;
+        int shiftSeed = newSeed;
 
-        while (seedingIndexMax != seedingIndexMin)
+        while (shiftIndex != oldIndex)
         {
-            __participants[seedingIndexMax].setSeed(seedCommonMax + seedDelta);
-            seedingIndexMax += seedDelta;
-            seedCommonMax += seedDelta;
+            __participants[shiftIndex].setSeed(shiftSeed + seedDelta);
+            shiftIndex += seedDelta;
+            shiftSeed += seedDelta;
         }
 
         refreshList();
@@ -493,7 +493,7 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
         }
 
         // A swap is offered only inside the same group, so main and waiting-list seeds never mix.
-        Dictionary<string, string> arePersons = new Dictionary<string, string>();
+        Dictionary<string, string> swapOptions = new Dictionary<string, string>();
         for(int i = 0; i < __participants.Count; i++)
         {
             bool mayBeOfferedInTheList = true;
@@ -515,11 +515,11 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
             {
                 string id = __participants[i].getId();
                 string name = __participants[i].getSeed().ToString() + " - " + __participants[i].getName();
-                arePersons.Add(id, name);
+                swapOptions.Add(id, name);
             }
         }
 
-        getUICtrl().popupInputDropDown("participant_list_seed_swap_popup_title", "participant_list_seed_swap_popup_field", arePersons, "", delegate (bool _ok, string _id)
+        getUICtrl().popupInputDropDown("participant_list_seed_swap_popup_title", "participant_list_seed_swap_popup_field", swapOptions, "", delegate (bool _ok, string _id)
         {
             if (_ok)
             {
@@ -571,7 +571,7 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
         // snapshot to the saved seeds.
         saveSeedingRaw(delegate (int _error)
         {
-            if (_error != 0)
+            if (_error != BSApp.ERROR_NONE)
             {
                 getUICtrl().popupInformation("participant_edit_popup_error_title", "participant_edit_popup_error_content");
                 return;
@@ -751,7 +751,7 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
             {
                 getApp().admin_confirmEventParticipant(__selectedParticipant.getId(), __selectedParticipant.getIdDivision(), delegate (int _error)
                 {
-                    if (_error == 0)
+                    if (_error == BSApp.ERROR_NONE)
                     {
                         __selectedParticipant.setRegistrationStatus(BSOrganizationEventParticipant.Registration.confirmed);
                         refreshList();
@@ -813,7 +813,7 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
             {
                 getApp().admin_deleteEventParticipant(__selectedParticipant.getId(), __selectedParticipant.getIdDivision(), delegate (int _error)
                 {
-                    if (_error == 0)
+                    if (_error == BSApp.ERROR_NONE)
                     {
                         // Removed from the snapshot too, so undo and save never touch the deleted
                         // entrant.
@@ -849,9 +849,9 @@ public class BSParticipantListController : BSAdminAppScreenEventPageController
                     saveSeedingRaw(delegate (int _error)
                     {
                         setSelectedParticipant(null);
-                        if (_error != 0) getUICtrl().popupInformation("participant_edit_popup_error_title", "participant_edit_popup_error_content");
+                        if (_error != BSApp.ERROR_NONE) getUICtrl().popupInformation("participant_edit_popup_error_title", "participant_edit_popup_error_content");
                         // The callback is queued rather than called directly.
-                        ISEventProcessor.QueueEvent(_callback, _error == 0);
+                        ISEventProcessor.QueueEvent(_callback, _error == BSApp.ERROR_NONE);
                     });
                 }
                 else

@@ -387,7 +387,7 @@ public class BSPlayConfigurationMgr
     /// <summary>
     /// Returns the court location for the play and the index (1,2,3)
     /// </summary>
-    public static BSSports.CourtLocation GetCourtLocationForPlay(string _playId, int _location)
+    public static BSSports.CourtLocation GetCourtLocationForPlay(string _playId, int _step)
     {
         // CourtLocation.empty is returned when the id has no location at this step, or when the
         // step is not 1 or 2.
@@ -395,7 +395,7 @@ public class BSPlayConfigurationMgr
 
         // Step 1 is the spot the play happened from. Penalty plays use a goal view directly at
         // step 1, because they have no second step below.
-        if (_location == 1)
+        if (_step == 1)
         {
             switch (_playId)
             {
@@ -437,7 +437,7 @@ public class BSPlayConfigurationMgr
                 case "rugby_penalty_kick_missed": courtLocation = BSSports.CourtLocation.rugby_full; break;
             }
         }
-        else if (_location == 2)
+        else if (_step == 2)
         { // shot goal direction
             // Only plays listed here get a second location. Each one also has a step 1 entry
             // above, so a step 2 location is never asked without a step 1 location.
@@ -579,38 +579,37 @@ public class BSPlayConfigurationMgr
         else if (_index == 2)
         {
             // Index 2 lists plays whose second role is from the other team, for example the
-            // goalkeeper facing a soccer shot or the blocker of a basketball shot. Despite the
-            // variable name, it is not limited to goalkeepers.
-            var oppositeGk = new List<string>();
-            oppositeGk.Add("soccer_shot_scored");
-            oppositeGk.Add("soccer_shot_missed_ongoal");
-            oppositeGk.Add("soccer_shot_penalty_scored");
-            oppositeGk.Add("soccer_shot_penalty_saved");
-            oppositeGk.Add("soccer_foul");
+            // goalkeeper facing a soccer shot or the blocker of a basketball shot.
+            var oppositeSecondRole = new List<string>();
+            oppositeSecondRole.Add("soccer_shot_scored");
+            oppositeSecondRole.Add("soccer_shot_missed_ongoal");
+            oppositeSecondRole.Add("soccer_shot_penalty_scored");
+            oppositeSecondRole.Add("soccer_shot_penalty_saved");
+            oppositeSecondRole.Add("soccer_foul");
 
-            oppositeGk.Add("basketball_2pt_blocked");
-            oppositeGk.Add("basketball_3pt_blocked");
-            oppositeGk.Add("basketball_steal");
-            oppositeGk.Add("basketball_foul");
-            oppositeGk.Add("basketball_2pt_missed_blocked");
-            oppositeGk.Add("basketball_3pt_missed_blocked");
+            oppositeSecondRole.Add("basketball_2pt_blocked");
+            oppositeSecondRole.Add("basketball_3pt_blocked");
+            oppositeSecondRole.Add("basketball_steal");
+            oppositeSecondRole.Add("basketball_foul");
+            oppositeSecondRole.Add("basketball_2pt_missed_blocked");
+            oppositeSecondRole.Add("basketball_3pt_missed_blocked");
 
-            oppositeGk.Add("handball_shot_scored");
-            oppositeGk.Add("handball_penalty_scored");
-            oppositeGk.Add("handball_shot_saved");
-            oppositeGk.Add("handball_penalty_saved");
-            oppositeGk.Add("handball_steal");
+            oppositeSecondRole.Add("handball_shot_scored");
+            oppositeSecondRole.Add("handball_penalty_scored");
+            oppositeSecondRole.Add("handball_shot_saved");
+            oppositeSecondRole.Add("handball_penalty_saved");
+            oppositeSecondRole.Add("handball_steal");
 
             // football_xp_block is the only football id at index 2, because its opponent is the
             // second role rather than the first.
-            oppositeGk.Add("football_xp_block");
+            oppositeSecondRole.Add("football_xp_block");
 
             // The rugby tackle plays are listed even though GetPlaysForSport only builds them as
             // standalone configurations.
-            oppositeGk.Add("rugby_tackle_made");
-            oppositeGk.Add("rugby_tackle_missed");
+            oppositeSecondRole.Add("rugby_tackle_made");
+            oppositeSecondRole.Add("rugby_tackle_missed");
 
-            values = oppositeGk;
+            values = oppositeSecondRole;
         }
         else if (_index == 3)
         {

@@ -100,7 +100,7 @@ public class BSPopupEditTeamLineUp : ISPopupModule
         string msgStatus = "";
         // Fewer players than the sport has on court are shown in error style; for example, four
         // players for a five-player sport shows red.
-        string msgStatusSylte = (lineup.Count < BSSports.GetNbPlayersOnCourtForSport(__sport)) ? "txt_error" : "txt_info";
+        string msgStatusStyle = (lineup.Count < BSSports.GetNbPlayersOnCourtForSport(__sport)) ? "txt_error" : "txt_info";
 
         if (lineup.Count == 0)
         {
@@ -116,7 +116,7 @@ public class BSPopupEditTeamLineUp : ISPopupModule
         }
 
         m_lblLineup.setText(msgStatus, false);
-        m_lblLineup.setStyle(msgStatusSylte);
+        m_lblLineup.setStyle(msgStatusStyle);
     }
     
     protected void addRosterToList(BSUserRoster _item, ISUIVerticalLayout _list, bool _isRoster)
@@ -341,8 +341,8 @@ public class BSPopupEditTeamLineUp : ISPopupModule
         {
             // set default game status : starter unless starters are full
             int nbStartersMax = BSSports.GetNbPlayersOnCourtForSport(__sport);
-            int defaultStarterStatus = (getNbStarters() < nbStartersMax) ? (int)BSUserRoster.GameStatus.Starter : (int)BSUserRoster.GameStatus.Substitute;
-            _user.setGameStatus(defaultStarterStatus);
+            int defaultGameStatus = (getNbStarters() < nbStartersMax) ? (int)BSUserRoster.GameStatus.Starter : (int)BSUserRoster.GameStatus.Substitute;
+            _user.setGameStatus(defaultGameStatus);
 
             // add to line up
             __lineup.Add(_user.getIdUser(), _user.exportOverrideData());
@@ -395,9 +395,9 @@ public class BSPopupEditTeamLineUp : ISPopupModule
     /// </summary>
     public void onBtnAddPlaceholders()
     {
-        int nbPlaceholsers = 25;
+        int nbPlaceholders = 25;
 
-        for (int i = 1; i <= nbPlaceholsers; i++)
+        for (int i = 1; i <= nbPlaceholders; i++)
         {
             string placeholderId = BSUser.CreatePlaceholderId(i, __isTest);
             BSUserRoster placeholderRoster = findUserRoster(placeholderId);
@@ -443,7 +443,7 @@ public class BSPopupEditTeamLineUp : ISPopupModule
             BSUserRoster item = findUserRoster(kvp.Key);
             if(item != null)
             {
-                if(item.getGameStatus() == 0)
+                if(item.getGameStatus() == (int)BSUserRoster.GameStatus.Starter)
                 {
                     count++;
                 }

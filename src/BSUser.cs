@@ -224,10 +224,10 @@ public class BSUser: BSEntity
 
     __teamRoster.Clear();
     if (_json.HasField("roster")) {
-      List<JSONObject> srarr = _json.GetField("roster").list;
-      if (srarr != null) {
-        for (int i = 0; i < srarr.Count; ++i) {
-          var player = new BSUserRoster(srarr[i]);
+      List<JSONObject> rarr = _json.GetField("roster").list;
+      if (rarr != null) {
+        for (int i = 0; i < rarr.Count; ++i) {
+          var player = new BSUserRoster(rarr[i]);
           __teamRoster.Add(player);
         }
       }
@@ -487,12 +487,12 @@ public class BSUser: BSEntity
       // A missing or unparsable maximum defaults to 99. Out-of-range bounds are reset so that the
       // minimum stays in 0..98 and the maximum in 1..99. The minimum is not checked against the
       // maximum.
-      int ageMax = ISString.ParseInt(_values["team_ageclass_age_max"], 99);
+      int ageMax = ISString.ParseInt(_values["team_ageclass_age_max"], BSAgeClass.AGE_NO_MAX);
       if ((ageMin < 0) || (ageMin > 98)) {
-        ageMin = 0;
+        ageMin = BSAgeClass.AGE_NO_MIN;
       }
       if ((ageMax < 1) || (ageMax > 99)) {
-        ageMax = 99;
+        ageMax = BSAgeClass.AGE_NO_MAX;
       }
       string ageClassCode = BSAgeClass.CreateCode(BSAgeClass.StringToGender(_values["team_ageclass_gender"]), ageMin, ageMax);
       setTeamAgeClass(ageClassCode);
@@ -675,7 +675,7 @@ public class BSUser: BSEntity
     if (__registrationStatus.ContainsKey(_divisionId)) {
       return __registrationStatus[_divisionId];
     }
-    return 0;
+    return (int)BSEventEntry.RegistrationStatus.NONE;
   }
 
   public bool getMembershipsOk()
@@ -867,7 +867,7 @@ public class BSUser: BSEntity
 
   public int CompareToSearch(BSUser _bItem, string _nameToSearch)
   {
-    // A null item sorts after any real user.
+    // A null item sorts before any real user.
     if (_bItem == null) {
       return 1;
     }
@@ -875,10 +875,10 @@ public class BSUser: BSEntity
     // Ranking uses the edit distance between each lowercased name and the lowercased search text,
     // so the smaller distance sorts first. Example: searching "jon" puts "John" (distance 1) ahead
     // of "Jonas" (distance 2).
-    int aiCount = ISString.LevenshteinDistance(getName().ToLower(), _nameToSearch.ToLower());
-    int biCount = ISString.LevenshteinDistance(_bItem.getName().ToLower(), _nameToSearch.ToLower());
+    int myDistance = ISString.LevenshteinDistance(getName().ToLower(), _nameToSearch.ToLower());
+    int otherDistance = ISString.LevenshteinDistance(_bItem.getName().ToLower(), _nameToSearch.ToLower());
 
-    return aiCount.CompareTo(biCount);
+    return myDistance.CompareTo(otherDistance);
 }
 
   public int CompareTeams(BSUser _bItem)
@@ -894,21 +894,21 @@ public class BSUser: BSEntity
     bool otherIsTeam = _bItem.isTeam();
 
     if (iAmTeam && otherIsTeam) {
-      string aiSport = getSport().ToString();
-      string bSport = _bItem.getSport().ToString();
-      if (aiSport == bSport) {
-        BSAgeClass aiClass = getTeamAgeClassObj();
-        BSAgeClass ogClass = _bItem.getTeamAgeClassObj();
+      string mySport = getSport().ToString();
+      string otherSport = _bItem.getSport().ToString();
+      if (mySport == otherSport) {
+        BSAgeClass myClass = getTeamAgeClassObj();
+        BSAgeClass otherClass = _bItem.getTeamAgeClassObj();
         // Both teams are assumed to carry an age class object here; the codes are compared first
         // so that teams in the same class fall back to ordering by name.
-        if (aiClass.getCode() == ogClass.getCode()) {
-          string aiName = getName();
-          string ogName = _bItem.getName();
-          return aiName.CompareTo(ogName);
+        if (myClass.getCode() == otherClass.getCode()) {
+          string myName = getName();
+          string otherName = _bItem.getName();
+          return myName.CompareTo(otherName);
         }
-        return aiClass.CompareTo(ogClass);
+        return myClass.CompareTo(otherClass);
       }
-      return aiSport.CompareTo(bSport);
+      return mySport.CompareTo(otherSport);
     } else if (iAmTeam) {
       return -1;
     } else {
@@ -1013,20 +1013,20 @@ public class BSUserFindResult: BSUser
     __pastEvents.Clear();
 
     if (_json.HasField("events")) {
-      List<JSONObject> srarr = _json.GetField("events").list;
-      if (srarr != null) {
-        for (int i = 0; i < srarr.Count; ++i) {
-          var event_name = ISAWS.GetValueFromJSON(srarr[i], "event_name");
-          var org_name = ISAWS.GetValueFromJSON(srarr[i], "org_name");
-          var event_year = ISAWS.GetValueFromJSONToInt(srarr[i], "event_year");
+      List<JSONObject> earr = _json.GetField("events").list;
+      if (earr != null) {
+        for (int i = 0; i < earr.Count; ++i) {
+          var event_name = ISAWS.GetValueFromJSON(earr[i], "event_name");
+          var org_name = ISAWS.GetValueFromJSON(earr[i], "org_name");
+          var event_year = ISAWS.GetValueFromJSONToInt(earr[i], "event_year");
           // A past event is prefixed with the organization name in upper case only when the event
           // name does not already contain it, ignoring case. Example: event "Summer Cup", org
           // "Ridge", year 2019 gives "RIDGE Summer Cup (2019)"; event "Ridge Summer Cup" gives
           // "Ridge Summer Cup (2019)".
-          bool is_org_in_event = !event_name.ToLower().Contains(org_name.ToLower());
+          bool org_not_in_event = !event_name.ToLower().Contains(org_name.ToLower());
 
           string ppEvent = event_name + " (" + event_year.ToString() + ")";
-          if (is_org_in_event == true) {
+          if (org_not_in_event == true) {
             ppEvent = org_name.ToUpper() + " " + ppEvent;
           }
 

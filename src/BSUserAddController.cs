@@ -212,7 +212,7 @@ public class BSUserAddController : BSAdminAppScreenPageFormCtrl {
         if( !__editMode ) {
 			// Add user
             getApp().admin_addUser(_values, (_error, _user) => {
-                if(_error == 0) {
+                if(_error == BSApp.ERROR_NONE) {
                     // A team created for an organiser gets the organiser's pictures copied before
                     // leaving; the screen is left whether or not the copy succeeds.
                     if( !ISString.IsEmpty( __teamIdOrg )) {
@@ -223,7 +223,7 @@ public class BSUserAddController : BSAdminAppScreenPageFormCtrl {
                     } else {
                         exitAfterAdd(_user);
                     }
-                } else if( _error == -2) {
+                } else if( _error == BSApp.ERROR_EXISTS) {
                     __item.setId(""); // Clear generated id for when the user edits the values manually
                     getView().setFieldError("id", "user_add_form_error_id_exists");
                 } else {
@@ -233,7 +233,7 @@ public class BSUserAddController : BSAdminAppScreenPageFormCtrl {
         } else {
             // Edit user
             getApp().user_edit(__item.getId(), _values, (_error) => {
-                if(_error == 0) {
+                if(_error == BSApp.ERROR_NONE) {
                     // Come back to where we were + reload
                     gotoPreviousScreen();
                 } else {
@@ -301,15 +301,15 @@ public class BSUserAddController : BSAdminAppScreenPageFormCtrl {
     /// Same as the profile copy, but for the banner picture and key.
     /// </summary>
     protected void copyImagesFromOrg_banner(string _idOrg, string _idUser, System.Action _callback) {
-        string profileURL = BSAppConfig.CreateS3ImageURL( _idOrg, BSImg.S3Image.banner, BSImg.S3Entity.organizer, false);
-        BSAppUI.GetInstance().downloadSprite(profileURL, (_spriteProfile) => {
-            if( _spriteProfile != null ) {
+        string bannerURL = BSAppConfig.CreateS3ImageURL( _idOrg, BSImg.S3Image.banner, BSImg.S3Entity.organizer, false);
+        BSAppUI.GetInstance().downloadSprite(bannerURL, (_spriteBanner) => {
+            if( _spriteBanner != null ) {
                 // Copy image to new user
                 string pathS3 = "images/" + BSImg.S3Entity.user.ToString() + "/" + BSImg.S3Image.banner.ToString() + "_" + _idUser + ".jpg";
                 string bucketURL = BSAppConfig.GetAWSS3BucketVideoURL();
-                ISAWS.Instance.s3_uploadObject(bucketURL, _spriteProfile.texture, pathS3, (_errorProfile) => {                            
-                    if(_errorProfile != 0) {
-                        Debug.LogError("Upload image: error for banner: " + _errorProfile);
+                ISAWS.Instance.s3_uploadObject(bucketURL, _spriteBanner.texture, pathS3, (_errorBanner) => {                            
+                    if(_errorBanner != 0) {
+                        Debug.LogError("Upload image: error for banner: " + _errorBanner);
                     }
                     ISEventProcessor.QueueEvent(_callback);
                 }, true);

@@ -16,14 +16,14 @@ public class ISUIProgressBar : MonoBehaviour
 	/// </summary>
 	protected void Awake()
 	{
-		Rect transform = GetComponent<RectTransform>().rect;
+		Rect rect = GetComponent<RectTransform>().rect;
 		if (m_lineBarHorizontal) {
-			__posMax.x = transform.width / 2;
-			__posMin.x = -transform.width / 2;
+			__posMax.x = rect.width / 2;
+			__posMin.x = -rect.width / 2;
 		}
 		else {
-			__posMax.y = transform.height / 2;
-			__posMin.y = -transform.height / 2;
+			__posMax.y = rect.height / 2;
+			__posMin.y = -rect.height / 2;
 		}
 	}
 
