@@ -353,7 +353,7 @@ public class BSAppScreenPageListView : BSAppScreenPageContentView
 		BSAppScreenPageListCtrl ctrl = __ctrl as BSAppScreenPageListCtrl;
 		if (ctrl != null)
 		{
-			ctrl.onItemClicked(((object)_obj) as BSObject);
+			ctrl.onItemClicked(_obj as BSObject);
 		}
 	}
 }

@@ -837,10 +837,10 @@ public abstract class BSAppUI : ISUIController
     //////////////////////////////////////
     // Show an input int popup
     //////////////////////////////////////
-    public void popupInputInt(string _title, string _fieldTitle, string _fieldTodo, int _default, bool _autoValidation, System.Action<bool, int> _callback)
+    public void popupInputInt(string _title, string _fieldTitle, string _fieldPlaceholder, int _default, bool _autoValidation, System.Action<bool, int> _callback)
     {
         // The next field is a number field that is not enternable (disabled!)
-        BSDataFieldDescriptor _field = BSDataFieldDescriptor.CreateText("value", _fieldTitle, _fieldTodo, BSFormField.Type.Int, InputField.ContentType.IntegerNumber, false, _default.ToString(), true);
+        BSDataFieldDescriptor _field = BSDataFieldDescriptor.CreateText("value", _fieldTitle, _fieldPlaceholder, BSFormField.Type.Int, InputField.ContentType.IntegerNumber, false, _default.ToString(), true);
         this.popupInputText(_title, _field, _autoValidation, 
             delegate(bool _ok, string _value)
             {
@@ -858,10 +858,10 @@ public abstract class BSAppUI : ISUIController
     //////////////////////////////////////
     // Show an input float popup
     //////////////////////////////////////
-    public void popupInputFloat(string _title, string _fieldTitle, string _fieldTodo, float _default, bool _autoValidation, System.Action<bool, float> _callback)
+    public void popupInputFloat(string _title, string _fieldTitle, string _fieldPlaceholder, float _default, bool _autoValidation, System.Action<bool, float> _callback)
     {
         // The next field is a number field that is not enternable (disabled!)
-        BSDataFieldDescriptor _field = BSDataFieldDescriptor.CreateText("value", _fieldTitle, _fieldTodo, BSFormField.Type.Int, InputField.ContentType.DecimalNumber, false, _default.ToString("0.00"), true);
+        BSDataFieldDescriptor _field = BSDataFieldDescriptor.CreateText("value", _fieldTitle, _fieldPlaceholder, BSFormField.Type.Int, InputField.ContentType.DecimalNumber, false, _default.ToString("0.00"), true);
         this.popupInputText(_title, _field, _autoValidation, 
                     delegate(bool _ok, string _value)
                     {
@@ -1693,8 +1693,7 @@ public abstract class BSAppUI : ISUIController
         // makes Substring throw, and any digit past the sixth is ignored.
         string _version = _strNumber.Substring(0,1) + "."+_strNumber.Substring(1,2)+"."+_strNumber.Substring(3,2);
         string _build = _strNumber.Substring(5,1);
-        string _txt = ISLocalization.LocalizeAndReplace("judge_client_bottom_area_info", _version, "%v").Replace("%b", _build);
-        return _txt;		
+        return ISLocalization.LocalizeAndReplace("judge_client_bottom_area_info", _version, "%v").Replace("%b", _build);
     }
     
     //////////////////////////////////////
@@ -1749,9 +1748,9 @@ public abstract class BSAppUI : ISUIController
     {
         WWW _www = new WWW(_url);
         yield return _www;
-        // This flag is inverted compared with checkRemoteFileExists. It ends up false when the
-        // texture is anything other than the 8x8 placeholder, and only then is a sprite built.
-        bool _exists = true;
+        // The image counts as missing until a texture other than the 8x8 placeholder arrives; only
+        // then is a sprite built.
+        bool _missing = true;
         Sprite _spr = null;
         if (string.IsNullOrEmpty(_www.error))
         {
@@ -1759,12 +1758,12 @@ public abstract class BSAppUI : ISUIController
             // will return a default 8x8 image.
             if (_www.texture.width != 8 || _www.texture.height != 8)
             {
-                _exists = false;
+                _missing = false;
             }
         }
-        // On a request error the flag stays true, so no sprite is made and the callback receives
-        // null.
-        if (!_exists)
+        // On a request error the image stays missing, so no sprite is made and the callback
+        // receives null.
+        if (!_missing)
         {
             _spr = Sprite.Create (_www.texture, new Rect (0.0f, 0.0f, _www.texture.width, _www.texture.height), new Vector2 (0.5f, 0.5f)
                           );
@@ -1842,8 +1841,7 @@ public abstract class BSAppUI : ISUIController
         // The key is built from the description style, the gender and the age kind. Example: a
         // young female under-12 class becomes "common_ageclass_girls_under", with %v set to 12.
         // The second age fills %m only for ranges, and is 0 otherwise.
-        string _txt = ISLocalization.LocalizeAndReplace((_fullDescription ? "common_ageclass_full_" : "common_ageclass_") + _gender + _suffix, _ageFirst, "%v").Replace("%m", _ageSecond.ToString());
-        return _txt;
+        return ISLocalization.LocalizeAndReplace((_fullDescription ? "common_ageclass_full_" : "common_ageclass_") + _gender + _suffix, _ageFirst, "%v").Replace("%m", _ageSecond.ToString());
     }
 
     public static string Format_TeamName(BSUser _team, bool _addSport = true, bool _addAge = true)

@@ -75,8 +75,7 @@ public class BSDivisionObjectStatus : BSEntity
 	override public JSONObject exportToJSON()
 	{
 		JSONObject json = base.exportToJSON();
-		Dictionary<string, string> values = getDivisionValues();
-		foreach (KeyValuePair<string, string> pair in values) {
+		foreach (KeyValuePair<string, string> pair in getDivisionValues()) {
 			json.AddField(pair.Key, pair.Value);
 		}
 		return json;
@@ -85,8 +84,7 @@ public class BSDivisionObjectStatus : BSEntity
 	override public Dictionary<string, string> getValues()
 	{
 		Dictionary<string, string> _values = base.getValues();
-		Dictionary<string, string> values = getDivisionValues();
-		foreach (KeyValuePair<string, string> pair in values) {
+		foreach (KeyValuePair<string, string> pair in getDivisionValues()) {
 			_values.Add(pair.Key, pair.Value);
 		}
 		return _values;

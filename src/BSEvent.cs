@@ -94,8 +94,7 @@ public class BSEvent : BSOrganizationEvent
 	override public JSONObject exportToJSON()
 	{
 		JSONObject json = base.exportToJSON();
-		Dictionary<string, string> values = getHeaderValues();
-		foreach (KeyValuePair<string, string> pair in values) {
+		foreach (KeyValuePair<string, string> pair in getHeaderValues()) {
 			json.AddField(pair.Key, pair.Value);
 		}
 		JSONObject rankings = new JSONObject(JSONObject.Type.ARRAY);
@@ -109,8 +108,7 @@ public class BSEvent : BSOrganizationEvent
 	override public Dictionary<string, string> getValues()
 	{
 		Dictionary<string, string> _values = base.getValues();
-		Dictionary<string, string> values = getHeaderValues();
-		foreach (KeyValuePair<string, string> pair in values) {
+		foreach (KeyValuePair<string, string> pair in getHeaderValues()) {
 			_values.Add(pair.Key, pair.Value);
 		}
 		return _values;

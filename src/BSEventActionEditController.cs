@@ -85,8 +85,8 @@ public class BSEventActionEditController : BSAdminAppScreenPageFormCtrl
 	{
 		__item.setValues(_values);
 		BSEventMgtAction action = __item as BSEventMgtAction;
-		// Marks the action as edited (status 1); the seeding screen sets 2.
-		action.setCreationStatus(1);
+		// Marks the action as edited; the seeding screen sets Ok.
+		action.setCreationStatus((int)BSEventMgtAction.CreationStatus.Edited);
 		
 		if(action.isRound())
 		{
@@ -117,7 +117,7 @@ public class BSEventActionEditController : BSAdminAppScreenPageFormCtrl
 		{
 			// Moves on to the next action in creation order; when none is left, the screen closes
 			// as usual.
-			BSEventMgtAction nextAction = getApp().heatMgr_getActionAfterOrder(eventId, (__item as BSEventMgtAction).getCreationOrder(), false, true, false);
+			BSEventMgtAction nextAction = getApp().heatMgr_getActionAfterOrder(eventId, action.getCreationOrder(), false, true, false);
 			if(nextAction != null)
 			{
 				updateParams(nextAction, true, __page);

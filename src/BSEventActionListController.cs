@@ -48,7 +48,7 @@ public class BSEventActionListController : BSAdminAppScreenEventPageController {
 	protected void initFromParams( Dictionary<string, object> _params ) {
 		string id										= _params.ContainsKey( PARAM_ID ) ? _params[PARAM_ID] as string : "";
 		// Missing params fall back to GreedyTime, -1 judges and non-template.
-		BSEventMgtScoringRules.ScoringType scoringType	= (BSEventMgtScoringRules.ScoringType)( _params.ContainsKey( PARAM_SCORING_TYPE ) ? (BSEventMgtScoringRules.ScoringType)_params[PARAM_SCORING_TYPE] : BSEventMgtScoringRules.ScoringType.GreedyTime );
+		BSEventMgtScoringRules.ScoringType scoringType	= _params.ContainsKey( PARAM_SCORING_TYPE ) ? (BSEventMgtScoringRules.ScoringType)_params[PARAM_SCORING_TYPE] : BSEventMgtScoringRules.ScoringType.GreedyTime;
 		int nbJudges									= _params.ContainsKey( PARAM_DEFAULT_NB_JUDGES ) ? (int)_params[PARAM_DEFAULT_NB_JUDGES] : -1;
 		bool isTemplate									= _params.ContainsKey( PARAM_IS_TEMPLATE ) ? (bool)_params[PARAM_IS_TEMPLATE] : false;
 		updateParams( id, scoringType, nbJudges, isTemplate );
@@ -225,11 +225,11 @@ public class BSEventActionListController : BSAdminAppScreenEventPageController {
 	protected void copyFromId( string _id, bool _isTemplate = false ) {
 		// Template ids are fetched under a "template_" prefix; division ids are used as they are.
 		string		eventId						= _isTemplate ? "template_" + _id : _id;
-		getApp().heatMgr_getDataForEvent( eventId, new Action<BSHeatDrawData>(( BSHeatDrawData _heatDrawData ) => {
-			getApp().heatMgr_copyFrom( __id, _heatDrawData, new Action<int>(( int _error ) => {
+		getApp().heatMgr_getDataForEvent( eventId, ( BSHeatDrawData _heatDrawData ) => {
+			getApp().heatMgr_copyFrom( __id, _heatDrawData, ( int _error ) => {
 				// The participant count is copied to the division only on success, but the list
 				// reloads either way.
-				if ( _error == 0 ) {
+				if ( _error == BSApp.ERROR_NONE ) {
 					BSEventDivision		division		= getApp().getDivision( __id );
 					if ( division != null ) {
 						division.setNbParticipantsHeatDraw( _heatDrawData.getNbRiders() );
@@ -237,8 +237,8 @@ public class BSEventActionListController : BSAdminAppScreenEventPageController {
 				}
 
 				reloadContent();
-			}));
-		}));
+			});
+		});
 	}
 
 	protected void createRoundsFromMethod_singleRound() {

@@ -682,7 +682,6 @@ public class BSEventMgtAction_round : BSEventMgtAction
 			return buildResultsFromSessions();
 		}
 		List<BSEventMgtSessionParticipantResult> results = new List<BSEventMgtSessionParticipantResult>();
-		List<int> heatIndexes = new List<int>();
 		int nbRuns = __rules.getNbRunsCounted();
 		bool advancing = (__destinations.Count > 0) && (__nbAdvancing > 0);
 		for (int h = 0; h < __roundHeats.Count; ++h) {

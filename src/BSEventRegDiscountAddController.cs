@@ -122,14 +122,14 @@ public class BSEventRegDiscountAddController : BSAdminAppScreenPageFormCtrl
 			getApp().eventReg_addDiscount(_values, manageApplyReturn);
 		} else {
 			// Edit
-			getApp().eventReg_editDiscount((__item as BSEventRegDiscount).getId(), _values, manageApplyReturn);
+			getApp().eventReg_editDiscount(__item.getId(), _values, manageApplyReturn);
 		}
 	}
 
 	protected void manageApplyReturn(int _error) {
 		// Any nonzero code keeps the user on the form and shows an error popup; only zero
 		// navigates back.
-		if(_error != 0) { 
+		if(_error != BSApp.ERROR_NONE) { 
 			getUICtrl().popupInformation("event_reg_discount_add_popup_error_title", "event_reg_discount_add_popup_error_content", null, "", true); 
 			return;
 		}

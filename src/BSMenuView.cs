@@ -53,7 +53,7 @@ public class BSMenuView : ISUIScreenView
 			CanvasScaler scaler = this.GetComponentInParent<CanvasScaler>();
 			if(scaler != null)
 			{
-				float ratio = (float)(Screen.height) / (float)scaler.referenceResolution.y;
+				float ratio = (float)(Screen.height) / scaler.referenceResolution.y;
 				height *= ratio;
 			}
 		}
@@ -169,8 +169,6 @@ public class BSMenuView : ISUIScreenView
 	protected float getBannerHeight()
 	{
 		float yRatio = ISUnityUtils.GetDeviceYRatio();
-		Rect screen = ISUnityUtils.GetDeviceSafeArea();
-		Vector2 safeAreaSize = screen.size;
 		float heightDP = 50;
 		float heightPix = heightDP / yRatio;
 		Debug.Log("Ad height: " + heightDP + "DP, yRatio=" + yRatio + " => " + heightPix + "px");
@@ -178,7 +176,7 @@ public class BSMenuView : ISUIScreenView
 		CanvasScaler scaler = this.GetComponentInParent<CanvasScaler>();
 		if(scaler != null)
 		{
-			float ratio = (float)(Screen.height) / (float)scaler.referenceResolution.y;
+			float ratio = (float)(Screen.height) / scaler.referenceResolution.y;
 			// Skips the division when ratio is 0 instead of dividing by zero.
 			if (ratio > 0)
 				heightPix = heightPix / ratio;

@@ -59,7 +59,7 @@ public class BSOrgAgeClassAddController : BSAdminAppScreenPageFormCtrl {
 		// New item, edit form
 		__item = new BSOrganizationDivision(__idOrg);
 		// Always a fresh object in create mode, with no page and no extra data.
-		getView().initForObject(__item, true, "", false, "", (Dictionary<string, object>)null);
+		getView().initForObject(__item, true, "", false, "", null);
         __app.onScreenOpened(getScreenCode(), "");
 	}
 
@@ -76,7 +76,7 @@ public class BSOrgAgeClassAddController : BSAdminAppScreenPageFormCtrl {
 			_division.getName(),
 			delegate(int _error) {
 				// All good? If so, close
-				if(_error == 0) {
+				if(_error == BSApp.ERROR_NONE) {
 					gotoPreviousScreen();
 				} else {
 					getUICtrl().popupInformation("org_ageclass_add_popup_error_title", "org_ageclass_add_popup_error_content");

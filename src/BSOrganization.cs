@@ -59,8 +59,7 @@ public class BSOrganization : BSEntity
 	override public JSONObject exportToJSON()
 	{
 		JSONObject json = base.exportToJSON();
-		Dictionary<string, string> values = getOrganizationValues();
-		foreach (KeyValuePair<string, string> pair in values) {
+		foreach (KeyValuePair<string, string> pair in getOrganizationValues()) {
 			json.AddField(pair.Key, pair.Value);
 		}
 		json.AddField("admins", ExportStringList(__admins));
@@ -73,8 +72,7 @@ public class BSOrganization : BSEntity
 	override public Dictionary<string, string> getValues()
 	{
 		Dictionary<string, string> _values = base.getValues();
-		Dictionary<string, string> values = getOrganizationValues();
-		foreach (KeyValuePair<string, string> pair in values) {
+		foreach (KeyValuePair<string, string> pair in getOrganizationValues()) {
 			_values.Add(pair.Key, pair.Value);
 		}
 		_values.Add("admins", ISString.Serialize(__admins));

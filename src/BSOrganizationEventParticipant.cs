@@ -102,8 +102,7 @@ public class BSOrganizationEventParticipant : BSEntity
 	override public JSONObject exportToJSON()
 	{
 		JSONObject json = base.exportToJSON();
-		Dictionary<string, string> values = getParticipantValues();
-		foreach (KeyValuePair<string, string> pair in values) {
+		foreach (KeyValuePair<string, string> pair in getParticipantValues()) {
 			json.AddField(pair.Key, pair.Value);
 		}
 		json.AddField("tour_points", exportTourPoints());
@@ -116,8 +115,7 @@ public class BSOrganizationEventParticipant : BSEntity
 	override public Dictionary<string, string> getValues()
 	{
 		Dictionary<string, string> _values = base.getValues();
-		Dictionary<string, string> values = getParticipantValues();
-		foreach (KeyValuePair<string, string> pair in values) {
+		foreach (KeyValuePair<string, string> pair in getParticipantValues()) {
 			_values.Add(pair.Key, pair.Value);
 		}
 		_values.Add("tour_points", exportTourPoints().Print());

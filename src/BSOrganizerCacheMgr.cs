@@ -42,8 +42,7 @@ public class BSOrganizerCacheMgr : BSAdminCacheMgr {
     /// Stored as an int; only exactly 1 counts as true, and a missing key reads as 0, so false.
     /// </summary>
     public bool get1stExperience() {
-        int val = getInt(CACHE_KEY_1ST_EXP, 0);
-        return val == 1;
+        return getInt(CACHE_KEY_1ST_EXP, 0) == 1;
     }
 
     public void set1stExperience( bool _value) {

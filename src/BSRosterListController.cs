@@ -210,8 +210,7 @@ public class BSRosterListController : BSAdminAppScreenPageListCtrl
         {
             if (_nbErrors > 0)
             {
-                string text = "roster_list_popup_add_error_add";
-                getUICtrl().popupInformation("roster_list_popup_add_title", text, null, "");
+                getUICtrl().popupInformation("roster_list_popup_add_title", "roster_list_popup_add_error_add", null, "");
             }
             reloadContent(true);
             return;
@@ -219,8 +218,8 @@ public class BSRosterListController : BSAdminAppScreenPageListCtrl
 
         string idUser = _users[_index].getId();
 
-        // -1 is the number used when the import gives none.
-        BSUserRoster roster = new BSUserRoster(__id, idUser, -1);
+        // The player has no number unless the import gives one.
+        BSUserRoster roster = new BSUserRoster(__id, idUser, BSUserRoster.NUMBER_NONE);
         if (_usersParams != null && _usersParams.ContainsKey(idUser))
         {
             if (_usersParams[idUser].ContainsKey(BSAdminImportMgr.ColumnField.player_number.ToString()))

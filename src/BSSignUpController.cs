@@ -42,8 +42,7 @@ public class BSSignUpController : BSAdminAppScreenPageFormCtrl
 
         // The sport options are reloaded on every open, so the list matches the app's current
         // sport groups.
-        Dictionary<string, string> tmpOptions = getApp().getOptionsForSportGroups();
-        getView().initSportList(tmpOptions);
+        getView().initSportList(getApp().getOptionsForSportGroups());
 
         __app.onScreenOpened(getScreenCode(), "");
     }
@@ -78,7 +77,7 @@ public class BSSignUpController : BSAdminAppScreenPageFormCtrl
                 // This is a chain of three calls: the email and org check, then the Firebase
                 // account, then the AWS organization and user. Each step runs only when the
                 // previous one returned 0.
-                if (_error == 0)
+                if (_error == BSApp.ERROR_NONE)
                 {
                     // Creat account in Firebase
                     getApp().signUp(
@@ -88,7 +87,7 @@ public class BSSignUpController : BSAdminAppScreenPageFormCtrl
                         {
                             // The Firebase id from this step is what links the AWS user to the
                             // login account.
-                            if (_errorFirebase == 0)
+                            if (_errorFirebase == BSApp.ERROR_NONE)
                             {
                                 // Create the user & its organization account in AWS.
                                 getApp().appUserAdmin_createOrgAndUser(
@@ -99,7 +98,7 @@ public class BSSignUpController : BSAdminAppScreenPageFormCtrl
                                     _values["org_sport"],
                                     delegate (int _errorCreate)
                                     {
-                                        if (_errorCreate == 0)
+                                        if (_errorCreate == BSApp.ERROR_NONE)
                                         {
                                             // The remember flag is always true after sign-up,
                                             // unlike sign-in, where the checkbox decides.
@@ -123,7 +122,7 @@ public class BSSignUpController : BSAdminAppScreenPageFormCtrl
                         }
                 );
                 }
-                else if (_error == -2)
+                else if (_error == BSApp.ERROR_EXISTS)
                 {
                     // Email already in use :)
                     getUICtrl().popupQuestion(
@@ -138,7 +137,7 @@ public class BSSignUpController : BSAdminAppScreenPageFormCtrl
                             }
                         });
                 }
-                else if (_error == -3)
+                else if (_error == BSApp.ERROR_BAD_KEY)
                 {
                     // Org name already used.
                     getView().setFieldError("org_name", "signup_popup_error_org_exists");
