@@ -1490,7 +1490,7 @@ public abstract class BSAdminAppUI : BSAppUI {
 		this.getApp().org_getTeams(this.getSelectedOrganization(), delegate(List<BSUser> _users) {
 			Dictionary<string, string> _input_values = new Dictionary<string, string>();
 			BSApp.Sport _gameSport = _event.getSingleGameSport();
-			// Dropdown keys are indexes into _users, not user ids, so the lookup at 1487 depends
+			// Dropdown keys are indexes into _users, not user ids, so the lookup below depends
 			// on _users staying unchanged. Users of another sport are skipped, but their index is
 			// still used.
 			int _indexToShow = 0;

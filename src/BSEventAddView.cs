@@ -13,7 +13,7 @@ public class BSEventAddView : BSAppScreenPageFormView
 
         //
         // Validations:
-        // - checks that end date > date start
+        // - checks that end date >= date start
         //
         Dictionary<string, string> values = getFormValues();
         // Both dates are read before checking that the field exists, so the form has to provide

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Form screen that both creates and edits a membership type, switched by the is_edit param.
+/// Form screen that both creates and edits a membership, switched by the is_edit param.
 /// </summary>
 public class BSMembershipAddController : BSAdminAppScreenPageFormCtrl
 {
@@ -113,7 +113,7 @@ public class BSMembershipAddController : BSAdminAppScreenPageFormCtrl
     {
         // Zero means success and returns to the previous screen; any other code keeps the form
         // open with an error popup.
-        if (_error == 0)
+        if (_error == BSApp.ERROR_NONE)
         {
             gotoPreviousScreen();
         }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Lists membership types of an organisation, filtered by status and sorted before display.
+/// Lists the memberships of an organisation, filtered by status and sorted before display.
 /// </summary>
 public class BSMembershipListController : BSAdminAppScreenPageListCtrl
 {
