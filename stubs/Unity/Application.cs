@@ -9,6 +9,9 @@ namespace UnityEngine
 	{
 		static bool s_inLogHandler;
 
+		/// <summary>Handler of logMessageReceived.</summary>
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
 		/// <summary>Raised by every Debug.Log* call (not re-entered from a handler).</summary>
 		public static event LogCallback logMessageReceived;
 

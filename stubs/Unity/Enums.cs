@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the small UnityEngine enums and the log callback delegate.
+// Stand-in for the Unity engine: the small UnityEngine enums.
 namespace UnityEngine
 {
 	/// <summary>Platform the player runs on.</summary>
@@ -38,7 +38,4 @@ namespace UnityEngine
 		Log = 3,
 		Exception = 4
 	}
-
-	/// <summary>Handler of Application.logMessageReceived.</summary>
-	public delegate void LogCallback(string condition, string stackTrace, LogType type);
 }

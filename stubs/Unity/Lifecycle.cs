@@ -128,7 +128,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Destroys now: OnDisable and OnDestroy to the scripts, children first-level included, then unlinks.</summary>
+		/// <summary>Destroys now: OnDisable and OnDestroy to the scripts and to those of all descendants, then unlinks.</summary>
 		internal static void DestroyNow(Object _o)
 		{
 			if (_o.__destroyed)

@@ -9,11 +9,6 @@ namespace UnityEngine
 			get { return (float)EngineLoop.DeltaTime; }
 		}
 
-		public static float time
-		{
-			get { return (float)EngineLoop.__time; }
-		}
-
 		public static float realtimeSinceStartup
 		{
 			get { return (float)EngineLoop.__time; }

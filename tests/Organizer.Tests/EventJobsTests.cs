@@ -385,7 +385,7 @@ public class EventJobsTests {
 	[Fact]
 	public void J21_ARosterWhoseTeamIsGoneOffersNoAdd() {
 		List<string> exceptions = new List<string>();
-		LogCallback log = delegate(string _text, string _stack, LogType _type) { if (_text.Contains("Exception")) exceptions.Add(_text); };
+		Application.LogCallback log = delegate(string _text, string _stack, LogType _type) { if (_text.Contains("Exception")) exceptions.Add(_text); };
 		using (AppSession app = Start("is_validated")) {
 			SeedEvent(app, false, "teams:Teams");
 			app.Seed("users", "{'id':'lions','name':'Red Lions','is_team':'1','team_sport':'soccer'}");

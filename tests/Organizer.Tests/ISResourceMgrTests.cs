@@ -13,7 +13,7 @@ public class ISResourceMgrTests {
 		for (int i = 0; i < frames; i++) EngineLoop.RunFrame();
 	}
 
-	static string WritePng(string _path) {
+	static string WriteImage(string _path) {
 		Texture2D tex = new Texture2D(4, 2);
 		File.WriteAllBytes(_path, tex.EncodeToJPG());
 		return _path;
@@ -28,7 +28,7 @@ public class ISResourceMgrTests {
 		Assert.Null(mgr.loadObject(path, false));
 		Assert.True(mgr.isError(path));
 
-		WritePng(path);
+		WriteImage(path);
 		Assert.Null(mgr.loadObject(path, false));
 
 		RunSeconds(61);

@@ -86,11 +86,11 @@ public class ModelRulesTests {
 	public void EventRealStatusComesFromItsStatusAndDates() {
 		string past = BSAppConfig.Now().AddDays(-3).ToString("yyyy-MM-dd");
 		string future = BSAppConfig.Now().AddDays(3).ToString("yyyy-MM-dd");
-		BSEvent ended = new BSEvent("org", false, 0);
+		BSEvent ended = new BSEvent("org", false, BSEvent.TYPE_NORMAL);
 		ended.setValues(new Dictionary<string, string> { { "date_start", past }, { "date_end", past }, { "status", ((int)BSOrganizationEvent.Status.live).ToString() } });
-		BSEvent coming = new BSEvent("org", false, 0);
+		BSEvent coming = new BSEvent("org", false, BSEvent.TYPE_NORMAL);
 		coming.setValues(new Dictionary<string, string> { { "date_start", future }, { "date_end", future } });
-		BSEvent live = new BSEvent("org", false, 0);
+		BSEvent live = new BSEvent("org", false, BSEvent.TYPE_NORMAL);
 		live.setValues(new Dictionary<string, string> { { "date_start", past }, { "date_end", future }, { "status", ((int)BSOrganizationEvent.Status.live).ToString() } });
 
 		Assert.Equal(BSOrganizationEvent.Status.over, ended.getRealStatus());

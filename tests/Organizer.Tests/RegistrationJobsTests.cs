@@ -22,7 +22,6 @@ public class RegistrationJobsTests {
 		return _app.Call("list", "{\"type\":\"" + _type + "\"}").GetField("data").GetField("items").list[0].GetField("id").str;
 	}
 
-	/// <summary>An image stored on the server (as the organization's image upload does).</summary>
 	/// <summary>An event of the organization with open registration, opened from the event list.</summary>
 	static void OpenEvent(AppSession _app) {
 		_app.Seed("events", "{'id':'spring','name':'Spring Cup','id_organization':'" + _app.OrgId() + "','registration_status':'Open'}");

@@ -89,19 +89,19 @@ public class ScoringJobsTests {
 			Assert.DoesNotContain("Anna Lopez", app.Render());
 
 			JSONObject heat = StoredHeat(app, "ev1_open", 0);
-			Assert.Equal(3, (int)heat.GetField("status").n);
+			Assert.Equal((int)BSEventMgtHeat.HeatStatus.finished, (int)heat.GetField("status").n);
 			JSONObject anna = heat.GetField("participants").list[0];
 			Assert.Equal(1, (int)anna.GetField("rank").n);
 			Assert.Equal(11f, (float)anna.GetField("total").n);
 			Assert.Equal(4.5f, (float)heat.GetField("participants").list[1].GetField("total").n);
-			Assert.Equal(1, (int)StoredHeat(app, "ev1_open", 1).GetField("status").n);
+			Assert.Equal((int)BSEventMgtHeat.HeatStatus.running, (int)StoredHeat(app, "ev1_open", 1).GetField("status").n);
 			Assert.Contains("#1 Anna Lopez", File.ReadAllText(Assert.Single(Printed("heat_round_1_h0"))));
 		}
 	}
 
 	[Fact]
 	public void J26_ReviewModeForcesRanksAndEntersWorkoutAndTricks() {
-		using (AppSession app = Seeded(3)) {
+		using (AppSession app = Seeded((int)BSEventMgtHeat.HeatStatus.finished)) {
 			app.Do("clickItem 0");
 			app.Do("clickItem 5");
 			Assert.Contains("headjudge_scoring_review_mode", app.Render());
@@ -202,7 +202,7 @@ public class ScoringJobsTests {
 	[Fact]
 	public void J29_EventCrewOpensTheLauncherSceneInPlaceOfTheMainScene() {
 		List<string> errors = new List<string>();
-		LogCallback log = delegate(string _text, string _stack, LogType _type) { if (_type != LogType.Log) errors.Add(_text); };
+		Application.LogCallback log = delegate(string _text, string _stack, LogType _type) { if (_type != LogType.Log) errors.Add(_text); };
 		using (AppSession app = new AppSession()) {
 			app.Do("onNext");
 			Application.logMessageReceived += log;
@@ -240,7 +240,7 @@ public class ScoringJobsTests {
 
 	[Fact]
 	public void ActiveHeatsLeaveOutTheFinishedOnes() {
-		using (AppSession app = Seeded(3, 1)) {
+		using (AppSession app = Seeded((int)BSEventMgtHeat.HeatStatus.finished, (int)BSEventMgtHeat.HeatStatus.running)) {
 			Dictionary<string, string> active = null;
 			((BSOrganizerApp)BSApp.Instance).getAllActiveHeatsForEvent("ev1", false, false, delegate (int _e, Dictionary<string, string> _heats) { active = _heats; });
 			EngineLoop.RunUntilIdle();
